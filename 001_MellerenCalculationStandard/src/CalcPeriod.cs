@@ -1,0 +1,10 @@
+using System;
+
+namespace Melleren.Calculation.Standard
+{
+    public class CalcPeriod
+    {
+        public DateTime FirstDay { get; set; }
+        public DateTime LastDay { get; set; }
+    }
+}

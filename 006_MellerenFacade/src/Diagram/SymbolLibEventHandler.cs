@@ -1,0 +1,4 @@
+namespace Melleren.Facade.Diagram
+{
+  public delegate void SymbolLibEventHandler(object sender, SymbolLibEventArgs e);
+}

@@ -1,0 +1,26 @@
+namespace Melleren.Command
+{
+  /// <summary>
+  /// Clipboard commands apply only on a plant schema page, even when another page's view could
+  /// copy.
+  /// </summary>
+  class CmdEditCopy : CmdBase
+  {
+    public override bool CanExecute(object param)
+    {
+      if (!(app.Panels.ContentPanel.SelectedDocumentPage is Documents.PlantShemaPage))
+        return false;
+      Melleren.Documents.IDocumentView docView = this.GetActiveView();
+
+      bool ret = docView != null && docView.CanCopy();
+      return ret;
+    }
+    public override void Execute(object param)
+    {
+      if (this.CanExecute(param))
+      {
+        GetActiveView().Copy();
+      }
+    }
+  }
+}

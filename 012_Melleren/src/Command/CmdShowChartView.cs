@@ -1,0 +1,23 @@
+namespace Melleren.Command
+{
+  /// <summary>
+  /// Opens the chart view of the active plant document.
+  /// </summary>
+  class CmdShowChartView : CmdBase
+  {
+    public override bool CanExecute(object param)
+    {
+      return (app.Documents.ActiveDocument is Melleren.Documents.UiPlantDocument);
+    }
+
+    public override void Execute(object param)
+    {
+      if (CanExecute(param))
+      {
+        ((Melleren.Documents.UiPlantDocument)app.Documents.ActiveDocument).ShowChartView(true);
+      }
+      return;
+    }
+  }
+
+}

@@ -1,0 +1,11 @@
+namespace ZenlaRen.GraphicsCore
+{
+	/// <summary>
+	/// Implicit values in declaration order. Linear is zero, the default.
+	/// </summary>
+	public enum BlurType { 
+        Linear,
+        Radial,
+        Gaussian
+    } 
+}

@@ -1,0 +1,10 @@
+namespace ZenlaRen.GraphicsCore { 
+    /// <summary>
+    /// None is zero, so an unset field means no frame.
+    /// </summary>
+    public enum FrameType {
+        None, 
+		Standard,
+		Image
+    }
+}

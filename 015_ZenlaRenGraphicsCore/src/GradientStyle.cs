@@ -1,0 +1,13 @@
+namespace ZenlaRen.GraphicsCore { 
+    /// <summary>
+    /// Implicit values. Horizontal is zero, the default of an unset field.
+    /// </summary>
+    public enum GradientStyle { 
+        Horizontal, 
+        Vertical,
+        DiagonalUp,
+        DiagonalDown, 
+        FromCorner,
+        FromCenter
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZenlaRen.GraphicsCore { 
+    /// <summary>
+    /// Implicit values. Blur is zero, the default.
+    /// </summary>
+    public enum ImageFilterType { 
+        Blur, 
+        Glow, 
+        Lighting, 
+        BevelAndEmboss, 
+        Other
+    }
+}

@@ -1,0 +1,13 @@
+namespace ZenlaRen.GraphicsCore
+{
+	/// <summary>
+	/// BMP is zero, the default of an unset field.
+	/// </summary>
+	public enum ImageType { 
+        BMP, 
+        JPEG, 
+        PNG, 
+        GIF, 
+        TIFF
+    }
+}

@@ -1,0 +1,20 @@
+using System.ComponentModel;
+
+namespace ZenlaRen.GraphicsCore.SVG
+{
+    [EditorBrowsable( EditorBrowsableState.Never )]
+    public class SVGFePointLight
+	{
+        public SVGFePointLight()
+		{
+		}
+
+		/// <summary> Adds a "point light" element.</summary>
+		public static void AddPointLightElement( ref string sSVG, NVector vecPosition )
+		{
+			// Coordinates are written as given, with no conversion, and there is no trailing line
+			// break.
+			sSVG += "<fePointLight x = '" + vecPosition.x.ToString() + "' y = '" + vecPosition.y.ToString() + "' z = '" + vecPosition.z.ToString() + "' />";
+		}
+	}
+}

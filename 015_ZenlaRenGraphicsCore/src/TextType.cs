@@ -1,0 +1,11 @@
+namespace ZenlaRen.GraphicsCore
+{
+	/// <summary>
+	/// Simple is zero, the default.
+	/// </summary>
+	public enum TextType 
+	{ 
+		Simple,
+		XMLFormatted
+	}
+}

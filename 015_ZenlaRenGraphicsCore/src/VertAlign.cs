@@ -1,0 +1,12 @@
+namespace ZenlaRen.GraphicsCore
+{
+	/// <summary>
+	/// Center is zero, so an unset field is centred.
+	/// </summary>
+	public enum VertAlign
+    {
+        Center, 
+        Top,
+        Bottom
+    }
+}

@@ -1,0 +1,40 @@
+using System.ComponentModel;
+
+namespace ZenlaRen.Diagram.Format
+{
+	/// <summary>
+	/// Best Layout to use with Tree like data formats
+	/// </summary>
+	public enum TreeLayoutType
+	{
+		/// <summary> Align Ndoes</summary>
+		Simple,
+		/// <summary>Minimum Coverage</summary>
+		MinCoverage,
+		/// <summary> Mimulate Containment</summary>
+		Containment,
+		/// <summary> Like Microsoft's Explorer</summary>
+		Explorer
+	};
+
+	/// <summary>
+	/// Types of tree layout predefined if None is the same as use
+	/// internal component values
+	/// </summary>
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	public enum PredefinedTreeLayoutType
+	{
+		/// <summary> Top Buttom Minimum Coverage</summary>
+		TBMinCoverage,
+		/// <summary> Buttom Top MinCoverage</summary>
+		BTMinCoverage,
+		/// <summary> Left Right Minimum Coverage</summary>
+		LRMinCoverage,
+		/// <summary> Right Left Minimum Coverage</summary>
+		RLMinCoverage,
+		/// <summary> Top Buttom Containment</summary>
+		TBContainment,
+		/// <summary> Left Right Microsoft Explorer Mimic</summary>
+		LRExplorer
+	};
+}

@@ -1,0 +1,93 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Windows.Forms;
+
+
+namespace ZenlaRen.Utility
+{
+	/// <summary>
+	/// Members are numbered from 0 in declaration order, so default(MeasurementUnit), as in an
+	/// unset field, is Pixels.
+	/// </summary>
+	public enum MeasurementUnit
+	{
+		Pixels,
+		Millimeters,
+		Centimeters,
+		Inches
+	}
+
+  [EditorBrowsable(EditorBrowsableState.Never)]
+	public interface INArrayListCallback
+	{
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		void OnChange ();
+	}
+
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	public interface IChecksum
+	{
+		long Value { get; }
+		void	Reset();
+		void	Update(int bval);
+		void	Update(byte[] buffer);
+		void	Update(byte[] buf, int off, int len);
+	}
+
+  [EditorBrowsable(EditorBrowsableState.Never)]
+	public enum DeflateStrategy 
+  { 
+    Default = 0, 
+    Filtered = 1, 
+    HuffmanOnly = 2 
+  };
+
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	public interface INUserControlSupport
+	{
+		NUserControlBase GetUserControl ();
+	}
+
+  [EditorBrowsable(EditorBrowsableState.Never)]
+	public interface INRebindable
+	{
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		void UpdateBackpointers (INRebindableParent parent);
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    void ClearBackpointers ();
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		void CreateNonSerializedObjects ();
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		INRebindableParent GetParent ();
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        void SetParent (INRebindableParent parent);
+	}
+
+    [EditorBrowsable(EditorBrowsableState.Never)]
+	public interface INRebindableParent
+	{
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		bool CanConvertTo (Type parentType);
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        object ConvertTo (Type parentType);
+	}
+
+    /// <summary>
+    /// Members take implicit values 0 to 9 in declaration order, so inserting or reordering changes
+    /// the number of every later member. default(ValueFormat) is CustomNumber, not Default.
+    /// </summary>
+    public enum ValueFormat
+    {
+      CustomNumber,
+      CustomDateTime,
+      Default,
+      Currency,
+      Scientific,
+      Percentage,
+      Date,
+      LongDate,
+      Time,
+      DateTime
+    }
+}
