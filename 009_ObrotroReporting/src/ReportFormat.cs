@@ -14,6 +14,10 @@ namespace Obrotro.Reporting
     DOCX = 2,
     HTML = 3,
     TXT = 4,
-    XREP = 5
+    XREP = 5,
+    RTF = 6,
+    XLSX = 7,
+    Pdf = PDF,
+    pdf = PDF
   }
 }
