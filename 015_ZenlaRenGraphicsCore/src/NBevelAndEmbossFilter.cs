@@ -250,7 +250,7 @@ namespace ZenlaRen.GraphicsCore
 			// sharing one buffer would feed the vertical pass unblurred or half-written data.
 			fc.SrcBitmap.ApplyHorzConvolutionToAlphaChannel(this.m_HorzConv, pBlurBits, ref fc.OperationalRect);
 
-			ApplyVertConvolutionToAlphaChannel(this.m_VertConv, pBlurBits, pIntBlurBits, ref fc.OperationalRect);
+			NBitmap.ApplyVertConvolutionToAlphaChannel(this.m_VertConv, pBlurBits, pIntBlurBits, ref fc.OperationalRect);
 			
 			switch(this.m_nBevelType)
 			{

@@ -1235,6 +1235,45 @@ namespace ZenlaRen.GraphicsCore
 		}
 
 		/// <summary>
+		/// The vertical pass over a packed alpha plane (one byte per pixel, a row is rectBounds.Width
+		/// bytes), as ApplyHorzConvolutionToAlphaChannel leaves it; the result lands Height/2 rows
+		/// down in arrDstAlphaData, as in the bitmap version above.
+		/// </summary>
+		public static void ApplyVertConvolutionToAlphaChannel(NConvMatrix filter, byte[] arrSrcAlphaData, byte[] arrDstAlphaData, ref Rectangle rectBounds)
+		{
+			int nStride = rectBounds.Width;
+			int nFilterHeight = filter.Height;
+			int nColumns = rectBounds.Width;
+			int nRows = rectBounds.Height - nFilterHeight;
+
+			int nSrc = rectBounds.Top * nStride + rectBounds.Left;
+			int nDst = (rectBounds.Top + nFilterHeight / 2) * nStride + rectBounds.Left;
+			float[] filterData = filter.Data;
+
+			for(int y = 0; y < nRows; y++)
+			{
+				for(int x = 0; x < nColumns; x++)
+				{
+					float newPixel = 0.0f;
+					int nPos = nSrc + x;
+					for(int i = 0; i < nFilterHeight; i++)
+					{
+						newPixel += ((float)arrSrcAlphaData[nPos]) * filterData[i];
+						nPos += nStride;
+					}
+
+					if(newPixel<0.0f) { newPixel = 0.0f; }
+					else if(newPixel > 255.0f) { newPixel = 255.0f; }
+
+					arrDstAlphaData[nDst + x] = (byte) (newPixel);
+				}
+
+				nSrc += nStride;
+				nDst += nStride;
+			}
+		}
+
+		/// <summary>
 		/// 속도를 위한 픽셀!!!! 함수. 호출전 LockBits 요망.
 		/// </summary>
 		/// <param name="color"></param>

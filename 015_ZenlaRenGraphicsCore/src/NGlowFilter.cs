@@ -149,7 +149,7 @@ namespace ZenlaRen.GraphicsCore
 			// bAdditionalBlur, so bAdditionalBlur holds the separable two-pass blur that the glow
 			// passes read.
 			fc.SrcBitmap.ApplyHorzConvolutionToAlphaChannel(m_HorzConv, bBlur, ref fc.OperationalRect);
-			ApplyVertConvolutionToAlphaChannel(m_VertConv, bBlur, bAdditionalBlur, ref fc.OperationalRect);
+			NBitmap.ApplyVertConvolutionToAlphaChannel(m_VertConv, bBlur, bAdditionalBlur, ref fc.OperationalRect);
 
 			if (m_nGlowType == GlowType.Inner)
 			{

@@ -2,10 +2,7 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 
 using ZenlaRen.Graphics2D;
-using ZenlaRen.ExceptionManagement;
 using ZenlaRen.Utility;
-using ZenlaRen.Graphics2D.Parser;
-using ZenlaRen.GeometryUtil;
 using ZenlaRen.GraphicsCore;
 
 namespace ZenlaRen.Graphics2D.Shapes

@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 
 using ZenlaRen.GraphicsCore;
 using ZenlaRen.Graphics2D.Text;
-using ZenlaRen.GraphicsCore.Path;
 using ZenlaRen.Graphics2D.Shapes;
 
 namespace ZenlaRen.Graphics2D.Text

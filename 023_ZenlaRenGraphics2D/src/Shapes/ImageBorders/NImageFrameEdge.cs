@@ -2,9 +2,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.ComponentModel;
 
-using ZenlaRen.ExceptionManagement;
 using ZenlaRen.Utility;
-using ZenlaRen.GeometryUtil;
 using ZenlaRen.GraphicsCore;
 using ZenlaRen.Graphics2D;
 

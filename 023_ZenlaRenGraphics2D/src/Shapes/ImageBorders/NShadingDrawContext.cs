@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.ComponentModel;
 
-using ZenlaRen.ExceptionManagement;
 
 namespace ZenlaRen.Graphics2D.Shapes.ImageBorders
 {
