@@ -299,13 +299,23 @@ namespace Melleren.ServerUtil
 
 		private void CreateTables(SqlConnection connection)
 		{
+			ExecuteSql(connection, GetCreateTablesScript());
+		}
+
+		internal string GetCreateTablesScript()
+		{
 			string script = GetScript("CreateTables.sql");
 			script = script.Replace("$(DatabaseName)", txtDBName.Text.Trim());
 
-			ExecuteSql(connection, script);
+			return script;
 		}
 
 		private void CreateDatabase(SqlConnection connection, string dbName, string mdfFile, string ldfFile, int dbCompLevel)
+		{
+			ExecuteSql(connection, GetCreateDatabaseScript(dbName, mdfFile, ldfFile, dbCompLevel));
+		}
+
+		internal string GetCreateDatabaseScript(string dbName, string mdfFile, string ldfFile, int dbCompLevel)
 		{
 			string script = GetScript("CreateDatabase.sql");
 			script = script.Replace("$(DatabaseName)", dbName);
@@ -314,10 +324,15 @@ namespace Melleren.ServerUtil
 			script = script.Replace("$(DefaultLogPath)", ldfFile);
 			script = script.Replace("$(DbCompatibilityLevel)", dbCompLevel.ToString());
 
-			ExecuteSql(connection, script);
+			return script;
 		}
 
 		private void CreateLogin(SqlConnection connection, string dbName, string user, string pwd)
+		{
+			ExecuteSql(connection, GetCreateLoginScript(dbName, user, pwd));
+		}
+
+		internal string GetCreateLoginScript(string dbName, string user, string pwd)
 		{
 			string script = GetScript("CreateLogin.sql");
 			script = script.Replace("$(DatabaseName)", dbName);
@@ -327,7 +342,7 @@ namespace Melleren.ServerUtil
 			// stand.
 			script = script.Replace("$(DatabasePwd)", pwd.Replace("'", "''"));
 
-			ExecuteSql(connection, script);
+			return script;
 		}
 
 		private void SelectDbPath()
@@ -356,16 +371,10 @@ namespace Melleren.ServerUtil
 
 		private void ExecuteSql(SqlConnection sqlCon, string script)
 		{
-			Regex r;
 			string[] List; 
 			SqlCommand cmd;
 
-			r = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-			string x = script;
-			// GO is a client-side batch separator that the server cannot parse, so the script is
-			// cut at every line that starts with GO and each piece is sent as its own batch. The
-			// rest of such a line stays at the head of the next piece.
-			List = r.Split(x);
+			List = SplitBatches(script);
 			cmd = sqlCon.CreateCommand();
 			cmd.Connection = sqlCon;
 			
@@ -379,6 +388,18 @@ namespace Melleren.ServerUtil
 					cmd.ExecuteNonQuery();
 				}
 			}
+		}
+
+		internal static string[] SplitBatches(string script)
+		{
+			Regex r;
+
+			r = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+			string x = script;
+			// GO is a client-side batch separator that the server cannot parse, so the script is
+			// cut at every line that starts with GO and each piece is sent as its own batch. The
+			// rest of such a line stays at the head of the next piece.
+			return r.Split(x);
 		}
 
 		private void ExecuteDrop(SqlConnection sqlCon)

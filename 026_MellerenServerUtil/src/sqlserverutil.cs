@@ -105,5 +105,18 @@ namespace Melleren.ServerUtil
             }
             return isInstalled;
         }
+
+        // Database backup and restore go through SMO, so they are offered only where SMO is
+        // registered.
+        public static bool IsSmoBackupSupported()
+        {
+            return IsSmoInstalled();
+        }
+
+        // The list of database names on a server is queried through SMO as well.
+        public static bool IsSmoQueryDatabaseNamesSupported()
+        {
+            return IsSmoInstalled();
+        }
     }
 }
