@@ -23,6 +23,11 @@ namespace ZenlaRen.GraphicsCore
         /// <summary>
 		/// A rectangle with smoothed edges.
 		/// </summary>
-        SmoothEdgeRectangle
+        SmoothEdgeRectangle,
+        CutCorner = CutEdgeRectangle,
+        Curve = SmoothEdgeRectangle,
+        TextRectangle = Rectangle,
+        Standard = SmoothEdgeRectangle,
+        Custom = SmoothEdgeRectangle
     }
 }

@@ -6,6 +6,10 @@ namespace ZenlaRen.GraphicsCore
 	public enum BlurType { 
         Linear,
         Radial,
-        Gaussian
+        Gaussian,
+        None,
+        Default = Linear,
+        Round = Radial,
+        Soft = Gaussian
     } 
 }

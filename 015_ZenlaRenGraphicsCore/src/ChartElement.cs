@@ -16,5 +16,6 @@ namespace ZenlaRen.GraphicsCore
 		AxisStripe = 0x0080,
 		Label = 0x0100,
 		Watermark = 0x0200,
+		Unknown = Nothing
 	}
 }

@@ -640,7 +640,7 @@ namespace ZenlaRen.GraphicsCore
 			// Simple text has no backplane, no fill, no image filters, no shadow and no border.
 			if (m_nTextType == TextType.Simple && 
 				m_Backplane.m_bVisible == false &&
-				m_FillEffect.m_nType == FillType.None &&
+				m_FillEffect.m_nType == FillEffectType.None &&
 				m_FillEffect.HasImageFilters() == false &&
 				m_Shadow.m_nType == ShadowType.None &&
 				m_Border.m_nWidth == 0)
@@ -654,7 +654,7 @@ namespace ZenlaRen.GraphicsCore
 		{
 			// Unlike IsSimpleText, a visible backplane is allowed here.
 			if (m_nTextType == TextType.Simple &&
-				m_FillEffect.m_nType == FillType.None && // if fill type is not none then it wouldn't be simple
+				m_FillEffect.m_nType == FillEffectType.None && // if fill type is not none then it wouldn't be simple
 				m_FillEffect.HasImageFilters() == false &&
 				m_Shadow.m_nType == ShadowType.None && //if shadow type is not none then it wouldn't be simple
 				m_Border.m_nWidth == 0)	//only if m_Border.m_nWidth is 0 you can draw it with rectangle method
@@ -667,7 +667,7 @@ namespace ZenlaRen.GraphicsCore
 		public bool IsOpenGLSimpleText()
 		{
 			if (m_nTextType == TextType.Simple &&
-				m_FillEffect.m_nType == FillType.None && // if fill type is not none then it wouldn't be simple
+				m_FillEffect.m_nType == FillEffectType.None && // if fill type is not none then it wouldn't be simple
 				m_FillEffect.HasImageFilters() == false &&
 				m_Shadow.m_nType == ShadowType.None && //if shadow type is not none then it wouldn't be simple
 				m_Border.m_nWidth == 0)	//only if m_Border.m_nWidth is 0 you can draw it with rectangle method

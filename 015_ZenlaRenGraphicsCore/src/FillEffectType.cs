@@ -7,6 +7,17 @@ namespace ZenlaRen.GraphicsCore {
         Gradient,
 		Image,
 		Pattern,
-		AdvancedGradient
+		AdvancedGradient,
+		Solid = Color,
+		SolidColor = Color,
+		ColorSolid = Color,
+		None = Color,
+		NullType = Color,
+		Bitmap = Image,
+		fetSolidColor = Color,
+		fetGradient = Gradient,
+		fetBitmap = Image,
+		fetPattern = Pattern,
+		fetAdvancedGradient = AdvancedGradient
     }
 }

@@ -5,6 +5,8 @@ namespace ZenlaRen.GraphicsCore {
     public enum FrameBevelStyle {  
         None,
         Raised,
-        Sunken
+        Sunken,
+        Flat = None,
+        NoFrameBevel = None
     }
 }

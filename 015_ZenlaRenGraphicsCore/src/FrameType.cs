@@ -5,6 +5,9 @@ namespace ZenlaRen.GraphicsCore {
     public enum FrameType {
         None, 
 		Standard,
-		Image
+		Image,
+		ftNone = None,
+		ftStandard = Standard,
+		ftImage = Image
     }
 }

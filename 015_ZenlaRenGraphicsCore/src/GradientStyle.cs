@@ -8,6 +8,14 @@ namespace ZenlaRen.GraphicsCore {
         DiagonalUp,
         DiagonalDown, 
         FromCorner,
-        FromCenter
+        FromCenter,
+        gsBeam,
+        Linear = Horizontal,
+        gsHorizontal = Horizontal,
+        gsVertical = Vertical,
+        gsDiagonalUp = DiagonalUp,
+        gsDiagonalDown = DiagonalDown,
+        gsFromCorner = FromCorner,
+        gsFromCenter = FromCenter
     }
 }

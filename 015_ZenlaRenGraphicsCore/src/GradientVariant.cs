@@ -6,6 +6,7 @@ namespace ZenlaRen.GraphicsCore {
         Variant1,
         Variant2,
         Variant3,
-        Variant4
+        Variant4,
+        A = Variant1
     }
 }

@@ -6,6 +6,8 @@ namespace ZenlaRen.GraphicsCore
 	public enum HorzAlign {
         Center, 
         Left, 
-        Right 
+        Right,
+        Near = Left,
+        Far = Right
     }
 }

@@ -7,6 +7,7 @@ namespace ZenlaRen.GraphicsCore {
         Glow, 
         Lighting, 
         BevelAndEmboss, 
-        Other
+        Other,
+        BevelEmboss = BevelAndEmboss
     }
 }

@@ -6,6 +6,7 @@ namespace ZenlaRen.GraphicsCore
 	public enum LightSourceType 
 	{
 		Directional, 
-		Positional
+		Positional,
+		lstOmni = Positional
 	}
 }

@@ -9,6 +9,7 @@ namespace ZenlaRen.GraphicsCore
         Dot = 0x3333,
         Dash = 0xFF00,
         DashDot = 0xFF18,
-        DashDotDot = 0xFF66
+        DashDotDot = 0xFF66,
+        ST_Solid = Solid
     }
 }

@@ -12,6 +12,9 @@ namespace ZenlaRen.GraphicsCore {
         LowerRoman,
         UpperRoman,
         LowerAlpha,
-        UpperAlpha
+        UpperAlpha,
+        Circle = Disk,
+        Pentagram = Star,
+        ListStyleTypeBullets = Disk
     }
 }

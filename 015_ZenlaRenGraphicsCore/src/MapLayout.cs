@@ -11,6 +11,22 @@ namespace ZenlaRen.GraphicsCore
         Tiled,
         StretchedToWidth,
         StretchedToHeight,
-        CropFitted
+        CropFitted,
+        None,
+        Stretch = Stretched,
+        Default = Stretched,
+        Fit = Fitted,
+        FitInside = Fitted,
+        Center = Centered,
+        ScaleInside = Centered,
+        Tile = Tiled,
+        Scale = Tiled,
+        DesignByUV = Tiled,
+        FitWidth = StretchedToWidth,
+        Stretch_inside_no_repaint = StretchedToWidth,
+        FitHeight = StretchedToHeight,
+        Stretch_inside = StretchedToHeight,
+        FitOutside = CropFitted,
+        StretchToFit = CropFitted
     }
 }

@@ -9,6 +9,8 @@ namespace ZenlaRen.GraphicsCore
 		Polygons,
 		Lines,
 		Alpha,
-        Text
+        Text,
+        Shadow,
+        Appearance
 	}
 }

@@ -7,6 +7,19 @@ namespace ZenlaRen.GraphicsCore {
         Solid, 
         LinearBlur, 
         RadialBlur, 
-        GaussianBlur 
+        GaussianBlur,
+        stNone = None,
+        Null = None,
+        ShadowTypeNoShadow = None,
+        Simple = Solid,
+        Drop_shadow_no_outline = Solid,
+        Default = LinearBlur,
+        Normal = LinearBlur,
+        Drop_shadow_inverted_triangular_outline = LinearBlur,
+        Round = RadialBlur,
+        Drop_shadow_shrink_triangular_outline = RadialBlur,
+        Soft = GaussianBlur,
+        stOuter = GaussianBlur,
+        Drop_shadow_expand_triangular_outline = GaussianBlur
     }
 }

@@ -6,6 +6,8 @@ namespace ZenlaRen.GraphicsCore
 	public enum TextType 
 	{ 
 		Simple,
-		XMLFormatted
+		XMLFormatted,
+		Normal = Simple,
+		ttPlainText = Simple
 	}
 }

@@ -7,6 +7,9 @@ namespace ZenlaRen.GraphicsCore
     {
         Center, 
         Top,
-        Bottom
+        Bottom,
+        Near = Top,
+        Middle = Center,
+        Far = Bottom
     }
 }

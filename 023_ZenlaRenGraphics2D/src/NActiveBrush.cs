@@ -70,7 +70,7 @@ namespace ZenlaRen.Graphics2D {
 				if(fkSlow==0){// not exist
 					NFillType			fillType			=	fe.GetFillType();
 					Size				ss					=	fillType.GetBestSize();
-					TextureBrush		texBrush			=	fillType.GetTextureBrush(ss);
+					TextureBrush		texBrush			=	(TextureBrush)fillType.GetTextureBrush(ss);
 					sharedBrush								=	new NSharedBrush(texBrush,ss);
 					// The fast key is stored on the fill effect so later lookups skip building the
 					// string key.

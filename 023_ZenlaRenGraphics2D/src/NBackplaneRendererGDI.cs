@@ -161,9 +161,7 @@ namespace ZenlaRen.Graphics2D
 					break;
 				case BackplaneStyle.Curve:
 					pShape = gdiDevice.SmoothEdgeRect;
-					// The edge percent is written to CutEdgeRect, not to the SmoothEdgeRect that
-					// is drawn here.
-					gdiDevice.CutEdgeRect.m_fEdgePercent = backplane.m_nEdgePercent;
+					gdiDevice.SmoothEdgeRect.m_fEdgePercent = backplane.m_nEdgePercent;
 					break;
 			}
 

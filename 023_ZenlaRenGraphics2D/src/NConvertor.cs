@@ -40,7 +40,12 @@ namespace ZenlaRen.Graphics2D
         Deg0,
         Deg90,
         Deg180,
-        Deg270
+        Deg270,
+        YReflected,
+        YReflected_ClockWise,
+        DesignTime = Deg0,
+        ro90 = Deg90,
+        ro180 = Deg180
     }
 
     /// <summary>

@@ -9,6 +9,12 @@ namespace ZenlaRen.Graphics2D
 	[ EditorBrowsable( EditorBrowsableState.Never ) ]
 	public struct NPaintInfo : IDisposable
 	{
+		/// <summary>
+		/// PaintPass bit of the second pass, which paints the part of the shape the fill does not
+		/// cover (PaintRegion excluded) with OutsideBrush.
+		/// </summary>
+		public const int		C_nPaintOutside = 2;
+
 		public float			Angle;
 		public bool				InvertScaling;
 		public int				PaintPass;

@@ -1,4 +1,5 @@
 using ZenlaRen.GraphicsCore;
+using ZenlaRen.Graphics2D.Shapes;
 
 namespace ZenlaRen.Graphics2D
 {

@@ -34,5 +34,6 @@ namespace ZenlaRen.Graphics2D
         PassPaintFill = 1,
         PassPaintBorder = 2,
         PassPaintShadow = 4,
+        PassPaintSelection = 8
     }
 }

@@ -68,7 +68,7 @@ namespace ZenlaRen.Graphics2D.Shapes
          if (m_FrameProperties.m_nBevelDistance != 0)
          {
             nSize = NSystem.ClampSizeToRect(m_FrameProperties.m_nBevelDistance, ref rcBounds);
-            m_pDevice.ActivateLineProperties(m_FrameProperties.m_BevelDistanceColor, nSize, NConstants.NO_HANDLE, StrokeStyles.cnstrSolid, (int)LineCaps.Flat);
+            m_pDevice.ActivateLineProperties(m_FrameProperties.m_BevelDistanceColor, nSize, (int)LinePattern.Solid, 1, 0);
             this.RenderFrameSize(rcBounds, nSize);
             rcBounds.Inflate(-nSize, -nSize);
          }

@@ -13,6 +13,8 @@ namespace ZenlaRen.Geometry
 		Right = 8,
 		Bottom = 16,
 		SizeX = 32,
-		SizeY = 64
+		SizeY = 64,
+		TrackPosX = 128,
+		TrackPosY = 256
 	}
 }
