@@ -59,6 +59,13 @@ namespace Melleren.Common.Tests
             Assert.Equal("L1", read.Plant[0].LayerRow.LayerKey);
             Assert.Same(read.Param.FindByParamKey("Q"), read.ParamGroup.FindByParamGroupKey("G").GetParamRows()[0]);
             Assert.NotNull(read.RecValue.FindByPrimaryKey("UNKNOWN", new DateTime(2008, 2, 1)));
+            // Export files hold a single table (report and calc schema export).
+            StringWriter tableXml = new StringWriter();
+            data.Param.WriteXml(tableXml);
+            PlantDocumentData tableRead = new PlantDocumentData();
+            tableRead.EnforceConstraints = false;
+            tableRead.Param.ReadXml(new StringReader(tableXml.ToString()));
+            Assert.Equal("G", tableRead.Param.FindByParamKey("Q").ParamGroupKey);
             // Ids made after loading continue above the loaded ones.
             Assert.True(read.Period.AddPeriodRow(DateTime.Today, DateTime.Today, null).PeriodId > period.PeriodId);
 
