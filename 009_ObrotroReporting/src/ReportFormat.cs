@@ -16,8 +16,6 @@ namespace Obrotro.Reporting
     TXT = 4,
     XREP = 5,
     RTF = 6,
-    XLSX = 7,
-    Pdf = PDF,
-    pdf = PDF
+    XLSX = 7
   }
 }

@@ -157,7 +157,7 @@ namespace Melleren.Documents
 
             ChartReport report = new ChartReport(MellerenApplication.Current.Perms, m_ChartControl, m_plantDoc);
 			report.BuildReport(templateFileName);
-			report.Publish(outputFileName, Obrotro.Reporting.ReportFormat.pdf );
+			report.Publish(outputFileName, Obrotro.Reporting.ReportFormat.PDF );
 
 			OpenWithPdfREader(outputFileName);
 		}

@@ -747,7 +747,7 @@ namespace Melleren.Documents {
 			string templateFile = GetTemplateFilePath();
 			PlantSchemaReport report = new PlantSchemaReport(m_App.Perms, m_PlantDiagram);
 			report.BuildReport(templateFile);
-			report.Publish(filePath, ReportFormat.Pdf);
+			report.Publish(filePath, ReportFormat.PDF);
 			OpenWithPdfREader(filePath);
 		}
 
