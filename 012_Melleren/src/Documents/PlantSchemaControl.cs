@@ -39,7 +39,7 @@ namespace Melleren.Documents {
 
 			if (diagramType == DiagramType.EnergySchema)
 				m_PlantDiagram = new Melleren.Facade.Diagram.PlantSchemaDiagram(doc);
-			else if (diagramType == DiagramType.EnergyBalance)
+			else if (diagramType == DiagramType.PlantBalance)
 				m_PlantDiagram = new Melleren.Facade.Diagram.PlantBalanceDiagram(doc);
 			else if (diagramType == DiagramType.EnergyFlow)
 				m_PlantDiagram = new Melleren.Facade.Diagram.PlantEnergyDiagram(doc);
