@@ -35,6 +35,10 @@ namespace ZenlaRen.UIControls
 		Sunken,
 		Etched,
 		ModalFrame,
+		/// <summary>A single solid line.</summary>
+		Solid = Flat,
+		/// <summary>A raised ridge, the opposite of Etched.</summary>
+		Bump = 6,
 	}
 
 	/// <summary>
@@ -45,6 +49,8 @@ namespace ZenlaRen.UIControls
 	{
 		Default, 
 		LineAtTop,
+		/// <summary>A border all around, as a standard group box draws it.</summary>
+		Box = Default,
 	}
 
 	/// <summary>
@@ -61,7 +67,8 @@ namespace ZenlaRen.UIControls
 	public enum ControlAppearance
 	{
 		Default,
-		Flat
+		Flat,
+		Normal = Default
 	}
 
 	/// <summary>
@@ -72,12 +79,27 @@ namespace ZenlaRen.UIControls
 		Method,
 		Check,
         Radio,
-        Choice
+        Choice,
+
+		// Names the commands are created with: a push button ...
+		None = Method,
+		Normal = Method,
+		Command = Method,
+		// ... a toggle button ...
+		CheckButton = Check,
+		// ... a drop-down button with its menu ...
+		Drop = Choice,
+		DropDown = Choice,
+		DropMenu = Choice,
+		// ... and a button hosting the command's control (GetCommandControl)
+		ComboBox = Radio,
+		ControlNotify = Radio
 	}
 
 	internal enum RowLayout
 	{
 		Horizontal,
-		Vertical
+		Vertical,
+		Horz = Horizontal
 	}
 }

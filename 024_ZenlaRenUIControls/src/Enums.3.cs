@@ -24,7 +24,10 @@ namespace ZenlaRen.UIControls
 		/// MenuItems is 0 and ColorPicker is 1, matching list box item indexes.
 		/// </summary>
 		MenuItems,
-		ColorPicker
+		ColorPicker,
+		/// <summary>The full colour picker (hue selector, web and system colours).</summary>
+		Full = ColorPicker,
+		Hue4D = ColorPicker
 	}
 
 	[EditorBrowsable (EditorBrowsableState.Never)]

@@ -16,7 +16,23 @@ namespace ZenlaRen.UIControls
 		LeftIndent = 0x0020,
 		RightIndent = 0x0040,
 		TopIndent = 0x0080,
-		BottomIndent = 0x0100
+		BottomIndent = 0x0100,
+
+		// Names used by the rulers' users: the margin markers dragged in page view
+		LeftRulerChange = LeftMargin,
+		RightRulerChange = RightMargin,
+		TopRulerChange = TopMargin,
+		BottomRulerChange = BottomMargin,
+		// the client (indent) markers dragged in normal view
+		XChanges = LeftIndent,
+		WidthChanges = RightIndent,
+		YChanges = TopIndent,
+		HeightChanges = BottomIndent,
+		ClientRight = RightIndent,
+		ClientBottom = BottomIndent,
+		// both margin markers of a ruler
+		LeftMarginChanges = LeftMargin | RightMargin,
+		TopMarginChanges = TopMargin | BottomMargin
 	}
 
 }

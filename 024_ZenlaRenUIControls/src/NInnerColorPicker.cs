@@ -157,7 +157,7 @@ namespace ZenlaRen.UIControls
 			// 
 			this.nColorListBox1.BackColor = System.Drawing.SystemColors.Control;
 			this.nColorListBox1.BorderStyle = System.Windows.Forms.BorderStyle.None;
-			this.nColorListBox1.ColorType = ZenlaRen.UIControls.ListBoxes.ColorListBoxType.Web;
+			this.nColorListBox1.ColorType = ZenlaRen.UIControls.ColorListBoxType.Web;
 			this.nColorListBox1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.nColorListBox1.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;
 			this.nColorListBox1.ItemHeight = 17;
@@ -178,7 +178,7 @@ namespace ZenlaRen.UIControls
 			// 
 			this.nColorListBox2.BackColor = System.Drawing.SystemColors.Control;
 			this.nColorListBox2.BorderStyle = System.Windows.Forms.BorderStyle.None;
-			this.nColorListBox2.ColorType = ZenlaRen.UIControls.ListBoxes.ColorListBoxType.System;
+			this.nColorListBox2.ColorType = ZenlaRen.UIControls.ColorListBoxType.System;
 			this.nColorListBox2.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.nColorListBox2.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;
 			this.nColorListBox2.ItemHeight = 17;

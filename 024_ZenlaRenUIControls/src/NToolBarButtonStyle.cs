@@ -13,5 +13,6 @@ namespace ZenlaRen.UIControls
 		Toggle,
 		Separator,
 		Control,
+		DropDownButton = DropDown,
 	}
 }

@@ -114,7 +114,7 @@ namespace ZenlaRen.UIControls.Designers
 		public override bool CanParent(Control control)
 		{	
 			// Controls cannot be dropped into a collapsed band, since its contents are hidden.
-			if( Control is NBand && ((NBand)Control).m_State == NBandState.Collapsed )
+			if( Control is NBand && ((NBand)Control).m_State == BandState.Collapsed )
 				return false;
 
 			return base.CanParent(control);

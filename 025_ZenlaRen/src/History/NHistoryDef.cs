@@ -46,6 +46,19 @@ namespace ZenlaRen.History
       Appearance = 0x04,
       Selection = 0x08,
       Nested = 0x10,
-      Misc = 0x20
+      Misc = 0x20,
+
+      // Names the diagram records its changes under. A change of location, size, bounds or link
+      // points is a change of the path geometry.
+      Geometry = Path,
+      LocSize = Path,
+      ModelCoordinates = Path,
+      Node = Path,
+      LINK_POINTS = Path,
+      TrackerFields = Selection,
+      ZOrder = Misc,
+      Permissions = Misc,
+      Security = Misc,
+      UserInput = Misc
     }
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using ICSharpCode.SharpZipLib.BZip2;
 
 namespace ZenlaRen.Utility
 {
@@ -58,7 +59,7 @@ namespace ZenlaRen.Utility
 			Stream i = instream;
 
 			int rByte = i.ReadByte();
-			BZip2OutputStream bzOut = new BZip2OutputStream(o);
+			BZip2OutputStream bzOut = new BZip2OutputStream(o, blockSize);
 			while (rByte != -1) {
 				bzOut.WriteByte((byte)rByte);
 				rByte = i.ReadByte();

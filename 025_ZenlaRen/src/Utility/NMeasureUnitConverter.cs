@@ -248,32 +248,32 @@ namespace ZenlaRen.Utility
 
         /// <summary>
         /// The diagonal is 1, so converting a unit to itself is a no-op. Only the entries that
-        /// involve Inch depend on DPI. For example, at 96 DPI, [Inch, Pixels] = 1/96 and [Pixels,
-        /// Inch] = 96. The mm/cm entries are fixed constants.
+        /// involve Pixels depend on DPI. For example, at 96 DPI, [Inch, Pixels] = 96 and [Pixels,
+        /// Inch] = 1/96. The mm/cm/inch entries are fixed constants.
         /// </summary>
         internal void InitMatrixX()
         {
-            m_ScaleMatrixX[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Inch] = 1.0f;
+            m_ScaleMatrixX[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Pixels] = 1.0f;
             m_ScaleMatrixX[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Millimeter] = 1.0f;
             m_ScaleMatrixX[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Centimeter] = 1.0f;
-            m_ScaleMatrixX[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Pixels] = 1.0f;
+            m_ScaleMatrixX[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Inch] = 1.0f;
 
             // A DPI of 0 makes these entries infinite.
-            m_ScaleMatrixX[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Millimeter] = 25.4f / m_fDpiX;
-            m_ScaleMatrixX[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Centimeter] = 2.54f / m_fDpiX;
-            m_ScaleMatrixX[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Pixels] = 1.0f / m_fDpiX;
+            m_ScaleMatrixX[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Millimeter] = 25.4f / m_fDpiX;
+            m_ScaleMatrixX[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Centimeter] = 2.54f / m_fDpiX;
+            m_ScaleMatrixX[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Inch] = 1.0f / m_fDpiX;
 
-            m_ScaleMatrixX[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Inch] = m_fDpiX / 25.4f;
+            m_ScaleMatrixX[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Pixels] = m_fDpiX / 25.4f;
             m_ScaleMatrixX[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Centimeter] = 0.1f;
-            m_ScaleMatrixX[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Pixels] = 0.03937008f;
+            m_ScaleMatrixX[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Inch] = 0.03937008f;
 
-            m_ScaleMatrixX[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Inch] = m_fDpiX / 2.54f;
+            m_ScaleMatrixX[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Pixels] = m_fDpiX / 2.54f;
             m_ScaleMatrixX[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Millimeter] = 10.0f;
-            m_ScaleMatrixX[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Pixels] = 0.39370078f;
+            m_ScaleMatrixX[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Inch] = 0.39370078f;
 
-            m_ScaleMatrixX[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Inch] = m_fDpiX;
-            m_ScaleMatrixX[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Millimeter] = 25.4f;
-            m_ScaleMatrixX[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Centimeter] = 2.54f;
+            m_ScaleMatrixX[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Pixels] = m_fDpiX;
+            m_ScaleMatrixX[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Millimeter] = 25.4f;
+            m_ScaleMatrixX[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Centimeter] = 2.54f;
         }
 
         /// <summary>
@@ -282,26 +282,26 @@ namespace ZenlaRen.Utility
         /// </summary>
         internal void InitMatrixY()
         {
-            m_ScaleMatrixY[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Inch] = 1.0f;
+            m_ScaleMatrixY[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Pixels] = 1.0f;
             m_ScaleMatrixY[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Millimeter] = 1.0f;
             m_ScaleMatrixY[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Centimeter] = 1.0f;
-            m_ScaleMatrixY[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Pixels] = 1.0f;
+            m_ScaleMatrixY[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Inch] = 1.0f;
 
-            m_ScaleMatrixY[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Millimeter] = 25.4f / m_fDpiY;
-            m_ScaleMatrixY[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Centimeter] = 2.54f / m_fDpiY;
-            m_ScaleMatrixY[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Pixels] = 1.0f / m_fDpiY;
+            m_ScaleMatrixY[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Millimeter] = 25.4f / m_fDpiY;
+            m_ScaleMatrixY[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Centimeter] = 2.54f / m_fDpiY;
+            m_ScaleMatrixY[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Inch] = 1.0f / m_fDpiY;
 
-            m_ScaleMatrixY[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Inch] = m_fDpiY / 25.4f;
+            m_ScaleMatrixY[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Pixels] = m_fDpiY / 25.4f;
             m_ScaleMatrixY[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Centimeter] = 0.1f;
-            m_ScaleMatrixY[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Pixels] = 0.03937008f;
+            m_ScaleMatrixY[(int)MeasurementUnit.Millimeter, (int)MeasurementUnit.Inch] = 0.03937008f;
 
-            m_ScaleMatrixY[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Inch] = m_fDpiY / 2.54f;
+            m_ScaleMatrixY[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Pixels] = m_fDpiY / 2.54f;
             m_ScaleMatrixY[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Millimeter] = 10.0f;
-            m_ScaleMatrixY[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Pixels] = 0.39370078f;
+            m_ScaleMatrixY[(int)MeasurementUnit.Centimeter, (int)MeasurementUnit.Inch] = 0.39370078f;
 
-            m_ScaleMatrixY[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Inch] = m_fDpiY;
-            m_ScaleMatrixY[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Millimeter] = 25.4f;
-            m_ScaleMatrixY[(int)MeasurementUnit.Pixels, (int)MeasurementUnit.Centimeter] = 2.54f;
+            m_ScaleMatrixY[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Pixels] = m_fDpiY;
+            m_ScaleMatrixY[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Millimeter] = 25.4f;
+            m_ScaleMatrixY[(int)MeasurementUnit.Inch, (int)MeasurementUnit.Centimeter] = 2.54f;
         }
         #endregion
 

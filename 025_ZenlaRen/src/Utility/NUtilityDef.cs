@@ -15,7 +15,25 @@ namespace ZenlaRen.Utility
 		Pixels,
 		Millimeters,
 		Centimeters,
-		Inches
+		Inches,
+
+		// Names used by the callers; each stays one of the four units above, since
+		// NMeasureUnitConverter indexes its 4x4 scale matrices with the value.
+		Pixel = Pixels,
+		Millimeter = Millimeters,
+		Centimeter = Centimeters,
+		Inch = Inches,
+		/// <summary>View (device) coordinates: pixels.</summary>
+		ViewCoords = Pixels,
+		/// <summary>A device point, as on the printer graphics with GraphicsUnit.Pixel.</summary>
+		Point = Pixels,
+		/// <summary>The library's default unit of measure.</summary>
+		Unit = Millimeters,
+		/// <summary>Millimetres, in which the wizard keeps its default sizes.</summary>
+		mmHigh = Millimeters,
+		/// <summary>A sixth of an inch; shown by NMeasurementNumericUpDown only, the converter
+		/// does not convert it.</summary>
+		Pica = 4
 	}
 
   [EditorBrowsable(EditorBrowsableState.Never)]
