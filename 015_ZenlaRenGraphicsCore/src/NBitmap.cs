@@ -365,9 +365,9 @@ namespace ZenlaRen.GraphicsCore
 			pPixel += this.m_nBytesPerScanline * nY + this.m_nBytesPerPixel * nX;
 
 			color.A = *(pPixel + 3);
-			color.R = *pPixel++;
+			color.B = *pPixel++;
 			color.G = *pPixel++; 
-			color.B = *pPixel++;  
+			color.R = *pPixel++;  
 			
 			return color;
 		}

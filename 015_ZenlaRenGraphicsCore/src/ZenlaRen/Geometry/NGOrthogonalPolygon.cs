@@ -289,12 +289,11 @@ namespace ZenlaRen.Geometry
 				return sSVG.ToString();
 			//Start the decsription with a <path tag
 			sSVG.Append("<path d=\"");
-			// Each edge adds its start point, so the path lists Count points. A custom format of
-			// only # digits prints no digits for 0.
-			sSVG.AppendFormat("M{0:#####} {1:#####}", ((NGOrthogonalEdge)this[0]).Start.X, ((NGOrthogonalEdge)this[0]).Start.Y);
+			// Each edge adds its start point, so the path lists Count points.
+			sSVG.AppendFormat("M{0} {1}", ((NGOrthogonalEdge)this[0]).Start.X, ((NGOrthogonalEdge)this[0]).Start.Y);
 			for(int i=1; i<Count; i++)
 			{
-				sSVG.AppendFormat("L{0:#####} {1:#####}", ((NGOrthogonalEdge)this[i]).Start.X, ((NGOrthogonalEdge)this[i]).Start.Y);
+				sSVG.AppendFormat("L{0} {1}", ((NGOrthogonalEdge)this[i]).Start.X, ((NGOrthogonalEdge)this[i]).Start.Y);
 				if(i == Count - 1)
 					sSVG.Append("\"");
 				else
