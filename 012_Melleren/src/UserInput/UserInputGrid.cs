@@ -13,6 +13,8 @@ using Melleren.Framework;
 using Melleren.Properties;
 using Janus.Windows.GridEX;
 using Janus.Windows.GridEX.Export;
+using View = Janus.Windows.GridEX.View;
+using SelectionMode = Janus.Windows.GridEX.SelectionMode;
 
 namespace Melleren.UserInput
 {

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Janus.Windows.GridEX;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.UI.Tab;
+using View = Janus.Windows.GridEX.View;
 
 using Melleren.Common;
 using Melleren.Documents;
