@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using ZenlaRen.Diagram;
 using Melleren.Facade.Diagram;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using System.Data;
 using Melleren.Framework;
 using Melleren.Facade.Properties;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Melleren.Common;
-using Melleren.Common.Data.Library;
 using Melleren.DataAccess;
 using Melleren.Facade.ImportExport;
 using ICSharpCode.SharpZipLib.Zip;

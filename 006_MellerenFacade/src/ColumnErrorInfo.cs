@@ -1,5 +1,4 @@
 using System;
-using Melleren.Facade.EdbImport.Library;
 
 
 namespace Melleren.Facade

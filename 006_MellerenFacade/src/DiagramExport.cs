@@ -6,8 +6,6 @@ using Melleren.Common.Data;
 using Melleren.DataAccess;
 using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
-using Melleren.Common.Data.Library;
-using Melleren.Share;
 using ZenlaRen.Diagram;
 using Melleren.Facade.Diagram;
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Melleren.Common;
 using Melleren.Common.Data;
-using Melleren.Common.Data.Library;
 using Melleren.DataAccess;
 using ICSharpCode.SharpZipLib.Zip;
 using ZenlaRen.Diagram;

@@ -1,7 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using System.Data;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 
 namespace Melleren.Facade
 {

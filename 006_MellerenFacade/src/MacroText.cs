@@ -9,9 +9,11 @@ using Melleren.Common;
 using Melleren.Common.Data;
 using Melleren.DataAccess;
 
+#if ZENLAREN_DIAGRAM
 using ZenlaRen.Utility;
 using ZenlaRen.Diagram;
 using ZenlaRen.Diagram.WinForm;
+#endif
 using Melleren.Facade.Properties;
 
 
@@ -40,8 +42,10 @@ namespace Melleren.Facade
         private CultureInfo m_Culture;                // default culture
         private string m_NumberFormat = null;
 
+#if ZENLAREN_DIAGRAM
         private NDocument m_BalanceDetailDocument = null;
         private NDocument m_BalanceTotalDocument = null;
+#endif
 
 
         private ExpressionCalculator m_ExpressionCalculator = null;
@@ -90,8 +94,10 @@ namespace Melleren.Facade
             m_MacroList.Add("Property.Value", new MacroMethod(GetPropertyInfo));
             m_MacroList.Add("Property.Unit", new MacroMethod(GetPropertyInfo));
 
+#if ZENLAREN_DIAGRAM
             m_MacroList.Add("Balance.Detail", new MacroMethod(GetBalanceDetailInfo));
             m_MacroList.Add("Balance.Total", new MacroMethod(GetBalanceTotalInfo));
+#endif
         }
 
         #region public Properties
@@ -263,8 +269,10 @@ namespace Melleren.Facade
 
         private void DiagramRowChangeHandler(object sender, EventArgs e)
         {
+#if ZENLAREN_DIAGRAM
             m_BalanceTotalDocument = null;
             m_BalanceDetailDocument = null;
+#endif
         }
 
         private void FireMacrosResultsChanged()
@@ -822,6 +830,7 @@ namespace Melleren.Facade
 
         #endregion Property
 
+#if ZENLAREN_DIAGRAM
         #region Balance
 
         private string GetBalanceDetailInfo(params object[] args)
@@ -959,6 +968,7 @@ namespace Melleren.Facade
         }
 
         #endregion Balance
+#endif
 
 
         #region Calculator

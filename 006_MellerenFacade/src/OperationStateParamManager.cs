@@ -1,6 +1,6 @@
 using Melleren.Framework;
 using Melleren.Common;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using Melleren.DataAccess;
 
 namespace Melleren.Facade

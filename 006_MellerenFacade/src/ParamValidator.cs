@@ -4,7 +4,7 @@ using System.Data;
 using System.Collections.Generic;
 
 using Melleren.Common;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 
 
 namespace Melleren.Facade

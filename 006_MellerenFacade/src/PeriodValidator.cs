@@ -1,5 +1,5 @@
 using System;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 
 namespace Melleren.Facade
 {

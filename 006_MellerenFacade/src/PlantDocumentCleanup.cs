@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using ZenlaRen.Diagram;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using Melleren.Facade.Diagram;
 using System.Data;
 using Melleren.Framework;

@@ -10,6 +10,10 @@ namespace Melleren.Facade {
 	/// </summary>
 	public enum PlantDocSettingItems {
 		/// <summary>
+		/// no particular setting
+		/// </summary>
+		None = -1,
+		/// <summary>
 		/// <see cref="PlantDocumentSettings.NumberFormat"/> setting has changed
 		/// </summary>
 		NumberFormat,

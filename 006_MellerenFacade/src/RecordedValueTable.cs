@@ -9,11 +9,10 @@ using System.Text.RegularExpressions;
 namespace Melleren.Facade
 {
     using Melleren.Common;
-    using Melleren.Common.PlantDocumentData;
+    using static Melleren.Common.PlantDocumentData;
     using Melleren.DataAccess;
     using Melleren.Framework;
     using Obrotro.Math;
-    using ZenlaRen.DiagramCore;
 
     public class RecordedValueTable : DataTable
     {

@@ -85,7 +85,7 @@ namespace Melleren.Facade
 
             foreach (string p in SludgeParams)
             {
-                RecValueRow[] rvrArr = da.LoadRecordedValuesByParamKey(plantGuid, MinDate, MaxDate, ValueBase.Undefined, p);
+                RecValueRow[] rvrArr = (RecValueRow[])da.LoadRecordedValuesByParamKey(plantGuid, MinDate, MaxDate, ValueBase.Undefined, p).Select();
 
                 foreach(RecValueRow rvr in rvrArr)
                 {

@@ -1,7 +1,8 @@
 using System;
 using System.Text;
 
-using Melleren.Common.PlantDocumentData;
+using Melleren.Common;
+using static Melleren.Common.PlantDocumentData;
 using Melleren.Common.Data;
 
 namespace Melleren.Facade

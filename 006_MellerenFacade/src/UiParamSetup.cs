@@ -3,7 +3,7 @@ using System.Data;
 using System.Collections.Generic;
 
 using Melleren.Common;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using Melleren.Common.Data;
 
 namespace Melleren.Facade

@@ -4,7 +4,7 @@ using System.Data;
 using Obrotro.Math;
 
 using Melleren.Common;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using Melleren.DataAccess;
 
 using Melleren.Framework;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using ZenlaRen.Diagram;
 using ZenlaRen.GraphicsCore;
 using Melleren.Framework;

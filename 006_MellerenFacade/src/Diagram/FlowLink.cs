@@ -6,7 +6,7 @@ using ZenlaRen.Diagram;
 using ZenlaRen.GraphicsCore;
 using ZenlaRen.Utility;
 using Melleren.Framework;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using Melleren.Facade.Properties;
 
 namespace Melleren.Facade.Diagram

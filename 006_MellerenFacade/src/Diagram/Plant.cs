@@ -1,7 +1,7 @@
 using System;
 using ZenlaRen.Diagram;
-using Melleren.Common.Data.SymbolLibrary;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.Data.SymbolLibrary;
+using static Melleren.Common.PlantDocumentData;
 
 namespace Melleren.Facade.Diagram
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using ZenlaRen.Diagram;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using Melleren.Facade.Properties;
 using Melleren.Common;
 

@@ -12,7 +12,7 @@ using ZenlaRen.GraphicsCore.Styling;
 using System.Drawing;
 using System.IO;
 using Melleren.Common;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using Melleren.Framework;
 using System.IO.Compression;
 

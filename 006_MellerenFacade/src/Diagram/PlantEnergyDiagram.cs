@@ -1,6 +1,6 @@
 using System;
 using ZenlaRen.Diagram;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using Melleren.Common;
 using Melleren.Framework;
 using Melleren.Facade.Properties;

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using Melleren.Common.Data.SymbolLibrary;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.Data.SymbolLibrary;
+using static Melleren.Common.PlantDocumentData;
 
 using ZenlaRen.Diagram;
 using ZenlaRen.Diagram.WinForm;

@@ -1,6 +1,6 @@
 using System;
 using Melleren.Common;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using ZenlaRen.Diagram;
 using Melleren.Facade.Properties;
 
