@@ -103,6 +103,8 @@ namespace ZenlaRen.UIControls.CommandBars
 			get
 			{
 				CreateParams Param = new CreateParams();
+				// An empty caption, not null: Mono's window creation sets the window text from it.
+				Param.Caption = String.Empty;
 				Param.Parent = new IntPtr(0);
 				Param.Style = unchecked((int)0x80000000); // WS_POPUP
 				Param.ExStyle = 0x00000008 | 0x00000080; // WS_EX_TOPMOST | WS_EX_TOOLWINDOW
