@@ -473,13 +473,20 @@ namespace Janus.Windows.GridEX.EditControls
 	{
 		private readonly NumericUpDown box = new NumericUpDown();
 		private Janus.Windows.GridEX.TextAlignment textAlignment;
+		private int wanted;
+		private bool adjusting, setting;
 
 		public IntegerUpDown()
 		{
 			this.box.Dock = DockStyle.Fill;
 			this.box.Minimum = 0;
 			this.box.Maximum = 100;
-			this.box.ValueChanged += delegate { this.OnValueChanged(EventArgs.Empty); };
+			this.box.ValueChanged += delegate
+			{
+				if (this.adjusting) return;
+				if (!this.setting) this.wanted = (int)this.box.Value;
+				this.OnValueChanged(EventArgs.Empty);
+			};
 			this.box.KeyDown += delegate(object s, KeyEventArgs e) { this.OnKeyDown(e); };
 			this.Controls.Add(this.box);
 			this.Size = new Size(120, 20);
@@ -487,22 +494,50 @@ namespace Janus.Windows.GridEX.EditControls
 
 		public event EventHandler ValueChanged;
 
+		/// <summary>The value; one set outside Minimum..Maximum is shown clamped and taken up again when the range widens.</summary>
 		public int Value
 		{
 			get { return (int)this.box.Value; }
-			set { this.box.Value = Math.Max(this.box.Minimum, Math.Min(this.box.Maximum, value)); }
+			set
+			{
+				this.wanted = value;
+				this.setting = true;
+				try
+				{
+					this.box.Value = Math.Max(this.box.Minimum, Math.Min(this.box.Maximum, value));
+				}
+				finally
+				{
+					this.setting = false;
+				}
+			}
 		}
 
 		public int Minimum
 		{
 			get { return (int)this.box.Minimum; }
-			set { this.box.Minimum = value; }
+			set { this.SetRange(value, this.Maximum); }
 		}
 
 		public int Maximum
 		{
 			get { return (int)this.box.Maximum; }
-			set { this.box.Maximum = value; }
+			set { this.SetRange(this.Minimum, value); }
+		}
+
+		private void SetRange(int minimum, int maximum)
+		{
+			this.adjusting = true;
+			try
+			{
+				this.box.Minimum = minimum;
+				this.box.Maximum = Math.Max(minimum, maximum);
+			}
+			finally
+			{
+				this.adjusting = false;
+			}
+			this.Value = this.wanted;
 		}
 
 		public bool ReadOnly

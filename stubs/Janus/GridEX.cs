@@ -255,35 +255,23 @@ namespace Janus.Windows.GridEX
 			this.ApplySettings();
 		}
 
-		/// <summary>One column per data column not yet shown, in the data's order.</summary>
+		/// <summary>Adds a column for each data column no column shows yet, after the columns already there.</summary>
 		private void AddDataColumns(DataTable table)
 		{
-			List<GridEXColumn> ordered = new List<GridEXColumn>();
-			List<GridEXColumn> existing = this.rootTable.Columns.Cast<GridEXColumn>().ToList();
 			foreach (DataColumn dc in table.Columns)
 			{
-				GridEXColumn col = existing.FirstOrDefault(c => string.Equals(c.DataMember, dc.ColumnName, StringComparison.OrdinalIgnoreCase));
-				if (col == null)
+				if (this.rootTable.Columns.Cast<GridEXColumn>().Any(c => string.Equals(c.DataMember, dc.ColumnName, StringComparison.OrdinalIgnoreCase))) continue;
+				GridEXColumn col = new GridEXColumn(dc.ColumnName, ColumnType.Unknown, dc.DataType == typeof(bool) ? EditType.CheckBox : EditType.TextBox);
+				col.Caption = dc.Caption;
+				this.rebuilding = true;
+				try
 				{
-					col = new GridEXColumn(dc.ColumnName, ColumnType.Unknown, dc.DataType == typeof(bool) ? EditType.CheckBox : EditType.TextBox);
-					col.Caption = dc.Caption;
+					this.rootTable.Columns.Add(col);
 				}
-				else
+				finally
 				{
-					existing.Remove(col);
+					this.rebuilding = false;
 				}
-				ordered.Add(col);
-			}
-			ordered.AddRange(existing);
-			this.rebuilding = true;
-			try
-			{
-				this.rootTable.Columns.Clear();
-				foreach (GridEXColumn col in ordered) this.rootTable.Columns.Add(col);
-			}
-			finally
-			{
-				this.rebuilding = false;
 			}
 		}
 

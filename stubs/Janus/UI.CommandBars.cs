@@ -263,6 +263,7 @@ namespace Janus.Windows.UI.CommandBars
 		public void BeginInit() { }
 		public void EndInit() { }
 
+		/// <summary>The menu strip; its items are made when it first opens.</summary>
 		internal ContextMenuStrip Strip
 		{
 			get
@@ -270,7 +271,7 @@ namespace Janus.Windows.UI.CommandBars
 				if (this.strip == null)
 				{
 					this.strip = new ContextMenuStrip();
-					this.strip.Opening += delegate { this.Fill(); };
+					this.strip.Opening += (s, e) => { this.Fill(); e.Cancel = this.strip.Items.Count == 0; };
 				}
 				return this.strip;
 			}
@@ -278,8 +279,8 @@ namespace Janus.Windows.UI.CommandBars
 
 		private void Fill()
 		{
+			if (this.Strip.Items.Count > 0) return;
 			UICommandManager manager = this.CommandManager ?? new UICommandManager();
-			if (this.strip.Items.Count > 0) return;
 			foreach (UICommand cmd in this.commands) this.strip.Items.Add(manager.CreateItem(cmd, true, CommandStyle.Default));
 		}
 
@@ -288,21 +289,15 @@ namespace Janus.Windows.UI.CommandBars
 
 		public void Show(Control control)
 		{
-			this.Fill2();
+			this.Fill();
 			if (control == null) this.Strip.Show(Cursor.Position);
 			else this.Strip.Show(control, control.PointToClient(Cursor.Position));
 		}
 
 		public void Show(Control control, Point location)
 		{
-			this.Fill2();
+			this.Fill();
 			this.Strip.Show(control, location);
-		}
-
-		private void Fill2()
-		{
-			ContextMenuStrip s = this.Strip;
-			if (s.Items.Count == 0) this.Fill();
 		}
 
 		public void Close()
