@@ -191,14 +191,19 @@ namespace ZenlaRen.Tests {
 				NDrawHelper.DrawSingleBorder(form.Handle, new Rectangle(0, 0, 10, 10), Pens.Black);
 				Bitmap bmp = new Bitmap(form.Width, form.Height);
 				form.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
-			}
 
-			NColorPopupWindow popup = new NColorPopupWindow();
-			popup.InitColor(Color.Red);
-			int nChecked = 0;
-			foreach (NPopupItem item in popup.MenuItems)
-				if (item.Checked) { nChecked++; Assert.Equal(Color.Red.ToArgb(), ((NColorPopupItem)item).Color.ToArgb()); }
-			Assert.Equal(1, nChecked);
+				// the colour pop-up opens (ShowWindow falls back to the managed way) with the current colour checked
+				NColorPopupWindow popup = new NColorPopupWindow();
+				popup.InitColor(Color.Red);
+				popup.ShowPopupWindow(new Rectangle(10, 10, 20, 20), list);
+				Assert.True(popup.Visible);
+				int nChecked = 0;
+				foreach (NPopupItem item in popup.MenuItems)
+					if (item.Checked) { nChecked++; Assert.Equal(Color.Red.ToArgb(), ((NColorPopupItem)item).Color.ToArgb()); }
+				Assert.Equal(1, nChecked);
+				popup.HidePopupWindow();
+				Assert.False(popup.Visible);
+			}
 		}
 	}
 }
