@@ -103,7 +103,9 @@ namespace System.Data.SqlServerCe
 
 		public override Type GetFieldType(int ordinal)
 		{
-			return inner.GetFieldType(ordinal);
+			// For a NULL value Mono.Data.Sqlite answers Object; the declared column type tells more.
+			Type type = inner.GetFieldType(ordinal);
+			return type == typeof(object) ? SqlCeValues.TypeOfDeclared(inner.GetDataTypeName(ordinal)) ?? type : type;
 		}
 
 		public override object GetValue(int ordinal)

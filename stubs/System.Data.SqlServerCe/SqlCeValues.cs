@@ -16,17 +16,27 @@ namespace System.Data.SqlServerCe
 		private static readonly Regex DateText = new Regex(@"^\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2}(\.\d{1,7})?$");
 		private static readonly Regex ConvertDate = new Regex(@"\bCONVERT\s*\(\s*(?:DATETIME|SMALLDATETIME|DATE)\s*,\s*('[^']*')\s*(?:,\s*\d+\s*)?\)", RegexOptions.IgnoreCase);
 		private static readonly Regex GetDate = new Regex(@"\bGETDATE\s*\(\s*\)", RegexOptions.IgnoreCase);
+		private static readonly Regex UnicodeLiteral = new Regex(@"(?<![\w'])N'", RegexOptions.IgnoreCase);
 		private static readonly Regex IsNull = new Regex(@"\bISNULL\s*\(", RegexOptions.IgnoreCase);
+		private static readonly Regex CreateTable = new Regex(@"\b(CREATE|ALTER)\s+TABLE\b", RegexOptions.IgnoreCase);
+		private static readonly Regex TextType = new Regex(@"\b(nvarchar|nchar|ntext|uniqueidentifier)\b(\s*\(\s*\d+\s*\))?", RegexOptions.IgnoreCase);
+		private static readonly Regex RowVersion = new Regex(@"\b(rowversion|timestamp)\b(?!\s+DEFAULT)", RegexOptions.IgnoreCase);
 		private static readonly Regex Top = new Regex(@"^(\s*SELECT\s+(?:DISTINCT\s+)?)TOP\s*\(?\s*(\d+)\s*\)?\s+", RegexOptions.IgnoreCase);
 
 		/// <summary>
 		/// Rewrites the T-SQL forms SQLite lacks; everything else (including [brackets]) SQLite reads as
-		/// SQL Server Compact does. LEN is a function registered with SQLite (SqlCeLenFunction).
+		/// SQL Server Compact does. Text columns of a new table compare without regard to case. LEN is a function registered with SQLite (SqlCeLenFunction).
 		/// </summary>
 		internal static string Translate(string sql)
 		{
 			if (String.IsNullOrEmpty(sql))
 				return sql;
+			// SQL Server Compact compares text without regard to case; SQLite does so for columns
+			// declared with COLLATE NOCASE.
+			// A rowversion column gets its value from the engine, here a random one on insert.
+			if (CreateTable.IsMatch(sql))
+				return RowVersion.Replace(TextType.Replace(sql, m => m.Value + " COLLATE NOCASE"), m => m.Value + " DEFAULT (randomblob(8))");
+			sql = UnicodeLiteral.Replace(sql, "'");
 			sql = ConvertDate.Replace(sql, m => NormalizeDateLiteral(m.Groups[1].Value));
 			sql = GetDate.Replace(sql, "strftime('%Y-%m-%d %H:%M:%S','now','localtime')");
 			sql = IsNull.Replace(sql, "IFNULL(");
@@ -91,6 +101,40 @@ namespace System.Data.SqlServerCe
 			if (s != null && DateText.IsMatch(s))
 				return DateTime.Parse(s, CultureInfo.InvariantCulture);
 			return value;
+		}
+
+		/// <summary>
+		/// The CLR type of a declared SQL Server Compact column type, or null if unknown.
+		/// </summary>
+		internal static Type TypeOfDeclared(string declaredType)
+		{
+			string name = (declaredType ?? String.Empty).ToLowerInvariant();
+			int paren = name.IndexOf('(');
+			if (paren >= 0)
+				name = name.Substring(0, paren);
+			switch (name.Trim()) {
+				case "uniqueidentifier": return typeof(Guid);
+				case "datetime": return typeof(DateTime);
+				case "bit": return typeof(bool);
+				case "tinyint": return typeof(byte);
+				case "smallint": return typeof(short);
+				case "int": return typeof(int);
+				case "bigint": return typeof(long);
+				case "real": return typeof(float);
+				case "float": return typeof(double);
+				case "money":
+				case "numeric":
+				case "decimal": return typeof(decimal);
+				case "image":
+				case "binary":
+				case "varbinary":
+				case "rowversion":
+				case "timestamp": return typeof(byte[]);
+				case "nchar":
+				case "nvarchar":
+				case "ntext": return typeof(string);
+				default: return null;
+			}
 		}
 
 		internal static SqlDbType InferSqlDbType(object value)

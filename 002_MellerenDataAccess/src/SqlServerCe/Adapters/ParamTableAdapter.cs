@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlServerCe;
-using Melleren.DataAccess.SqlServerCe.DataSets;
 
 namespace Melleren.DataAccess.SqlServerCe.Adapters
 {
