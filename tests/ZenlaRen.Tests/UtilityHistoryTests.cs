@@ -67,6 +67,15 @@ namespace ZenlaRen.Tests {
 			history.Undo();
 			history.RecordFieldChange(t, "m_nX");
 			Assert.False(history.CanRedo());
+
+			// the stub the diagram objects set their fields through records real changes only
+			NHistoryTargetStub stub = new NHistoryTargetStub(history, t, t);
+			int nSteps = history.UndoStack.Count;
+			Assert.False(stub.UpdateField(t.m_nX, 7, "m_nX", FieldCategoryMask.LocSize));
+			Assert.Equal(nSteps, history.UndoStack.Count);
+			Assert.True(stub.UpdateField(t.m_nX, 11, "m_nX", FieldCategoryMask.LocSize));
+			history.Undo();
+			Assert.Equal(7, t.m_nX);
 		}
 
 		[Fact]

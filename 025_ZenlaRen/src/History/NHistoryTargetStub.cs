@@ -25,12 +25,11 @@ public class NHistoryTargetStub
 	}
 
 	/// <summary>
-	/// Compares by reference, so boxed value types that are equal still count as changed and get
-	/// recorded.
+	/// Compares by value, so setting an equal value records nothing and returns false.
 	/// </summary>
 	public virtual bool UpdateField( object oldValue, object newValue, string fieldName, FieldCategoryMask fieldCategory )
 	{
-		if( oldValue == newValue )
+		if( object.Equals(oldValue, newValue) )
 			return false;
 
 		// Recording must come before SetValue, because the operation captures the current value as
@@ -149,7 +148,7 @@ public class NNestedObjectHistoryStub
 	/// </summary>
 	public virtual bool UpdateField( object oldValue, object newValue, string fieldName )
 	{
-		if( oldValue == newValue )
+		if( object.Equals(oldValue, newValue) )
 			return false;
 
 		m_History.RecordNestedPropertyChange(m_Target, m_NestedObjectPath, fieldName);
