@@ -213,6 +213,10 @@ namespace ZenlaRen.Tests {
 				popup.HidePopupWindow();
 				Assert.False(popup.Visible);
 			}
+
+			// the editor dialogs find their resources
+			new NArrayListForm().Dispose();
+			new NObjectForm(true).Dispose();
 		}
 	}
 }
