@@ -449,12 +449,16 @@ namespace Janus.Windows.GridEX
 					GridEXColumn col = replace ? null : old.FirstOrDefault(c => c.Key == key);
 					if (col == null) col = new GridEXColumn(key);
 					old.Remove(col);
+					bool visible;
+					int width;
+					EditType editType;
+					ButtonStyle buttonStyle;
 					if (Text(e, "Caption") != null) col.Caption = Text(e, "Caption");
 					if (Text(e, "DataMember") != null) col.DataMember = Text(e, "DataMember");
-					if (Text(e, "Visible") != null) col.Visible = bool.Parse(Text(e, "Visible"));
-					if (Text(e, "Width") != null) col.Width = int.Parse(Text(e, "Width"));
-					if (Text(e, "EditType") != null) col.EditType = (EditType)Enum.Parse(typeof(EditType), Text(e, "EditType"));
-					if (Text(e, "ButtonStyle") != null) col.ButtonStyle = (ButtonStyle)Enum.Parse(typeof(ButtonStyle), Text(e, "ButtonStyle"));
+					if (bool.TryParse(Text(e, "Visible"), out visible)) col.Visible = visible;
+					if (int.TryParse(Text(e, "Width"), out width)) col.Width = width;
+					if (Enum.TryParse(Text(e, "EditType"), out editType)) col.EditType = editType;
+					if (Enum.TryParse(Text(e, "ButtonStyle"), out buttonStyle)) col.ButtonStyle = buttonStyle;
 					if (Text(e, "FormatString") != null) col.FormatString = Text(e, "FormatString");
 					result.Add(col);
 				}
@@ -1279,6 +1283,7 @@ namespace Janus.Windows.GridEX
 				e.Value = cell.TextOverride;
 				e.FormattingApplied = true;
 			}
+			ApplyStyle(e.CellStyle, col.CellStyle);
 			ApplyStyle(e.CellStyle, row.RowStyle);
 			ApplyStyle(e.CellStyle, cell == null ? null : cell.Style);
 		}

@@ -156,7 +156,7 @@ namespace Janus.Windows.UI.Dock
 					if (sideBySide) p.Width = this.Width / open.Count;
 					else p.Height = this.Height / open.Count;
 				}
-				p.SendToBack();
+				p.BringToFront();
 			}
 		}
 
@@ -266,7 +266,6 @@ namespace Janus.Windows.UI.Dock
 		private void Dock(UIPanelBase p, PanelDockStyle dock, Size size, bool visible)
 		{
 			if (p == null) return;
-			if (this.ContainerControl != null && p.Parent == null) this.ContainerControl.Controls.Add(p);
 			p.Dock = ToDock(dock);
 			if (dock != PanelDockStyle.Fill) p.Size = size;
 			p.Closed = !visible;
