@@ -48,6 +48,14 @@ namespace Melleren.DataAccess
         }
 
         /// <summary>
+        /// The first instant that is not locked.
+        /// </summary>
+        internal static DateTime FirstUnlocked(DateTime lockedDate)
+        {
+            return lockedDate > DateTime.MinValue ? EndOfDays(lockedDate) : DateTime.MinValue;
+        }
+
+        /// <summary>
         /// The first instant after the last day of a range, so that values at any time of that day belong to it.
         /// </summary>
         internal static DateTime EndOfDays(DateTime lastDay)

@@ -250,9 +250,9 @@ namespace Melleren.DataAccess
             // Values in the locked period stay.
             DateTime lockedDate = GetRecValuesLockedDate(plantGuid);
             DateTime first = firstDay.Date;
-            if (lockedDate > DateTime.MinValue && first <= lockedDate.Date)
+            if (first < DataAccessUtil.FirstUnlocked(lockedDate))
             {
-                first = DataAccessUtil.EndOfDays(lockedDate);
+                first = DataAccessUtil.FirstUnlocked(lockedDate);
             }
             SqlCeHelper.ExecuteNonQuery(ConnectionString,
                 "DELETE FROM RecValue WHERE PlantGuid = @PlantGuid AND RecDate >= @FirstDay AND RecDate < @EndDay",
@@ -299,7 +299,7 @@ namespace Melleren.DataAccess
                     SqlCeCommand deleteBatch = SqlCeHelper.CreateCommand(cnn, trans,
                         "DELETE FROM RecValue WHERE PlantGuid = @PlantGuid AND ImportBatchId = @ImportBatchId AND RecDate >= @FirstDay",
                         new SqlCeParameter("@PlantGuid", plantGuid), new SqlCeParameter("@ImportBatchId", 0),
-                        new SqlCeParameter("@FirstDay", DataAccessUtil.EndOfDays(lockedDate)));
+                        new SqlCeParameter("@FirstDay", DataAccessUtil.FirstUnlocked(lockedDate)));
                     SqlCeCommand deleteValue = SqlCeHelper.CreateCommand(cnn, trans,
                         "DELETE FROM RecValue WHERE PlantGuid = @PlantGuid AND ParamKey = @ParamKey AND RecDate = @RecDate",
                         new SqlCeParameter("@PlantGuid", plantGuid), new SqlCeParameter("@ParamKey", String.Empty),

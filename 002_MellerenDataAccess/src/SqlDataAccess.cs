@@ -245,9 +245,9 @@ namespace Melleren.DataAccess
             }
             DateTime lockedDate = GetRecValuesLockedDate(plantGuid);
             DateTime first = firstDay.Date;
-            if (lockedDate > DateTime.MinValue && first <= lockedDate.Date)
+            if (first < DataAccessUtil.FirstUnlocked(lockedDate))
             {
-                first = DataAccessUtil.EndOfDays(lockedDate);
+                first = DataAccessUtil.FirstUnlocked(lockedDate);
             }
             SqlHelper.ExecuteNonQuery(ConnectionString, CommandType.Text,
                 "DELETE FROM RecValue WHERE PlantGuid = @PlantGuid AND RecDate >= @FirstDay AND RecDate < @EndDay",
@@ -293,7 +293,7 @@ namespace Melleren.DataAccess
                     SqlCommand deleteBatch = SqlHelper.CreateCommand(cnn, trans, CommandType.Text,
                         "DELETE FROM RecValue WHERE PlantGuid = @PlantGuid AND ImportBatchId = @ImportBatchId AND RecDate >= @FirstDay",
                         PlantParameter(plantGuid), new SqlParameter("@ImportBatchId", SqlDbType.Int),
-                        new SqlParameter("@FirstDay", FWUtil.SqlAdjustDate(DataAccessUtil.EndOfDays(lockedDate))));
+                        new SqlParameter("@FirstDay", FWUtil.SqlAdjustDate(DataAccessUtil.FirstUnlocked(lockedDate))));
                     SqlCommand deleteValue = SqlHelper.CreateCommand(cnn, trans, CommandType.Text,
                         "DELETE FROM RecValue WHERE PlantGuid = @PlantGuid AND ParamKey = @ParamKey AND RecDate = @RecDate",
                         PlantParameter(plantGuid), new SqlParameter("@ParamKey", SqlDbType.NVarChar, 50), new SqlParameter("@RecDate", SqlDbType.DateTime));
