@@ -96,7 +96,7 @@ namespace Melleren.Calculation.Standard
             CompilerParameters options = new CompilerParameters();
             options.GenerateInMemory = true;
 
-            string assemblyPath = GetAssemblyPath() + @"\";
+            string assemblyPath = GetAssemblyPath() + System.IO.Path.DirectorySeparatorChar;
             options.ReferencedAssemblies.Add("System.dll");
             options.ReferencedAssemblies.Add("System.Xml.dll");
             options.ReferencedAssemblies.Add("System.Data.dll");

@@ -348,7 +348,7 @@ namespace Melleren.Facade
 				return this.CustomLicenseDirectory;
 
 			string root = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-			string pathFormat = @"{0}\{1}\{2}";
+			string pathFormat = "{0}" + Path.DirectorySeparatorChar + "{1}" + Path.DirectorySeparatorChar + "{2}";
 			string company = this.AssemblyCompany;
 			string product = String.IsNullOrEmpty(productName) ? this.AssemblyProduct : productName;
 
@@ -369,7 +369,7 @@ namespace Melleren.Facade
 					var exe = Assembly.GetExecutingAssembly().Location;
 
 					// im Standardinstallationsverzeichnis (MellerenClient\Bin) nach dem Ordner für eine Custom-Lizenzdatei suchen
-					var dir = Path.Combine(Path.GetDirectoryName(exe), @"..\Customer\License");
+					var dir = Path.Combine(Path.GetDirectoryName(exe), Path.Combine("..", "Customer", "License"));
 					dir = Path.GetFullPath(dir);
 
 					this._customLicenseDirectory = Directory.Exists(dir) ? dir : string.Empty;

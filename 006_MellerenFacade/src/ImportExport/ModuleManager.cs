@@ -72,7 +72,7 @@ namespace Melleren.Facade.ImportExport
 			{
 				// Assembly name is taken relative to the module directory; the separator is
 				// appended here.
-				ass = Assembly.LoadFrom(ModuleDirectory + @"\" + assemblyName);
+				ass = Assembly.LoadFrom(Path.Combine(ModuleDirectory, assemblyName));
 			}
 			// Passing true makes GetType throw for an unknown class, so the null branch below is
 			// reached only if that call returns null anyway.
@@ -112,7 +112,7 @@ namespace Melleren.Facade.ImportExport
 			}
 			else
 			{
-				ass = Assembly.LoadFrom(ModuleDirectory + @"\" + assemblyName);
+				ass = Assembly.LoadFrom(Path.Combine(ModuleDirectory, assemblyName));
 			}
 			Type impClass = ass.GetType(className, true);
 			if (impClass != null)
