@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using ZenlaRen.DiagramCore;
 using ZenlaRen.Diagram.Format;
 using ZenlaRen.Diagram.VisualInterface;
-using ZenlaRen.Diagram.Visuals;
 using ZenlaRen.Diagram.WinForm;
 using ZenlaRen.Graphics2D;
 using ZenlaRen.UIControls;
@@ -50,7 +48,7 @@ namespace ZenlaRen.Diagram.Commands
 			{
 				case (int) CommandID.ID_TREE_LAYOUT:
 				case (int) CommandID.ID_DIRECT_LAYOUT:
-					return ((NDocument)m_Document).GetObjects ((VisualObjectMask)NVisualObjectMask.Item).Count > 1;
+					return ((NDocument)m_Document).GetObjects (VisualObjectMask.Node).Count > 1;
 			}
 
 			return true;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Windows.Forms;
-using ZenlaRen.DiagramCore;
 using ZenlaRen.Diagram.WinForm;
 using ZenlaRen.UIControls;
 using ZenlaRen.UIControls.CommandBars;
@@ -64,6 +64,9 @@ namespace ZenlaRen.Diagram.Commands
 				case (int)CommandID.ID_ZOOM_OUT:
 					return m_View.Zoom > 10;
 
+				case (int)CommandID.ID_ZOOM_TO_RECT:
+					return m_Document != null && m_Document.Selection.GetSelected(VisualObjectMask.All).Count > 0;
+
 			}
 
 			return true;
@@ -122,6 +125,18 @@ namespace ZenlaRen.Diagram.Commands
 
 					m_View.Zoom = f;
 				}
+					break;
+
+				case (int)CommandID.ID_ZOOM_ACTUAL:
+					m_View.Zoom = 100;
+					break;
+
+				case (int)CommandID.ID_ZOOM_TO_FIT:
+					ZoomToViewRect(m_Document.GetClientRect());
+					break;
+
+				case (int)CommandID.ID_ZOOM_TO_RECT:
+					ZoomToViewRect(m_Document.Selection.GetViewSelectedRect(VisualObjectMask.All));
 					break;
 
 				case (int)CommandID.ID_VIEW_NORMAL:
@@ -185,6 +200,25 @@ namespace ZenlaRen.Diagram.Commands
 		}
 
 		//IMPLEMENTATION
+
+		/// <summary>
+		/// Sets the zoom so that a rectangle in view coordinates fills the diagram panel, within
+		/// the range zoom in and zoom out keep (10 to 400), and scrolls its corner into view.
+		/// </summary>
+		internal void ZoomToViewRect(RectangleF rect)
+		{
+			if (rect.Width <= 0 || rect.Height <= 0)
+				return;
+
+			Panel pnl = m_DocumentManager.DiagramPanel;
+			float fOldZoom = m_View.Zoom;
+			float f = fOldZoom * Math.Min(pnl.ClientSize.Width / rect.Width, pnl.ClientSize.Height / rect.Height);
+			f = Math.Max(10, Math.Min(400, f));
+			m_View.Zoom = f;
+
+			float fScale = f / fOldZoom;
+			pnl.AutoScrollPosition = new Point((int)(rect.X * fScale), (int)(rect.Y * fScale));
+		}
 
 		internal NComboBox GetZoomCombo ()
 		{
@@ -281,6 +315,33 @@ namespace ZenlaRen.Diagram.Commands
 			c = new NViewCommand (NCommandType.ControlNotify);
 			c.Description = "Select Zoom Factor";
 			c.ID = (int)CommandID.ID_ZOOM_FACTOR;
+			res.Add (c);
+
+			// Zoom 100%
+			c = new NViewCommand(NCommandType.None);
+			c.Description = "Zoom 100%";
+			c.ImageIndex = 7;
+			c.ID = (int)CommandID.ID_ZOOM_ACTUAL;
+			s = new NShortcut (Keys.D0, Keys.Control);
+			c.Shortcut = s;
+			res.Add (c);
+
+			// Zoom to fit
+			c = new NViewCommand(NCommandType.None);
+			c.Description = "Zoom To Fit";
+			c.ImageIndex = 8;
+			c.ID = (int)CommandID.ID_ZOOM_TO_FIT;
+			s = new NShortcut (Keys.F, Keys.Control | Keys.Shift);
+			c.Shortcut = s;
+			res.Add (c);
+
+			// Zoom to the selection
+			c = new NViewCommand(NCommandType.None);
+			c.Description = "Zoom To Selection";
+			c.ImageIndex = 9;
+			c.ID = (int)CommandID.ID_ZOOM_TO_RECT;
+			s = new NShortcut (Keys.R, Keys.Control | Keys.Shift);
+			c.Shortcut = s;
 			res.Add (c);
 
 

@@ -64,8 +64,8 @@ namespace ZenlaRen.Diagram.Commands
 			switch (m_CommandID)
 			{
 					//the following commands only apply to line links.
-					case ZenlaRenCommandID.ID_V_REROUTE:
-					case ZenlaRenCommandID.ID_V_REVERSE:
+					case (int)CommandID.ID_REROUTE:
+					case (int)CommandID.ID_REVERSE:
 						// Reroute and Reverse are refused for anything that is not an NLineLink,
 						// so the menu can disable them for shapes and connectors.
 						if (!(m_Object is NLineLink))
@@ -83,11 +83,11 @@ namespace ZenlaRen.Diagram.Commands
 		{
 			switch (m_CommandID)
 			{
-				case ZenlaRenCommandID.ID_V_SHAPESTYLE:
+				case (int)CommandID.ID_SHAPE_STYLE:
 					// Style commands never report checked themselves; the checked state lives on
 					// the individual style menu items built by GetMenuItems.
 					return false;
-				case ZenlaRenCommandID.ID_V_LINKSTYLE:
+				case (int)CommandID.ID_LINK_STYLE:
 					return false;
 				default:
 					return false;
@@ -104,58 +104,58 @@ namespace ZenlaRen.Diagram.Commands
 				return false;
 			switch (m_CommandID)
 			{
-				case ZenlaRenCommandID.ID_V_SHAPESTYLE:
+				case (int)CommandID.ID_SHAPE_STYLE:
 					// A null param means no style was picked; returning here also skips the
 					// refresh and the executed notification.
 					if (param == null)
 						return false;
 					((NShapeNode)m_Object).Style = (ShapeStyle)param;
 					break;
-				case ZenlaRenCommandID.ID_V_LINKSTYLE:
+				case (int)CommandID.ID_LINK_STYLE:
 					if (param == null)
 						return false;
 					((NLineLink)m_Object).Style = (LineLinkStyle)param;
 					break;
-				case ZenlaRenCommandID.ID_V_CONNECTORSTYLE:
+				case (int)CommandID.ID_CONNECTOR_STYLE:
 					if (param == null)
 						return false;
 					((NConnector)m_Object).Style = (ConnectorStyle)param;
 					break;
-				case ZenlaRenCommandID.ID_V_SHAPEROTATION:
+				case (int)CommandID.ID_ROTATION:
 					if (param == null)
 						return false;
 					((NShapeNode)m_Object).Rotation = (ShapeRotation)param;
 					break;
 				// Properties returns early, so the panel is not refreshed and OnCommandExecuted is
 				// not raised; the editor is expected to handle its own update.
-				case ZenlaRenCommandID.ID_V_PROPERTIES:
+				case (int)CommandID.ID_PROPERTIES:
 					m_Object.ShowEditor();
 					return true;
-				case ZenlaRenCommandID.ID_V_REROUTE:
+				case (int)CommandID.ID_REROUTE:
 					if (m_Object is NLineLink)
 					{
 						((NLineLink)m_Object).Reroute();
 					}
 					break;
-				case ZenlaRenCommandID.ID_V_REVERSE:
+				case (int)CommandID.ID_REVERSE:
 					if (m_Object is NLineLink)
 					{
 						((NLineLink)m_Object).Reverse();
 					}
 					break;
-				case ZenlaRenCommandID.ID_V_BRINGTOFRONT:
+				case (int)CommandID.ID_BRING_TO_FRONT:
 					if (m_Object is NZOrderVisualObject)
 					{
 						((NZOrderVisualObject)m_Object).BringToFront();
 					}
 					break;
-				case ZenlaRenCommandID.ID_V_SENDTOBACK:
+				case (int)CommandID.ID_SEND_TO_BACK:
 					if (m_Object is NZOrderVisualObject)
 					{
 						((NZOrderVisualObject)m_Object).SendToBack();
 					}
 					break;
-				case ZenlaRenCommandID.ID_V_FILLEFFECT:
+				case (int)CommandID.ID_FILL_EFFECT:
 					if (m_Object is NShapeNode)
 					{
 						((NShapeNode)m_Object).FillEffect.ShowEditor(System.Windows.Forms.FormStartPosition.CenterParent,Point.Empty);
@@ -167,7 +167,7 @@ namespace ZenlaRen.Diagram.Commands
 						((NConnector)m_Object).FillEffect.ShowEditor(System.Windows.Forms.FormStartPosition.CenterParent,Point.Empty);
 					}
 					break;
-				case ZenlaRenCommandID.ID_V_LINEEFFECTS:
+				case (int)CommandID.ID_LINE_PROPERTIES:
 					if (m_Object is NShapeNode)
 					{
 						((NShapeNode)m_Object).Border.ShowEditor(System.Windows.Forms.FormStartPosition.CenterParent,Point.Empty);
@@ -182,7 +182,7 @@ namespace ZenlaRen.Diagram.Commands
 						((NLineLink)m_Object).LineProps.ShowEditor(System.Windows.Forms.FormStartPosition.CenterParent,Point.Empty);
 					}
 					break;
-				case ZenlaRenCommandID.ID_V_SHADOWEFFECTS:
+				case (int)CommandID.ID_SHADOW:
 					if (m_Object is NShapeNode)
 					{
 						((NShapeNode)m_Object).Shadow.ShowEditor(System.Windows.Forms.FormStartPosition.CenterParent,Point.Empty);
@@ -215,7 +215,7 @@ namespace ZenlaRen.Diagram.Commands
 			ArrayList arrMenuItems = new ArrayList();
 			switch (m_CommandID)
 			{
-				case ZenlaRenCommandID.ID_V_SHAPESTYLE:
+				case (int)CommandID.ID_SHAPE_STYLE:
 				{
 					// A fresh collection is built on each call, so each menu gets new items bound
 					// to this command.
@@ -231,7 +231,7 @@ namespace ZenlaRen.Diagram.Commands
 					}
 				}
 				break;
-				case ZenlaRenCommandID.ID_V_LINKSTYLE:
+				case (int)CommandID.ID_LINK_STYLE:
 				{
 					foreach (NLinkMenuItem item in new NLinkMenuItemCollection())
 					{
@@ -243,7 +243,7 @@ namespace ZenlaRen.Diagram.Commands
 					}
 				}
 				break;
-				case ZenlaRenCommandID.ID_V_CONNECTORSTYLE:
+				case (int)CommandID.ID_CONNECTOR_STYLE:
 				{
 					foreach (NConnectorMenuItem item in new NConnectorMenuItemCollection())
 					{
@@ -255,7 +255,7 @@ namespace ZenlaRen.Diagram.Commands
 					}
 				}
 				break;
-				case ZenlaRenCommandID.ID_V_SHAPEROTATION:
+				case (int)CommandID.ID_ROTATION:
 					// Rotation items are text-only; their Param carries the ShapeRotation value
 					// passed back to Execute.
 					NOwnerDrawMenuItem item1 = new NOwnerDrawMenuItem("0 Degrees");
@@ -302,67 +302,67 @@ namespace ZenlaRen.Diagram.Commands
 			NVisualObjectCommand cmd;
 
 			cmd = new NVisualObjectCommand(NCommandType.Check);
-			cmd.ID = ZenlaRenCommandID.ID_V_SHAPESTYLE;
+			cmd.ID = (int)CommandID.ID_SHAPE_STYLE;
 			cmd.Description = "Shape Style";
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Check);
-			cmd.ID = ZenlaRenCommandID.ID_V_LINKSTYLE;
+			cmd.ID = (int)CommandID.ID_LINK_STYLE;
 			cmd.Description = "Link Style";
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Check);
-			cmd.ID = ZenlaRenCommandID.ID_V_CONNECTORSTYLE;
+			cmd.ID = (int)CommandID.ID_CONNECTOR_STYLE;
 			cmd.Description = "Connector Style";
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Normal);
-			cmd.ID = ZenlaRenCommandID.ID_V_BRINGTOFRONT;
+			cmd.ID = (int)CommandID.ID_BRING_TO_FRONT;
 			cmd.Description = "Bring to Front";
 			cmd.ImageIndex = 2;
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Normal);
-			cmd.ID = ZenlaRenCommandID.ID_V_SENDTOBACK;
+			cmd.ID = (int)CommandID.ID_SEND_TO_BACK;
 			cmd.ImageIndex = 3;
 			cmd.Description = "Send to Back";
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Normal);
-			cmd.ID = ZenlaRenCommandID.ID_V_PROPERTIES;
+			cmd.ID = (int)CommandID.ID_PROPERTIES;
 			cmd.ImageIndex = 1;
 			cmd.Description = "Properties";
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Normal);
-			cmd.ID = ZenlaRenCommandID.ID_V_REROUTE;
+			cmd.ID = (int)CommandID.ID_REROUTE;
 			cmd.Description = "Reroute";
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Normal);
-			cmd.ID = ZenlaRenCommandID.ID_V_REVERSE;
+			cmd.ID = (int)CommandID.ID_REVERSE;
 			cmd.Description = "Reverse";
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Check);
-			cmd.ID = ZenlaRenCommandID.ID_V_SHAPEROTATION;
+			cmd.ID = (int)CommandID.ID_ROTATION;
 			cmd.Description = "Rotation";
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Normal);
-			cmd.ID = ZenlaRenCommandID.ID_V_FILLEFFECT;
+			cmd.ID = (int)CommandID.ID_FILL_EFFECT;
 			cmd.ImageIndex = 4;
 			cmd.Description = "Fill Effect...";
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Normal);
-			cmd.ID = ZenlaRenCommandID.ID_V_LINEEFFECTS;
+			cmd.ID = (int)CommandID.ID_LINE_PROPERTIES;
 			cmd.ImageIndex = 5;
 			cmd.Description = "Line Properties...";
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Normal);
-			cmd.ID = ZenlaRenCommandID.ID_V_SHADOWEFFECTS;
+			cmd.ID = (int)CommandID.ID_SHADOW;
 			cmd.ImageIndex = 6;
 			cmd.Description = "Shadow...";
 			list.Add(cmd);

@@ -191,7 +191,7 @@ namespace ZenlaRen.Diagram.Menus
 
 			float oldRoundRect = 0;
 			// The round rectangle gets ratio 3 so its corners remain visible at menu-item size.
-			if (((ShapeStyle)Param) == ShapeStyle.RoundRect)
+			if (((ShapeStyle)Param) == ShapeStyle.RoundedRectangle)
 			{
 				oldRoundRect = m_Device.SetRoundRectRatio(3);
 			}
@@ -206,7 +206,7 @@ namespace ZenlaRen.Diagram.Menus
 			// styles it stays 0 and this step is skipped.
 			if (oldRoundRect > 0)
 			{
-				m_Device.SetRoundRectRatio(3);
+				m_Device.SetRoundRectRatio(oldRoundRect);
 			}
 			m_bPathRendered = true;
 		}

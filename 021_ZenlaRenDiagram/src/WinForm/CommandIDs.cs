@@ -216,6 +216,18 @@ namespace ZenlaRen.Diagram.WinForm
     /// </summary>
     ID_VIEW_PAGE                  = 406,
     /// <summary>
+    /// Zoom to 100 percent
+    /// </summary>
+    ID_ZOOM_ACTUAL                = 407,
+    /// <summary>
+    /// Zoom so that the document fits the window
+    /// </summary>
+    ID_ZOOM_TO_FIT                = 408,
+    /// <summary>
+    /// Zoom so that the selected objects fill the window
+    /// </summary>
+    ID_ZOOM_TO_RECT               = 409,
+    /// <summary>
     /// Shape style command
     /// </summary>
     ID_SHAPE_STYLE                = 500,
@@ -371,6 +383,24 @@ namespace ZenlaRen.Diagram.WinForm
     /// Document Links Outside command id
     /// </summary>
     ID_DOCUMENT_LINKS_OUTSIDE     = 1005,
+
+    // Other names of the commands above, as the commands and the program use them.
+    ID_ZOOM_FACTOR                = ID_ZOOM,
+    ID_VIEW_STATUS_BAR            = ID_VIEW_STATUSBAR,
+    ID_CREATE_FLOW_DIAGRAM        = ID_CREATE_SHAPE_LINK,
+    ID_TREE_LAYOUT                = ID_APPLY_TREELAYOUT,
+    ID_DIRECT_LAYOUT              = ID_APPLY_DIRECTLAYOUT,
+    ID_WIZARD                     = ID_SHOW_WIZARD,
+    ID_IMAGE_EXPORT               = ID_EXPORT_IMAGE,
+    DeleteSelection               = ID_DELETE,
+    FillColorDialog               = ID_FILL_EFFECT,
+    LineColorDialog               = ID_LINE_PROPERTIES,
+    ShowHideGrid                  = ID_SHOW_GRID,
+    ZoomPlus                      = ID_ZOOM_IN,
+    ZoomMinus                     = ID_ZOOM_OUT,
+    ZoomActual                    = ID_ZOOM_ACTUAL,
+    ZoomToFit                     = ID_ZOOM_TO_FIT,
+    ZoomToRect                    = ID_ZOOM_TO_RECT,
 	}
   #endregion
 

@@ -7,7 +7,6 @@ using System.ComponentModel.Design;
 using ZenlaRen.Diagram;
 using ZenlaRen.Diagram.VisualInterface;
 using ZenlaRen.UIControls;
-using ZenlaRen.UIControls.Dialogs;
 using ZenlaRen.UIControls.Rulers;
 using ZenlaRen.UIControls.StatusBars;
 using ZenlaRen.Utility;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.ComponentModel.Design;
 
-using ZenlaRen.DiagramCore;
 using ZenlaRen.Standard;
 using ZenlaRen.UIControls;
 using ZenlaRen.UIControls.CommandBars;

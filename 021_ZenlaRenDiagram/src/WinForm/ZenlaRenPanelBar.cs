@@ -13,10 +13,7 @@ using ZenlaRen.GraphicsCore;
 using ZenlaRen.Graphics2D;
 using ZenlaRen.Standard;
 
-using ZenlaRen.DiagramCore;
 using ZenlaRen.Diagram;
-using ZenlaRen.Diagram.Designers;
-using ZenlaRen.Diagram.PanelBar;
 
 
 namespace ZenlaRen.Diagram.WinForm

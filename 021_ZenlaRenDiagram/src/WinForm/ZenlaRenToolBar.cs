@@ -8,7 +8,6 @@ using ZenlaRen.UIControls;
 using ZenlaRen.UIControls.CommandBars;
 using ZenlaRen.UIControls.CommandBars.Persistency;
 using ZenlaRen.Diagram.Commands;
-using ZenlaRen.Diagram.Designers;
 using ZenlaRen.Diagram.WinForm;
 
 namespace ZenlaRen.Diagram.WinForm

@@ -1,5 +1,4 @@
 using ZenlaRen.GraphicsCore;
-using ZenlaRen.Diagram.Objects;
 using ZenlaRen.Diagram.Trackers;
 using ZenlaRen.UIControls;
 using ZenlaRen.Diagram;

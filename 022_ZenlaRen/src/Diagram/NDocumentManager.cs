@@ -676,10 +676,18 @@ namespace ZenlaRen.Diagram
 
 		sealed class MySeBinder : System.Runtime.Serialization.SerializationBinder 
 		{
+			// A full assembly name of the library as older builds wrote it: the utility assembly of
+			// the first versions or any ZenlaRen* assembly the library was split into, at any version.
+			static readonly System.Text.RegularExpressions.Regex s_OldAssemblyName = new System.Text.RegularExpressions.Regex(
+				@"(Evrivik\.Dagram\.Utility|ZenlaRen[\w.]*), Version=[^,\]]+, Culture=[^,\]]+, PublicKeyToken=[^,\]]+");
+
 			public override Type BindToType(string assemblyName, string typeName)
 			{
-				if(assemblyName == "Evrivik.Dagram.Utility, Version=3.1.0.1, Culture=neutral, PublicKeyToken=null")
-					assemblyName = System.Reflection.Assembly.GetAssembly(typeof(NSystem)).FullName;
+				// All of them are now the one assembly that holds this class; type names with
+				// generic arguments carry assembly names too.
+				string sThisAssembly = System.Reflection.Assembly.GetAssembly(typeof(NSystem)).FullName;
+				assemblyName = s_OldAssemblyName.Replace(assemblyName, sThisAssembly);
+				typeName = s_OldAssemblyName.Replace(typeName, sThisAssembly);
 			
 				return Type.GetType(string.Format("{0}, {1}", typeName, assemblyName)); 
 			}

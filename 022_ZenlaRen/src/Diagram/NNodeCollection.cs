@@ -6,7 +6,6 @@ using System.Drawing.Design;
 using ZenlaRen.Diagram.Trackers;
 using ZenlaRen.Geometry;
 using ZenlaRen.Utility;
-using ZenlaRen.Graphics;
 
 namespace ZenlaRen.Diagram
 {

@@ -29,7 +29,9 @@ namespace ZenlaRen.Diagram
 		/// <summary> SemiReactangle bridge</summary>
 		SemiRectangle,
 		/// <summary> Break in the line</summary>
-		Break
+		Break,
+		/// <summary> Same as None</summary>
+		NoBridge = None
 	}
 
 	/// <summary> Interactivity operation</summary>
@@ -48,7 +50,25 @@ namespace ZenlaRen.Diagram
 		/// <summary> FlowDiagram creation</summary>
 		CreateFlowDiagram,
 		/// <summary> Flow creation</summary>
-		CreateFlow
+		CreateFlow,
+		/// <summary> Same as Selector</summary>
+		Selection = Selector,
+		/// <summary> Same as CreateShapes</summary>
+		Shape = CreateShapes,
+		/// <summary> Same as CreateShapes</summary>
+		InsertShape = CreateShapes,
+		/// <summary> Same as CreateLinks</summary>
+		Link = CreateLinks,
+		/// <summary> Same as CreateLinks</summary>
+		InsertLink = CreateLinks,
+		/// <summary> Same as CreateFlowDiagram</summary>
+		FlowDiagram = CreateFlowDiagram,
+		/// <summary> Same as CreateFlow</summary>
+		Flow = CreateFlow,
+		/// <summary> No operation: the document can only be viewed</summary>
+		Readonly = None,
+		/// <summary> Same as Pointer: select, move and resize</summary>
+		Standard = Pointer
 	}
 
 	/// <summary>Trackers color and appearance styles</summary>
@@ -72,7 +92,13 @@ namespace ZenlaRen.Diagram
 		/// <summary>Document bounds are computed by visible objects</summary>
 		Inflate,
 		/// <summary>Document bounds are exactly shape union rect, default</summary>
-		Exact
+		Exact,
+		/// <summary>Same as Exact</summary>
+		Automatic = Exact,
+		/// <summary>Same as Custom</summary>
+		FixedSize = Custom,
+		/// <summary>Same as Inflate</summary>
+		Resizable = Inflate
 	};
 
 	/// <summary> Rendering subpass, currently used by RectIAdaptable</summary>
@@ -118,7 +144,9 @@ namespace ZenlaRen.Diagram
 		/// <summary> QuillArrow</summary>
 		QuillArrow,
 		/// <summary> SunkenArrow</summary>
-		SunkenArrow
+		SunkenArrow,
+		/// <summary> Plain directed line; not offered in the connector menu</summary>
+		DirectedLine
 	};
 
 	/// <summary> Shape styles </summary>
@@ -266,7 +294,9 @@ namespace ZenlaRen.Diagram
 		/// <summary> Render only selected objects</summary>
 		SelectedObjects,
 		/// <summary> Render the custom rectangle setted by the user</summary>
-		CustomRectangle
+		CustomRectangle,
+		/// <summary> Same as EntireDocument</summary>
+		AllObjects = EntireDocument
 	};
 
 
@@ -294,7 +324,21 @@ namespace ZenlaRen.Diagram
 		/// <summary> InterlacedHorizontally</summary>
 		InterlacedHorizontally,
 		/// <summary> InterlacedVertically</summary>
-		InterlacedVertically
+		InterlacedVertically,
+		/// <summary> Same as MajorLines</summary>
+		Lines = MajorLines,
+		/// <summary> Same as MajorMinorLines</summary>
+		LinesMinor = MajorMinorLines,
+		/// <summary> Same as MajorDots</summary>
+		Dots = MajorDots,
+		/// <summary> Same as InterlacedHorizontally</summary>
+		InterlacedHor = InterlacedHorizontally,
+		/// <summary> Same as InterlacedHorizontally</summary>
+		InterlacedHorizontal = InterlacedHorizontally,
+		/// <summary> Same as InterlacedVertically</summary>
+		InterlacedVer = InterlacedVertically,
+		/// <summary> Same as InterlacedVertically</summary>
+		InterlacedVertical = InterlacedVertically
 	};
 
 
@@ -308,7 +352,15 @@ namespace ZenlaRen.Diagram
 		/// <summary> 180 degrees</summary>
 		Deg180,
 		/// <summary> 270 degrees</summary>
-		Deg270
+		Deg270,
+		/// <summary> Same as Deg0</summary>
+		Rotate0 = Deg0,
+		/// <summary> Same as Deg90</summary>
+		Rotate90 = Deg90,
+		/// <summary> Same as Deg180</summary>
+		Rotate180 = Deg180,
+		/// <summary> Same as Deg270</summary>
+		Rotate270 = Deg270
 	};
 
 	/// <summary> Recognized mouse events</summary>
@@ -334,7 +386,11 @@ namespace ZenlaRen.Diagram
 		/// <summary>Normal view, infinite drawing area</summary>
 		Normal, 
 		/// <summary>Page viwe, Drawing is limited by document's pages</summary>
-		Page
+		Page,
+		/// <summary>Same as Normal</summary>
+		Canvas = Normal,
+		/// <summary>Same as Normal</summary>
+		Edit = Normal
 	};
 
 	/// <summary> Style of the page drawing when zoom to fit</summary>
@@ -345,7 +401,13 @@ namespace ZenlaRen.Diagram
 		/// <summary>No gaps, white spaces around the document page</summary>
 		StretchToWindow,
 		/// <summary>no gap between pages</summary>
-		FitInWindow
+		FitInWindow,
+		/// <summary>Same as Normal</summary>
+		StepBuilder = Normal,
+		/// <summary>Same as StretchToWindow</summary>
+		PageBuilder = StretchToWindow,
+		/// <summary>Same as FitInWindow</summary>
+		Infinite = FitInWindow
 	}
 
 
@@ -357,7 +419,15 @@ namespace ZenlaRen.Diagram
 		/// <summary> The object will not change its size but will be placed to fit inside host </summary>
 		Fit,
 		/// <summary> The object will change size and shape to fit inside host</summary>
-		Exact
+		Exact,
+		/// <summary> No fitting: the document fills the page margins as it is</summary>
+		None,
+		/// <summary> Same as Stretch</summary>
+		Border = Stretch,
+		/// <summary> Same as Fit</summary>
+		Width = Fit,
+		/// <summary> Same as Exact</summary>
+		Height = Exact
 	};
 
 	/// <summary> Allowed visual object mask</summary>	
@@ -372,7 +442,19 @@ namespace ZenlaRen.Diagram
 		/// <summary> Accepts links</summary>
 		Link = 4, 
 		/// <summary> Accepts connectors</summary>
-		Connector = 8
+		Connector = 8,
+		/// <summary> Same as Node</summary>
+		Nodes = Node,
+		/// <summary> Same as Node</summary>
+		NNode = Node,
+		/// <summary> Same as Link</summary>
+		NLink = Link,
+		/// <summary> The diagram has no label objects; its third selectable kind is the connector</summary>
+		NLabel = Connector,
+		/// <summary> Nodes and links</summary>
+		Nodes_Links = Node | Link,
+		/// <summary> Links, nodes and connectors</summary>
+		LinkOrNodeOrAnnotation = Node | Link | Connector
 	}
 
 	/// <summary> Kinds of objects a hit test must report</summary>
@@ -405,7 +487,9 @@ namespace ZenlaRen.Diagram
 	internal enum HVLinkRouteStyle
 	{
 		/// <summary> Default</summary>
-		Default
+		Default,
+		/// <summary> Same as Default: the first route found</summary>
+		Fastest = Default
 	}
 
 	/// <summary>
@@ -448,7 +532,48 @@ namespace ZenlaRen.Diagram
 		/// <summary>Vertical Horizontal Vertical Horizontal Vertical Horizontal Vertical Horizontal stilo with seven inflection points</summary>
 		VHVHVHVH,
 		/// <summary>Horizontal Vertical Horizontal Vertical Horizontal Vertical Horizontal Vertical stilo with seven inflection points</summary>
-		HVHVHVHV
+		HVHVHVHV,
+		// The names below are the route names the program's link style menu uses. Each stands for
+		// the style above whose link class draws that route: a straight or diagonal line is Line
+		// (NLinkSimpleLine), a curve is Bezier (NLinkBezier), routes that start horizontally or
+		// vertically are the HV.../VH... styles (NLinkGenericFirstHorizontal/Vertical), and routes
+		// with free or diagonal bends, or a stored point list, are Polyline (NLinkPolyline).
+		/// <summary> Same as Line</summary>
+		Straight = Line,
+		/// <summary> Same as Line</summary>
+		Diagonal = Line,
+		/// <summary> Same as Bezier</summary>
+		Curved = Bezier,
+		/// <summary> Same as HVH</summary>
+		Orthogonal = HVH,
+		/// <summary> Same as HV: one bend</summary>
+		RectLStyle = HV,
+		/// <summary> Same as VHV</summary>
+		RectTStyle = VHV,
+		/// <summary> Same as HV</summary>
+		HorizontalVertical = HV,
+		/// <summary> Same as VH</summary>
+		VerticalHorizontal = VH,
+		/// <summary> Same as HVH: leaves and enters horizontally</summary>
+		Horizontal = HVH,
+		/// <summary> Same as VHV: leaves and enters vertically</summary>
+		Vertical = VHV,
+		/// <summary> Same as HVHV</summary>
+		HorizontalStyle = HVHV,
+		/// <summary> Same as VHVH</summary>
+		VerticalStyle = VHVH,
+		/// <summary> Same as Polyline</summary>
+		OrthogonalDiagonal = Polyline,
+		/// <summary> Same as Polyline</summary>
+		DiagonalHorizontalVertical = Polyline,
+		/// <summary> Same as Polyline</summary>
+		DiagonalVerticalHorizontal = Polyline,
+		/// <summary> Same as Polyline</summary>
+		HorizontalDiagonal = Polyline,
+		/// <summary> Same as Polyline</summary>
+		VerticalDiagonal = Polyline,
+		/// <summary> Same as Polyline: the stored points are kept</summary>
+		StoredRoute = Polyline
 	};
 
 	/// <summary> Position for text related to a link</summary>

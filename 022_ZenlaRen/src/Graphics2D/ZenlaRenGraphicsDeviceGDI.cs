@@ -17,7 +17,7 @@ namespace ZenlaRen.Graphics2D
         internal NData Data;
         internal NDelay Delay;
         internal NDisplay Display;
-        internal NDocument Document;
+        internal ZenlaRen.Graphics2D.Shapes.NDocument Document;
         internal NHexagon Hexagon;
         internal NHexagram Hexagram;
         internal NInternalStorage InternalStorage;
@@ -61,7 +61,7 @@ namespace ZenlaRen.Graphics2D
             Data = new NData(this);
             Delay = new NDelay(this);
             Display = new NDisplay(this);
-            Document = new NDocument(this);
+            Document = new ZenlaRen.Graphics2D.Shapes.NDocument(this);
             Hexagon = new NHexagon(this);
             Hexagram = new NHexagram(this);
             InternalStorage = new NInternalStorage(this);

@@ -1,4 +1,3 @@
-using ZenlaRen.Diagram.Objects;
 using ZenlaRen.Diagram.Links;
 
 namespace ZenlaRen.Diagram.Format

@@ -1,6 +1,5 @@
 using System.Drawing;
 using ZenlaRen.Diagram;
-using ZenlaRen.Diagram.Objects;
 
 namespace ZenlaRen.Diagram.Format
 {
@@ -24,6 +23,8 @@ namespace ZenlaRen.Diagram.Format
 			Logarithmic,
 			GEM,
 			KamadaKawai,
-			FR
+			FR,
+			Standard = GEM,
+			FruchtermanReingold = FR
 		}
 }

@@ -4,14 +4,10 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using ZenlaRen.Utility;
-using ZenlaRen.Print;
 using ZenlaRen.Diagram;
 
-using ZenlaRen.AdapterCore;
-using ZenlaRen.SerializerCore;
 using ZenlaRen.Standard;
 using ZenlaRen.Geometry;
-using ZenlaRen.Commands;
 using ZenlaRen.Comparers;
 
 namespace ZenlaRen.Diagram.Format

@@ -35,6 +35,18 @@ namespace ZenlaRen.Diagram.Format
 		/// <summary> Top Buttom Containment</summary>
 		TBContainment,
 		/// <summary> Left Right Microsoft Explorer Mimic</summary>
-		LRExplorer
+		LRExplorer,
+		/// <summary> Same as TBMinCoverage</summary>
+		TopBottomAlignmentLayout = TBMinCoverage,
+		/// <summary> Same as BTMinCoverage</summary>
+		BottomTopAlignmentLayout = BTMinCoverage,
+		/// <summary> Same as LRMinCoverage</summary>
+		LeftRightAlignmentLayout = LRMinCoverage,
+		/// <summary> Same as RLMinCoverage</summary>
+		RightLeftAlignmentLayout = RLMinCoverage,
+		/// <summary> Same as TBContainment</summary>
+		ContainmentLayout = TBContainment,
+		/// <summary> Same as LRExplorer</summary>
+		ExplorerLayout = LRExplorer
 	};
 }

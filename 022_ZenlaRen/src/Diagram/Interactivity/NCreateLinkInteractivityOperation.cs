@@ -9,7 +9,6 @@ using ZenlaRen.UIControls;
 using ZenlaRen.Geometry;
 using ZenlaRen.Diagram;
 using ZenlaRen.Diagram.WinForm;
-using ZenlaRen.Diagram.Style;
 using ZenlaRen.Diagram.Format;
 using ZenlaRen.Diagram.Commands;
 using ZenlaRen.Diagram.Trackers;

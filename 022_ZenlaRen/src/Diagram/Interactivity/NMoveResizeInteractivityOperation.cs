@@ -3,11 +3,8 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Drawing;
 using ZenlaRen.Diagram;
-using ZenlaRen.Diagram.Behaviors;
 using ZenlaRen.Diagram.Trackers;
 using ZenlaRen.Geometry;
-using ZenlaRen.Diagram.Designer;
-using ZenlaRen.Diagram.Events;
 using ZenlaRen.Diagram.Interactivity;
 using ZenlaRen.Diagram.WinForm;
 

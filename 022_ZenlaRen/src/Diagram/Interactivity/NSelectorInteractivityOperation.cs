@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using ZenlaRen.Geometry;
 using ZenlaRen.Diagram;
-using ZenlaRen.Diagram.Events;
-using ZenlaRen.Diagram.Designer;
 using ZenlaRen.Diagram.Interactivity;
 using System.Drawing;
 using ZenlaRen.Diagram.WinForm;

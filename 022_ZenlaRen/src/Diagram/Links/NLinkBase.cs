@@ -7,9 +7,7 @@ using System.ComponentModel;
 using ZenlaRen.Geometry;
 using ZenlaRen.GraphicsCore;
 using ZenlaRen.Graphics2D;
-using ZenlaRen.Diagram.Serialization;
 using ZenlaRen.Diagram.Bridges;
-using ZenlaRen.Diagram.Styled;
 
 namespace ZenlaRen.Diagram.Links
 {

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using ZenlaRen.Geometry;
 using ZenlaRen.GraphicsCore;
 using ZenlaRen.Graphics2D;
-using ZenlaRen.Diagram.Styled;
 
 namespace ZenlaRen.Diagram.Links
 {

@@ -6,8 +6,6 @@ using System.Data;
 using ZenlaRen.Geometry;
 using ZenlaRen.GraphicsCore;
 using ZenlaRen.Graphics2D;
-using ZenlaRen.Diagram.Serialization;
-using ZenlaRen.Diagram.Styled;
 
 namespace ZenlaRen.Diagram.Links
 {

@@ -5,7 +5,6 @@ using System.Collections;
 using ZenlaRen.Geometry;
 using ZenlaRen.GraphicsCore;
 using ZenlaRen.Graphics2D;
-using ZenlaRen.Diagram.Styled;
 
 namespace ZenlaRen.Diagram.Links
 {

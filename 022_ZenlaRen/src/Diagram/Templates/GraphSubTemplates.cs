@@ -1,5 +1,4 @@
 using ZenlaRen.Diagram;
-using ZenlaRen.Diagram.Objects;
 
 namespace ZenlaRen.Diagram.Templates
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using ZenlaRen.Utility;
 using ZenlaRen.UIControls;
-using ZenlaRen.GraphicsCore.Transform;
 using ZenlaRen.Geometry;
 using ZenlaRen.Diagram;
 using ZenlaRen.Diagram.WinForm;

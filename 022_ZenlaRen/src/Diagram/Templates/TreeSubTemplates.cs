@@ -1,6 +1,5 @@
 using ZenlaRen.Diagram.Format;
 using ZenlaRen.Diagram;
-using ZenlaRen.Diagram.Objects;
 
 namespace ZenlaRen.Diagram.Templates
 {

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Windows.Forms;
 
 using ZenlaRen.Utility;
-using ZenlaRen.UIControls.Common;
 
 namespace ZenlaRen.Diagram.Templates
 {

@@ -1,8 +1,5 @@
 using ZenlaRen.Diagram;
-using ZenlaRen.Diagram.Default;
 using ZenlaRen.Geometry;
-using ZenlaRen.Diagram.Events;
-using ZenlaRen.Diagram.Designer;
 
 namespace ZenlaRen.Diagram.Trackers
 {

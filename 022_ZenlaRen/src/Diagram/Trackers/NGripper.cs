@@ -4,9 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using ZenlaRen.Diagram;
 using ZenlaRen.Geometry;
-using ZenlaRen.Diagram.Events;
-using ZenlaRen.Diagram.Designer;
-using ZenlaRen.Diagram.Default;
 using ZenlaRen.Utility;
 
 namespace ZenlaRen.Diagram.Trackers

@@ -299,7 +299,7 @@ namespace ZenlaRen.Diagram.Trackers
 			{
 				// get any links which start on a translated node and
 				// which end on a pint rather than on a node
-				NLinkCollection links = node.GetOutgoingLinks();
+				ArrayList links = node.GetOutgoingLinks();
 				foreach (NLink link in links)
 				{
 					// Only links whose other end is a free point; links to an unselected node are

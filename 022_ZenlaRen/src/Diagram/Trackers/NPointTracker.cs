@@ -4,9 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ZenlaRen.Diagram;
 using ZenlaRen.Geometry;
-using ZenlaRen.Diagram.Events;
-using ZenlaRen.Diagram.Designer;
-using ZenlaRen.Diagram.Default;
 using ZenlaRen.Diagram.Trackers;
 using ZenlaRen.Diagram.WinForm;
 

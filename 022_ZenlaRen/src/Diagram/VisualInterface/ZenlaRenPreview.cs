@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ZenlaRen.Diagram.WinForm;
-using ZenlaRen.Diagram.Core;
 using ZenlaRen.Utility;
 
 namespace ZenlaRen.Diagram.VisualInterface

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
 
-using ZenlaRen.Diagram.Objects;
 using ZenlaRen.Diagram;
 namespace ZenlaRen.Diagram.WinForm
 {

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using ZenlaRen.Utility;
 using ZenlaRen.GraphicsCore;
 using ZenlaRen.Graphics2D;
-using ZenlaRen.Graphics2D.Element;
 using ZenlaRen.Diagram.Trackers;
 
 namespace ZenlaRen.Diagram.WinForm

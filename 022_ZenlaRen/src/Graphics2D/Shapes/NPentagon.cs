@@ -14,7 +14,7 @@ namespace ZenlaRen.Graphics2D.Shapes
         /// <summary>
         /// RenderFilling
         /// </summary>
-        protected override void RenderFilling(ref NPaintInfo pi)
+        protected internal override void RenderFilling(ref NPaintInfo pi)
         {
             // Vertex count and start angle must match RenderLines and GeneratePaths, or fill and
             // outline disagree.
@@ -38,7 +38,7 @@ namespace ZenlaRen.Graphics2D.Shapes
         /// <summary>
         /// RenderLines
         /// </summary>
-        protected override void RenderLines()
+        protected internal override void RenderLines()
         {
             NGonInfo oInfo = new NGonInfo();
             oInfo.nEdgeCount = 5;
