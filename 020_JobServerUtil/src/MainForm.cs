@@ -153,7 +153,7 @@ namespace JobServerUtil
 
             if ((Scheduler != null) && (currentJobKey != null))
             {
-                var jobs = Scheduler.GetCurrentlyExecutingJobs();
+                var jobs = Scheduler.GetCurrentlyExecutingJobs().GetAwaiter().GetResult();
                 foreach (IJobExecutionContext job in jobs)
                 {
                     // Matches on job name only, so a running job of the same name in another group
@@ -193,7 +193,7 @@ namespace JobServerUtil
 
             if(Scheduler != null)
             {
-                var groups = Scheduler.GetJobGroupNames();
+                var groups = Scheduler.GetJobGroupNames().GetAwaiter().GetResult();
                 foreach (string group in groups)
                 {
                     cboJobGroup.Items.Add(group, group);
@@ -213,7 +213,7 @@ namespace JobServerUtil
             string currentGroup = cboJobGroup.SelectedValue as string;
             if ((Scheduler != null) && (currentGroup != null))
             {
-                var jobKeys = Scheduler.GetJobKeys(GroupMatcher<JobKey>.GroupEquals(currentGroup));
+                var jobKeys = Scheduler.GetJobKeys(GroupMatcher<JobKey>.GroupEquals(currentGroup)).GetAwaiter().GetResult();
                 foreach (JobKey jobKey in jobKeys)
                 {
                     // The item shows the job name, but its value is the JobKey that
@@ -265,7 +265,7 @@ namespace JobServerUtil
                 properties["quartz.scheduler.proxy.address"] = txtServer.Text;
 
                 ISchedulerFactory sf = new StdSchedulerFactory(properties);
-                IScheduler scheduler = sf.GetScheduler();
+                IScheduler scheduler = sf.GetScheduler().GetAwaiter().GetResult();
 
                 ShowInfoMsg("Verbindungsaufbau - OK");
 
@@ -286,7 +286,7 @@ namespace JobServerUtil
         private DateTime GetNextTriggetTime(JobKey currentJobKey)
         {
             DateTime result = DateTime.MinValue;
-            var triggers = Scheduler.GetTriggersOfJob(currentJobKey);
+            var triggers = Scheduler.GetTriggersOfJob(currentJobKey).GetAwaiter().GetResult();
 
             foreach(ITrigger trigger in triggers)
             {
@@ -441,7 +441,7 @@ namespace JobServerUtil
                 if ((currentJobKey == null) || (Scheduler == null)) 
                     return;
 
-                Scheduler.TriggerJob(currentJobKey);
+                Scheduler.TriggerJob(currentJobKey).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {
