@@ -612,6 +612,11 @@ namespace Melleren.ServerUtil
 			// Recurses, because most fields sit inside group boxes.
 			foreach (Control child in ctl.Controls)
 			{
+				// Mono's ErrorProvider adds its icon windows to this same collection, and asking
+				// one of them for its error adds yet another window, without end.
+				if (child.GetType().DeclaringType == typeof(ErrorProvider)) {
+					continue;
+				}
 				string msg = error.GetError(child);
 				if (!string.IsNullOrEmpty(msg)) { 
 					list.Add(msg);
