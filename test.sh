@@ -8,5 +8,5 @@ dotnet build Melleren.slnx -nologo -v q
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 mono "$runner" $(ls bin/*.Tests.dll) -noappdomain -parallel none | tee bin/test-output.txt
 # A plain closing line: passed and failed over all test assemblies.
-awk -F'[:,]' '/Total: [0-9]+, Errors:/ { t += $2; e += $4; f += $6; s += $8 }
+awk -F'[:,]' '/Total: +[0-9]+, Errors:/ { t += $2; e += $4; f += $6; s += $8 }
 	END { printf "%d passed, %d failed, %d skipped\n", t - e - f - s, e + f, s; exit (e + f > 0 || t == 0) }' bin/test-output.txt
