@@ -1657,7 +1657,8 @@ namespace Melleren.Facade
     Imported=1,
     Manual=2,
     /// <summary>
-    /// The program's name for a value entered by hand.
+    /// The program's name for a value entered by hand. RecValueInfo stores the first letter of
+    /// the name ToString gives; standing after Manual, the alias leaves that name Manual.
     /// </summary>
     User=Manual
   }

@@ -22,25 +22,27 @@ namespace Melleren.Facade
   /// Succeeded, SucceededDataClean) &lt; PartialSuccess (Info: done with a notice, e.g. the demo
   /// licence in place of the licence) &lt; Warning (Warnings, OK_with_warnings) &lt; Error (some items
   /// failed: ErrorOccured, ErrorsOccured, OkWithErrors) &lt; Failure (the whole operation failed:
-  /// Failed) &lt; Critical. Unknown marks a result not yet set.
+  /// Failed) &lt; Critical. Unknown marks a result not yet set. Inside one value the order of the
+  /// names matters: Enum.ToString picks a name by a binary search over the names sorted by value,
+  /// and this order makes it give Success, PartialSuccess, Warning, Error and Failure.
   /// </remarks>
   public enum ResultCode
   {
     Unknown = -1,
-    Success = 0,
     OK = Success,
     Ok = Success,
     Succeeded = Success,
+    Success = 0,
     SucceededDataClean = Success,
     PartialSuccess = 1,
     Info = PartialSuccess,
-    Warning = 2,
     Warnings = Warning,
+    Warning = 2,
     OK_with_warnings = Warning,
-    Error = 3,
     ErrorOccured = Error,
     ErrorsOccured = Error,
     OkWithErrors = Error,
+    Error = 3,
     Failure = 4,
     Failed = Failure,
     Critical = 5
@@ -50,17 +52,18 @@ namespace Melleren.Facade
   /// Level of a validation result, lowest first: a result is valid while its level is below Error
   /// (<see cref="ValidationResult.IsValid"/>). The other names used for the same levels stand as
   /// aliases: no error (None, OK, Ok, Success), a doubtful value that may still be saved
-  /// (DataError) and a value that breaks a rule (ConstraintViolated).
+  /// (DataError) and a value that breaks a rule (ConstraintViolated). The order of the names inside
+  /// one value makes ToString give NoError, Warning and Error (see ResultCode).
   /// </summary>
   public enum ErrorLevel
   {
-    NoError = 0,
     None = NoError,
     OK = NoError,
     Ok = NoError,
     Success = NoError,
-    Warning = 1,
+    NoError = 0,
     DataError = Warning,
+    Warning = 1,
     Error = 2,
     ConstraintViolated = Error
   }
@@ -89,18 +92,19 @@ namespace Melleren.Facade
 
   /// <remarks>
   /// Success, InvalidLicenseFormat and ServiceTimeout are the program's names for OK,
-  /// InvalidLicenseKey and LizenseServiceTimout.
+  /// InvalidLicenseKey and LizenseServiceTimout; the order of the names inside one value makes
+  /// ToString give OK, InvalidLicenseKey and LizenseServiceTimout (see ResultCode).
   /// </remarks>
   public enum LicenseRenewResult
   {
-    OK,
     Success = OK,
-    NoValidLicenseFile,
-    CantLoadFromLicenseService,
-    Error,
-    InvalidLicenseKey,
+    OK = 0,
+    NoValidLicenseFile = 1,
+    CantLoadFromLicenseService = 2,
+    Error = 3,
     InvalidLicenseFormat = InvalidLicenseKey,
-    LizenseServiceTimout,
+    InvalidLicenseKey = 4,
+    LizenseServiceTimout = 5,
     ServiceTimeout = LizenseServiceTimout
   }
 
