@@ -327,6 +327,21 @@ namespace Melleren.Facade.Diagram
         {
         }
 
+        /// <summary>
+        /// Called after the values of the document (recorded values, figure values) were updated.
+        /// </summary>
+        internal virtual void OnAfterUpdateVars()
+        {
+        }
+
+        /// <summary>
+        /// Called when a setting of the document changed; true when the link changed its display.
+        /// </summary>
+        internal virtual bool OnSettingChanged(PlantDocSettingItems item)
+        {
+            return false;
+        }
+
         internal virtual void Refresh()
         {
         }

@@ -600,6 +600,28 @@ namespace Melleren.Facade.Diagram
     }
 
     /// <summary>
+    /// Prepares the symbol for printing (e.g. hides what is only shown on screen).
+    /// </summary>
+    internal virtual void PreparePrinting()
+    {
+    }
+
+    /// <summary>
+    /// Called after the values of the document (recorded values, figure values) were updated.
+    /// </summary>
+    internal virtual void OnAfterUpdateVars()
+    {
+    }
+
+    /// <summary>
+    /// Called when a setting of the document changed; true when the symbol changed its display.
+    /// </summary>
+    internal virtual bool OnSettingChanged(PlantDocSettingItems item)
+    {
+      return false;
+    }
+
+    /// <summary>
     /// Aktualisiert Anzeigen der Komponenten.
     /// </summary>
     internal virtual void Refresh()
