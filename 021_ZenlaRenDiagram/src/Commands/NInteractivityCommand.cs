@@ -237,6 +237,9 @@ namespace ZenlaRen.Diagram.Commands
             int index = 0;
             foreach (LineLinkStyle style in Enum.GetValues(typeof(LineLinkStyle)))
             {
+                // Names that stand for the same route come as repeated values; one item each.
+                if (index > 0 && (LineLinkStyle)((NLinkPopupItem)popup.MenuItems[index - 1]).Param == style)
+                    continue;
                 item = new NLinkPopupItem(style);
                 item.Command = this;
                 // Six per column, e.g. 8 styles give columns of 6 and 2; the first item never

@@ -164,6 +164,9 @@ namespace ZenlaRen.Diagram.Menus
 			int nItems = 0;
 			foreach (LineLinkStyle style in Enum.GetValues(typeof(LineLinkStyle)))
 			{
+				// Names that stand for the same route come as repeated values; one item each.
+				if (nItems > 0 && (LineLinkStyle)((NLinkMenuItem)this[nItems - 1]).Param == style)
+					continue;
 				item = new NLinkMenuItem(style);
 				// Starts a new menu column after every 6 link styles.
 				if (nItems % 6 == 0 && nItems > 0)

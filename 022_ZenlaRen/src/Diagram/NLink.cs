@@ -801,16 +801,14 @@ namespace ZenlaRen.Diagram
 
 		internal NLineLink StartAddConnectedLineLink( NNode nodeFrom, NNode nodeTo )
 		{
-            // The exception messages and parameter names here are crossed relative to the values
-            // being checked.
             if( nodeFrom == null )
             {
-                throw new ArgumentException( "To node cannot be null", "nodeTo" );
+                throw new ArgumentException( "From node cannot be null", "nodeFrom" );
             }
 
             if( nodeTo == null )
             {
-                throw new ArgumentException( "From node cannot be null", "nodeFrom" );
+                throw new ArgumentException( "To node cannot be null", "nodeTo" );
             }
 
 			NLineLink link = new NLineLink();

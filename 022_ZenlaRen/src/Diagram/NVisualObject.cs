@@ -426,7 +426,9 @@ namespace ZenlaRen.Diagram
 				}
 			}			
 			
-			bool bGeomChange = (change & FieldCategoryMask.Geometry) != 0 ? true : false;
+			// Shape style, rotation, text margins and link style are recorded as Appearance
+			// changes, and they change the paths too.
+			bool bGeomChange = (change & (FieldCategoryMask.Geometry | FieldCategoryMask.Appearance)) != 0 ? true : false;
 
 			// On a geometry change the old dirty area is invalidated before paths are rebuilt.
 			// After that it is invalidated again, and only then do cascades start.
