@@ -36,5 +36,7 @@ namespace ZenlaRen.GraphicsCore
 
           Mahogany1,
           Mahogany2,
+
+          agsClassic = WhiteOnBlack,
 	}
 }

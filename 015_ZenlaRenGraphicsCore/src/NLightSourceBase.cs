@@ -98,14 +98,15 @@ namespace ZenlaRen.GraphicsCore
             if (m_fSpotCutoff != 180)
             {
                 float spotDot = -(vecLight.x * m_Direction.x + vecLight.y * m_Direction.y + vecLight.z * m_Direction.z);
-                // m_fSpotCutoff is passed straight to Math.Cos, which takes radians.
-                if (spotDot > Math.Cos(m_fSpotCutoff))
+                // m_fSpotCutoff is an angle in degrees (0 to 90); Math.Cos takes radians.
+                double cosCutoff = Math.Cos(m_fSpotCutoff * Math.PI / 180);
+                if (spotDot > cosCutoff)
                 {
                     // Ratio cos(cutoff) / spotDot is below 1 inside the cone; raising it to the
                     // 64th power by six squarings makes it near 0 well inside and near 1 at the
                     // edge, so 1 minus it fades the light towards the cone border. Example: a
                     // ratio of 0.9 gives about 0.0012, a factor near 1.
-                    float endProp = (float)Math.Cos(m_fSpotCutoff) / spotDot;
+                    float endProp = (float)cosCutoff / spotDot;
                     endProp *= endProp;
                     endProp *= endProp;
                     endProp *= endProp;
