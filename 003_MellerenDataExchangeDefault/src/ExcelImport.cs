@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Data;
-using Excel;
+using ExcelDataReader;
 using Melleren.Common;
 
 #endregion

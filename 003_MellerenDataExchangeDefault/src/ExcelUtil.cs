@@ -1,5 +1,5 @@
 using System;
-using Evaluant.Calculator;
+using NCalc;
 
 namespace Melleren.DataExchange.Default
 {

@@ -9,7 +9,7 @@ using Melleren.Common;
 using Melleren.Facade;
 using Melleren.Framework;
 using Melleren.Facade.ImportExport;
-using Evaluant.Calculator;
+using NCalc;
 
 
 namespace Melleren.DataExchange.Default
@@ -428,13 +428,14 @@ namespace Melleren.DataExchange.Default
                 AddLog(MessageLevel.Error, "Datum '{0}': Fehler beim Berechnen des Ausdrucks '{1}' -> {2}!", dtDay.ToShortDateString(), paramMapping.Mapping, ex.Message);
                 return Double.NaN;
             }
-            // Only a Decimal result is accepted. Other result types are logged and give NaN.
-            if (!(value is Decimal))
+            // Only a numeric result is accepted (NCalc gives Double for the double parameters,
+            // Decimal or Int32 for constants). Other result types are logged and give NaN.
+            if (!(value is Decimal || value is Double || value is Single || value is Int32 || value is Int64))
             {
                 AddLog(MessageLevel.Error, "Datum '{0}': Unerwarteter Ergebnistyp beim Berechnen des Ausdrucks '{1}' -> {2}!", dtDay.ToShortDateString(), paramMapping.Mapping, value);                
                 return Double.NaN;
             }
-            valueAsDouble = Decimal.ToDouble((Decimal)value);
+            valueAsDouble = Convert.ToDouble(value, CultureInfo.InvariantCulture);
             if (Double.IsNaN(valueAsDouble))
             {
                 AddLog(MessageLevel.Error, "Datum '{0}': Ungültiger Wert beim Berechnen des Ausdrucks '{1}' -> {2}!", dtDay.ToShortDateString(), paramMapping.Mapping, valueAsDouble);                

@@ -1,6 +1,5 @@
 using Melleren.Common;
 using Melleren.Facade;
-using Obrotro.IO;
 using Janus.Windows.EditControls;
 using Janus.Windows.GridEX;
 using Janus.Windows.UI.Tab;

@@ -4,7 +4,7 @@ using System;
 using System.IO;
 using System.Data;
 using Melleren.Framework;
-using Excel;
+using ExcelDataReader;
 
 #endregion
 

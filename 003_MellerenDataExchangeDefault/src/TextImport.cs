@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Excel=Microsoft.Office.Interop.Excel;
 using Melleren.Facade;
 using Melleren.Framework;
 using System.Data.OleDb;
