@@ -2,7 +2,7 @@
 using System;
 
 using Melleren.Common;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using Melleren.Facade;
 using Melleren.Facade.ImportExport;
 using Melleren.Framework;
