@@ -1,5 +1,4 @@
 using System;
-using Melleren.Framework.Configuration;
 using Microsoft.Win32;
 
 namespace Melleren.DataExchange.Gallero

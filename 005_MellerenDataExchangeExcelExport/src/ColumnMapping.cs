@@ -1,4 +1,4 @@
-namespace Melleren.DataExchange.ExcelExport
+namespace Melleren.DataExchange.Gallero
 {
   /// <summary>
   /// Ordnet einer Spalte eines Excel-Dokuments einen Expression zu.

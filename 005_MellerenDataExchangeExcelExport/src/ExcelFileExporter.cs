@@ -9,7 +9,7 @@ using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
 using System;
 
-namespace Melleren.DataExchange.ExcelExport
+namespace Melleren.DataExchange.Gallero
 {
   /// <summary>
   /// Exportiert Werte des Anlagenarchivs in ein Excel-Datei.

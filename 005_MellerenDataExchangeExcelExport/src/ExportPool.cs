@@ -1,14 +1,13 @@
 using System;
 using Melleren.Facade.ImportExport;
-using Melleren.CommonObjects;
 using Melleren.Facade;
 using Melleren.Common;
-using Melleren.Common.PlantDocumentData;
+using static Melleren.Common.PlantDocumentData;
 using System.IO;
 using Melleren.Framework;
 using System.Windows.Forms;
 
-namespace Melleren.DataExchange.ExcelExport {
+namespace Melleren.DataExchange.Gallero {
     /// <summary>
     /// Export of recorded values into a copy of an Excel template, one pass per sheet mapping. Init
     /// must run before exporting or opening the config dialog.
@@ -286,7 +285,7 @@ namespace Melleren.DataExchange.ExcelExport {
                 // Reset per sheet so a cancel during one load does not carry over to the next.
                 m_Canceled = false;
                 rvt.Progress += new ProgressEventHandler(this.Tbl_Progress);
-                rvt.LoadRecordedValues(res.FirstDayExported, res.LastDayExported, PlantCalcRecordValueTypes.Default);
+                rvt.LoadRecordedValues(res.FirstDayExported, res.LastDayExported, ValueBase.Day);
                 // A cancelled load is recorded as an error, but the partly loaded table is still
                 // returned and exported.
                 if( m_Canceled ) Messages.AddError(res, "Das Laden der Daten wurde abgebrochen!");
