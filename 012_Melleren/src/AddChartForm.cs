@@ -7,14 +7,12 @@ using System.Data;
 using Melleren.Common;
 using Melleren.Common.Data;
 using Melleren.Facade;
-using Melleren.ObjectView;
 using Melleren.Documents;
 
 using Janus.Windows.GridEX;
 using Janus.Windows.GridEX.EditControls;
 using Janus.Windows.EditControls;
 using Melleren.Properties;
-using Melleren.Persistence;
 
 #endregion
 

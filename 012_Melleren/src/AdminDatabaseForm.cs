@@ -9,6 +9,7 @@ using Melleren.Common;
 using Melleren.Common.Data;
 using Melleren.Framework;
 using Melleren.Facade;
+using Melleren.ServerUtil;
 
 using System.Diagnostics;
 

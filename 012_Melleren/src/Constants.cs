@@ -8,7 +8,8 @@ namespace Melleren
 		Message,
 		Info,
 		Warning,
-		Error
+		Error,
+		Question
 	}
 
 	enum MessageId
@@ -44,11 +45,13 @@ namespace Melleren
 		/// Passed where no help topic is available, as with ShowError.
 		/// </summary>
 		NoHelpAvailiable = 0,
+		NoHelp = NoHelpAvailiable,
 	}
 
 	internal enum DiagramInteractivity
 	{
 		Pointer,
-		Flow
+		Flow,
+		Standard = Pointer
 	}
 }

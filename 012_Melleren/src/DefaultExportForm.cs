@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using Melleren.Common;
 using Melleren.Facade;
 using Melleren.Facade.ImportExport;
-using Melleren.Windows.Forms;
 
 using Melleren.Documents;
-using Melleren.Domain;
 using Melleren.Framework;
 
 namespace Melleren

@@ -7,15 +7,12 @@ using Melleren.Common;
 using Melleren.Facade;
 using Melleren.Facade.ImportExport;
 using Melleren.Framework;
-using Melleren.Forms;
 
 using Melleren.Properties;
 using Melleren.Documents;
 
 
 
-using Microsoft.SqlServer.Management.Common;
-using Microsoft.SqlServer.Management.Smo;
 
 namespace Melleren
 {

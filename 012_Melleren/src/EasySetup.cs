@@ -6,11 +6,8 @@ using Melleren.Common;
 using Melleren.Facade;
 using Melleren.Facade.ImportExport;
 using Melleren.Framework;
-using Melleren.Forms;
 
 using Melleren.Properties;
-using Microsoft.SqlServer.Management.Common;
-using Microsoft.SqlServer.Management.Smo;
 
 namespace Melleren
 {

@@ -25,7 +25,6 @@ using Melleren.Framework;
 using Melleren.Reports;
 using Melleren.Documents;
 using Melleren.Controls;
-using Melleren.Forms;
 
 
 namespace Melleren {

@@ -9,9 +9,7 @@ using Melleren.Documents;
 using Melleren.Facade.Diagram;
 using System.Threading;
 using System.IO;
-using Melleren.Facade.Data;
 using Melleren.Common;
-using Melleren.Facade.P2D;
 using Melleren.Command;
 using Janus.Windows.UI.StatusBar;
 using System.Drawing;
@@ -443,7 +441,7 @@ namespace Melleren
 						if (splashForm != null)
 							ShowSplashStatus(splashForm, StringResources.LoadingDefaultPlantDoc);
 
-						PlantDocument result = Documents.OpenDbDocument(DocumentType.UiPlant, defPlantGuid);
+						PlantDocument result = Documents.OpenDbDocument(DocumentType.UiPlant, defPlantGuid) as PlantDocument;
 						// Reset last used document if no database plant could be loaded.
 						if (result == null)
 						{
@@ -882,6 +880,14 @@ namespace Melleren
 				return ShowStatus(String.Empty, 0);
 		}
 
+		/// <summary>
+		/// Shows a status text without progress.
+		/// </summary>
+		internal ProgressInfo ShowStatus(String msg)
+		{
+			return ShowStatus(msg, 0);
+		}
+
 		internal ProgressInfo ShowStatus(String msg, Double progval)
 		{
 			UIStatusBarPanel statusPanel = MainForm.uiStatusBar.Panels["Status"];
@@ -1046,6 +1052,11 @@ namespace Melleren
 			MellerenApplication.ShowMessageBox(MessageType.Error, message, helpId, MessageBoxButtons.OK, true);
 		}
 
+		internal static void ShowError(String message)
+		{
+			ShowError(message, HelpId.NoHelpAvailiable);
+		}
+
 		internal static void ShowError(String message, HelpId helpId)
 		{
 			MellerenApplication.ShowMessageBox(MessageType.Error, message, helpId, MessageBoxButtons.OK, false);
@@ -1079,6 +1090,11 @@ namespace Melleren
 		internal static DialogResult ShowRtfYesNoQuestion(String message, HelpId helpId)
 		{
 			return MellerenApplication.ShowMessageBox(MessageType.Message, message, helpId, MessageBoxButtons.YesNo, true);
+		}
+
+		internal static DialogResult ShowYesNoQuestion(String message)
+		{
+			return ShowYesNoQuestion(message, HelpId.NoHelpAvailiable);
 		}
 
 		internal static DialogResult ShowYesNoQuestion(String message, HelpId helpId)
@@ -1195,7 +1211,7 @@ namespace Melleren
 				Form owner = MsgBoxParent;
 				using (ExceptionInfoForm frm = new ExceptionInfoForm(new ExceptionInfo(ex)))
 				{
-					frm.TitleText = String.Format(StringResources.ThreadExceptionMessage, Application.ProductName);
+					frm.TitleText = String.Format(StringResources.ThreadExceptionMessage, ex.Message, ex.StackTrace);
 					frm.UnhandledException = false;
 					frm.ShowAppRestartCheckBox = false;
 					frm.ShowReportErrorLabel = false;

@@ -4,6 +4,7 @@ using Janus.Windows.GridEX;
 using Janus.Windows.GridEX.EditControls;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
@@ -14,6 +15,9 @@ using Melleren.Documents;
 using Melleren.Command;
 using Melleren.Framework;
 using Melleren.Properties;
+using Melleren.ServerUtil;
+using Microsoft.SqlServer.Management.Common;
+using Microsoft.SqlServer.Management.Smo;
 
 namespace Melleren
 {
@@ -519,11 +523,40 @@ namespace Melleren
             }
         }
 
+        /// <summary>
+        /// Lists the databases of the server entered above (queried through SMO with the entered
+        /// credentials); the typed name stays.
+        /// </summary>
+        private void PopulateDbNameCombo() {
+            string dbName = cboDbName.Text;
+            Cursor oldCursor = this.Cursor;
+            try {
+                this.Cursor = Cursors.WaitCursor;
+                cboDbName.Items.Clear();
+                SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(BuildCnnStringFromInput());
+                builder.InitialCatalog = "master";
+                using (SqlConnection con = new SqlConnection(builder.ConnectionString)) {
+                    con.Open();
+                    Server server = new Server(new ServerConnection(con));
+                    foreach (Database db in server.Databases) {
+                        cboDbName.Items.Add(db.Name);
+                    }
+                }
+            }
+            catch (Exception ex) {
+                FWTrace.TraceException(ex, "Fehler beim Ermitteln der Datenbanken!");
+            }
+            finally {
+                cboDbName.Text = dbName;
+                this.Cursor = oldCursor;
+            }
+        }
+
         private void AddMruToDbServerCombo() {
             SqlConnectionStringBuilder sqlBuilder = new SqlConnectionStringBuilder();
 
             // MRU einlesen
-            List<string> mru = Settings.Default.MruConnections.AllItems;
+            List<string> mru = new List<string>(Settings.Default.MruConnections.AllItems.Cast<string>());
             foreach (string connectionString in mru) {
                 // Only MRU entries containing "AttachDbFilename=" are listed. The text is the data
                 // source and the item value is the full string. For a duplicate data source the

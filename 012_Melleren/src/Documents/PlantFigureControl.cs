@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using Melleren.Common;
-using Melleren.Messages;
 using Melleren.Facade;
 using Melleren.Properties;
 

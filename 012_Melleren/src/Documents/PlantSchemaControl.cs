@@ -91,20 +91,20 @@ namespace Melleren.Documents {
 
 		private void ApplyApplicationSettings() {
 			// Grid settings
-			Document.Grid.CellSize = Settings.Default.Diagram_CellSize;
-			Document.Grid.Style = Settings.Default.Diagram_GridStyle;
-			Document.Grid.Visible = Settings.Default.Diagram_ShowGrid;
-			Document.View.ShowRulers = Settings.Default.Diagram_ShowRulers;
+			Document.Grid.CellSize = Melleren.Properties.Settings.Default.Diagram_CellSize;
+			Document.Grid.Style = Melleren.Properties.Settings.Default.Diagram_GridStyle;
+			Document.Grid.Visible = Melleren.Properties.Settings.Default.Diagram_ShowGrid;
+			Document.View.ShowRulers = Melleren.Properties.Settings.Default.Diagram_ShowRulers;
 			// Tooltip Property in Dokument setzen
-			m_ToolTip.Active = Settings.Default.Diagram_ShowTooltip;
+			m_ToolTip.Active = Melleren.Properties.Settings.Default.Diagram_ShowTooltip;
 			// Links mit Pfeil anzeigen
-			m_PlantDiagram.ShowSankey = Settings.Default.Diagram_ShowSankey;
+			m_PlantDiagram.ShowSankey = Melleren.Properties.Settings.Default.Diagram_ShowSankey;
 			// Anker anzeigen
-			m_PlantDiagram.AnchorsVisible = Settings.Default.Diagram_AnchorsVisible;
+			m_PlantDiagram.AnchorsVisible = Melleren.Properties.Settings.Default.Diagram_AnchorsVisible;
 			// Implizites Snap aktiviert?
-			m_PlantDiagram.AutoConnect = Settings.Default.Diagram_AutoSnap;
+			m_PlantDiagram.AutoConnect = Melleren.Properties.Settings.Default.Diagram_AutoSnap;
 			// Layout-Router (definiert Art der Verbindungslinien)
-			m_PlantDiagram.AutoRoute = Settings.Default.Diagram_AutoFlowStyle;
+			m_PlantDiagram.AutoRoute = Melleren.Properties.Settings.Default.Diagram_AutoFlowStyle;
 			// Interaktionsmodus
 			SetInteractivity();
 		}
@@ -118,7 +118,7 @@ namespace Melleren.Documents {
 			m_PlantDiagram.AfterUpdate += new System.EventHandler(m_PlantDiagram_AfterUpdate);
 
 			// Settings update		
-			Settings.Default.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(Settings_PropertyChanged);
+			Melleren.Properties.Settings.Default.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(Settings_PropertyChanged);
 
 			// Drag&Drop
 			DiagramPanel.DragEnter += new DragEventHandler(DiagramPanel_DragEnter);
@@ -145,7 +145,7 @@ namespace Melleren.Documents {
 			// Unsubscribe events - VERY IMPORTANT
 			m_PlantDiagram.AfterUpdate -= new System.EventHandler(m_PlantDiagram_AfterUpdate);
 
-			Settings.Default.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(Settings_PropertyChanged);
+			Melleren.Properties.Settings.Default.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(Settings_PropertyChanged);
 
 			// Drag&Drop
 			DiagramPanel.DragEnter -= new DragEventHandler(DiagramPanel_DragEnter);
@@ -184,21 +184,21 @@ namespace Melleren.Documents {
 			// needs a new branch, or it applies only to views opened after the change.
 			if(e.PropertyName == "Diagram_ShowTooltip") {
 				// Tooltip aktivieren bzw. deaktivieren
-				m_ToolTip.Active = Settings.Default.Diagram_ShowTooltip;
+				m_ToolTip.Active = Melleren.Properties.Settings.Default.Diagram_ShowTooltip;
 			}
 			else if(e.PropertyName == "Diagram_ShowSankey") {
 				// Links mit Pfeil anzeigen
-				m_PlantDiagram.ShowSankey = Settings.Default.Diagram_ShowSankey;
+				m_PlantDiagram.ShowSankey = Melleren.Properties.Settings.Default.Diagram_ShowSankey;
 				Refresh();
 			}
 			else if(e.PropertyName == "Diagram_ShowGrid_Intern") {
 				// Grid anzeigen
-				Document.Grid.Visible = Settings.Default.Diagram_ShowGrid;
+				Document.Grid.Visible = Melleren.Properties.Settings.Default.Diagram_ShowGrid;
 				Refresh();
 			}
 			else if(e.PropertyName == "Diagram_GridSnap") {
 				// Grid zum Ziehen anzeigen (snaps)
-				Document.Grid.Snap = Settings.Default.Diagram_GridSnap;
+				Document.Grid.Snap = Melleren.Properties.Settings.Default.Diagram_GridSnap;
 				Refresh();
 			}
 			else if(e.PropertyName == "Diagram_Interactivity") {
@@ -207,7 +207,7 @@ namespace Melleren.Documents {
 			}
 			else if(e.PropertyName == "Diagram_AnchorsVisible_Intern") {
 				// Anker ein/ausblenden
-				m_PlantDiagram.AnchorsVisible = Settings.Default.Diagram_AnchorsVisible;
+				m_PlantDiagram.AnchorsVisible = Melleren.Properties.Settings.Default.Diagram_AnchorsVisible;
 			}
 		}
 
@@ -330,7 +330,7 @@ namespace Melleren.Documents {
 				// Nur lesbar
 				Document.Interactivity.ActiveOperation = InteractivityOperation.Readonly;
 			}
-			else if(Settings.Default.Diagram_Interactivity == DiagramInteractivity.Flow) {
+			else if(Melleren.Properties.Settings.Default.Diagram_Interactivity == DiagramInteractivity.Flow) {
 				// Fluss - kein Snap
 				Document.Interactivity.ActiveOperation = InteractivityOperation.Flow;
 			}

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using Melleren.Common;
 using Melleren.Common.Data;
-using Melleren.Database;
 using Melleren.Facade;
 using Melleren.Framework;
 using Melleren.Properties;
@@ -19,7 +18,7 @@ namespace Melleren.Documents
     /// Plant document bound to the UI: raises title and locked-date events, opens view pages, and
     /// tracks which period's recorded values are loaded.
     /// </summary>
-    internal class UiPlantDocument : PlantDocument, Framework.IDocument
+    internal class UiPlantDocument : PlantDocument, IDocument
     {
         private MellerenApplication m_app;
 
@@ -73,22 +72,22 @@ namespace Melleren.Documents
         public event EventHandler TitleChanged;
         public event EventHandler LockedDateChanged;
 
-        string Framework.IDocument.Title
+        string IDocument.Title
         {
             get { return Title; }
         }
 
-        Guid Framework.IDocument.Key
+        Guid IDocument.Key
         {
             get { return base.Key; }
         }
 
-        void Framework.IDocument.Save()
+        void IDocument.Save()
         {
             Save();
         }
 
-        void Framework.IDocument.SaveAs()
+        void IDocument.SaveAs()
         {
             SaveAs();
         }
@@ -96,17 +95,17 @@ namespace Melleren.Documents
         /// <summary>
         /// A document with an empty key cannot be saved as a template.
         /// </summary>
-        bool Framework.IDocument.CanSaveAs
+        bool IDocument.CanSaveAs
         {
             get { return Key != Guid.Empty; }
         }
 
-        bool Framework.IDocument.Load(DataSourcePath path)
+        bool IDocument.Load(DataSourcePath path)
         {
             return TryLoad(path);
         }
 
-        void Framework.IDocument.OpenDefaultView()
+        void IDocument.OpenDefaultView()
         {
             if (Diagram.FindPlantShemaGuid() == Guid.Empty)
             {
@@ -116,7 +115,7 @@ namespace Melleren.Documents
             m_app.Panels.ContentPanel.AddPage(page);
         }
 
-        bool Framework.IDocument.IsModified
+        bool IDocument.IsModified
         {
             get { return IsModified; }
         }

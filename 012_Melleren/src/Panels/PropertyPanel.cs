@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Melleren.Facade.Diagram;
 using Melleren.Documents;
-using Melleren.Facade.Data;
 using Melleren.Common.Data;
 
 namespace Melleren.Panels

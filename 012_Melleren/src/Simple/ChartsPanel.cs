@@ -7,7 +7,6 @@ using Janus.Windows.UI.CommandBars;
 using Janus.Windows.UI.Dock;
 using Janus.Windows.GridEX;
 using Melleren.Documents;
-using Obrotro.Controls.Forms;
 using Melleren.Command;
 using Janus.Windows.EditControls;
 using Obrotro;

@@ -4,16 +4,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.ButtonBar;
-using Melleren.Commands;
 using Melleren.Framework;
 using Melleren.Reports;
 using Melleren.UserInput;
 using Melleren.Facade;
-using Melleren.Charts;
-using Melleren.Inspections;
 using Melleren.Command;
 using System.Xml.Serialization;
-using Melleren.Simple.Controls;
 
 namespace Melleren.Simple
     {

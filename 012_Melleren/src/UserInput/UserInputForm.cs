@@ -6,7 +6,6 @@ namespace Melleren.UserInput {
     using System.Windows.Forms;
     using Melleren.Framework;
     using Melleren.Documents;
-    using Melleren.DataViews;
 
     internal class GridClipboard {
         protected static System.Diagnostics.TraceSwitch ts = new System.Diagnostics.TraceSwitch("Melleren.UserInput.GridClipboard",
@@ -125,7 +124,7 @@ namespace Melleren.UserInput {
                 // A failure here counts as one extra error. Rows already pasted keep their new
                 // values.
                 errors++;
-                FWTrace.TraceException(ts, exc);
+                if (ts.TraceError) FWTrace.TraceException(exc);
             }
             return errors;
         }
@@ -206,7 +205,7 @@ namespace Melleren.UserInput {
                 else
                     CopyCells();
             } catch (Exception exc) {
-                FWTrace.TraceException(ts, exc);
+                if (ts.TraceError) FWTrace.TraceException(exc);
             }
         }
 

@@ -11,12 +11,9 @@ using View = Janus.Windows.GridEX.View;
 
 using Melleren.Common;
 using Melleren.Documents;
-using Melleren.Reports.Dialogs;
 using Melleren.Framework;
 using Melleren.Facade;
 
-using ihExcel = Obrotro.Excel;
-using ihPrinting = Obrotro.Reporting.Printing;
 
 namespace Melleren.UserInput
 {
