@@ -43,8 +43,8 @@ namespace Melleren.Cmd.Util
             DateTime last = DateTime.MaxValue;
             if (opts.PeriodMode == ExportPeriodMode.None)
             {
-                ShowWarning("Es ist kein Zeitraum für den Import angegeben!");
-                ShowWarning("   -> Verwenden Sie die Option 'PeriodMode' um anzugeben wie der Importzeitraum ermittelt wird.");
+                ShowWarning("Es ist kein Zeitraum für den Export angegeben!");
+                ShowWarning("   -> Verwenden Sie die Option 'PeriodMode' um anzugeben wie der Exportzeitraum ermittelt wird.");
                 return Period.Empty;
             }
             if (opts.PeriodMode == ExportPeriodMode.DateRange)
