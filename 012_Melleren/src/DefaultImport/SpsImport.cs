@@ -5,7 +5,6 @@ using System.Text;
 
 
 using Melleren.Common;
-using Melleren.DataExchange.Tools;
 using Melleren.Documents;
 
 using Melleren.Facade;
