@@ -202,7 +202,7 @@ namespace ZenlaRen.Diagram.Commands
 		//IMPLEMENTATION
 
 		/// <summary>
-		/// Sets the zoom so that a rectangle in view coordinates fills the diagram panel, within
+		/// Sets the zoom so that a rectangle in view coordinates fills the visible area, within
 		/// the range zoom in and zoom out keep (10 to 400), and scrolls its corner into view.
 		/// </summary>
 		internal void ZoomToViewRect(RectangleF rect)
@@ -210,7 +210,9 @@ namespace ZenlaRen.Diagram.Commands
 			if (rect.Width <= 0 || rect.Height <= 0)
 				return;
 
-			Panel pnl = m_DocumentManager.DiagramPanel;
+			// The diagram panel takes the size of the document; its parent is the scrolling
+			// viewport.
+			Panel pnl = (Panel)m_DocumentManager.DiagramPanel.Parent;
 			float fOldZoom = m_View.Zoom;
 			float f = fOldZoom * Math.Min(pnl.ClientSize.Width / rect.Width, pnl.ClientSize.Height / rect.Height);
 			f = Math.Max(10, Math.Min(400, f));

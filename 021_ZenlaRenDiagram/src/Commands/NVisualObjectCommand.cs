@@ -353,12 +353,14 @@ namespace ZenlaRen.Diagram.Commands
 			cmd.ID = (int)CommandID.ID_FILL_EFFECT;
 			cmd.ImageIndex = 4;
 			cmd.Description = "Fill Effect...";
+			cmd.Shortcut = new NShortcut(Keys.F, Keys.Control | Keys.Alt);
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Normal);
 			cmd.ID = (int)CommandID.ID_LINE_PROPERTIES;
 			cmd.ImageIndex = 5;
 			cmd.Description = "Line Properties...";
+			cmd.Shortcut = new NShortcut(Keys.L, Keys.Control | Keys.Alt);
 			list.Add(cmd);
 
 			cmd = new NVisualObjectCommand(NCommandType.Normal);

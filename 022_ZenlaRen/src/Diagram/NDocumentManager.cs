@@ -578,6 +578,9 @@ namespace ZenlaRen.Diagram
 
 		internal bool LoadDocument(System.IO.Stream stream, System.Runtime.Serialization.IFormatter formatter)
 		{
+			// Stored System.Type values name their assembly too and are loaded without the binder.
+			ResolveEventHandler resolve = new ResolveEventHandler(MySeBinder.ResolveOldAssembly);
+			AppDomain.CurrentDomain.AssemblyResolve += resolve;
 			try
 			{
 				formatter.Binder = new MySeBinder();
@@ -624,6 +627,10 @@ namespace ZenlaRen.Diagram
 			catch(Exception)
 			{
 				return false;
+			}
+			finally
+			{
+				AppDomain.CurrentDomain.AssemblyResolve -= resolve;
 			}
 			return true;
 		}
@@ -690,6 +697,11 @@ namespace ZenlaRen.Diagram
 				typeName = s_OldAssemblyName.Replace(typeName, sThisAssembly);
 			
 				return Type.GetType(string.Format("{0}, {1}", typeName, assemblyName)); 
+			}
+
+			internal static System.Reflection.Assembly ResolveOldAssembly(object sender, ResolveEventArgs args)
+			{
+				return s_OldAssemblyName.IsMatch(args.Name) ? System.Reflection.Assembly.GetAssembly(typeof(NSystem)) : null;
 			}
 		}
 
