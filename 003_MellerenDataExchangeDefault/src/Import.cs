@@ -52,7 +52,7 @@ namespace Melleren.DataExchange.Default
 		{
             if (config == null)
             {
-                m_Config.ApplyConfigDefaults();
+                ApplyConfigDefaults();
                 return;
             }
 
@@ -70,7 +70,7 @@ namespace Melleren.DataExchange.Default
             catch (System.Exception ex)
             {
                 FWTrace.TraceException(ex, "Fehler beim erstellen der Importkonfiguration aus den serialisierten Daten.");
-                m_Config.ApplyConfigDefaults();
+                ApplyConfigDefaults();
             }
 		}
 
@@ -151,7 +151,7 @@ namespace Melleren.DataExchange.Default
             // Konfiguration auf Default-Werte setzen
             if (m_ImportDefRow.IsConfigNull())
             {
-                m_Config.ApplyConfigDefaults();
+                ApplyConfigDefaults();
             }
             else
             {
