@@ -137,7 +137,7 @@ namespace ZenlaRen.Standard
 		{
 			get
 			{
-				return m_FillEffect;
+				return (NFillEffect)m_FillEffect;
 			}
 
 			set
@@ -155,7 +155,7 @@ namespace ZenlaRen.Standard
 		{
 			get
 			{
-				return m_Border;
+				return (NLineProperties)m_Border;
 			}
 			set
 			{
@@ -172,7 +172,7 @@ namespace ZenlaRen.Standard
 		{
 			get
 			{
-				return m_Shadow;
+				return (NShadow)m_Shadow;
 			}
 			set
 			{

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Reflection;
+using ZenlaRen.Utility;
 
 [EditorBrowsable(EditorBrowsableState.Never)]
 public class NLicenseBase : License

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using ZenlaRen;
 using ZenlaRen.Graphics2D;
-using ZenlaRen.Collections;
 using ZenlaRen.GraphicsCore;
 
 

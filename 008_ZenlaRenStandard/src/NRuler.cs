@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 using ZenlaRen;
 using ZenlaRen.Graphics2D;
-using ZenlaRen.Collections;
-using ZenlaRen.Manipulation;
 using ZenlaRen.UIControls;
 
 namespace ZenlaRen.Standard

@@ -10,7 +10,6 @@ using System.Resources;
 using ZenlaRen;
 using ZenlaRen.Graphics2D;
 using ZenlaRen.GraphicsCore;
-using ZenlaRen.Manipulation;
 using ZenlaRen.UIControls;
 using ZenlaRen.Utility;
 

@@ -104,6 +104,7 @@ namespace ZenlaRen.UIControls.ListBoxes
 
 			// Selection is recorded as the item's back colour; DrawListItem later reads selection
 			// back by comparing against m_Highlight.
+			Color oldBackColor = item.m_BackColor;
 			if((e.State & DrawItemState.Selected) != 0)
 			{
 				item.m_BackColor = m_Highlight;
@@ -117,8 +118,11 @@ namespace ZenlaRen.UIControls.ListBoxes
 			// GetSelected.
 			m_arrFromDrawItem.Add(item);
 
-			// Only invalidates; the row is drawn in the next OnPaint.
-			Invalidate(e.Bounds);
+			// Only invalidates, and only when the colour changed; the row is drawn in the next
+			// OnPaint. (Mono calls OnDrawItem from every paint, so an unconditional invalidate
+			// would paint without end.)
+			if(item.m_BackColor != oldBackColor)
+				Invalidate(e.Bounds);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
