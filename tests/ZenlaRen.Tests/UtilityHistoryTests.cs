@@ -196,6 +196,11 @@ namespace ZenlaRen.Tests {
 			using (Form form = new Form()) {
 				NCategoryListBox list = new NCategoryListBox();	// loads its image strip resource
 				form.Controls.Add(list);
+				NVerticalRuler ruler = new NVerticalRuler();
+				ruler.Bounds = new Rectangle(200, 0, 20, 200);
+				ruler.Step = 2.5f;	// ticks are thinned out
+				ruler.EnableRuler(RulerChange.TopMarginChanges, true);
+				form.Controls.Add(ruler);
 				form.Show();
 				NDrawHelper.DrawSingleBorder(form.Handle, new Rectangle(0, 0, 10, 10), Pens.Black);
 				Bitmap bmp = new Bitmap(form.Width, form.Height);
