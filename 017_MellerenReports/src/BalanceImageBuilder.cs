@@ -1,7 +1,6 @@
 using System.Drawing;
 
 using ZenlaRen.Diagram;
-using ZenlaRen.Export;
 
 namespace Melleren.Reports
 {

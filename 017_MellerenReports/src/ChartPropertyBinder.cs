@@ -4,6 +4,7 @@ using Melleren.Facade;
 using Melleren.Common;
 using Melleren.Common.Data;
 using System.Data;
+using Melleren.Framework;
 
 namespace Melleren.Reports
 {
