@@ -49,8 +49,13 @@ namespace ZenlaRen.Standard
 					// One panel per public static field of LinePattern, in reflection order; each
 					// value must fit in 16 bits.
 					FieldInfo[] fieldInfo = typeof(LinePattern).GetFields(BindingFlags.Public | BindingFlags.Static);
+					System.Collections.ArrayList arrAdded = new System.Collections.ArrayList();
 					foreach (FieldInfo fInfo in fieldInfo)
 					{
+						// An alias name (ST_Solid for Solid) gives no second panel.
+						if (arrAdded.Contains(fInfo.GetValue(null)))
+							continue;
+						arrAdded.Add(fInfo.GetValue(null));
 						// Unboxes to int first, since a boxed enum or int cannot be cast straight
 						// to ushort.
 						panel = new NLinePanel(this, Color.Black, (ushort)(int)fInfo.GetValue(null), 1, 2);

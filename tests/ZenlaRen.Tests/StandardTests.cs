@@ -153,6 +153,13 @@ namespace ZenlaRen.Tests {
 			Assert.Equal(Color.FromArgb(128, 64, 64), colorProp.GetValue(selector));
 			Assert.Equal(48, ((System.Collections.ArrayList)type.GetProperty("Panels").GetValue(selector)).Count);
 			selector.Dispose();
+
+			// the line pattern list offers each pattern once, aliases (ST_Solid) included
+			Type lineType = typeof(NFillEffect).Assembly.GetType("ZenlaRen.Standard.NLineImageSelector");
+			UserControl lines = (UserControl)Activator.CreateInstance(lineType, true);
+			lineType.GetProperty("LineImageType").SetValue(lines, LineImageType.litPatterns);
+			Assert.Equal(5, ((System.Collections.ArrayList)lineType.GetProperty("Panels").GetValue(lines)).Count);
+			lines.Dispose();
 		}
 
 		static Form NewForm(string name) {
