@@ -77,6 +77,10 @@ public class NLightModel
 			if (baseControl != null)
 				device = baseControl.CreatePreviewDevice();
 		}
+		// Without a control that supplies one, the preview uses the GDI preview scene, as the
+		// frame editor does.
+		if (device == null)
+			device = new ZenlaRen.Graphics2D.NPreviewSceneGDI();
 	
 		return new NLightModelEditorUC(device);
 	}

@@ -168,7 +168,9 @@ namespace ZenlaRen.Tests {
 
 		[Fact]
 		public void StyleDialogsOpen() {
-			foreach (Form form in new Form[] { NewForm("NLinePropertiesDialog"), NewForm("NFillEffectDialog"), new NCollectionForm("Labels", true) }) {
+			foreach (Form form in new Form[] { NewForm("NLinePropertiesDialog"), NewForm("NFillEffectDialog"), new NCollectionForm("Labels", true),
+					// property pages: the frame editor, and the light model editor without a control that supplies a preview device
+					new NObjectForm(true) { m_ObjectIn = new NStandardFrame() }, new NObjectForm(true) { m_ObjectIn = new NLightModel() } }) {
 				form.Show();
 				Application.DoEvents();
 				form.Close();
