@@ -61,8 +61,8 @@ namespace Melleren.Reports
 				if (m_ReportName == null)
 				{
 					// The name is built once and cached, so later changes to the plant name or the
-					// selected period are not reflected.
-					m_ReportName = String.Format("{0} - {1}", base.ReportName, m_plantDoc.PlantName);
+					// selected period are not reflected. The base name already ends with the plant name.
+					m_ReportName = base.ReportName;
 
                     string periodCode = null;
                     if (m_plantDoc.SelectedPeriodRow != null)
