@@ -67,7 +67,7 @@ namespace Melleren.Facade
     {
       // Either permission is enough for the export.
       if (!_perms.AdminPlantDocs && !_perms.AdminDbBackup)
-        throw new Melleren.Common.PermissionException("Keine ausreichenden Berechtigungen für das Exportieren von Diagrammen.");
+        throw new PermissionException("Keine ausreichenden Berechtigungen für das Exportieren von Diagrammen.");
       
       DataAccess.Progress += new ProgressEventHandler(DataAccess_Progress);
       try

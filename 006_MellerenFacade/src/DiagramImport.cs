@@ -192,8 +192,12 @@ namespace Melleren.Facade
       foreach (PlantDocumentData.PropertyRow psRow in psRows)
       {
         PlantDocumentData.PropertyRow ptRow = _doc.Property.NewPropertyRow();
+        // As in AddPropertyRows, the generated PropertyId is kept so the id from the file does
+        // not collide with ids in the document.
+        int id = ptRow.PropertyId;
         ptRow.ItemArray = psRow.ItemArray.Clone() as object[];
         ptRow.PropPlantGuid = _doc.Key;
+        ptRow.PropertyId = id;
         _doc.Property.AddPropertyRow(ptRow);
       }
     }

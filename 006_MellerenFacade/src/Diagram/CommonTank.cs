@@ -1,5 +1,4 @@
 using System;
-using ZenlaRen.Standard.Shapes;
 using ZenlaRen.GraphicsCore;
 using Melleren.Common;
 

@@ -1,6 +1,5 @@
 using Melleren.Common;
 using ZenlaRen.GraphicsCore;
-using ZenlaRen.Standard.Shapes;
 using ZenlaRen.Diagram;
 
 namespace Melleren.Facade.Diagram

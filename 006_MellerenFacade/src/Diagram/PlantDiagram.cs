@@ -7,8 +7,6 @@ using ZenlaRen.Diagram.WinForm;
 using ZenlaRen.History;
 using ZenlaRen.Utility;
 using ZenlaRen.Standard;
-using ZenlaRen.Standard.WinForm;
-using ZenlaRen.GraphicsCore.Styling;
 using System.Drawing;
 using System.IO;
 using Melleren.Common;
