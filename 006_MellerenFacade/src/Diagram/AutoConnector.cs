@@ -47,7 +47,7 @@ namespace Melleren.Facade.Diagram
 					candidates.Add(node);
 			}
 
-			NNode nearest = FindNearest(connector.GetPoint(), candidates);
+			NNode nearest = FindNearest(ModelPoint(connector), candidates);
 			if (nearest != null)
 				connector.AttachToNode(nearest);
 		}
@@ -71,11 +71,19 @@ namespace Melleren.Facade.Diagram
 
 					List<NNode> candidates = new List<NNode>(nodes);
 					candidates.Remove(OtherNode(connector));
-					NNode nearest = FindNearest(connector.GetPoint(), candidates);
+					NNode nearest = FindNearest(ModelPoint(connector), candidates);
 					if (nearest != null)
 						connector.AttachToNode(nearest);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The link end in model units (the units of the distance and of the nodes' Bounds).
+		/// </summary>
+		private PointF ModelPoint(NConnector connector)
+		{
+			return m_Document.Mapper.View2Model(connector.GetPoint());
 		}
 
 		private static NNode OtherNode(NConnector connector)
@@ -101,7 +109,7 @@ namespace Melleren.Facade.Diagram
 				if (node == null || !node.Connectable || !node.Visible)
 					continue;
 
-				RectangleF rc = node.GetBounds();
+				RectangleF rc = node.Bounds;
 				float dx = Math.Max(0, Math.Max(rc.Left - pt.X, pt.X - rc.Right));
 				float dy = Math.Max(0, Math.Max(rc.Top - pt.Y, pt.Y - rc.Bottom));
 				float distance = (float)Math.Sqrt(dx * dx + dy * dy);
