@@ -93,7 +93,10 @@ namespace ZenlaRen.UIControls
 		DropMenu = Choice,
 		// ... and a button hosting the command's control (GetCommandControl)
 		ComboBox = Radio,
-		ControlNotify = Radio
+		ControlNotify = Radio,
+		// Markers of a command group; the command editor leaves them out of its command list
+		CommandStart,
+		CommandStop
 	}
 
 	internal enum RowLayout

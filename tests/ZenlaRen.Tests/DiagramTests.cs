@@ -1,0 +1,161 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using ZenlaRen.Diagram;
+using ZenlaRen.Diagram.Format;
+using ZenlaRen.Diagram.WinForm;
+using ZenlaRen.Utility;
+using Xunit;
+
+namespace ZenlaRen.Tests {
+	/// <summary>The diagram library's jobs as the program reaches them (006 PlantDiagram, 017 image builders).</summary>
+	public class DiagramTests {
+		// as 006 MacroText and 017 DiagramImageBuilder create a document without a control
+		static NWinFormDocument NewDocument() {
+			NDocumentManager manager = new NDocumentManager();
+			manager.RenderSurfaceDescriptor = new NRenderSurfaceDescriptor(96f, 96f, new SizeF());
+			manager.UpdateBackpointers(null);
+			manager.Reset();
+			manager.Settings.MeasurementUnit = MeasurementUnit.Millimeter;
+			return manager.WinFormDocument;
+		}
+
+		[Fact]
+		public void DocumentWithShapesAndALinkIsSavedAndLoadedAgain() {
+			NWinFormDocument doc = NewDocument();
+			NShapeNode a = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(10, 10, 20, 10));
+			NShapeNode b = doc.Nodes.AddShape(ShapeStyle.Ellipse, new RectangleF(60, 40, 20, 10));
+			NLineLink link = doc.Links.AddLine(LineLinkStyle.HorizontalVertical, a, b);
+			MemoryStream stream = new MemoryStream();
+			Assert.True(doc.State.SaveToStream(stream));
+
+			NWinFormDocument loaded = NewDocument();
+			stream.Position = 0;
+			Assert.True(loaded.State.LoadFromStream(stream));
+			Assert.Equal(2, loaded.Nodes.Count);
+			Assert.Equal(1, loaded.Links.Count);
+			NLineLink link2 = (NLineLink)loaded.Links[0];
+			Assert.Equal(LineLinkStyle.HV, link2.Style);
+			Assert.Equal(link.UID, link2.UID);
+			Assert.Equal(a.UID, link2.GetFromNode().UID);
+			Assert.Equal(b.Bounds, ((NNode)loaded.Nodes[1]).Bounds);
+
+			// a document written when the library was split into several assemblies: the same
+			// bytes under an older assembly name (of the same length, so the stream stays valid)
+			string sName = typeof(NDocument).Assembly.FullName;
+			string sOld = "ZenlaRen.Std, Version=3.1" + sName.Substring(sName.IndexOf(", Culture"));
+			Assert.Equal(sName.Length, sOld.Length);
+			byte[] bytes = stream.ToArray();
+			string sBytes = System.Text.Encoding.GetEncoding(28591).GetString(bytes);
+			Assert.Contains(sName, sBytes);
+			byte[] old = System.Text.Encoding.GetEncoding(28591).GetBytes(sBytes.Replace(sName, sOld));
+			NWinFormDocument fromOld = NewDocument();
+			Assert.True(fromOld.State.LoadFromStream(new MemoryStream(old)));
+			Assert.Equal(2, fromOld.Nodes.Count);
+			Assert.Equal(link.UID, ((NLink)fromOld.Links[0]).UID);
+		}
+
+		[Fact]
+		public void ControlOffersTheCommandsTheProgramTurnsOff() {
+			// 012 PlantSchemaControl: key constructor, then the commands whose shortcuts it clears
+			using (ZenlaRenControl control = new ZenlaRenControl("8E2A3F07-DF23-494f-B19D-BCDF6C723003")) {
+				foreach (CommandID id in new[] { CommandID.DeleteSelection, CommandID.FillColorDialog, CommandID.LineColorDialog,
+						CommandID.ShowHideGrid, CommandID.ZoomMinus, CommandID.ZoomPlus, CommandID.ZoomActual, CommandID.ZoomToFit, CommandID.ZoomToRect })
+					Assert.NotNull(control.CommandManager.GetCommandByID(id).Shortcut);
+				NView view = control.Document.View;
+				Assert.True(control.CommandManager.GetCommandByID(CommandID.ZoomPlus).Execute(null));
+				Assert.Equal(150, view.Zoom);
+				Assert.True(control.CommandManager.GetCommandByID(CommandID.ZoomActual).Execute(null));
+				Assert.Equal(100, view.Zoom);
+				// nothing selected: nothing to zoom to
+				Assert.False(control.CommandManager.GetCommandByID(CommandID.ZoomToRect).Execute(null));
+			}
+		}
+
+		[Fact]
+		public void MoveIsUndoneAndRedone() {
+			NWinFormDocument doc = NewDocument();
+			NShapeNode a = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(10, 10, 20, 10));
+			a.Translate(new SizeF(15, 5));
+			Assert.Equal(new PointF(25, 15), a.Bounds.Location);
+			doc.History.Undo();
+			Assert.Equal(new PointF(10, 10), a.Bounds.Location);
+			doc.History.Redo();
+			Assert.Equal(new PointF(25, 15), a.Bounds.Location);
+		}
+
+		[Fact]
+		public void TreeLayoutPlacesChildrenBelowTheirParent() {
+			NWinFormDocument doc = NewDocument();
+			NShapeNode root = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(50, 50, 10, 10));
+			NShapeNode left = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(0, 0, 10, 10));
+			NShapeNode right = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(5, 5, 10, 10));
+			doc.Links.AddLine(root, left);
+			doc.Links.AddLine(root, right);
+			doc.ApplyTreeLayout(PredefinedTreeLayoutType.TopBottomAlignmentLayout);
+			Assert.True(left.Bounds.Top > root.Bounds.Bottom);
+			Assert.Equal(left.Bounds.Top, right.Bounds.Top);
+			Assert.False(left.Bounds.IntersectsWith(right.Bounds));
+			// the parent stands centred over its children
+			float childrenCentre = (Math.Min(left.Bounds.Left, right.Bounds.Left) + Math.Max(left.Bounds.Right, right.Bounds.Right)) / 2;
+			Assert.Equal(childrenCentre, root.Bounds.Left + root.Bounds.Width / 2, 1);
+		}
+
+		[Fact]
+		public void ImageExportDrawsTheDocumentIntoABitmap() {
+			NWinFormDocument doc = NewDocument();
+			doc.Bounds = new RectangleF(0, 0, 50, 30);
+			NShapeNode a = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(10, 10, 30, 10));
+			a.FillEffect.SetSolidColor(Color.Red);
+			NImageExport export = new NImageExport(doc);
+			export.DpiX = 96f;
+			export.DpiY = 96f;
+			export.ExportedContent = ExportedDocumentContent.AllObjects;
+			export.PixelFormat = PixelFormat.Format24bppRgb;
+			Bitmap bmp = export.RenderToBitmap();
+			// 50 x 30 mm at 96 dpi
+			Assert.InRange(bmp.Width, 185, 195);
+			Color centre = bmp.GetPixel(bmp.Width / 2, bmp.Height / 2);
+			Assert.Equal(Color.Red.ToArgb(), centre.ToArgb());
+		}
+
+		[Fact]
+		public void OrthogonalLinkRoutesBetweenTwoShapesWithHorizontalAndVerticalSegments() {
+			NWinFormDocument doc = NewDocument();
+			NShapeNode a = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(0, 0, 20, 10));
+			NShapeNode b = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(60, 40, 20, 10));
+			// as 006 PlantDiagram: the link ends where its connectors sit
+			doc.Links.DefaultLineProps.FromConnector.Size = new SizeF(0, 0);
+			doc.Links.DefaultLineProps.ToConnector.Size = new SizeF(0, 0);
+			NLineLink link = doc.Links.AddLine(LineLinkStyle.Orthogonal, a, b);
+			link.Reroute();
+			NLinkPointCollection pts = link.Points;
+			Assert.True(pts.Count >= 3);
+			for (int i = 1; i < pts.Count; i++)
+				Assert.True(Math.Abs(pts[i].X - pts[i - 1].X) < 0.01 || Math.Abs(pts[i].Y - pts[i - 1].Y) < 0.01);
+			// the route starts on the first shape and ends on the second
+			Assert.True(RectangleF.Inflate(a.Bounds, 0.5f, 0.5f).Contains(pts[0]));
+			Assert.True(RectangleF.Inflate(b.Bounds, 0.5f, 0.5f).Contains(pts[pts.Count - 1]));
+		}
+
+		[Fact]
+		public void SelectionIsCopiedAndPastedAsNewObjects() {
+			NWinFormDocument doc = NewDocument();
+			NShapeNode a = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(10, 10, 20, 10));
+			NShapeNode b = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(60, 10, 20, 10));
+			doc.Links.AddLine(a, b);
+			Assert.False(doc.Clipboard.CanCopy());
+			doc.Selection.SelectAll(VisualObjectMask.Nodes_Links);
+			Assert.Equal(3, doc.Selection.GetSelected(VisualObjectMask.Nodes_Links).Count);
+			Assert.True(doc.Clipboard.Copy());
+			Assert.True(doc.Clipboard.Paste());
+			Assert.Equal(4, doc.Nodes.Count);
+			Assert.Equal(2, doc.Links.Count);
+			// pasted into the same document: moved by the paste offset, with new ids
+			NNode pasted = (NNode)doc.Nodes[2];
+			Assert.NotEqual(a.UID, pasted.UID);
+			Assert.True(pasted.Bounds.Left > a.Bounds.Left);
+		}
+	}
+}
