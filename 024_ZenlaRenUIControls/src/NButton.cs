@@ -100,9 +100,9 @@ namespace ZenlaRen.UIControls
 		{
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			// Clearing to the parent's color matters for the Rounded style, whose cut corners
-			// would otherwise keep stale pixels. Parent must be non-null by the time the control
-			// paints.
-			e.Graphics.Clear(Parent.BackColor);
+			// would otherwise keep stale pixels. Under Mono a button just taken off its parent can
+			// still get a paint; it clears to its own color then.
+			e.Graphics.Clear(Parent != null ? Parent.BackColor : BackColor);
 			DrawButton(e.Graphics);
 			// Anti-aliasing is set back to Default because the Graphics object belongs to the
 			// paint event.

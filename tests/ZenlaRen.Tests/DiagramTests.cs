@@ -70,7 +70,27 @@ namespace ZenlaRen.Tests {
 				Assert.Equal(100, view.Zoom);
 				// nothing selected: nothing to zoom to
 				Assert.False(control.CommandManager.GetCommandByID(CommandID.ZoomToRect).Execute(null));
+
+				// shown on a form, as the program's document page: rulers, status bar and document paint
+				using (System.Windows.Forms.Form form = new System.Windows.Forms.Form()) {
+					control.Dock = System.Windows.Forms.DockStyle.Fill;
+					form.Controls.Add(control);
+					form.Show();
+					System.Windows.Forms.Application.DoEvents();
+					Assert.True(control.CommandManager.GetCommandByID(CommandID.ZoomToFit).Execute(null));
+					Assert.True(view.Zoom < 100);
+					form.Controls.Remove(control);
+				}
 			}
+		}
+
+		[Fact]
+		public void OptionComboListsEachValueOnceAtItsIndex() {
+			// the options dialog reads (DocumentBoundsMode)combo.SelectedIndex; the enum has aliases
+			System.Windows.Forms.ComboBox combo = new System.Windows.Forms.ComboBox();
+			NSystem.FillComboFromEnum(combo, DocumentBoundsMode.Automatic, typeof(DocumentBoundsMode), false);
+			Assert.Equal(3, combo.Items.Count);
+			Assert.Equal((int)DocumentBoundsMode.Exact, combo.SelectedIndex);
 		}
 
 		[Fact]

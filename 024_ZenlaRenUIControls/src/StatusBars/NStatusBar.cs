@@ -116,7 +116,10 @@ namespace ZenlaRen.UIControls.StatusBars
 				Size sz = g.MeasureString(p.Text, Font).ToSize();
 				// Set during painting so the springing main panel never narrows below its text
 				// plus 10 pixels.
-				p.MinWidth = sz.Width + 10;
+				// Only a change is set: under Mono the setter repaints the bar at once, which
+				// would call this again.
+				if (p.MinWidth != sz.Width + 10)
+					p.MinWidth = sz.Width + 10;
 				
 				// Draw each word separately
 				Rectangle r1;

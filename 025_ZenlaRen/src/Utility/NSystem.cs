@@ -200,8 +200,15 @@ namespace ZenlaRen.Utility
 			combo.Items.Clear();
 
 			int nIndex = 0;
+			object last = null;
 			foreach (object line in Enum.GetValues(type))
 			{
+				// Other names of a value (aliases) come as repeated values; one entry each, so
+				// the entry index stays the value.
+				if (last != null && line.Equals(last))
+					continue;
+				last = line;
+
 				if (insertUppers)
 				{
 					combo.Items.Add(InsertSpacesBeforeUppers(line.ToString()));
