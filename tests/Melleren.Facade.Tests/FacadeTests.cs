@@ -20,7 +20,7 @@ namespace Melleren.Facade.Tests
 	/// The Facade as the program calls it, on a database file each test creates (SQL Server
 	/// Compact stand-in), behind a logon on permission data the test builds.
 	/// </summary>
-	public class FacadeTests : IDisposable
+	public partial class FacadeTests : IDisposable
 	{
 		private readonly string dir;
 		private readonly DataSourcePath path;
