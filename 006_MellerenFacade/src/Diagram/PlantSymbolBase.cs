@@ -62,9 +62,9 @@ namespace Melleren.Facade.Diagram
       m_PlantDoc     = m_PlantDiagram.m_PlantDoc;
 
       // Erstelle NNode
-      SizeF size;
-      // Start from the default size; a non-empty drag size overrides it, and without a drag size
-      // the else branch replaces any default size with 20 x 20.
+      SizeF size = SizeF.Empty;
+      // Start from the default size; a non-empty drag size overrides it, and with neither the
+      // symbol gets 20 x 20.
       if(template.DefaultSize != SizeF.Empty)
       {
         size = template.DefaultSize;
@@ -73,7 +73,7 @@ namespace Melleren.Facade.Diagram
       {
         size = template.DragSize;
       }
-      else
+      else if(template.DefaultSize == SizeF.Empty)
       {
         size = new SizeF(20, 20);
       }
