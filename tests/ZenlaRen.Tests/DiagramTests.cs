@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -81,6 +82,33 @@ namespace ZenlaRen.Tests {
 					Assert.True(view.Zoom < 100);
 					form.Controls.Remove(control);
 				}
+			}
+		}
+
+		[Fact]
+		public void EditorOptionsAndWizardDialogsOpen() {
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+			using (ZenlaRenControl control = new ZenlaRenControl("8E2A3F07-DF23-494f-B19D-BCDF6C723003")) {
+				form.Controls.Add(control);
+				form.Show();
+				NShapeNode a = control.Document.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(10, 10, 20, 10));
+				NShapeNode b = control.Document.Nodes.AddShape(ShapeStyle.Ellipse, new RectangleF(60, 40, 20, 10));
+				NLineLink link = control.Document.Links.AddLine(a, b);
+				// each modal dialog is closed by the timer once it shows
+				ArrayList shown = new ArrayList();
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+				timer.Interval = 300;
+				timer.Tick += delegate {
+					foreach (System.Windows.Forms.Form open in System.Windows.Forms.Application.OpenForms)
+						if (open != form && open.Visible) { shown.Add(open.Text); open.Close(); return; }
+				};
+				timer.Start();
+				Assert.False(a.ShowEditor());	// closed, i.e. cancelled
+				Assert.False(link.ShowEditor());
+				Assert.True(control.CommandManager.GetCommandByID(CommandID.ID_DIAGRAM_OPTIONS).Execute(null));
+				Assert.True(control.CommandManager.GetCommandByID(CommandID.ID_WIZARD).Execute(null));
+				timer.Stop();
+				Assert.Equal(new[] { "Shape Node Editor", "Line Link Editor", "Diagram Options", "Diagram Wizard" }, shown.ToArray());
 			}
 		}
 

@@ -77,8 +77,9 @@ namespace ZenlaRen.UIControls.TabControl
 
 			Pen LighPen, DarkPen;
 			// The button is three parents below the tab control. Any other host falls back to
-			// system pens and keeps the glyphs set in the constructor.
-			Control Parent = base.Parent.Parent.Parent;
+			// system pens and keeps the glyphs set in the constructor, as does a button just taken
+			// off its panel, which Mono may still paint.
+			Control Parent = base.Parent != null && base.Parent.Parent != null ? base.Parent.Parent.Parent : null;
 
 			if ( ! ( Parent is NTabControl ) )
 			{
