@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
@@ -8,9 +9,12 @@ using Melleren.Common;
 using Melleren.Common.Data;
 using Melleren.DataAccess;
 using Melleren.Facade;
+using Melleren.Facade.Diagram;
+using DocumentFormat.OpenXml.Packaging;
 using Nevron.NChart;
 using Obrotro.Reporting;
 using Xunit;
+using W = DocumentFormat.OpenXml.Wordprocessing;
 
 // Permissions.Current is process-wide: the tests run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -217,6 +221,128 @@ namespace Melleren.Reports.Tests
 			Assert.Equal("Summe 16 (#) von 2020 bis @Unbekannt@", text.Substitute("Summe #SUM(P1);0# (##) von #DateOffset;yyyy;;Year;First +0# bis @Unbekannt@"));
 			// an expression without its closing '#' stays as text
 			Assert.Equal("Rest SUM(P1)", text.Substitute("Rest #SUM(P1)"));
+		}
+
+		/// <summary>
+		/// The chart C1 (a line series over P1) as the chart page stores it: the control's state and its bindings.
+		/// </summary>
+		private void AddChartC1()
+		{
+			using (NChartControl control = new NChartControl())
+			{
+				control.Charts[0].Series.Add(new NLineSeries());
+				MemoryStream state = new MemoryStream();
+				control.State.SaveToStream(state);
+				ChartBindingData binding = new ChartBindingData();
+				binding.Series.Add(new ChartBindingData.SeriesItem(0, "P1", null));
+				AddChart("C1", binding, state.ToArray());
+			}
+		}
+
+		private PlantDocumentData.ReportRow AddReport(string key, string reportClass, string templateFile)
+		{
+			PlantDocumentData.ReportRow row = doc.Report.NewReportRow();
+			row.ReportKey = key;
+			row.Name = "Monatsbericht";
+			row.IsSystem = false;
+			row.Category = "Berichte";
+			row.ReportClass = reportClass;
+			row.TemplateSource = "F";
+			row.TemplateFile = templateFile;
+			doc.Report.AddReportRow(row);
+			return row;
+		}
+
+		private static W.Paragraph Para(string text)
+		{
+			return new W.Paragraph(new W.Run(new W.Text(text) { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve }));
+		}
+
+		[Fact]
+		public void DefaultReportIsPublishedAsWordDocument()
+		{
+			AddChartC1();
+			string templates = Path.Combine(dir, "Vorlagen");
+			Directory.CreateDirectory(templates);
+			using (WordprocessingDocument w = WordprocessingDocument.Create(Path.Combine(templates, "Bericht.docx"), DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+			{
+				w.AddMainDocumentPart().Document = new W.Document(new W.Body(
+					Para("Anlage {melleRen Plant.Name}, {melleRen Report.PeriodCode}"),
+					Para("Summe {melleRen #SUM(P1);0}, ab {melleRen @Period.FirstDay@}"),
+					Para("{melleRen Image(PlantSchema, 100)}"),
+					Para("{melleRen Image(Chart.C1, 80, 40)}")));
+				w.PackageProperties.Title = "Vorlage";
+			}
+			PlantDocumentData.ReportRow row = AddReport("R1", "Melleren.Reports.DefaultReport, Melleren.Reports|Obrotro.Reporting.WordXMLReportProcessor, Obrotro.Reporting", "Bericht.docx");
+			Assert.True(ReportSystem.IsWordXmlReport(row));
+
+			ReportSystem rs = new ReportSystem(doc, row, templates, dir);
+			List<string> progress = new List<string>();
+			rs.Progress += (s, e) => progress.Add(e.Message);
+			string file = rs.Publish(ReportFormat.DOCX, Path.Combine(dir, "bericht.docx"));
+
+			using (WordprocessingDocument w = WordprocessingDocument.Open(file, false))
+			{
+				List<string> paragraphs = w.MainDocumentPart.Document.Body.Elements<W.Paragraph>().Select(p => p.InnerText).ToList();
+				Assert.Equal("Anlage Kläranlage Nord, 2020", paragraphs[0]);
+				Assert.StartsWith("Summe 16, ab ", paragraphs[1]);
+				Assert.Contains("2020", paragraphs[1]);
+				// the plant schema and the chart as pictures
+				Assert.Equal(2, w.MainDocumentPart.Document.Descendants<DocumentFormat.OpenXml.Drawing.Blip>().Count());
+				Assert.Equal(2, w.MainDocumentPart.ImageParts.Count());
+				Assert.Equal("Monatsbericht - Kläranlage Nord (2020)", w.PackageProperties.Title);
+			}
+			Assert.Contains("Grafik (2) einfügen ...", progress);
+		}
+
+		[Fact]
+		public void DefaultReportWithAnInstalledTemplateIsPublishedThroughTheReportEngine()
+		{
+			string source = Path.Combine(dir, "Bericht.xrtp");
+			File.WriteAllText(source, @"<Report><Page>
+				<Text><Injector Name='Plant.Name'/>, <Injector Name='Report.PeriodCode'/>: <Injector Name='#MAX(P1);0'/></Text>
+				<Group Injector='Image(PlantBalance, 100)'/>
+				<Group Injector='Image(PlantEnergy, 100)'/>
+				<Group Injector='Image(PlantSchema.L9, 100)'/>
+			</Page></Report>");
+			PlantDocumentData.ReportRow row = AddReport("R2", "Melleren.Reports.DefaultReport, Melleren.Reports", source);
+			Assert.False(ReportSystem.IsWordXmlReport(row));
+			string templates = Path.Combine(dir, "Installiert");
+			ReportSystem rs = new ReportSystem(doc, row, templates, dir);
+			rs.InstallReport(source);
+			File.Delete(source);
+			Assert.Equal("D", row.TemplateSource);
+
+			// built from the template stored in the report definition, in the engine's default format
+			string file = rs.Publish();
+			Assert.Equal(Path.Combine(dir, "Monatsbericht - Kläranlage Nord (2020).PDF"), file);
+			XElement generated = XDocument.Load(file).Root;
+			Assert.Equal("PDF", (string)generated.Attribute("Format"));
+			Assert.Equal("Kläranlage Nord, 2020: 10", generated.Descendants("Text").Single().Value);
+			// the balance and energy diagrams; the unknown layer L9 gives no schema image
+			Assert.Equal(2, generated.Descendants("Image").Count());
+
+			rs.UnInstallReport();
+			Assert.True(row.IsTemplateDataNull());
+			Assert.Throws<FileNotFoundException>(() => rs.Publish());
+		}
+
+		[Fact]
+		public void PlantSchemaReportPrintsTheDiagramThroughItsTemplate()
+		{
+			// as the diagram pages print: the energy diagram through EnergySchema.xrtp, the others through PlantSchema.xrtp
+			PlantDiagram[] diagrams = { new PlantEnergyDiagram(doc), new PlantBalanceDiagram(doc) };
+			string[] templates = { "EnergySchema.xrtp", "PlantSchema.xrtp" };
+			for (int i = 0; i < diagrams.Length; i++)
+			{
+				PlantSchemaReport report = new PlantSchemaReport(Permissions.Current, diagrams[i]);
+				report.BuildReport(Path.Combine(Path.GetDirectoryName(typeof(ReportsTests).Assembly.Location), "Reports", templates[i]));
+				string file = Path.Combine(dir, "schema" + i + ".pdf");
+				report.Publish(file, ReportFormat.PDF);
+				XElement generated = XDocument.Load(file).Root;
+				Assert.Equal("Schaubild - Kläranlage Nord", (string)generated.Element("Info").Attribute("Title"));
+				Assert.Single(generated.Descendants("Image"));
+			}
 		}
 	}
 
