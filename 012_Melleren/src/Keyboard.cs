@@ -24,7 +24,13 @@ namespace Melleren {
         private static KeyStates GetKeyState(Keys key) {
             KeyStates state = KeyStates.None;
 
-            short retVal = GetKeyState((int) key);
+            short retVal;
+            try {
+                retVal = GetKeyState((int) key);
+            } catch (Exception exc) when (exc is DllNotFoundException || exc is EntryPointNotFoundException) {
+                // Without user32 (Mono on Linux) no key counts as pressed.
+                return state;
+            }
 
             // The high bit means down, and the low bit means toggled. For example, a return value
             // of -127 (0xFF81) gives Down and Toggled.

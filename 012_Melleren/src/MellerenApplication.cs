@@ -49,10 +49,11 @@ namespace Melleren
 		[STAThread()]
 		public static void Main(String[] args)
 		{
-			// The runtime major version is checked before anything else starts.
-			if (Environment.Version.Major >= 4)
+			// The runtime major version is checked before anything else starts: the build targets
+			// the .Net Framework 4.8 (CLR 4), so an older runtime stops the start.
+			if (Environment.Version.Major < 4)
 			{
-				MessageBox.Show("Die Anwendung kann nicht mit dem .Net Framework 4.0 ausgeführt werden. Bitte verwenden Sie das .Net Framework 3.5!", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				MessageBox.Show("Die Anwendung kann nicht mit einem .Net Framework vor 4.0 ausgeführt werden. Bitte verwenden Sie das .Net Framework 4.8!", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 
