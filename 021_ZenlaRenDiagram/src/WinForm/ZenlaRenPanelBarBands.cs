@@ -94,6 +94,9 @@ namespace ZenlaRen.Diagram.WinForm
 
 			device.ActivateShadow(bar.m_Shadow);
 			shape.RenderShadow(paths);
+			// the shadow projection holds a saved state of this Graphics: end it here (as the
+			// document's paint does), or the next item's paint restores it on another Graphics
+			device.ActivateShadow((NShadowBase)null);
 
 			device.ActivateFillEffect(NBandItemPainter.GetFillEffect(bar, m_nItemState));
 			device.ActivateLineProperties(NBandItemPainter.GetLineProperties(bar, m_nItemState), 1);
