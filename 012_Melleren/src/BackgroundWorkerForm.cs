@@ -87,6 +87,11 @@ namespace Melleren
             // in ApplyFigureValues, and only after a Success result.
             m_FigureKeys = figureKeys;  // may be null!
 
+            // The calculator takes the selected period's values from the document, so they are
+            // loaded first (kept when already loaded, possibly unsaved).
+            if (!plantDoc.EnsureSelectedPeriodRecValues())
+                return false;
+
             // clone the document
             m_PlantDoc = plantDoc.Copy();
             
