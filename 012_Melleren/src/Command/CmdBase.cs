@@ -109,7 +109,7 @@ namespace Melleren.Command
       {
         // Any failure, including a type not deriving from CmdBase, is shown to the user instead of
         // being passed on.
-        MellerenApplication.ShowException(String.Format(Melleren.Properties.StringResources.ErrorExecutingCommand, key), e);
+        MellerenApplication.ShowException(String.Format(Melleren.Properties.StringResources.ErrorExecutingCommand, key, e.Message), e);
       }
     }
     /// <summary>

@@ -1,0 +1,311 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Melleren.Command;
+using Melleren.Common;
+using Melleren.DataAccess;
+using Melleren.Documents;
+using Melleren.Facade;
+using Melleren.Panels;
+using Melleren.Properties;
+using Melleren.Simple;
+using Xunit;
+
+namespace Melleren.Tests
+{
+	/// <summary>
+	/// The start behind the licence check and the file, edit, view, trace, help and option
+	/// commands of the main window through CmdBase.ExecuteFromKey, on permission data the test
+	/// builds and a plant in a database file the test creates (SQL Server Compact stand-in).
+	/// </summary>
+	public class StartAndFileTests : IDisposable
+	{
+		private readonly string dir;
+		private readonly Guid plant = Guid.NewGuid();
+		private readonly Permissions perms;
+		private readonly MellerenApplication app;
+		private readonly MainForm mainForm;
+		/// <summary>The answer Run gives message boxes; None closes them.</summary>
+		private DialogResult answer = DialogResult.None;
+
+		public StartAndFileTests()
+		{
+			dir = Path.Combine(Path.GetTempPath(), "melleren-start-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			DataSourcePath path = new DataSourcePath(DataSourceType.SqlServerCe, "Data Source=" + Path.Combine(dir, "plants.sdf"));
+			DataAccessBase.GetDataAccessLayer(path, false).CreateSchema();
+			Settings.Default.DefDataSourceType = DataSourceType.SqlServerCe;
+			Settings.Default.ConnectionString = path.Connection;
+			Settings.Default.AppMode = ApplicationMode.Advanced;
+			// The program reads its templates and the simple view's defaults (SimpleView.cfg) below its own folder; the test runner's folder is another.
+			Settings.Default.DefaultPlantTemplate = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Templates", "Standard.mpt");
+			Settings.Default.SimpleFormConfig = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "SimpleView.cfg"));
+			typeof(SimpleMainForm).GetField("_config", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+
+			perms = new Permissions();
+			PermissionData d = perms.Data;
+			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
+			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
+			PermissionData.GroupRow group = d.Group.NewGroupRow();
+			group.GroupId = Permissions.AdminGroupId;
+			group.Name = "Administratoren";
+			d.Group.AddGroupRow(group);
+			d.GroupMember.AddGroupMemberRow(user, group);
+			foreach (string task in new[] { "adminPlantDocs", "editSchema" })
+			{
+				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
+				perm.GroupId = group.GroupId;
+				perm.Task = task;
+				perm.Granted = true;
+				d.Permission.AddPermissionRow(perm);
+			}
+			Permissions.Current = perms;
+
+			// A plant "Kläranlage Süd" in the database, saved while logged on.
+			Assert.True(perms.Logon("meier", "geheim"));
+			PlantDocument doc = new PlantDocument();
+			doc.SourcePath = path.Clone();
+			doc.SourcePath.PlantGuid = plant;
+			doc.Period.AddPeriodRow(new DateTime(2020, 1, 1), new DateTime(2020, 12, 31), null);
+			PlantDocumentData.LayerRow layer = doc.Layer.NewLayerRow();
+			layer.LayerKey = "L1"; layer.Name = "Wasser"; layer.LayerColor = 255;
+			doc.Layer.AddLayerRow(layer);
+			PlantDocumentData.PlantRow p = doc.Plant.NewPlantRow();
+			p.PlantGuid = plant; p.SelectedPeriod = doc.Period[0].PeriodId; p.SelectedLayer = "L1";
+			doc.Plant.AddPlantRow(p);
+			PlantDocumentData.ComponentRow comp = doc.Component.NewComponentRow();
+			comp.ComponentId = 0;
+			doc.Component.AddComponentRow(comp);
+			PlantDocumentData.PropertyRow name = doc.Property.NewPropertyRow();
+			name.PropertyId = 1; name.PropertyKey = "Name"; name.PropPlantGuid = plant; name.Pos = 0; name.Name = "Name"; name.PropValue = "Kläranlage Süd"; name.PropType = "System.String";
+			doc.Property.AddPropertyRow(name);
+			doc.Save(false);
+			perms.Logoff();
+
+			// The application object as Start builds it behind the licence check: panels,
+			// documents, symbols and the main window.
+			app = (MellerenApplication)Activator.CreateInstance(typeof(MellerenApplication),
+				BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new[] { "/nosplash" } }, null);
+			SetField(null, "current", app);
+			SetField(app, "panels", new PanelManager());
+			SetField(app, "documents", new DocumentManager());
+			SetField(app, "symbols", new Melleren.Facade.Diagram.SymbolLibManager());
+			mainForm = new MainForm(false);
+			typeof(ApplicationContext).GetProperty("MainForm").SetValue(app, mainForm);
+			mainForm.Show();
+			Application.DoEvents();
+		}
+
+		public void Dispose()
+		{
+			if (app.simpleMainFormIntern != null)
+				app.simpleMainFormIntern.Dispose();
+			mainForm.Dispose();
+			SetField(null, "current", null);
+			Permissions.Current = null;
+			try { Directory.Delete(dir, true); } catch (IOException) { }
+		}
+
+		private static void SetField(object target, string name, object value)
+		{
+			typeof(MellerenApplication).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		private static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		private static void Click(Form form, string handler)
+		{
+			form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+		}
+
+		/// <summary>
+		/// Runs the command by its key. Each window it opens is handed to drive (when given) and
+		/// then closed; message boxes are answered with their default button. Returns the type
+		/// names of the windows opened (message boxes with their text).
+		/// </summary>
+		private List<string> Run(string key)
+		{
+			return Run<Form>(key, null);
+		}
+
+		private List<string> Run<T>(string key, Action<T> drive) where T : Form
+		{
+			List<string> shown = new List<string>();
+			Exception failure = null;
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+					{
+						if (f == mainForm || f == app.simpleMainFormIntern || !f.Visible || !f.Modal)
+							continue;
+						MellerenMessageBox box = f as MellerenMessageBox;
+						Melleren.Framework.ExceptionInfoForm error = f as Melleren.Framework.ExceptionInfoForm;
+						shown.Add(box != null ? "Message: " + box.Message : error != null ? "ExceptionInfoForm: " + error.ExceptionInfo : f.GetType().Name);
+						if (f is T && drive != null)
+						{
+							try { drive((T)f); }
+							catch (Exception e) { failure = e; }
+						}
+						if (box != null && answer != DialogResult.None)
+							box.DialogResult = answer;
+						else if (f.Visible)
+							f.Close();
+					}
+				};
+				timer.Start();
+				CmdBase.ExecuteFromKey(key, null);
+				Application.DoEvents();
+			}
+			if (failure != null)
+				throw new Exception("Driving a window of " + key + " failed", failure);
+			Assert.False(shown.Any(s => s.StartsWith("ExceptionInfoForm")), string.Join(Environment.NewLine, shown));
+			return shown;
+		}
+
+		private void LogOn()
+		{
+			List<string> shown = Run<LogonForm>("FileLogon", f =>
+			{
+				Field<Control>(f, "txtUser").Text = "meier";
+				Field<Control>(f, "txtPassword").Text = "geheim";
+				Field<CheckBox>(f, "chkSaveCredentials").Checked = false;
+				f.GetType().GetMethod("Logon", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, null);
+			});
+			Assert.Equal(new[] { "LogonForm" }, shown);
+			Assert.True(perms.IsLoggedOn);
+		}
+
+		[Fact]
+		public void WithoutLicenceFileTheStartReportsTheFailureAndEnds()
+		{
+			Permissions.Current = null;
+			List<string> shown = new List<string>();
+			bool started;
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (MellerenMessageBox box in Application.OpenForms.OfType<MellerenMessageBox>().Where(b => b.Visible).ToList())
+					{
+						shown.Add(box.Message);
+						box.Close();
+					}
+				};
+				timer.Start();
+				started = (bool)typeof(MellerenApplication).GetMethod("LoadPermissions", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(app, new object[] { null });
+			}
+			Assert.False(started);
+			Assert.Single(shown);
+			Assert.Contains("Lizenz", shown[0]);
+		}
+
+		[Fact]
+		public void BehindTheLicenceCheckBothViewsOpenAndAUserLogsOnAndOff()
+		{
+			Assert.False(perms.IsLoggedOn);
+			Assert.NotNull(mainForm.propertyPanel);
+			LogOn();
+
+			Settings.Default.AddSuppressedMessage(SuppresedMessageKey.ToggleMainView);
+			Run("ViewSimpleMode");
+			Assert.Equal(ApplicationMode.Simple, app.AppMode);
+			Assert.True(app.SimpleMainForm.Visible);
+			Assert.False(mainForm.Visible);
+			Run("ViewAdvancedMode");
+			Assert.True(mainForm.Visible);
+			Assert.False(app.SimpleMainForm.Visible);
+
+			Run("FileLogoff");
+			Assert.False(perms.IsLoggedOn);
+		}
+
+		[Fact]
+		public void FileCommandsCreateOpenSaveAndCloseDocuments()
+		{
+			LogOn();
+			Run("FileNew");
+			Assert.Equal(1, app.Documents.DocumentCount);
+
+			// The database plant is picked in the open dialog; the standard reports it lacks would
+			// be copied from Templates\demo.edf (the check warns when that file is missing).
+			Assert.Equal("OpenDbDocumentForm", Run<OpenDbDocumentForm>("FileOpenDbDoc", f =>
+			{
+				ListControl list = Field<ListControl>(f, "lbPlant");
+				list.SelectedValue = plant;
+				Click(f, "btnOK_Click");
+			})[0]);
+			UiPlantDocument doc = (UiPlantDocument)app.Documents.ActiveDocument;
+			Assert.Equal(plant, doc.SourcePath.PlantGuid);
+
+			doc.Period.AddPeriodRow(new DateTime(2021, 1, 1), new DateTime(2021, 12, 31), null);
+			Assert.True(doc.IsModified);
+			Run("FileSave");
+			Assert.False(doc.IsModified);
+
+			Run("FileClose");
+			Assert.Equal(1, app.Documents.DocumentCount);
+			// The new plant's diagram is not saved on closing.
+			answer = DialogResult.No;
+			Assert.Contains("Save?", Run("FileClose").Single());
+			Assert.Equal(0, app.Documents.DocumentCount);
+			Run("FileExit");
+			Assert.False(mainForm.Visible);
+		}
+
+		[Fact]
+		public void EditViewTraceHelpAndOptionCommandsReachTheirResults()
+		{
+			LogOn();
+			Run("FileNew");
+			UiPlantDocument doc = (UiPlantDocument)app.Documents.ActiveDocument;
+
+			// The edit commands act on the plant schema page of the new document.
+			foreach (string key in new[] { "EditCopy", "EditCut", "EditPaste", "EditUndo", "EditRedo" })
+				Run(key);
+
+			bool statusBar = Settings.Default.StatusBarVisible;
+			Run("ViewStatusBar");
+			Assert.NotEqual(statusBar, Settings.Default.StatusBarVisible);
+			foreach (string panel in new[] { "Property", "Symbol", "Trace" })
+			{
+				Janus.Windows.UI.Dock.UIPanel p = Field<Janus.Windows.UI.Dock.UIPanel>(mainForm, panel.ToLower() + "Panel");
+				bool closed = p.Closed;
+				Run("View" + panel + "Panel");
+				Assert.NotEqual(closed, p.Closed);
+			}
+			Run("ViewToolBars");
+			Settings.Default.PanelLayout = "x";
+			Run("ViewResetUI");
+			Assert.Equal(string.Empty, Settings.Default.PanelLayout);
+			Assert.True(Settings.Default.StatusBarVisible);
+
+			foreach (TraceLevel level in new[] { TraceLevel.Off, TraceLevel.Error, TraceLevel.Warning, TraceLevel.Info, TraceLevel.Verbose })
+			{
+				Run("TraceLevel" + level);
+				Assert.Equal(level, Settings.Default.FwTraceLevel);
+			}
+			Run("TracePanelClear");
+			Assert.Contains(Run("DebugShowMemory"), s => s.Contains("Bytes"));
+
+			Assert.Equal(new[] { "InfoForm" }, Run("HelpInfo"));
+			// Manual (PDF viewer) and remote support (TeamViewer) need programs this host lacks.
+			Assert.Empty(Run("HelpContext"));
+			Assert.Empty(Run("HelpIndex"));
+
+			Assert.Equal(new[] { "OptionForm" }, Run<OptionForm>("ExtrasOptions", f => Click(f, "m_OKButton_Click")));
+			Settings.Default.AutoLogonUser = "meier";
+			Run("ResetOptions");
+			Assert.Equal(string.Empty, Settings.Default.AutoLogonUser);
+
+		}
+	}
+}
