@@ -55,6 +55,8 @@ namespace Melleren.Tests
 			group.Name = "Administratoren";
 			d.Group.AddGroupRow(group);
 			d.GroupMember.AddGroupMemberRow(user, group);
+			// The demo setup's own logon, as a demo licence holds it.
+			d.GroupMember.AddGroupMemberRow(d.User.AddUserRow(Guid.NewGuid(), "edabadmin", "Demo", "demo"), group);
 			foreach (string task in new[] { "adminPlantDocs", "editSchema" })
 			{
 				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
@@ -306,6 +308,55 @@ namespace Melleren.Tests
 			Run("ResetOptions");
 			Assert.Equal(string.Empty, Settings.Default.AutoLogonUser);
 
+		}
+
+		[Fact]
+		public void TheDemoDatabaseIsCopiedFromItsTemplateAndItsPlantPreselected()
+		{
+			MellerenApplication demo = (MellerenApplication)Activator.CreateInstance(typeof(MellerenApplication),
+				BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new[] { "/nosplash", "/demodb" } }, null);
+			try
+			{
+				Assert.True(demo.UseDemoDB);
+				Assert.True(PlantSystem.ReadOnlyAccess);
+			}
+			finally
+			{
+				PlantSystem.ReadOnlyAccess = false;
+			}
+
+			// Templates\demo.edf of the program folder is copied to the user's database folder
+			// (here a folder of the test).
+			DemoSetup setup = new DemoSetup();
+			string dest = Path.Combine(dir, "demo.edf");
+			typeof(DemoSetup).GetField("_templateDbFile", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(setup,
+				Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Templates", "demo.edf"));
+			typeof(DemoSetup).GetField("_destDbFile", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(setup, dest);
+			string importFile = Path.Combine(dir, "Daten_Musteranlage_Faulung_2024_2025.xlsx");
+			typeof(DemoSetup).GetField("_spsImportFile", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(setup, importFile);
+			Settings.Default.PlantGuid = Guid.Empty;
+			List<string> shown = new List<string>();
+			bool ok = false;
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+					{
+						Melleren.Framework.ExceptionInfoForm error = f as Melleren.Framework.ExceptionInfoForm;
+						shown.Add(error != null ? error.ExceptionInfo.ToString() : f.Text);
+						f.Close();
+					}
+				};
+				timer.Start();
+				ok = setup.CheckRequirements();
+			}
+			Assert.True(ok, string.Join(Environment.NewLine, shown));
+			Assert.True(File.Exists(dest));
+			Assert.NotEqual(Guid.Empty, Settings.Default.PlantGuid);
+			Assert.Equal(ApplicationMode.Easy, Settings.Default.AppMode);
+			Assert.True(Settings.Default.IsAutoImportEnabled);
+			Assert.Contains(dest, Settings.Default.AppConnectionString);
 		}
 	}
 }
