@@ -1,0 +1,298 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Melleren.Command;
+using Melleren.Common;
+using Melleren.Common.Data;
+using Melleren.DataAccess;
+using Melleren.Documents;
+using Melleren.Facade;
+using Melleren.Facade.Diagram;
+using Melleren.Panels;
+using Melleren.Properties;
+using ZenlaRen.Diagram;
+using Xunit;
+
+namespace Melleren.Tests
+{
+	/// <summary>
+	/// The diagram commands, the admin dialogs, the wizard and the panels of the main window,
+	/// through CmdBase.ExecuteFromKey (or the form a command opens, driven through its own
+	/// handlers), behind a logon on permission data the test builds, on a plant in a database
+	/// file the test creates (SQL Server Compact stand-in) opened in the main window.
+	/// </summary>
+	public class DiagramAdminTests : IDisposable
+	{
+		private readonly string dir;
+		private readonly Guid plant = Guid.NewGuid();
+		private readonly DataSourcePath path;
+		private readonly Permissions perms;
+		private readonly MellerenApplication app;
+		private readonly MainForm mainForm;
+		private readonly UiPlantDocument doc;
+
+		private static readonly SymbolLibrary.Symbol Basin = new SymbolLibrary.Symbol
+		{
+			BaseType = typeof(EnergySymbol).FullName, KeyPrefix = "B", Name = "Becken", DefaultSize = new SizeF(30, 20),
+			Properties = new[] { new SymbolLibrary.Property { PropertyKey = "Text", Name = "Text", PropValue = "Becken", PropType = "System.String" } },
+		};
+		private static readonly SymbolLibrary.Link Flow = new SymbolLibrary.Link
+		{
+			BaseType = "Melleren.Facade.Diagram.FlowLink", KeyPrefix = "Q", Name = "Fluss", Properties = new SymbolLibrary.Property[0],
+		};
+
+		public DiagramAdminTests()
+		{
+			dir = Path.Combine(Path.GetTempPath(), "melleren-diag-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			path = new DataSourcePath(DataSourceType.SqlServerCe, "Data Source=" + Path.Combine(dir, "plants.sdf"));
+			DataAccessBase.GetDataAccessLayer(path, false).CreateSchema();
+			Settings.Default.DefDataSourceType = DataSourceType.SqlServerCe;
+			Settings.Default.ConnectionString = path.Connection;
+			Settings.Default.IsAutoImportEnabled = false;
+			// The simple view's defaults beside the program (the test runner starts elsewhere).
+			Settings.Default.SimpleFormConfig = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "SimpleView.cfg"));
+
+			perms = new Permissions();
+			PermissionData d = perms.Data;
+			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
+			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
+			PermissionData.GroupRow group = d.Group.NewGroupRow();
+			group.GroupId = Permissions.AdminGroupId;
+			group.Name = "Administratoren";
+			d.Group.AddGroupRow(group);
+			d.GroupMember.AddGroupMemberRow(user, group);
+			foreach (string task in new[] { "adminUsers", "adminPlantDocs", "adminDatabase", "adminUiParam", "editSchema", "editFigures" })
+			{
+				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
+				perm.GroupId = group.GroupId;
+				perm.Task = task;
+				perm.Granted = true;
+				d.Permission.AddPermissionRow(perm);
+			}
+			Assert.True(perms.Logon("meier", "geheim"));
+			Permissions.Current = perms;
+			SavePlant();
+
+			// The application object as Main builds it: panels, documents, symbols and the main window.
+			app = (MellerenApplication)Activator.CreateInstance(typeof(MellerenApplication),
+				BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new string[0] }, null);
+			SetField(typeof(MellerenApplication), null, "current", app);
+			SetField(typeof(MellerenApplication), app, "panels", new PanelManager());
+			SetField(typeof(MellerenApplication), app, "documents", new DocumentManager());
+			SetField(typeof(MellerenApplication), app, "symbols", new SymbolLibManager());
+			mainForm = new MainForm(false);
+			typeof(ApplicationContext).GetProperty("MainForm").SetValue(app, mainForm);
+			// The standard symbol library (its key is the one a link drawn by hand takes) as the
+			// program loads it from its XML file; the symbol panel lists it.
+			SymbolLibrary lib = new SymbolLibrary { Key = new Guid("f0fb7d5e-706e-4c3a-962a-ada20645bb37"), Name = "Standard", Symbols = new[] { Basin }, Links = new[] { Flow } };
+			lib.Save(Path.Combine(dir, "Standard.xml"));
+			app.Symbols.LoadInstalledLibraries(dir, new[] { "%LIBPATH%/Standard.xml" });
+			mainForm.Tag = "main";
+			mainForm.Show();
+			UiPlantDocument opened = null;
+			// The resource check warns that the demo template with the standard reports is not there.
+			Run<Form>(() => opened = (UiPlantDocument)app.Documents.OpenDbDocument(DocumentType.UiPlant, plant), null);
+			doc = opened;
+			Assert.NotNull(doc);
+			Application.DoEvents();
+		}
+
+		public void Dispose()
+		{
+			mainForm.Dispose();
+			SetField(typeof(MellerenApplication), null, "current", null);
+			Permissions.Current = null;
+			try { Directory.Delete(dir, true); } catch (IOException) { }
+		}
+
+		/// <summary>
+		/// "Kläranlage Nord": the year 2020, layer L1, parameter P1, figure F1.
+		/// </summary>
+		private void SavePlant()
+		{
+			PlantDocument d = new PlantDocument();
+			d.SourcePath = path.Clone();
+			d.SourcePath.PlantGuid = plant;
+			d.Period.AddPeriodRow(new DateTime(2020, 1, 1), new DateTime(2020, 12, 31), null);
+			d.Layer.AddLayerRow(Row(d.Layer.NewLayerRow(), r => { r.LayerKey = "L1"; r.Name = "Wasser"; r.LayerColor = 255; }));
+			d.Plant.AddPlantRow(Row(d.Plant.NewPlantRow(), r => { r.PlantGuid = plant; r.SelectedPeriod = d.Period[0].PeriodId; r.SelectedLayer = "L1"; }));
+			d.Component.AddComponentRow(Row(d.Component.NewComponentRow(), r => r.ComponentId = 0));
+			d.Property.AddPropertyRow(Row(d.Property.NewPropertyRow(), r => { r.PropertyId = 1; r.PropertyKey = "Name"; r.PropPlantGuid = plant; r.Pos = 0; r.Name = "Name"; r.PropValue = "Kläranlage Nord"; r.PropType = "System.String"; }));
+			d.ParamGroup.AddParamGroupRow(Row(d.ParamGroup.NewParamGroupRow(), r => { r.ParamGroupKey = "G1"; r.Name = "Zulauf"; r.IsActive = true; }));
+			d.Param.AddParamRow(Row(d.Param.NewParamRow(), r => { r.ParamKey = "P1"; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss"; r.ParamType = "System.Double"; }));
+			d.Figure.AddFigureRow(Row(d.Figure.NewFigureRow(), r => { r.FigureKey = "F1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F1"; r.SourceCode = "return Sum(\"P1\") * 2;"; }));
+			d.Save(false);
+		}
+
+		private static TRow Row<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
+		{
+			set(row);
+			return row;
+		}
+
+		private static void SetField(Type type, object target, string name, object value)
+		{
+			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		private static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		private static object Call(object target, string name, params object[] args)
+		{
+			return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+				.First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
+		}
+
+		private static void Click(object form, string handler)
+		{
+			Call(form, handler, null, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Runs the command by its key; each window of type T it opens is handed to drive (a
+		/// modal one is closed after), each message box is answered with answer. Returns the
+		/// messages shown.
+		/// </summary>
+		private static List<string> Run<T>(string key, Action<T> drive, object param = null, DialogResult answer = DialogResult.OK) where T : Form
+		{
+			return Run(() => CmdBase.ExecuteFromKey(key, param), drive, answer);
+		}
+
+		private static List<string> Run<T>(Action action, Action<T> drive, DialogResult answer = DialogResult.OK) where T : Form
+		{
+			List<string> messages = new List<string>();
+			int driven = 0;
+			Exception failure = null;
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+					{
+						MellerenMessageBox box = f as MellerenMessageBox;
+						Melleren.Framework.ExceptionInfoForm error = f as Melleren.Framework.ExceptionInfoForm;
+						if (box != null && box.Visible)
+						{
+							messages.Add(box.Message);
+							box.DialogResult = answer;
+							box.Close();
+						}
+						else if (error != null && error.Visible)
+						{
+							messages.Add(error.ExceptionInfo.Exception.ToString());
+							error.Close();
+						}
+						else if (drive != null && f is T && f.Visible && f.Tag == null)
+						{
+							f.Tag = "driven";
+							driven++;
+							try { drive((T)f); }
+							catch (Exception e) { failure = failure ?? e; }
+							if (f.Modal && f.Visible)
+								f.Close();
+						}
+					}
+				};
+				timer.Start();
+				action();
+				Application.DoEvents();
+			}
+			if (failure != null)
+				throw new Exception("Driving " + typeof(T).Name + " failed", failure);
+			Assert.True(driven > 0 || typeof(T) == typeof(Form), typeof(T).Name + " was not shown; messages: " + string.Join(" | ", messages));
+			return messages;
+		}
+
+		private static void None(List<string> messages)
+		{
+			Assert.True(messages.Count == 0, string.Join(" | ", messages));
+		}
+
+		private static void Diagram(string key, object param = null, DialogResult answer = DialogResult.OK)
+		{
+			None(Run<Form>(key, null, param, answer));
+		}
+
+		[Fact]
+		public void DiagramCommandsActOnThePlantSchema()
+		{
+			doc.ShowPlantSchemaView(true);
+			PlantSchemaControl schema = ((PlantShemaPage)app.Panels.ContentPanel.SelectedDocumentPage).PlantSchema;
+			PlantDiagram diagram = schema.Diagram;
+			NShapeNode b = diagram.Symbols.AddPlantSymbol(Basin, new PointF(10, 10));
+			NShapeNode b2 = diagram.Symbols.AddPlantSymbol(Basin, new PointF(80, 10));
+			// A link drawn between them becomes a flow of the plant.
+			NLineLink link = (NLineLink)diagram.DiagramDocument.Links.AddLine(b, b2);
+			Assert.Equal(1, diagram.Links.Count);
+
+			// The toggles switch their setting and the open schema follows it.
+			Settings s = Settings.Default;
+			bool grid = s.Diagram_ShowGrid, snap = s.Diagram_GridSnap, sankey = s.Diagram_ShowSankey, anchors = s.Diagram_AnchorsVisible, tips = s.Diagram_ShowTooltip;
+			foreach (string key in new[] { "DiagramGridShow", "DiagramGridSnap", "DiagramShowSankey", "DiagramAnchorShow", "DiagramTooltips" })
+				Diagram(key);
+			Assert.Equal(!grid, schema.Document.Grid.Visible);
+			Assert.Equal(!snap, schema.GridSnap);
+			Assert.Equal(!sankey, diagram.ShowSankey);
+			Assert.Equal(!anchors, diagram.AnchorsVisible);
+			Assert.Equal(!tips, s.Diagram_ShowTooltip);
+			Assert.True(CmdBase.GetFromKey("DiagramGridShow").IsChecked() != grid);
+
+			Diagram("DiagramFlow");
+			Assert.Equal(InteractivityOperation.Flow, schema.Document.Interactivity.ActiveOperation);
+			Diagram("DiagramPointer");
+			Assert.Equal(InteractivityOperation.Standard, schema.Document.Interactivity.ActiveOperation);
+
+			// The zoom commands stand hidden in the menu; the diagram control zooms itself.
+			foreach (string key in new[] { "DiagramZoomIn", "DiagramZoomOut", "DiagramZoomFactor" })
+			{
+				Assert.False(CmdBase.GetFromKey(key).IsVisible());
+				Diagram(key);
+			}
+			Diagram("DiagramUpdate");
+
+			// A link style goes to the selected link: through the command and from the popup.
+			// (Open: the link's end connectors stay selected with it; only a selection of links
+			// takes a style, so they are deselected here.)
+			Action selectLink = () =>
+			{
+				diagram.DiagramDocument.Selection.Select(link, false);
+				foreach (NVisualObject c in diagram.DiagramDocument.Selection.GetSelected(VisualObjectMask.Connector).Cast<NVisualObject>().ToList())
+					diagram.DiagramDocument.Selection.Deselect(c);
+			};
+			selectLink();
+			Diagram("ApplyFlowStyle", LineLinkStyle.VH);
+			Assert.Equal(LineLinkStyle.VH, link.Style);
+			selectLink();
+			object linkStyleCmd = mainForm.GetType().GetField("LinkStyle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mainForm);
+			LinkStylePopup popup = (LinkStylePopup)linkStyleCmd.GetType().GetProperty("Control").GetValue(linkStyleCmd);
+			popup.CreateControl();
+			PictureBox tile = popup.Controls.Cast<PictureBox>().First(p => p.Name == LineLinkStyle.HV.ToString());
+			Call(popup, "pict_Click", tile, EventArgs.Empty);
+			Assert.Equal(LineLinkStyle.HV, link.Style);
+
+			// Delete asks first when told so; a No keeps the selection.
+			diagram.DiagramDocument.Selection.Select(b2, false);
+			Assert.True(CmdBase.CanExecuteFromKey("DiagramDelete", null));
+			Assert.Single(Run<Form>("DiagramDelete", null, true, DialogResult.No));
+			Assert.Equal(2, diagram.Symbols.Count);
+			Diagram("DiagramDelete");
+			Assert.Equal(1, diagram.Symbols.Count);
+
+			// The cleanup asks, then clears what no diagram uses.
+			Assert.Single(Run<Form>("DiagramCleanup", null));
+
+			foreach (string key in new[] { "DiagramGridShow", "DiagramGridSnap", "DiagramShowSankey", "DiagramAnchorShow", "DiagramTooltips" })
+				Diagram(key);
+			Assert.Equal(grid, s.Diagram_ShowGrid);
+		}
+	}
+}
