@@ -236,6 +236,12 @@ namespace Melleren.Tests
 			LogOn();
 			Run("FileNew");
 			Assert.Equal(1, app.Documents.DocumentCount);
+			// The file dialogs of template, file open and save-as are opened and cancelled.
+			foreach (string key in new[] { "FileNewFromTemplate", "FileOpen", "FileSaveAs" })
+				Assert.Single(Run(key));
+			Assert.Equal(1, app.Documents.DocumentCount);
+			// Printing the schema page writes a PDF from bin\Reports and opens the PDF viewer.
+			Assert.True(CmdBase.CanExecuteFromKey("FilePrint", null));
 
 			// The database plant is picked in the open dialog; the standard reports it lacks would
 			// be copied from Templates\demo.edf (the check warns when that file is missing).
@@ -302,6 +308,8 @@ namespace Melleren.Tests
 			// Manual (PDF viewer) and remote support (TeamViewer) need programs this host lacks.
 			Assert.Empty(Run("HelpContext"));
 			Assert.Empty(Run("HelpIndex"));
+			Assert.False(CmdBase.CanExecuteFromKey("HelpSupport", null));
+			Assert.Empty(Run("HelpSupport"));
 
 			Assert.Equal(new[] { "OptionForm" }, Run<OptionForm>("ExtrasOptions", f => Click(f, "m_OKButton_Click")));
 			Settings.Default.AutoLogonUser = "meier";

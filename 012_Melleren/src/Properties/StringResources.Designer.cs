@@ -57,7 +57,7 @@ namespace Melleren.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to All files (*.*)|*.*.
+        ///   Looks up a localized string similar to All files.
         /// </summary>
         internal static string AllFiles {
             get {
