@@ -2,7 +2,6 @@ using System;
 using ZenlaRen.Diagram.WinForm;
 using ZenlaRen.Diagram;
 using System.Diagnostics;
-using ZenlaRen.Diagram.Transformation;
 
 namespace Melleren.DebugUtil
 {
