@@ -522,8 +522,11 @@ namespace Melleren
             List<string> errors = new List<string>();
             string error;
             // Only the form's direct children are scanned. Every validated input is added straight
-            // to the form, and a control moved into a container would no longer be counted.
-            foreach (Control ctl in Controls)
+            // to the form, and a control moved into a container would no longer be counted. A copy
+            // is scanned: under Mono the provider adds its icon control to the form on a first query.
+            Control[] controls = new Control[Controls.Count];
+            Controls.CopyTo(controls, 0);
+            foreach (Control ctl in controls)
             {
                 error = this.error.GetError(ctl);
                 if (!string.IsNullOrEmpty(error))
@@ -539,7 +542,9 @@ namespace Melleren
         {
             List<string> warnings = new List<string>();
             string warning;
-            foreach (Control ctl in Controls)
+            Control[] controls = new Control[Controls.Count];
+            Controls.CopyTo(controls, 0);
+            foreach (Control ctl in controls)
             {
                 warning = this.warning.GetError(ctl);
                 if (!string.IsNullOrEmpty(warning))

@@ -142,11 +142,13 @@ namespace Janus.Windows.EditControls
 
 		public UIComboBoxItem this[int index] { get { return this.Base[index] as UIComboBoxItem; } }
 
-		/// <summary>The item with this text.</summary>
+		/// <summary>The item with this key (its value), else the item with this text.</summary>
 		public UIComboBoxItem this[string text]
 		{
 			get
 			{
+				int i = this.IndexOf(text);
+				if (i >= 0) return this[i];
 				foreach (object o in this.Base)
 				{
 					UIComboBoxItem item = o as UIComboBoxItem;

@@ -250,5 +250,71 @@ namespace Melleren.Tests
 			Assert.Contains("CalcFigure_F1", source.txtSource.Text);
 			source.Close();
 		}
+		[Fact]
+		public void ParamsPeriodsAndLayersAreEditedInTheirDialogsAndSaved()
+		{
+			// The program reads its RB13 template from its own folder; the runner's folder is another.
+			MellerenApplication.Current.GetType().GetField("rb13Template", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(app, LoadRB13Template());
+			int paramCount = doc.Param.Count;
+			List<string> shown = Run("EditParamDefinition", On<EditParamsForm>(f =>
+			{
+				Drive(() => Click(f, "btnAdd_Click"), On<EditParamForm>(p => Click(p, "btnOK_Click")));
+				Drive(() => Click(f, "btnRB13Update_Click"), On<UpdateParamsForm>(u => { Click(u, "btnAll_Click"); Click(u, "btnOK_Click"); }));
+				Click(f, "btnOK_Click");
+			}));
+			Assert.False(shown.Any(m => m.StartsWith("Fehler")), string.Join("\n", shown));
+			Assert.Equal(paramCount + 1, doc.Param.Count);
+			Assert.False(doc.IsModified);
+
+			int periods = doc.Period.Count;
+			Run("EditPeriods", On<EditPeriodsForm>(f => { Call(f, "AddPeriod"); Click(f, "btnOK_Click"); }));
+			Assert.Equal(periods + 1, doc.Period.Count);
+			Run("EditLayers", On<EditLayersForm>(f =>
+			{
+				Call(f, "NewLayer");
+				Field<Control>(f, "txtKey").Text = "L2";
+				Field<Control>(f, "txtName").Text = "Schlamm";
+				Call(f, "ApplyLayer");
+				Click(f, "btnOK_Click");
+			}));
+			Assert.NotNull(doc.Layer.FindByLayerKey("L2"));
+
+			PlantDocument saved = new PlantDocument();
+			saved.Load(doc.SourcePath.Clone());
+			Assert.Equal(paramCount + 1, saved.Param.Count);
+			Assert.Equal(periods + 1, saved.Period.Count);
+			Assert.Equal("Schlamm", saved.Layer.FindByLayerKey("L2").Name);
+		}
+
+		private static RB13Data LoadRB13Template()
+		{
+			RB13Data data = new RB13Data();
+			new Melleren.DataExchange.Default.RB13Import(data).ImportFromRB13List(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "RB13Params.xls"), "Betriebsdaten");
+			return data;
+		}
+
+		[Fact]
+		public void ASludgeReportIsAddedAfterItsParamsAreCreated()
+		{
+			DateTime day = new DateTime(2020, 5, 4);
+			List<string> shown = Run("EditSludgeReport", On<SludgeReportForm>(f =>
+			{
+				Drive(() => Click(f, "btnNew_Click"), On<SelectDateForm>(d => { d.Calendar.SetDate(day); d.DialogResult = DialogResult.OK; }));
+				Assert.Equal(day, f.CurrentReport.Date);
+				// Without the dry matter the report is refused.
+				Assert.False(f.ApplyChanges());
+				Field<Janus.Windows.GridEX.EditControls.NumericEditBox>(f, "neTsPercentFs").Value = 25d;
+				Assert.Equal(25d, f.CurrentReport.TsPercentFs);
+				Assert.True(f.ApplyChanges());
+			}));
+			// The question to create the missing params was agreed to; the document is saved.
+			Assert.Contains(shown, m => m.StartsWith("Parameter für Klärschlammgutachten"));
+			Assert.Contains(shown, m => m.StartsWith("Ungültige Angaben im Klärschlammgutachten"));
+			Assert.True(doc.CheckSludgeParams());
+			Assert.False(doc.IsModified);
+			SludgeReportSystem reports = new SludgeReportSystem(Permissions.Current);
+			reports.LoadReports(doc.SourcePath, doc.Key);
+			Assert.True(reports.Reports.Values.Any(r => r.Date == day));
+		}
 	}
 }
