@@ -252,12 +252,12 @@ namespace ZenlaRen.Diagram.Commands
 
 			NPopupItem item = new NPopupItem();
 			item.Text = "Graph Embedder";
-			item.Param = ForceDirectedLayoutRealization.Logarithmic;
+			item.Param = ForceDirectedLayoutRealization.Standard;
 			w.MenuItems.Add (item);
 
 			item = new NPopupItem();
 			item.Text = "Logarithmic";
-			item.Param = ForceDirectedLayoutRealization.Standard;
+			item.Param = ForceDirectedLayoutRealization.Logarithmic;
 			w.MenuItems.Add (item);
 
 			item = new NPopupItem();

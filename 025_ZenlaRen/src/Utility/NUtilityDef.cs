@@ -7,30 +7,34 @@ using System.Windows.Forms;
 namespace ZenlaRen.Utility
 {
 	/// <summary>
-	/// Members are numbered from 0 in declaration order, so default(MeasurementUnit), as in an
+	/// Members are numbered from 0 (Pixels to Inches), so default(MeasurementUnit), as in an
 	/// unset field, is Pixels.
 	/// </summary>
+	/// <remarks>
+	/// The other names used by the callers each stay one of the four units, since
+	/// NMeasureUnitConverter indexes its 4x4 scale matrices with the value. Inside one value the
+	/// order of the names matters: Enum.ToString (the status bar, the options dialog) picks a name
+	/// by a binary search over the names sorted by value, and this order makes it give Pixels,
+	/// Millimeters, Centimeters and Inches.
+	/// </remarks>
 	public enum MeasurementUnit
 	{
-		Pixels,
-		Millimeters,
-		Centimeters,
-		Inches,
-
-		// Names used by the callers; each stays one of the four units above, since
-		// NMeasureUnitConverter indexes its 4x4 scale matrices with the value.
 		Pixel = Pixels,
-		Millimeter = Millimeters,
-		Centimeter = Centimeters,
-		Inch = Inches,
 		/// <summary>View (device) coordinates: pixels.</summary>
 		ViewCoords = Pixels,
+		Pixels = 0,
 		/// <summary>A device point, as on the printer graphics with GraphicsUnit.Pixel.</summary>
 		Point = Pixels,
+		Millimeter = Millimeters,
 		/// <summary>The library's default unit of measure.</summary>
 		Unit = Millimeters,
+		Millimeters = 1,
 		/// <summary>Millimetres, in which the wizard keeps its default sizes.</summary>
 		mmHigh = Millimeters,
+		Centimeter = Centimeters,
+		Centimeters = 2,
+		Inch = Inches,
+		Inches = 3,
 		/// <summary>A sixth of an inch; shown by NMeasurementNumericUpDown only, the converter
 		/// does not convert it.</summary>
 		Pica = 4
