@@ -191,6 +191,12 @@ namespace Melleren.Tests
 							messages.Add(error.ExceptionInfo.Exception.ToString());
 							error.Close();
 						}
+						else if (f.Visible && f.GetType().FullName.Contains("FileDialog"))
+						{
+							// A file dialog is cancelled.
+							messages.Add(f.GetType().Name);
+							f.Close();
+						}
 						else if (drive != null && f is T && f.Visible && f.Tag == null)
 						{
 							f.Tag = "driven";
@@ -293,6 +299,44 @@ namespace Melleren.Tests
 			foreach (string key in new[] { "DiagramGridShow", "DiagramGridSnap", "DiagramShowSankey", "DiagramAnchorShow", "DiagramTooltips" })
 				Diagram(key);
 			Assert.Equal(grid, s.Diagram_ShowGrid);
+		}
+
+		[Fact]
+		public void AdminDialogsOpenOnThePlant()
+		{
+			List<string> failed = new List<string>();
+			Action<string, Func<List<string>>> open = (key, run) =>
+			{
+				try { List<string> m = run(); if (m.Count > 0) failed.Add(key + ": " + string.Join(" | ", m)); }
+				catch (Exception e) { failed.Add(key + ": " + e); }
+			};
+			open("AdminUser", () => Run<AdminUserForm>("AdminUser", f =>
+			{
+				// A user added in the user dialog's own editor; OK keeps the edits (the test's
+				// permissions stand in memory, there is no permission file to save to).
+				None(Run<EditUserForm>(() => Click(f, "btnAddUser_Click"), e =>
+				{
+					Field<Control>(e, "txtLoginName").Text = "schulz";
+					Field<Control>(e, "txtName").Text = "Schulz";
+					Field<Control>(e, "txtPassword").Text = "kw1";
+					Field<Control>(e, "txtConfirm").Text = "kw1";
+					Click(e, "btnOK_Click");
+				}));
+				Assert.Equal(2, perms.Data.User.Count);
+				f.DialogResult = DialogResult.OK;
+			}));
+			open("AdminPlantDocs", () => Run<AdminPlantDocsForm>("AdminPlantDocs", f => { }));
+			open("AdminDatabase", () => Run<AdminDatabaseForm>("AdminDatabase", f => { }));
+			open("AdminReportDef", () => Run<AdminReportDefForm>("AdminReportDef", f => { }));
+			open("AdminImportDef", () => Run<AdminImportDefForm>("AdminImportDef", f => { }));
+			open("AdminExportDef", () => Run<AdminExportDefForm>("AdminExportDef", f => { }));
+			open("AdmizenlaRenExport", () => Run<ExportDiagramForm>("AdmizenlaRenExport", f => { }));
+			open("UiParamSetup", () => Run<EditUiParamForm>("UiParamSetup", f => { }));
+			// Backup and restore first close the open documents (asked, and the modified schema saved).
+			Assert.Equal(2, Run<BackupPlantForm>("AdminBackupPlant", f => { }, null, DialogResult.Yes).Count);
+			Assert.Equal(0, app.Documents.DocumentCount);
+			open("AdminRestorePlant", () => Run<RestorePlantForm>("AdminRestorePlant", f => { }, null, DialogResult.Yes));
+			Assert.True(failed.Count == 0, string.Join("\n", failed));
 		}
 	}
 }
