@@ -37,38 +37,40 @@ namespace ZenlaRen.Diagram
 	/// <summary> Interactivity operation</summary>
 	public enum InteractivityOperation
 	{
+		// Inside one value the order of the names matters: Enum.ToString (on Mono a binary search over
+		// the names sorted by value) gives None to CreateFlow in this order.
+		/// <summary> No operation: the document can only be viewed</summary>
+		Readonly = None,
 		/// <summary> No operation</summary>
-		None,
-		/// <summary> selection by area</summary>
-		Selector,
-		/// <summary> Selection by object</summary>
-		Pointer,
-		/// <summary> Shape creation</summary>
-		CreateShapes,
-		/// <summary> Link creation</summary>
-		CreateLinks,
-		/// <summary> FlowDiagram creation</summary>
-		CreateFlowDiagram,
-		/// <summary> Flow creation</summary>
-		CreateFlow,
+		None = 0,
 		/// <summary> Same as Selector</summary>
 		Selection = Selector,
+		/// <summary> selection by area</summary>
+		Selector = 1,
+		/// <summary> Same as Pointer: select, move and resize</summary>
+		Standard = Pointer,
+		/// <summary> Selection by object</summary>
+		Pointer = 2,
 		/// <summary> Same as CreateShapes</summary>
 		Shape = CreateShapes,
-		/// <summary> Same as CreateShapes</summary>
-		InsertShape = CreateShapes,
+		/// <summary> Shape creation</summary>
+		CreateShapes = 3,
 		/// <summary> Same as CreateLinks</summary>
 		Link = CreateLinks,
 		/// <summary> Same as CreateLinks</summary>
 		InsertLink = CreateLinks,
+		/// <summary> Link creation</summary>
+		CreateLinks = 4,
 		/// <summary> Same as CreateFlowDiagram</summary>
 		FlowDiagram = CreateFlowDiagram,
+		/// <summary> FlowDiagram creation</summary>
+		CreateFlowDiagram = 5,
+		/// <summary> Flow creation</summary>
+		CreateFlow,
+		/// <summary> Same as CreateShapes</summary>
+		InsertShape = CreateShapes,
 		/// <summary> Same as CreateFlow</summary>
-		Flow = CreateFlow,
-		/// <summary> No operation: the document can only be viewed</summary>
-		Readonly = None,
-		/// <summary> Same as Pointer: select, move and resize</summary>
-		Standard = Pointer
+		Flow = CreateFlow
 	}
 
 	/// <summary>Trackers color and appearance styles</summary>
@@ -289,14 +291,16 @@ namespace ZenlaRen.Diagram
 	/// <summary> How the exported document draws its content.</summary>
 	public enum ExportedDocumentContent
 	{
+		// Inside one value the order of the names matters: Enum.ToString (on Mono a binary search over
+		// the names sorted by value) gives EntireDocument in this order.
+		/// <summary> Same as EntireDocument</summary>
+		AllObjects = EntireDocument,
 		/// <summary> Render whole document</summary>
-		EntireDocument,
+		EntireDocument = 0,
 		/// <summary> Render only selected objects</summary>
 		SelectedObjects,
 		/// <summary> Render the custom rectangle setted by the user</summary>
-		CustomRectangle,
-		/// <summary> Same as EntireDocument</summary>
-		AllObjects = EntireDocument
+		CustomRectangle
 	};
 
 
@@ -313,6 +317,8 @@ namespace ZenlaRen.Diagram
 	/// <summary> possible grid draw styles</summary>
 	public enum GridStyle
 	{
+		// Inside one value the order of the names matters: Enum.ToString (on Mono a binary search over
+		// the names sorted by value) gives MajorLines to InterlacedVertically in this order.
 		/// <summary>MajorLines</summary>
 		MajorLines,
 		/// <summary> MajorDots</summary>
@@ -321,22 +327,22 @@ namespace ZenlaRen.Diagram
 		MajorMinorLines,
 		/// <summary> Interlaced</summary>
 		Interlaced,
+		/// <summary> Same as InterlacedHorizontally</summary>
+		InterlacedHor = InterlacedHorizontally,
+		/// <summary> Same as InterlacedHorizontally</summary>
+		InterlacedHorizontal = InterlacedHorizontally,
 		/// <summary> InterlacedHorizontally</summary>
-		InterlacedHorizontally,
+		InterlacedHorizontally = 4,
+		/// <summary> Same as InterlacedVertically</summary>
+		InterlacedVer = InterlacedVertically,
 		/// <summary> InterlacedVertically</summary>
-		InterlacedVertically,
+		InterlacedVertically = 5,
 		/// <summary> Same as MajorLines</summary>
 		Lines = MajorLines,
 		/// <summary> Same as MajorMinorLines</summary>
 		LinesMinor = MajorMinorLines,
 		/// <summary> Same as MajorDots</summary>
 		Dots = MajorDots,
-		/// <summary> Same as InterlacedHorizontally</summary>
-		InterlacedHor = InterlacedHorizontally,
-		/// <summary> Same as InterlacedHorizontally</summary>
-		InterlacedHorizontal = InterlacedHorizontally,
-		/// <summary> Same as InterlacedVertically</summary>
-		InterlacedVer = InterlacedVertically,
 		/// <summary> Same as InterlacedVertically</summary>
 		InterlacedVertical = InterlacedVertically
 	};
@@ -383,12 +389,14 @@ namespace ZenlaRen.Diagram
 	/// <summary> View styles</summary>
 	public enum ViewStyle
 	{
-		/// <summary>Normal view, infinite drawing area</summary>
-		Normal, 
-		/// <summary>Page viwe, Drawing is limited by document's pages</summary>
-		Page,
+		// Inside one value the order of the names matters: Enum.ToString (on Mono a binary search over
+		// the names sorted by value) gives Normal and Page in this order.
 		/// <summary>Same as Normal</summary>
 		Canvas = Normal,
+		/// <summary>Normal view, infinite drawing area</summary>
+		Normal = 0, 
+		/// <summary>Page viwe, Drawing is limited by document's pages</summary>
+		Page,
 		/// <summary>Same as Normal</summary>
 		Edit = Normal
 	};
@@ -414,20 +422,22 @@ namespace ZenlaRen.Diagram
 	/// <summary> Choose the type of fit strategy to use when fitting links</summary>
 	public enum FitStrategy
 	{
-		/// <summary> The object will grow or shry to fit inside host (Keeps aspect ratio)</summary>
-		Stretch, 
-		/// <summary> The object will not change its size but will be placed to fit inside host </summary>
-		Fit,
-		/// <summary> The object will change size and shape to fit inside host</summary>
-		Exact,
-		/// <summary> No fitting: the document fills the page margins as it is</summary>
-		None,
+		// Inside one value the order of the names matters: Enum.ToString (on Mono a binary search over
+		// the names sorted by value) gives Stretch, Fit, Exact and None in this order.
 		/// <summary> Same as Stretch</summary>
 		Border = Stretch,
+		/// <summary> The object will grow or shry to fit inside host (Keeps aspect ratio)</summary>
+		Stretch = 0, 
 		/// <summary> Same as Fit</summary>
 		Width = Fit,
+		/// <summary> The object will not change its size but will be placed to fit inside host </summary>
+		Fit = 1,
 		/// <summary> Same as Exact</summary>
-		Height = Exact
+		Height = Exact,
+		/// <summary> The object will change size and shape to fit inside host</summary>
+		Exact = 2,
+		/// <summary> No fitting: the document fills the page margins as it is</summary>
+		None
 	};
 
 	/// <summary> Allowed visual object mask</summary>	
@@ -497,26 +507,70 @@ namespace ZenlaRen.Diagram
 	/// </summary>
 	public enum LineLinkStyle
 	{
+		// The aliases are the route names the program's link style menu uses. Each stands for
+		// the style whose link class draws that route: a straight or diagonal line is Line
+		// (NLinkSimpleLine), a curve is Bezier (NLinkBezier), routes that start horizontally or
+		// vertically are the HV.../VH... styles (NLinkGenericFirstHorizontal/Vertical), and routes
+		// with free or diagonal bends, or a stored point list, are Polyline (NLinkPolyline).
+		// Inside one value the order of the names matters: the names stand sorted by value, and
+		// Enum.ToString (on Mono a binary search over them) gives Line, Bezier, Polyline, VH, HV,
+		// VHV ... in this order.
+		/// <summary> Same as Line</summary>
+		Straight = Line,
 		/// <summary> A Straight line</summary>
-		Line, 
+		Line = 0,
+		/// <summary> Same as Line</summary>
+		Diagonal = Line,
 		/// <summary> Draw with bezier curve </summary>
-		Bezier, 
+		Bezier,
+		/// <summary> Same as Bezier</summary>
+		Curved = Bezier,
 		/// <summary> Draw with cardinal spline</summary>
 		Spline,
+		/// <summary> Same as Polyline</summary>
+		OrthogonalDiagonal = Polyline,
+		/// <summary> Same as Polyline</summary>
+		DiagonalHorizontalVertical = Polyline,
 		/// <summary>A polyline</summary>
-		Polyline,
+		Polyline = 3,
+		/// <summary> Same as Polyline</summary>
+		DiagonalVerticalHorizontal = Polyline,
+		/// <summary> Same as Polyline</summary>
+		HorizontalDiagonal = Polyline,
+		/// <summary> Same as Polyline</summary>
+		VerticalDiagonal = Polyline,
+		/// <summary> Same as Polyline: the stored points are kept</summary>
+		StoredRoute = Polyline,
+		/// <summary> Same as VH</summary>
+		VerticalHorizontal = VH,
 		/// <summary>Vertical Horizontal stilo with one inflection point</summary>
-		VH,
+		VH = 4,
+		/// <summary> Same as HV: one bend</summary>
+		RectLStyle = HV,
+		/// <summary> Same as HV</summary>
+		HorizontalVertical = HV,
 		/// <summary>Horizontal Vertical stilo with one inflection point</summary>
-		HV,
+		HV = 5,
+		/// <summary> Same as VHV</summary>
+		RectTStyle = VHV,
 		/// <summary>Vertical Horizontal Vertical stilo with two inflection points</summary>
-		VHV,
+		VHV = 6,
+		/// <summary> Same as VHV: leaves and enters vertically</summary>
+		Vertical = VHV,
 		/// <summary>Horizontal Vertical Horizontal stilo with two inflection points</summary>
 		HVH,
+		/// <summary> Same as HVH</summary>
+		Orthogonal = HVH,
+		/// <summary> Same as HVH: leaves and enters horizontally</summary>
+		Horizontal = HVH,
 		/// <summary>Vertical Horizontal Vertical Horizontal stilo with three inflection points</summary>
 		VHVH,
+		/// <summary> Same as VHVH</summary>
+		VerticalStyle = VHVH,
 		/// <summary>Horizontal Vertical Horizontal Vertical stilo with three inflection points</summary>
 		HVHV,
+		/// <summary> Same as HVHV</summary>
+		HorizontalStyle = HVHV,
 		/// <summary>Vertical Horizontal Vertical Horizontal Vertical stilo with four inflection points</summary>
 		VHVHV,
 		/// <summary>Horizontal Vertical Horizontal Vertical Horizontal stilo with four inflection points</summary>
@@ -532,48 +586,7 @@ namespace ZenlaRen.Diagram
 		/// <summary>Vertical Horizontal Vertical Horizontal Vertical Horizontal Vertical Horizontal stilo with seven inflection points</summary>
 		VHVHVHVH,
 		/// <summary>Horizontal Vertical Horizontal Vertical Horizontal Vertical Horizontal Vertical stilo with seven inflection points</summary>
-		HVHVHVHV,
-		// The names below are the route names the program's link style menu uses. Each stands for
-		// the style above whose link class draws that route: a straight or diagonal line is Line
-		// (NLinkSimpleLine), a curve is Bezier (NLinkBezier), routes that start horizontally or
-		// vertically are the HV.../VH... styles (NLinkGenericFirstHorizontal/Vertical), and routes
-		// with free or diagonal bends, or a stored point list, are Polyline (NLinkPolyline).
-		/// <summary> Same as Line</summary>
-		Straight = Line,
-		/// <summary> Same as Line</summary>
-		Diagonal = Line,
-		/// <summary> Same as Bezier</summary>
-		Curved = Bezier,
-		/// <summary> Same as HVH</summary>
-		Orthogonal = HVH,
-		/// <summary> Same as HV: one bend</summary>
-		RectLStyle = HV,
-		/// <summary> Same as VHV</summary>
-		RectTStyle = VHV,
-		/// <summary> Same as HV</summary>
-		HorizontalVertical = HV,
-		/// <summary> Same as VH</summary>
-		VerticalHorizontal = VH,
-		/// <summary> Same as HVH: leaves and enters horizontally</summary>
-		Horizontal = HVH,
-		/// <summary> Same as VHV: leaves and enters vertically</summary>
-		Vertical = VHV,
-		/// <summary> Same as HVHV</summary>
-		HorizontalStyle = HVHV,
-		/// <summary> Same as VHVH</summary>
-		VerticalStyle = VHVH,
-		/// <summary> Same as Polyline</summary>
-		OrthogonalDiagonal = Polyline,
-		/// <summary> Same as Polyline</summary>
-		DiagonalHorizontalVertical = Polyline,
-		/// <summary> Same as Polyline</summary>
-		DiagonalVerticalHorizontal = Polyline,
-		/// <summary> Same as Polyline</summary>
-		HorizontalDiagonal = Polyline,
-		/// <summary> Same as Polyline</summary>
-		VerticalDiagonal = Polyline,
-		/// <summary> Same as Polyline: the stored points are kept</summary>
-		StoredRoute = Polyline
+		HVHVHVHV
 	};
 
 	/// <summary> Position for text related to a link</summary>
