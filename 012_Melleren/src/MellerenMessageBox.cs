@@ -100,11 +100,6 @@ namespace Melleren
 		{
 			// Runs once from OnLoad, so ShowCheckBox, Buttons and HelpId must be set before the
 			// dialog is shown; later changes do not move the buttons.
-			this.btnCancel.Visible = false;
-			this.btnOK.Visible = false;
-			this.btnYes.Visible = false;
-			this.btnNo.Visible = false;
-			this.btnHelp.Visible = (this.helpId != HelpId.NoHelp);
 
 			if (!this.chkShow.Visible)
 			{
@@ -116,6 +111,14 @@ namespace Melleren
 			// The button bar is docked to the bottom, so its top edge is where the message area
 			// must end.
 			this.contentGroup.Height = this.buttonGroup.Location.Y;
+
+			// Hidden only after the bar has shrunk: a hidden button does not follow its bottom anchor
+			// under Mono, and the visible ones are placed at OK's position below.
+			this.btnCancel.Visible = false;
+			this.btnOK.Visible = false;
+			this.btnYes.Visible = false;
+			this.btnNo.Visible = false;
+			this.btnHelp.Visible = (this.helpId != HelpId.NoHelp);
 
 			int oldPosY = this.btnOK.Location.Y;
 			int oldPosX = this.btnOK.Location.X;
