@@ -6,7 +6,14 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build Melleren.slnx -nologo -v q
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-mono "$runner" $(ls bin/*.Tests.dll) -noappdomain -parallel none | tee bin/test-output.txt
+# One process per test assembly: windows and static handlers one leaves behind don't reach the next.
+: > bin/test-output.txt
+exit $status
+status=0
+for tests in bin/*.Tests.dll; do
+	mono "$runner" "$tests" -noappdomain -parallel none | tee -a bin/test-output.txt || status=1
+done
 # A plain closing line: passed and failed over all test assemblies.
 awk -F'[:,]' '/Total: +[0-9]+, Errors:/ { t += $2; e += $4; f += $6; s += $8 }
 	END { printf "%d passed, %d failed, %d skipped\n", t - e - f - s, e + f, s; exit (e + f > 0 || t == 0) }' bin/test-output.txt
+exit $status
