@@ -332,8 +332,21 @@ namespace Melleren.Tests
 			open("AdminExportDef", () => Run<AdminExportDefForm>("AdminExportDef", f => { }));
 			open("AdmizenlaRenExport", () => Run<ExportDiagramForm>("AdmizenlaRenExport", f => { }));
 			open("UiParamSetup", () => Run<EditUiParamForm>("UiParamSetup", f => { }));
-			// Backup and restore first close the open documents (asked, and the modified schema saved).
-			Assert.Equal(2, Run<BackupPlantForm>("AdminBackupPlant", f => { }, null, DialogResult.Yes).Count);
+			// The wizard reads the parameter template beside the program (read here as its getter
+			// does: the test runner starts elsewhere); finished, it sets the parameters up and saves.
+			FieldInfo rb13 = typeof(MellerenApplication).GetField("rb13Template", BindingFlags.Instance | BindingFlags.NonPublic);
+			object template = Activator.CreateInstance(rb13.FieldType);
+			Type import = Type.GetType("Melleren.DataExchange.Default.RB13Import, Melleren.DataExchange.Default");
+			import.GetMethod("ImportFromRB13List").Invoke(Activator.CreateInstance(import, template), new object[] { Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "RB13Params.xls"), "Betriebsdaten" });
+			rb13.SetValue(app, template);
+			open("PlantConfigWizard", () => Run<PlantConfigWizard>("PlantConfigWizard", f =>
+			{
+				Click(f, "btnOK_Click");
+				Assert.Equal(DialogResult.OK, f.DialogResult);
+			}));
+
+			// Backup and restore first close the open documents (asked).
+			Assert.Single(Run<BackupPlantForm>("AdminBackupPlant", f => { }, null, DialogResult.Yes));
 			Assert.Equal(0, app.Documents.DocumentCount);
 			open("AdminRestorePlant", () => Run<RestorePlantForm>("AdminRestorePlant", f => { }, null, DialogResult.Yes));
 			Assert.True(failed.Count == 0, string.Join("\n", failed));
