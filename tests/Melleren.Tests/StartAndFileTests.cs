@@ -191,7 +191,6 @@ namespace Melleren.Tests
 		{
 			Permissions.Current = null;
 			List<string> shown = new List<string>();
-			bool started;
 			using (Timer timer = new Timer { Interval = 50 })
 			{
 				timer.Tick += delegate
@@ -203,9 +202,12 @@ namespace Melleren.Tests
 					}
 				};
 				timer.Start();
-				started = (bool)typeof(MellerenApplication).GetMethod("LoadPermissions", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(app, new object[] { null });
+				// Start as Main calls it (/nosplash; F8 counts as not pressed without user32): the
+				// licence manager finds no licence file, and the start ends before the windows.
+				typeof(MellerenApplication).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(app, null);
 			}
-			Assert.False(started);
+			Assert.Same(mainForm, app.MainForm);
+			Assert.Null(app.simpleMainFormIntern);
 			Assert.Single(shown);
 			Assert.Contains("Lizenz", shown[0]);
 		}
