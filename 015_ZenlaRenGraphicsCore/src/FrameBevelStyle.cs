@@ -3,10 +3,12 @@ namespace ZenlaRen.GraphicsCore {
     /// None is zero, so an unset field means no bevel.
     /// </summary>
     public enum FrameBevelStyle {  
-        None,
-        Raised,
-        Sunken,
+        // Inside one value the order of the names matters: they stand sorted by value, and
+        // Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
         Flat = None,
-        NoFrameBevel = None
+        NoFrameBevel = None,
+        None = 0,
+        Raised,
+        Sunken
     }
 }

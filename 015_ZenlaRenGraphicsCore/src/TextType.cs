@@ -5,9 +5,11 @@ namespace ZenlaRen.GraphicsCore
 	/// </summary>
 	public enum TextType 
 	{ 
-		Simple,
-		XMLFormatted,
+		// Inside one value the order of the names matters: they stand sorted by value, and
+		// Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
 		Normal = Simple,
-		ttPlainText = Simple
+		Simple = 0,
+		ttPlainText = Simple,
+		XMLFormatted
 	}
 }

@@ -36,16 +36,18 @@ namespace ZenlaRen.Graphics2D
     [EditorBrowsable( EditorBrowsableState.Never )]
     public enum ShapeOrientation : int
     {
-        CustomAngle ,
+        // Inside one value the order of the names matters: they stand sorted by value, and
+        // Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
+        CustomAngle,
         Deg0,
-        Deg90,
-        Deg180,
-        Deg270,
-        YReflected,
-        YReflected_ClockWise,
         DesignTime = Deg0,
         ro90 = Deg90,
-        ro180 = Deg180
+        Deg90 = 2,
+        Deg180,
+        ro180 = Deg180,
+        Deg270,
+        YReflected,
+        YReflected_ClockWise
     }
 
     /// <summary>

@@ -47,10 +47,12 @@ namespace ZenlaRen.UIControls
 	[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 	public enum GroupBoxStyle
 	{
-		Default, 
-		LineAtTop,
+		// Inside one value the order of the names matters: they stand sorted by value, and
+		// Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
 		/// <summary>A border all around, as a standard group box draws it.</summary>
 		Box = Default,
+		Default = 0,
+		LineAtTop
 	}
 
 	/// <summary>
@@ -66,9 +68,11 @@ namespace ZenlaRen.UIControls
 
 	public enum ControlAppearance
 	{
-		Default,
-		Flat,
-		Normal = Default
+		// Inside one value the order of the names matters: they stand sorted by value, and
+		// Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
+		Normal = Default,
+		Default = 0,
+		Flat
 	}
 
 	/// <summary>
@@ -76,33 +80,37 @@ namespace ZenlaRen.UIControls
 	/// </summary>
 	public enum NCommandType
 	{
-		Method,
-		Check,
-        Radio,
-        Choice,
+		// Inside one value the order of the names matters: they stand sorted by value, and
+		// Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
 
 		// Names the commands are created with: a push button ...
 		None = Method,
 		Normal = Method,
 		Command = Method,
+		Method = 0,
 		// ... a toggle button ...
 		CheckButton = Check,
+		Check = 1,
+		// ... and a button hosting the command's control (GetCommandControl)
+		ComboBox = Radio,
+        Radio = 2,
+		ControlNotify = Radio,
 		// ... a drop-down button with its menu ...
 		Drop = Choice,
 		DropDown = Choice,
+        Choice = 3,
 		DropMenu = Choice,
-		// ... and a button hosting the command's control (GetCommandControl)
-		ComboBox = Radio,
-		ControlNotify = Radio,
 		// Markers of a command group; the command editor leaves them out of its command list
-		CommandStart,
+		CommandStart = 3,
 		CommandStop
 	}
 
 	internal enum RowLayout
 	{
-		Horizontal,
-		Vertical,
-		Horz = Horizontal
+		// Inside one value the order of the names matters: they stand sorted by value, and
+		// Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
+		Horz = Horizontal,
+		Horizontal = 0,
+		Vertical
 	}
 }

@@ -8,6 +8,8 @@ namespace ZenlaRen.Diagram.WinForm
   /// </summary>
 	public enum CommandID
 	{
+    // Inside one value the order of the names matters: they stand sorted by value, and
+    // Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
     /// <summary>
     /// Invalid command id
     /// </summary>
@@ -44,6 +46,7 @@ namespace ZenlaRen.Diagram.WinForm
     /// Paste objects from the clipboard
     /// </summary>
     ID_PASTE                      = 107,
+    DeleteSelection               = ID_DELETE,
     /// <summary>
     /// Delete objects
     /// </summary>
@@ -60,6 +63,7 @@ namespace ZenlaRen.Diagram.WinForm
     /// Opens the diagram options dialog box
     /// </summary>
     ID_DIAGRAM_OPTIONS            = 111,
+    ShowHideGrid                  = ID_SHOW_GRID,
 		/// <summary>
 		/// Show grid
 		/// </summary>
@@ -187,6 +191,9 @@ namespace ZenlaRen.Diagram.WinForm
     /// Sizes the selected controls to the grid.
     /// </summary>
     ID_SIZE_TO_GRID               = 320,
+
+    // Other names of the commands above, as the commands and the program use them.
+    ID_ZOOM_FACTOR                = ID_ZOOM,
     /// <summary>
     /// Choose zoom percent
     /// </summary>
@@ -195,14 +202,17 @@ namespace ZenlaRen.Diagram.WinForm
     /// Zoom in
     /// </summary>
     ID_ZOOM_IN                    = 401,
+    ZoomPlus                      = ID_ZOOM_IN,
     /// <summary>
     /// Zoom out
     /// </summary>
     ID_ZOOM_OUT                   = 402,
+    ZoomMinus                     = ID_ZOOM_OUT,
     /// <summary>
     /// Toggle view rulers
     /// </summary>
     ID_VIEW_RULERS                = 403,
+    ID_VIEW_STATUS_BAR            = ID_VIEW_STATUSBAR,
     /// <summary>
     /// Toggle view statusbar
     /// </summary>
@@ -219,6 +229,8 @@ namespace ZenlaRen.Diagram.WinForm
     /// Zoom to 100 percent
     /// </summary>
     ID_ZOOM_ACTUAL                = 407,
+    ZoomActual                    = ID_ZOOM_ACTUAL,
+    ZoomToFit                     = ID_ZOOM_TO_FIT,
     /// <summary>
     /// Zoom so that the document fits the window
     /// </summary>
@@ -227,6 +239,7 @@ namespace ZenlaRen.Diagram.WinForm
     /// Zoom so that the selected objects fill the window
     /// </summary>
     ID_ZOOM_TO_RECT               = 409,
+    ZoomToRect                    = ID_ZOOM_TO_RECT,
     /// <summary>
     /// Shape style command
     /// </summary>
@@ -267,10 +280,12 @@ namespace ZenlaRen.Diagram.WinForm
     /// Fill Effect
     /// </summary>
     ID_FILL_EFFECT                = 509,
+    FillColorDialog               = ID_FILL_EFFECT,
     /// <summary>
     /// Line Properties
     /// </summary>
     ID_LINE_PROPERTIES            = 510,
+    LineColorDialog               = ID_LINE_PROPERTIES,
     /// <summary>
     /// Shadow
     /// </summary>
@@ -295,30 +310,35 @@ namespace ZenlaRen.Diagram.WinForm
 		/// Create a create shape link interactivity mode
 		/// </summary>
     ID_CREATE_SHAPE_LINK          = 604,
+    ID_CREATE_FLOW_DIAGRAM        = ID_CREATE_SHAPE_LINK,
 		/// <summary>
 		/// Create a move resize select interactivity mode
 		/// </summary>
-    ID_MOVE_RESIZE_SELECT         = 605,	
+    ID_MOVE_RESIZE_SELECT         = 605,
     /// <summary>
     /// Create a create select all interactivity mode
     /// </summary>
-    ID_SELECT_ALL                 = 606,	
+    ID_SELECT_ALL                 = 606,
     /// <summary>
     /// Create a flow interactivity mode
     /// </summary>
-    ID_CREATE_FLOW                = 607,	  	
+    ID_CREATE_FLOW                = 607,
     /// <summary>
     /// Apply a tree layout.
     /// </summary>
     ID_APPLY_TREELAYOUT           = 700,
+    ID_TREE_LAYOUT                = ID_APPLY_TREELAYOUT,
     /// <summary>
     /// Apply a direct layout.
     /// </summary>
-    ID_APPLY_DIRECTLAYOUT         = 701, 
+    ID_APPLY_DIRECTLAYOUT         = 701,
+    ID_DIRECT_LAYOUT              = ID_APPLY_DIRECTLAYOUT,
+    ID_WIZARD                     = ID_SHOW_WIZARD,
     /// <summary>
     /// Shows the diagram wizard
     /// </summary>
     ID_SHOW_WIZARD                = 702,
+    ID_IMAGE_EXPORT               = ID_EXPORT_IMAGE,
     /// <summary>
     /// Export the diagram to an image
     /// </summary>
@@ -382,25 +402,7 @@ namespace ZenlaRen.Diagram.WinForm
     /// <summary>
     /// Document Links Outside command id
     /// </summary>
-    ID_DOCUMENT_LINKS_OUTSIDE     = 1005,
-
-    // Other names of the commands above, as the commands and the program use them.
-    ID_ZOOM_FACTOR                = ID_ZOOM,
-    ID_VIEW_STATUS_BAR            = ID_VIEW_STATUSBAR,
-    ID_CREATE_FLOW_DIAGRAM        = ID_CREATE_SHAPE_LINK,
-    ID_TREE_LAYOUT                = ID_APPLY_TREELAYOUT,
-    ID_DIRECT_LAYOUT              = ID_APPLY_DIRECTLAYOUT,
-    ID_WIZARD                     = ID_SHOW_WIZARD,
-    ID_IMAGE_EXPORT               = ID_EXPORT_IMAGE,
-    DeleteSelection               = ID_DELETE,
-    FillColorDialog               = ID_FILL_EFFECT,
-    LineColorDialog               = ID_LINE_PROPERTIES,
-    ShowHideGrid                  = ID_SHOW_GRID,
-    ZoomPlus                      = ID_ZOOM_IN,
-    ZoomMinus                     = ID_ZOOM_OUT,
-    ZoomActual                    = ID_ZOOM_ACTUAL,
-    ZoomToFit                     = ID_ZOOM_TO_FIT,
-    ZoomToRect                    = ID_ZOOM_TO_RECT,
+    ID_DOCUMENT_LINKS_OUTSIDE     = 1005
 	}
   #endregion
 

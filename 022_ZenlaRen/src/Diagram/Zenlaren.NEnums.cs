@@ -351,20 +351,22 @@ namespace ZenlaRen.Diagram
 	/// <summary> Shape rotation</summary>
 	public enum ShapeRotation
 	{
-		/// <summary>zero degrees</summary>
-		Deg0,
-		/// <summary> 90 degrees</summary>
-		Deg90,
-		/// <summary> 180 degrees</summary>
-		Deg180,
-		/// <summary> 270 degrees</summary>
-		Deg270,
+		// Inside one value the order of the names matters: they stand sorted by value, and
+		// Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
 		/// <summary> Same as Deg0</summary>
 		Rotate0 = Deg0,
+		/// <summary>zero degrees</summary>
+		Deg0 = 0,
 		/// <summary> Same as Deg90</summary>
 		Rotate90 = Deg90,
+		/// <summary> 90 degrees</summary>
+		Deg90 = 1,
 		/// <summary> Same as Deg180</summary>
 		Rotate180 = Deg180,
+		/// <summary> 180 degrees</summary>
+		Deg180 = 2,
+		/// <summary> 270 degrees</summary>
+		Deg270,
 		/// <summary> Same as Deg270</summary>
 		Rotate270 = Deg270
 	};

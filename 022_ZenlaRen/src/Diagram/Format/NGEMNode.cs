@@ -20,11 +20,13 @@ namespace ZenlaRen.Diagram.Format
 		/// </summary>
 		public enum ForceDirectedLayoutRealization
 		{
+			// Inside one value the order of the names matters: they stand sorted by value, and
+			// Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
 			Logarithmic,
-			GEM,
+			Standard = GEM,
+			GEM = 1,
 			KamadaKawai,
 			FR,
-			Standard = GEM,
 			FruchtermanReingold = FR
 		}
 }

@@ -24,28 +24,30 @@ namespace ZenlaRen.Diagram.Format
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	public enum PredefinedTreeLayoutType
 	{
+		// Inside one value the order of the names matters: they stand sorted by value, and
+		// Enum.ToString (on Mono a binary search over them) gives each value its own name, not an alias.
 		/// <summary> Top Buttom Minimum Coverage</summary>
 		TBMinCoverage,
-		/// <summary> Buttom Top MinCoverage</summary>
-		BTMinCoverage,
-		/// <summary> Left Right Minimum Coverage</summary>
-		LRMinCoverage,
-		/// <summary> Right Left Minimum Coverage</summary>
-		RLMinCoverage,
-		/// <summary> Top Buttom Containment</summary>
-		TBContainment,
-		/// <summary> Left Right Microsoft Explorer Mimic</summary>
-		LRExplorer,
 		/// <summary> Same as TBMinCoverage</summary>
 		TopBottomAlignmentLayout = TBMinCoverage,
+		/// <summary> Buttom Top MinCoverage</summary>
+		BTMinCoverage,
 		/// <summary> Same as BTMinCoverage</summary>
 		BottomTopAlignmentLayout = BTMinCoverage,
 		/// <summary> Same as LRMinCoverage</summary>
 		LeftRightAlignmentLayout = LRMinCoverage,
+		/// <summary> Left Right Minimum Coverage</summary>
+		LRMinCoverage = 2,
+		/// <summary> Right Left Minimum Coverage</summary>
+		RLMinCoverage,
 		/// <summary> Same as RLMinCoverage</summary>
 		RightLeftAlignmentLayout = RLMinCoverage,
+		/// <summary> Top Buttom Containment</summary>
+		TBContainment,
 		/// <summary> Same as TBContainment</summary>
 		ContainmentLayout = TBContainment,
+		/// <summary> Left Right Microsoft Explorer Mimic</summary>
+		LRExplorer,
 		/// <summary> Same as LRExplorer</summary>
 		ExplorerLayout = LRExplorer
 	};
