@@ -285,8 +285,23 @@ namespace Melleren.Tests
 			Call(popup, "pict_Click", tile, EventArgs.Empty);
 			Assert.Equal(LineLinkStyle.HV, link.Style);
 
-			// Delete asks first when told so; a No keeps the selection.
+			// The panels: the symbol panel lists the library's symbol, the property panel shows the
+			// page of what is selected, the trace panel what is traced until it is cleared.
+			List<IPanel> panels = Field<List<IPanel>>(app.Panels, "panels");
+			Assert.Equal("Becken", panels.OfType<SymbolPanel>().Single().Controls.OfType<PictureBox>().Single().Name);
+			Control linkPage = app.Panels.PropertyPanel.Controls.OfType<PlantLinkPage>().Single();
+			Control symbolPage = app.Panels.PropertyPanel.Controls.OfType<PlantSymbolPage>().Single();
+			Assert.True(linkPage.Visible && !symbolPage.Visible, "link page");
 			diagram.DiagramDocument.Selection.Select(b2, false);
+			Assert.True(symbolPage.Visible && !linkPage.Visible, "symbol page");
+			Melleren.Framework.FWTrace.TraceWarning("Testmeldung");
+			RichTextBox trace = Field<RichTextBox>(app.Panels.TracePanel, "rtfOutput");
+			Application.DoEvents();
+			Assert.Contains("Testmeldung", trace.Text);
+			Diagram("TracePanelClear");
+			Assert.Equal("", trace.Text);
+
+			// Delete asks first when told so; a No keeps the selection.
 			Assert.True(CmdBase.CanExecuteFromKey("DiagramDelete", null));
 			Assert.Single(Run<Form>("DiagramDelete", null, true, DialogResult.No));
 			Assert.Equal(2, diagram.Symbols.Count);
