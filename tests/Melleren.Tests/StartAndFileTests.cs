@@ -122,6 +122,16 @@ namespace Melleren.Tests
 			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
+		private static IEnumerable<Control> Descendants(Control parent)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				yield return c;
+				foreach (Control d in Descendants(c))
+					yield return d;
+			}
+		}
+
 		private static void Click(Form form, string handler)
 		{
 			form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
@@ -278,9 +288,17 @@ namespace Melleren.Tests
 			Run("FileNew");
 			UiPlantDocument doc = (UiPlantDocument)app.Documents.ActiveDocument;
 
-			// The edit commands act on the plant schema page of the new document.
-			foreach (string key in new[] { "EditCopy", "EditCut", "EditPaste", "EditUndo", "EditRedo" })
-				Run(key);
+			// The edit commands act on the plant schema page of the new document: a shape moved in
+			// the diagram is moved back and again; cut, copy and paste are off on that page.
+			PlantSchemaControl schema = Descendants(mainForm).OfType<PlantSchemaControl>().First();
+			ZenlaRen.Diagram.NShapeNode shape = schema.Document.Nodes.AddShape(ZenlaRen.Diagram.ShapeStyle.Rectangle, new System.Drawing.RectangleF(10, 10, 20, 10));
+			shape.Translate(new System.Drawing.SizeF(15, 5));
+			Run("EditUndo");
+			Assert.Equal(new System.Drawing.PointF(10, 10), shape.Bounds.Location);
+			Run("EditRedo");
+			Assert.Equal(new System.Drawing.PointF(25, 15), shape.Bounds.Location);
+			foreach (string key in new[] { "EditCopy", "EditCut", "EditPaste" })
+				Assert.False(CmdBase.CanExecuteFromKey(key, null), key);
 
 			bool statusBar = Settings.Default.StatusBarVisible;
 			Run("ViewStatusBar");
