@@ -340,12 +340,20 @@ namespace Melleren.Tests
 				Assert.Equal(2, perms.Data.User.Count);
 				f.DialogResult = DialogResult.OK;
 			}));
-			open("AdminPlantDocs", () => Run<AdminPlantDocsForm>("AdminPlantDocs", f => { }));
+			open("AdminPlantDocs", () => Run<AdminPlantDocsForm>("AdminPlantDocs", f =>
+				Assert.Equal("Kläranlage Nord", Field<DataTable>(f, "m_PlantDocs").Rows.Cast<DataRow>().Single()["Name"])));
 			open("AdminDatabase", () => Run<AdminDatabaseForm>("AdminDatabase", f => { }));
 			open("AdminReportDef", () => Run<AdminReportDefForm>("AdminReportDef", f => { }));
 			open("AdminImportDef", () => Run<AdminImportDefForm>("AdminImportDef", f => { }));
 			open("AdminExportDef", () => Run<AdminExportDefForm>("AdminExportDef", f => { }));
-			open("AdmizenlaRenExport", () => Run<ExportDiagramForm>("AdmizenlaRenExport", f => { }));
+			// The schema exported to the file named in the export dialog (its success box answered).
+			string diagramFile = Path.Combine(dir, "schema.dia");
+			Run<ExportDiagramForm>("AdmizenlaRenExport", f =>
+			{
+				Field<Control>(f, "txtDiagramFile").Text = diagramFile;
+				Run<Form>(() => Call(f, "StartExport"), null);
+			});
+			Assert.True(File.Exists(diagramFile));
 			open("UiParamSetup", () => Run<EditUiParamForm>("UiParamSetup", f => { }));
 			// The wizard reads the parameter template beside the program (read here as its getter
 			// does: the test runner starts elsewhere); finished, it sets the parameters up and saves.
