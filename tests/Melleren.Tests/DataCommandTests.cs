@@ -91,8 +91,8 @@ namespace Melleren.Tests
 		}
 
 		/// <summary>
-		/// "Kläranlage Nord": the year 2020 selected, layer L1, parameter P1 recorded on 1-3
-		/// January (1, 2, 3), figure F1 = twice the sum of P1.
+		/// "Kläranlage Nord": the year 2020 selected, layer L1, parameter P1 (on the input page
+		/// "Zulauf") recorded on 1-3 January (1, 2, 3), figure F1 = twice the sum of P1.
 		/// </summary>
 		private void SavePlant(DataSourcePath path)
 		{
@@ -107,6 +107,8 @@ namespace Melleren.Tests
 			d.ParamGroup.AddParamGroupRow(Set(d.ParamGroup.NewParamGroupRow(), r => { r.ParamGroupKey = "G1"; r.Name = "Zulauf"; r.IsActive = true; }));
 			d.Param.AddParamRow(Set(d.Param.NewParamRow(), r => { r.ParamKey = "P1"; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss"; r.ParamType = "System.Double"; }));
 			d.Figure.AddFigureRow(Set(d.Figure.NewFigureRow(), r => { r.FigureKey = "F1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F1"; r.SourceCode = "return Sum(\"P1\") * 2;"; }));
+			PlantDocumentData.UiParamGroupRow ui = d.UiParamGroup.AddUiParamGroupRow("U1", 1, "Zulauf", true, null, null);
+			d.UiParam.AddUiParamRow(d.Param.FindByParamKey("P1"), ui, 1, true, null, null);
 			d.Save(false);
 			for (int day = 1; day <= 3; day++)
 			{
@@ -176,7 +178,8 @@ namespace Melleren.Tests
 							continue;
 						MellerenMessageBox box = f as MellerenMessageBox;
 						ExceptionInfoForm error = f as ExceptionInfoForm;
-						Step step = steps.FirstOrDefault(s => !s.Done && s.Type.IsInstanceOfType(f));
+						// A step for Form stands for a window of Windows Forms itself (a file dialog).
+						Step step = steps.FirstOrDefault(s => !s.Done && s.Type.IsInstanceOfType(f) && (s.Type != typeof(Form) || f.GetType().Assembly == typeof(Form).Assembly));
 						if (box != null)
 						{
 							messages.Add(box.Message);
@@ -315,6 +318,44 @@ namespace Melleren.Tests
 			SludgeReportSystem reports = new SludgeReportSystem(Permissions.Current);
 			reports.LoadReports(doc.SourcePath, doc.Key);
 			Assert.True(reports.Reports.Values.Any(r => r.Date == day));
+		}
+		/// <summary>
+		/// Types the file name into the (Mono) save dialog and presses its save button.
+		/// </summary>
+		private static void SaveAs(Form dialog, string file)
+		{
+			List<Control> all = new List<Control>();
+			Action<Control> collect = null;
+			collect = c => { all.Add(c); foreach (Control child in c.Controls) collect(child); };
+			collect(dialog);
+			// the file name box holds the proposed name
+			all.OfType<ComboBox>().First(c => c.Text.StartsWith("Betriebsdaten")).Text = file;
+			all.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+		}
+
+		[Fact]
+		public void RecordedValuesAreExportedAndALightDatabaseIsMade()
+		{
+			string csv = Path.Combine(dir, "Betriebsdaten_2020.csv");
+			List<string> exported = null;
+			Run("DefaultExport", On<DefaultExportForm>(f =>
+			{
+				exported = Drive(() => Click(f, "btnExportRecValues_Click"), On<Form>(d => SaveAs(d, csv)));
+				for (int i = 0; i < 100 && Field<System.ComponentModel.BackgroundWorker>(f, "bgWorker").IsBusy; i++)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(50);
+				}
+			}));
+			Assert.True(File.Exists(csv), string.Join(" | ", exported));
+			Assert.Contains("P1", File.ReadAllText(csv));
+
+			List<string> shown = Run("LeExportDatabase", On<ExportLightDbForm>(f =>
+			{
+				Field<Control>(f, "txtBackupDir").Text = dir;
+				Click(f, "btnBackup_Click");
+			}));
+			Assert.Contains("Die melleRen Light Datenbank wurde erstellt!", shown);
 		}
 	}
 }
