@@ -8,7 +8,6 @@ dotnet build Melleren.slnx -nologo -v q
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 # One process per test assembly: windows and static handlers one leaves behind don't reach the next.
 : > bin/test-output.txt
-exit $status
 status=0
 for tests in bin/*.Tests.dll; do
 	mono "$runner" "$tests" -noappdomain -parallel none | tee -a bin/test-output.txt || status=1
