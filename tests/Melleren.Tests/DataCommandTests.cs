@@ -320,7 +320,7 @@ namespace Melleren.Tests
 			Assert.True(reports.Reports.Values.Any(r => r.Date == day));
 		}
 		/// <summary>
-		/// Types the file name into the (Mono) save dialog and presses its save button.
+		/// Types the file name into the (Mono) file dialog and presses its save/open button.
 		/// </summary>
 		private static void SaveAs(Form dialog, string file)
 		{
@@ -328,9 +328,8 @@ namespace Melleren.Tests
 			Action<Control> collect = null;
 			collect = c => { all.Add(c); foreach (Control child in c.Controls) collect(child); };
 			collect(dialog);
-			// the file name box holds the proposed name
-			all.OfType<ComboBox>().First(c => c.Text.StartsWith("Betriebsdaten")).Text = file;
-			all.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+			all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+			all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
 		}
 
 		[Fact]
@@ -356,6 +355,29 @@ namespace Melleren.Tests
 				Click(f, "btnBackup_Click");
 			}));
 			Assert.Contains("Die melleRen Light Datenbank wurde erstellt!", shown);
+		}
+		[Fact]
+		public void AChartIsExportedAndImportedAgainFromTheChartPage()
+		{
+			PlantDocumentData.ChartRow chart = doc.Chart.NewChartRow();
+			chart.ChartKey = "USR-C1";
+			chart.Name = "Zufluss";
+			chart.IsSystem = false;
+			chart.Bindings = new Melleren.Common.Data.ChartBindingData().SaveAsXmlString();
+			doc.Chart.AddChartRow(chart);
+			Run("ShowChartView");
+			TreeView tree = Field<TreeView>(app.Panels.PropertyPanel.ChartPropertyPage, "chartTree");
+			Func<TreeNodeCollection, TreeNode> find = null;
+			find = nodes => nodes.Cast<TreeNode>().Select(n => "USR-C1".Equals(n.Tag) ? n : find(n.Nodes)).FirstOrDefault(n => n != null);
+			tree.SelectedNode = find(tree.Nodes);
+
+			string file = Path.Combine(dir, "zufluss.chart");
+			Assert.Empty(Run("ChartExport", On<Form>(d => SaveAs(d, file))));
+			Assert.True(File.Exists(file));
+
+			chart.Delete();
+			Run("ChartImport", On<Form>(d => SaveAs(d, file)));
+			Assert.Equal("Zufluss", doc.Chart.FindByChartKey("USR-C1").Name);
 		}
 	}
 }
