@@ -36,6 +36,9 @@ namespace Melleren
 		/// </summary>
 		public static string BuildFileFilter(string description, string[] extensions)
 		{
+			// Some descriptions (string resources) are already a whole filter ("text (*.x)|*.x").
+			if (description != null && description.Contains("|"))
+				return description;
 			string[] patterns = (extensions ?? new string[0])
 				.Select(ext => ext == null ? string.Empty : ext.Trim())
 				.Where(ext => ext.Length > 0)
