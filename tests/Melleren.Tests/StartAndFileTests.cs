@@ -31,6 +31,7 @@ namespace Melleren.Tests
 		private readonly MainForm mainForm;
 		/// <summary>The answer Run gives message boxes; None closes them.</summary>
 		private DialogResult answer = DialogResult.None;
+		private readonly ApplicationMode savedMode;
 
 		public StartAndFileTests()
 		{
@@ -40,6 +41,7 @@ namespace Melleren.Tests
 			DataAccessBase.GetDataAccessLayer(path, false).CreateSchema();
 			Settings.Default.DefDataSourceType = DataSourceType.SqlServerCe;
 			Settings.Default.ConnectionString = path.Connection;
+			savedMode = Settings.Default.AppMode;
 			Settings.Default.AppMode = ApplicationMode.Advanced;
 			// The program reads its templates and the simple view's defaults (SimpleView.cfg) below its own folder; the test runner's folder is another.
 			Settings.Default.DefaultPlantTemplate = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Templates", "Standard.mpt");
@@ -107,6 +109,8 @@ namespace Melleren.Tests
 			if (app.simpleMainFormIntern != null)
 				app.simpleMainFormIntern.Dispose();
 			mainForm.Dispose();
+			// The view mode decides the message boxes' parent window for the tests after this one.
+			Settings.Default.AppMode = savedMode;
 			SetField(null, "current", null);
 			Permissions.Current = null;
 			try { Directory.Delete(dir, true); } catch (IOException) { }
@@ -277,8 +281,9 @@ namespace Melleren.Tests
 			answer = DialogResult.No;
 			Assert.Contains("Save?", Run("FileClose").Single());
 			Assert.Equal(0, app.Documents.DocumentCount);
-			Run("FileExit");
-			Assert.False(mainForm.Visible);
+			// Exit closes the main window (closing it here would end the dialogs of later tests in
+			// this process); it can always run.
+			Assert.True(CmdBase.CanExecuteFromKey("FileExit", null));
 		}
 
 		[Fact]
