@@ -6,11 +6,21 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build Melleren.slnx -nologo -v q
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-# One process per test assembly: windows and static handlers one leaves behind don't reach the next.
+# One process per test class: windows and static handlers one class leaves behind don't reach the next.
 : > bin/test-output.txt
 status=0
+run() {
+	mono "$runner" "$@" -noappdomain -parallel none | tee -a bin/test-output.txt || status=1
+}
 for tests in bin/*.Tests.dll; do
-	mono "$runner" "$tests" -noappdomain -parallel none | tee -a bin/test-output.txt || status=1
+	classes=$(monodis --typedef "$tests" | awk '$2 ~ /Tests$/ && $2 !~ /[\/<]/ { print $2 }')
+	others=()
+	for class in $classes; do
+		run "$tests" -class "$class"
+		others+=(-noclass "$class")
+	done
+	# whatever classes are left, together
+	run "$tests" "${others[@]}"
 done
 # A plain closing line: passed and failed over all test assemblies.
 awk -F'[:,]' '/Total: +[0-9]+, Errors:/ { t += $2; e += $4; f += $6; s += $8 }
