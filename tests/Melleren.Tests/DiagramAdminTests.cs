@@ -105,6 +105,10 @@ namespace Melleren.Tests
 
 		public void Dispose()
 		{
+			// The main window lives as long as the program and never lets go of the idle and
+			// settings events; a test's window does here, so later tests do not reach it.
+			Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), mainForm, "Application_Idle");
+			Settings.Default.PropertyChanged -= (System.ComponentModel.PropertyChangedEventHandler)Delegate.CreateDelegate(typeof(System.ComponentModel.PropertyChangedEventHandler), mainForm, "SettingPropertyChanged");
 			mainForm.Dispose();
 			SetField(typeof(MellerenApplication), null, "current", null);
 			Permissions.Current = null;
