@@ -467,6 +467,21 @@ namespace Melleren.Properties {
         }
         
         /// <summary>
+        /// Open a report with its program after it is built.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool OpenReport {
+            get {
+                return ((bool)(this["OpenReport"]));
+            }
+            set {
+                this["OpenReport"] = value;
+            }
+        }
+        
+        /// <summary>
         /// Folder a plant template was last taken from.
         /// </summary>
         [global::System.Configuration.UserScopedSettingAttribute()]
