@@ -270,14 +270,7 @@ namespace Melleren.Tests
 			Diagram("DiagramUpdate");
 
 			// A link style goes to the selected link: through the command and from the popup.
-			// (Open: the link's end connectors stay selected with it; only a selection of links
-			// takes a style, so they are deselected here.)
-			Action selectLink = () =>
-			{
-				diagram.DiagramDocument.Selection.Select(link, false);
-				foreach (NVisualObject c in diagram.DiagramDocument.Selection.GetSelected(VisualObjectMask.Connector).Cast<NVisualObject>().ToList())
-					diagram.DiagramDocument.Selection.Deselect(c);
-			};
+			Action selectLink = () => diagram.DiagramDocument.Selection.Select(link, false);
 			selectLink();
 			Diagram("ApplyFlowStyle", LineLinkStyle.VH);
 			Assert.Equal(LineLinkStyle.VH, link.Style);

@@ -465,8 +465,8 @@ namespace ZenlaRen.Diagram
 		NLabel = Connector,
 		/// <summary> Nodes and links</summary>
 		Nodes_Links = Node | Link,
-		/// <summary> Links, nodes and connectors</summary>
-		LinkOrNodeOrAnnotation = Node | Link | Connector
+		/// <summary> Links and nodes, the diagram's top-level objects (it has no annotations; a selected link's connectors are its end handles)</summary>
+		LinkOrNodeOrAnnotation = Node | Link
 	}
 
 	/// <summary> Kinds of objects a hit test must report</summary>
