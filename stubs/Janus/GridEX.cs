@@ -1084,7 +1084,12 @@ namespace Janus.Windows.GridEX
 			if (col == null) return;
 			this.rowDirty = true;
 			if (this.CellValueChanged != null) this.CellValueChanged(this, new ColumnActionEventArgs(col));
-			if (this.CellUpdated != null) this.CellUpdated(this, new ColumnActionEventArgs(col));
+			ColumnActionEventHandler updated = this.CellUpdated;
+			if (updated == null) return;
+			// A typed value is stored while its editor is still open; the event follows the end of
+			// that edit (a handler ending the edit itself would store the value again and again).
+			if (this.IsHandleCreated && this.view.IsCurrentCellInEditMode) this.BeginInvoke((MethodInvoker)delegate { updated(this, new ColumnActionEventArgs(col)); });
+			else updated(this, new ColumnActionEventArgs(col));
 		}
 
 		private void View_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)

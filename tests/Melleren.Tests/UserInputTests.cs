@@ -1,0 +1,261 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Janus.Windows.GridEX;
+using Janus.Windows.UI.Tab;
+using Melleren.Command;
+using Melleren.Common;
+using Melleren.DataAccess;
+using Melleren.Documents;
+using Melleren.Facade;
+using Melleren.Framework;
+using Melleren.Panels;
+using Melleren.Properties;
+using Melleren.UserInput;
+using Xunit;
+
+namespace Melleren.Tests
+{
+	/// <summary>
+	/// The user-input window (EditUserInput) on a plant in a database file the test creates,
+	/// opened in the main window behind a logon on permission data the test builds.
+	/// </summary>
+	public class UserInputTests : IDisposable
+	{
+		private readonly string dir;
+		private readonly Guid plant = Guid.NewGuid();
+		private readonly MellerenApplication app;
+		private readonly MainForm mainForm;
+		private UiPlantDocument doc;
+
+		public UserInputTests()
+		{
+			dir = Path.Combine(Path.GetTempPath(), "melleren-ui-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			DataSourcePath path = new DataSourcePath(DataSourceType.SqlServerCe, "Data Source=" + Path.Combine(dir, "plants.sdf"));
+			DataAccessBase.GetDataAccessLayer(path, false).CreateSchema();
+			Settings.Default.DefDataSourceType = DataSourceType.SqlServerCe;
+			Settings.Default.ConnectionString = path.Connection;
+			Settings.Default.IsAutoImportEnabled = false;
+			Settings.Default.SimpleFormConfig = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "SimpleView.cfg"));
+
+			Permissions perms = new Permissions();
+			PermissionData d = perms.Data;
+			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
+			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
+			PermissionData.GroupRow group = d.Group.NewGroupRow();
+			group.GroupId = Permissions.AdminGroupId;
+			group.Name = "Administratoren";
+			d.Group.AddGroupRow(group);
+			d.GroupMember.AddGroupMemberRow(user, group);
+			foreach (string task in new[] { "adminUiParam", "editSchema", "adminPlantDocs" })
+			{
+				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
+				perm.GroupId = group.GroupId;
+				perm.Task = task;
+				perm.Granted = true;
+				d.Permission.AddPermissionRow(perm);
+			}
+			Assert.True(perms.Logon("meier", "geheim"));
+			Permissions.Current = perms;
+			SavePlant(path);
+
+			app = (MellerenApplication)Activator.CreateInstance(typeof(MellerenApplication),
+				BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new string[0] }, null);
+			SetField(typeof(MellerenApplication), null, "current", app);
+			SetField(typeof(MellerenApplication), app, "panels", new PanelManager());
+			SetField(typeof(MellerenApplication), app, "documents", new DocumentManager());
+			SetField(typeof(MellerenApplication), app, "symbols", new Melleren.Facade.Diagram.SymbolLibManager());
+			mainForm = new MainForm(false);
+			typeof(ApplicationContext).GetProperty("MainForm").SetValue(app, mainForm);
+			mainForm.Show();
+			// The resource check at opening looks for the demo database beside the test runner.
+			Drive(() => doc = (UiPlantDocument)app.Documents.OpenDbDocument(DocumentType.UiPlant, plant));
+			Assert.NotNull(doc);
+		}
+
+		public void Dispose()
+		{
+			foreach (Form f in Application.OpenForms.OfType<UserInputForm>().ToList())
+				f.Close();
+			mainForm.Dispose();
+			SetField(typeof(MellerenApplication), null, "current", null);
+			Permissions.Current = null;
+			try { Directory.Delete(dir, true); } catch (IOException) { }
+		}
+
+		/// <summary>
+		/// Parameters P1 and P2 (input page "Zulauf"), P1 recorded on 1-3 January 2020 (1, 2, 3).
+		/// </summary>
+		private void SavePlant(DataSourcePath path)
+		{
+			PlantDocument d = new PlantDocument();
+			d.SourcePath = path.Clone();
+			d.SourcePath.PlantGuid = plant;
+			d.Period.AddPeriodRow(new DateTime(2020, 1, 1), new DateTime(2020, 12, 31), null);
+			d.Layer.AddLayerRow(Set(d.Layer.NewLayerRow(), r => { r.LayerKey = "L1"; r.Name = "Wasser"; r.LayerColor = 255; }));
+			d.Plant.AddPlantRow(Set(d.Plant.NewPlantRow(), r => { r.PlantGuid = plant; r.SelectedPeriod = d.Period[0].PeriodId; r.SelectedLayer = "L1"; }));
+			d.Component.AddComponentRow(Set(d.Component.NewComponentRow(), r => r.ComponentId = 0));
+			d.Property.AddPropertyRow(Set(d.Property.NewPropertyRow(), r => { r.PropertyId = 1; r.PropertyKey = "Name"; r.PropPlantGuid = plant; r.Pos = 0; r.Name = "Name"; r.PropValue = "Kläranlage Nord"; r.PropType = "System.String"; }));
+			d.ParamGroup.AddParamGroupRow(Set(d.ParamGroup.NewParamGroupRow(), r => { r.ParamGroupKey = "G1"; r.Name = "Zulauf"; r.IsActive = true; }));
+			PlantDocumentData.UiParamGroupRow ui = d.UiParamGroup.AddUiParamGroupRow("U1", 1, "Zulauf", true, null, null);
+			foreach (string key in new[] { "P1", "P2" })
+			{
+				d.Param.AddParamRow(Set(d.Param.NewParamRow(), r => { r.ParamKey = key; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss " + key; r.ParamType = "System.Double"; }));
+				d.UiParam.AddUiParamRow(d.Param.FindByParamKey(key), ui, key == "P1" ? 1 : 2, true, null, null);
+			}
+			d.Save(false);
+			for (int day = 1; day <= 3; day++)
+			{
+				d.RecValue.AddRecValueRow(Set(d.RecValue.NewRecValueRow(), r => { r.ParamKey = "P1"; r.RecDate = new DateTime(2020, 1, day); r.NumValue = day; }));
+			}
+			d.SaveRecordedValues();
+		}
+
+		private static TRow Set<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
+		{
+			set(row);
+			return row;
+		}
+
+		private static void SetField(Type type, object target, string name, object value)
+		{
+			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		private static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		private static object Call(object target, string name, params object[] args)
+		{
+			return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+				.First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
+		}
+
+		/// <summary>
+		/// Runs the action while message boxes are agreed to (Yes/OK) and error windows closed;
+		/// returns the messages and errors shown.
+		/// </summary>
+		private static List<string> Drive(Action run, Action<Form> onOther = null)
+		{
+			List<string> messages = new List<string>();
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+					{
+						MellerenMessageBox box = f as MellerenMessageBox;
+						ExceptionInfoForm error = f as ExceptionInfoForm;
+						if (!f.Visible || f.IsDisposed || !f.Modal)
+							continue;
+						if (box != null)
+						{
+							messages.Add(box.Message);
+							box.DialogResult = box.Buttons == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
+						}
+						else if (error != null)
+						{
+							messages.Add("Fehler: " + error.ExceptionInfo);
+							error.Close();
+						}
+						else if (onOther != null)
+						{
+							onOther(f);
+						}
+						else
+						{
+							messages.Add(f.GetType().Name + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
+							f.Close();
+						}
+					}
+				};
+				timer.Start();
+				run();
+				for (int i = 0; i < 10; i++)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(20);
+				}
+			}
+			return messages;
+		}
+
+		private static void Quiet(List<string> shown)
+		{
+			Assert.True(shown.Count == 0, string.Join("\n", shown));
+		}
+
+		/// <summary>Opens the window through the main window's command, on the month of 2 January 2020.</summary>
+		private UserInputPanel Open()
+		{
+			Quiet(Drive(() => CmdBase.ExecuteFromKey("EditUserInput", null)));
+			UserInputForm form = Application.OpenForms.OfType<UserInputForm>().Single();
+			UserInputPanel panel = form.Controls.OfType<UserInputPanel>().Single();
+			Quiet(Drive(() => Field<Janus.Windows.CalendarCombo.CalendarCombo>(panel, "cboCalendar").Value = new DateTime(2020, 1, 2)));
+			return panel;
+		}
+
+		private static UserInputGrid CurrentGrid(UserInputPanel panel)
+		{
+			return (UserInputGrid)Call(panel, "GetCurrentGrid");
+		}
+
+		private static DataGridView View(UserInputGrid grid)
+		{
+			return (DataGridView)typeof(GridEX).GetField("view", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Field<Grid>(grid, "grid"));
+		}
+
+		/// <summary>Types the text into the cell of the day (row) and the column as a user does.</summary>
+		private static List<string> Type(UserInputGrid grid, int row, string column, string text)
+		{
+			DataGridView view = View(grid);
+			return Drive(() =>
+			{
+				view.Focus();
+				view.CurrentCell = view.Rows[row].Cells[column];
+				Assert.True(view.BeginEdit(true));
+				view.EditingControl.Text = text;
+				view.EndEdit();
+			});
+		}
+
+		private static double? Recorded(PlantDocument saved, string key, DateTime day)
+		{
+			PlantDocumentData.RecValueRow row = saved.RecValue.Cast<PlantDocumentData.RecValueRow>().FirstOrDefault(r => r.ParamKey == key && r.RecDate == day);
+			return row == null || row.IsNumValueNull() ? (double?)null : row.NumValue;
+		}
+
+		/// <summary>The plant as saved, with the recorded values of 2020.</summary>
+		private PlantDocument LoadSaved()
+		{
+			PlantDocument saved = new PlantDocument();
+			saved.Load(doc.SourcePath.Clone());
+			saved.LoadRecordedValues(saved.Period[0]);
+			return saved;
+		}
+
+		[Fact]
+		public void AValueTypedIntoADayIsStoredInTheDatabase()
+		{
+			UserInputPanel panel = Open();
+			UserInputGrid grid = CurrentGrid(panel);
+			Grid g = Field<Grid>(grid, "grid");
+			// January 2020 with the summary rows below; the recorded values of P1 per day.
+			Assert.Equal("Zulauf", Field<UITab>(panel, "tabStrip").SelectedTab.Text);
+			Assert.Equal(new DateTime(2020, 1, 1), g.GetRow(0).Cells["_Col1"].Value);
+			Assert.Equal(2d, g.GetRow(1).Cells["P1"].Value);
+			Assert.True(g.RowCount > 31);
+
+			Quiet(Type(grid, 3, "P1", 7.5.ToString()));
+			Assert.Equal(7.5, g.GetRow(3).Cells["P1"].Value);
+			Assert.Equal(7.5, Recorded(LoadSaved(), "P1", new DateTime(2020, 1, 4)));
+		}
+	}
+}
