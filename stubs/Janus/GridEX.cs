@@ -567,6 +567,7 @@ namespace Janus.Windows.GridEX
 				foreach (GridEXColumn col in this.rootTable.Columns)
 				{
 					DataGridViewColumn vc = (DataGridViewColumn)Activator.CreateInstance(this.ViewColumnType(col));
+					if (vc is DataGridViewTextBoxColumn) vc.CellTemplate = new TextCell();
 					col.ViewColumn = vc;
 					vc.Tag = col;
 					this.SetUpViewColumn(col, vc);
@@ -1362,6 +1363,16 @@ namespace Janus.Windows.GridEX
 		{
 			base.OnContextMenuStripChanged(e);
 			this.view.ContextMenuStrip = this.ContextMenuStrip;
+		}
+
+		/// <summary>A text cell whose empty text stores no value (DBNull); Mono's cell would parse "" as a number.</summary>
+		private sealed class TextCell : DataGridViewTextBoxCell
+		{
+			public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+			{
+				if ("".Equals(formattedValue) && this.ValueType != typeof(string)) return cellStyle.DataSourceNullValue;
+				return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+			}
 		}
 
 		/// <summary>The DataGridView inside the grid; hands mouse and keys to the grid first.</summary>
