@@ -155,10 +155,6 @@ namespace Melleren.Simple
             Control insp = new InspectionsPanel();
             insp.Dock = DockStyle.Fill;
             tabMain.TabPages["Inspections"].Controls.Add(insp);
-
-            Control extras = new ExtrasPanel();
-            extras.Dock = DockStyle.Fill;
-            tabMain.TabPages["Extras"].Controls.Add(extras);
             }
 
         void InitExtrasView()
