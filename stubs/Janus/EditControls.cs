@@ -242,6 +242,17 @@ namespace Janus.Windows.EditControls
 			}
 		}
 
+		/// <summary>A DataSet given after DataMember binds its table of that name.</summary>
+		public new object DataSource
+		{
+			get { return base.DataSource; }
+			set
+			{
+				System.Data.DataSet ds = value as System.Data.DataSet;
+				base.DataSource = ds != null && !string.IsNullOrEmpty(this.dataMember) && ds.Tables.Contains(this.dataMember) ? ds.Tables[this.dataMember] : value;
+			}
+		}
+
 		public new UIComboBoxItem SelectedItem
 		{
 			get { return base.SelectedItem as UIComboBoxItem; }

@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Melleren.AutoExport;
+using Melleren.Command;
+using Melleren.Common;
+using Melleren.DataAccess;
+using Melleren.Documents;
+using Melleren.Facade;
+using Melleren.Panels;
+using Melleren.Properties;
+using Melleren.Framework;
+using Xunit;
+
+namespace Melleren.Tests
+{
+	/// <summary>
+	/// The import and export commands of the main window (ImportRecValues, AutoExport,
+	/// ExcelExport) through CmdBase.ExecuteFromKey, behind a logon on permission data the test
+	/// builds, on a plant in a database file the test creates (SQL Server Compact stand-in) opened
+	/// in the main window. Setup as in DataCommandTests.
+	/// </summary>
+	public class ImportExportTests : IDisposable
+	{
+		private readonly string dir;
+		private readonly Guid plant = Guid.NewGuid();
+		private readonly MellerenApplication app;
+		private readonly MainForm mainForm;
+		private UiPlantDocument doc;
+
+		public ImportExportTests()
+		{
+			dir = Path.Combine(Path.GetTempPath(), "melleren-ie-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			DataSourcePath path = new DataSourcePath(DataSourceType.SqlServerCe, "Data Source=" + Path.Combine(dir, "plants.sdf"));
+			DataAccessBase.GetDataAccessLayer(path, false).CreateSchema();
+			Settings.Default.DefDataSourceType = DataSourceType.SqlServerCe;
+			Settings.Default.ConnectionString = path.Connection;
+			Settings.Default.IsAutoImportEnabled = false;
+
+			Permissions perms = BuildPermissions("adminUiParam", "editFigures", "adminPlantDocs");
+			Assert.True(perms.Logon("meier", "geheim"));
+			Permissions.Current = perms;
+			SavePlant(path);
+
+			app = (MellerenApplication)Activator.CreateInstance(typeof(MellerenApplication),
+				BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new string[0] }, null);
+			SetField(typeof(MellerenApplication), null, "current", app);
+			SetField(typeof(MellerenApplication), app, "panels", new PanelManager());
+			SetField(typeof(MellerenApplication), app, "documents", new DocumentManager());
+			SetField(typeof(MellerenApplication), app, "symbols", new Melleren.Facade.Diagram.SymbolLibManager());
+			mainForm = new MainForm(false);
+			typeof(ApplicationContext).GetProperty("MainForm").SetValue(app, mainForm);
+			mainForm.Show();
+			Drive(() => doc = (UiPlantDocument)app.Documents.OpenDbDocument(DocumentType.UiPlant, plant));
+			Assert.NotNull(doc);
+		}
+
+		public void Dispose()
+		{
+			mainForm.Dispose();
+			SetField(typeof(MellerenApplication), null, "current", null);
+			Permissions.Current = null;
+			try { Directory.Delete(dir, true); } catch (IOException) { }
+		}
+
+		private static Permissions BuildPermissions(params string[] tasks)
+		{
+			Permissions p = new Permissions();
+			PermissionData d = p.Data;
+			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
+			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
+			PermissionData.GroupRow group = d.Group.NewGroupRow();
+			group.GroupId = Permissions.AdminGroupId;
+			group.Name = "Administratoren";
+			d.Group.AddGroupRow(group);
+			d.GroupMember.AddGroupMemberRow(user, group);
+			foreach (string task in tasks)
+			{
+				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
+				perm.GroupId = group.GroupId;
+				perm.Task = task;
+				perm.Granted = true;
+				d.Permission.AddPermissionRow(perm);
+			}
+			return p;
+		}
+
+		/// <summary>
+		/// "Kläranlage Nord": the year 2020, parameter P1 recorded on 1-3 January (1, 2, 3), figure
+		/// F1 = twice the sum of P1; the CSV import of the file werte.csv (P1 keyed in row 1, dates
+		/// in column A) and the CSV export.
+		/// </summary>
+		private void SavePlant(DataSourcePath path)
+		{
+			PlantDocument d = new PlantDocument();
+			d.SourcePath = path.Clone();
+			d.SourcePath.PlantGuid = plant;
+			d.Period.AddPeriodRow(new DateTime(2020, 1, 1), new DateTime(2020, 12, 31), null);
+			d.Layer.AddLayerRow(Set(d.Layer.NewLayerRow(), r => { r.LayerKey = "L1"; r.Name = "Wasser"; r.LayerColor = 255; }));
+			d.Plant.AddPlantRow(Set(d.Plant.NewPlantRow(), r => { r.PlantGuid = plant; r.SelectedPeriod = d.Period[0].PeriodId; r.SelectedLayer = "L1"; }));
+			d.Component.AddComponentRow(Set(d.Component.NewComponentRow(), r => r.ComponentId = 0));
+			d.Property.AddPropertyRow(Set(d.Property.NewPropertyRow(), r => { r.PropertyId = 1; r.PropertyKey = "Name"; r.PropPlantGuid = plant; r.Pos = 0; r.Name = "Name"; r.PropValue = "Kläranlage Nord"; r.PropType = "System.String"; }));
+			d.ParamGroup.AddParamGroupRow(Set(d.ParamGroup.NewParamGroupRow(), r => { r.ParamGroupKey = "G1"; r.Name = "Zulauf"; r.IsActive = true; }));
+			d.Param.AddParamRow(Set(d.Param.NewParamRow(), r => { r.ParamKey = "P1"; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss"; r.ParamType = "System.Double"; }));
+			d.Figure.AddFigureRow(Set(d.Figure.NewFigureRow(), r => { r.FigureKey = "F1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F1"; r.SourceCode = "return Sum(\"P1\") * 2;"; }));
+			string config = "<XLImportConfigData><WorkSheets><Name>werte.csv</Name><FirstColumn>A</FirstColumn><LastColumn>B</LastColumn>"
+				+ "<FirstRow>2</FirstRow><MaxRows>-1</MaxRows><ParamKeyRow>1</ParamKeyRow><DateColumnOrKey>A</DateColumnOrKey><DateOffset>0</DateOffset></WorkSheets>"
+				+ "<Settings><DefDataSource>" + Path.Combine(dir, "werte.csv") + "</DefDataSource><ConfigString>DELIMITER=\";\";CULTURE=de-DE;ENCODING=utf-8</ConfigString></Settings></XLImportConfigData>";
+			d.ImportDefinition.AddImportDefinitionRow("Melleren.DataExchange.Default.dll:Melleren.DataExchange.Default.TextImport", "CSV-Import", null, null, Encoding.UTF8.GetBytes(config), null);
+			d.ExportDefinition.AddExportDefinitionRow("Melleren.DataExchange.CsvExport.dll:Melleren.DataExchange.CsvExport.RecValueExport", "CSV-Export", null, null, null, null);
+			d.Save(false);
+			for (int day = 1; day <= 3; day++)
+			{
+				d.RecValue.AddRecValueRow(Set(d.RecValue.NewRecValueRow(), r => { r.ParamKey = "P1"; r.RecDate = new DateTime(2020, 1, day); r.NumValue = day; }));
+			}
+			d.SaveRecordedValues();
+		}
+
+		private static TRow Set<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
+		{
+			set(row);
+			return row;
+		}
+
+		private static void SetField(Type type, object target, string name, object value)
+		{
+			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		private static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		private static object Call(object target, string name, params object[] args)
+		{
+			return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+				.First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
+		}
+
+		private class Step
+		{
+			public Type Type;
+			public Action<Form> Act;
+			public bool Done;
+		}
+
+		private static Step On<T>(Action<T> act) where T : Form
+		{
+			return new Step { Type = typeof(T), Act = f => act((T)f) };
+		}
+
+		private List<string> Run(string key, params Step[] steps)
+		{
+			return Drive(() => CmdBase.ExecuteFromKey(key, null), steps);
+		}
+
+		/// <summary>
+		/// Runs the action while the windows it opens are driven by the steps; message boxes are
+		/// agreed to (Yes/OK), error windows closed. Returns the messages and errors shown.
+		/// </summary>
+		private List<string> Drive(Action run, params Step[] steps)
+		{
+			List<string> messages = new List<string>();
+			Exception failure = null;
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+					{
+						if (!f.Visible || f.IsDisposed)
+							continue;
+						MellerenMessageBox box = f as MellerenMessageBox;
+						ExceptionInfoForm error = f as ExceptionInfoForm;
+						Step step = steps.FirstOrDefault(s => !s.Done && s.Type.IsInstanceOfType(f));
+						if (box != null)
+						{
+							messages.Add(box.Message);
+							box.DialogResult = box.Buttons == MessageBoxButtons.YesNo || box.Buttons == MessageBoxButtons.YesNoCancel ? DialogResult.Yes : DialogResult.OK;
+						}
+						else if (error != null)
+						{
+							messages.Add("Fehler: " + error.ExceptionInfo);
+							error.Close();
+						}
+						else if (step != null)
+						{
+							step.Done = true;
+							f.BeginInvoke((MethodInvoker)delegate
+							{
+								try { step.Act(f); }
+								catch (Exception e) { failure = failure ?? e; }
+								if (f.Modal && f.Visible)
+									f.Close();
+							});
+						}
+					}
+				};
+				timer.Start();
+				run();
+				for (int i = 0; i < 60 && steps.Any(s => !s.Done); i++)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(50);
+				}
+				Application.DoEvents();
+			}
+			if (failure != null)
+				throw new Exception("Driving a window failed; messages: " + string.Join(" | ", messages), failure);
+			foreach (Step s in steps)
+				Assert.True(s.Done, s.Type.Name + " was not shown; messages: " + string.Join(" | ", messages));
+			return messages;
+		}
+
+		[Fact]
+		public void RecordedValuesAreImportedFromACsvFileAndTheProtocolShows()
+		{
+			File.WriteAllText(Path.Combine(dir, "werte.csv"), "Datum;P1\n04.01.2020;4\n05.01.2020;5,5\n");
+			string protocol = null;
+			List<string> shown = Run("ImportRecValues", On<ImportRecValuesForm>(f =>
+			{
+				Assert.True(f.ApplyChanges());
+				// The protocol tab loads the protocols; a row opens its text.
+				Field<Janus.Windows.UI.Tab.UITab>(f, "m_TabStrip").SelectedTab = Field<Janus.Windows.UI.Tab.UITabPage>(f, "m_tabProtocol");
+				Janus.Windows.GridEX.GridEX grid = Field<Janus.Windows.GridEX.GridEX>(f, "m_ProtocolGrid");
+				Drive(() => Call(f, "ShowProtocolText", grid.GetRow(0)), On<ViewProtocolForm>(p => protocol = p.ProtocolText));
+			}));
+			Assert.Contains(shown, m => m.StartsWith("Die Daten wurden erfolgreich eingelesen."));
+			Assert.Contains("Die Daten wurden erfolgreich übernommen.", protocol);
+
+			PlantDocument saved = new PlantDocument();
+			saved.Load(doc.SourcePath.Clone());
+			saved.LoadRecordedValues(saved.Period[0]);
+			Assert.Equal(5.5, saved.RecValue.FindByParamKeyRecDate("P1", new DateTime(2020, 1, 5)).NumValue);
+			// The import recalculates the figures of the periods it touched.
+			Assert.Equal(31d, doc.GetFigureValue("F1", doc.SelectedPeriodRow.PeriodId));
+		}
+	}
+}
