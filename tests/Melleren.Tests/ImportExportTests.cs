@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Melleren.AutoExport;
 using Melleren.Command;
 using Melleren.Common;
@@ -93,7 +94,7 @@ namespace Melleren.Tests
 
 		/// <summary>
 		/// "Kläranlage Nord": the year 2020, parameter P1 recorded on 1-3 January (1, 2, 3), figure
-		/// F1 = twice the sum of P1; the CSV import of the file werte.csv (P1 keyed in row 1, dates
+		/// F1 (layer L1) = twice the sum of P1; the CSV import of the file werte.csv (P1 keyed in row 1, dates
 		/// in column A) and the CSV export.
 		/// </summary>
 		private void SavePlant(DataSourcePath path)
@@ -108,7 +109,7 @@ namespace Melleren.Tests
 			d.Property.AddPropertyRow(Set(d.Property.NewPropertyRow(), r => { r.PropertyId = 1; r.PropertyKey = "Name"; r.PropPlantGuid = plant; r.Pos = 0; r.Name = "Name"; r.PropValue = "Kläranlage Nord"; r.PropType = "System.String"; }));
 			d.ParamGroup.AddParamGroupRow(Set(d.ParamGroup.NewParamGroupRow(), r => { r.ParamGroupKey = "G1"; r.Name = "Zulauf"; r.IsActive = true; }));
 			d.Param.AddParamRow(Set(d.Param.NewParamRow(), r => { r.ParamKey = "P1"; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss"; r.ParamType = "System.Double"; }));
-			d.Figure.AddFigureRow(Set(d.Figure.NewFigureRow(), r => { r.FigureKey = "F1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F1"; r.SourceCode = "return Sum(\"P1\") * 2;"; }));
+			d.Figure.AddFigureRow(Set(d.Figure.NewFigureRow(), r => { r.FigureKey = "F1"; r.ComponentId = 0; r.LayerKey = "L1"; r.IsCurrent = false; r.Name = "Kennzahl F1"; r.SourceCode = "return Sum(\"P1\") * 2;"; }));
 			string config = "<XLImportConfigData><WorkSheets><Name>werte.csv</Name><FirstColumn>A</FirstColumn><LastColumn>B</LastColumn>"
 				+ "<FirstRow>2</FirstRow><MaxRows>-1</MaxRows><ParamKeyRow>1</ParamKeyRow><DateColumnOrKey>A</DateColumnOrKey><DateOffset>0</DateOffset></WorkSheets>"
 				+ "<Settings><DefDataSource>" + Path.Combine(dir, "werte.csv") + "</DefDataSource><ConfigString>DELIMITER=\";\";CULTURE=de-DE;ENCODING=utf-8</ConfigString></Settings></XLImportConfigData>";
@@ -219,6 +220,10 @@ namespace Melleren.Tests
 			return messages;
 		}
 
+		/// <summary>
+		/// The plant's CSV import reads werte.csv (German numbers), the values are written to the
+		/// plant, the figures recalculated and the import protocol shows.
+		/// </summary>
 		[Fact]
 		public void RecordedValuesAreImportedFromACsvFileAndTheProtocolShows()
 		{
@@ -242,5 +247,62 @@ namespace Melleren.Tests
 			// The import recalculates the figures of the periods it touched.
 			Assert.Equal(31d, doc.GetFigureValue("F1", doc.SelectedPeriodRow.PeriodId));
 		}
-	}
+	
+		private static void Click(object form, string handler)
+		{
+			Call(form, handler, null, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// The auto export (its menu entry shown by the setting) runs the plant's auto export
+		/// definition over the chosen days into the configured file, then the post-export command
+		/// with the file put in for &lt;Exportziel&gt;.
+		/// </summary>
+		[Fact]
+		public void TheAutoExportWritesThePeriodAndRunsThePostExportCommand()
+		{
+			string file = Path.Combine(dir, "auto.csv");
+			string copy = Path.Combine(dir, "kopie.csv");
+			Settings.Default.ShowAutoExportCommand = true;
+			Assert.True(CmdBase.GetFromKey("AutoExport").IsVisible());
+			doc.DocumentSettings.AutoExportDefId = doc.ExportDefinition[0].ExportDefId;
+			doc.DocumentSettings.AutoExportPath = file;
+			doc.DocumentSettings.AutoExportPostCommand = "cp <Exportziel> \"" + copy + "\"";
+			List<string> shown = Run("AutoExport", On<AutoExportForm>(f =>
+			{
+				Field<DateTimePicker>(f, "m_dtpExpFirst").Value = new DateTime(2020, 1, 2);
+				Field<DateTimePicker>(f, "m_dtpExpLast").Value = new DateTime(2020, 1, 3);
+				Click(f, "btnStart_Click");
+			}));
+			Assert.True(File.Exists(file), string.Join(" | ", shown));
+			string text = File.ReadAllText(file);
+			// Four header lines, then the days of the chosen period only.
+			Assert.Equal(new[] { "Kennzeichen;P1", "02.01.2020;2", "03.01.2020;3" }, text.Split('\n').Select(l => l.Trim()).Where(l => l.Contains("P1") || l.Contains("2020")));
+			for (int i = 0; i < 40 && !File.Exists(copy); i++)
+				System.Threading.Thread.Sleep(50);
+			Assert.Equal(text, File.ReadAllText(copy));
+		}
+	
+		/// <summary>
+		/// The figure page (the figures of the selected layer with their calculated values) is
+		/// written as an Excel sheet into the temp folder.
+		/// </summary>
+		[Fact]
+		public void TheFigurePageIsExportedToExcel()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "melleRenExport.xml");
+			File.Delete(file);
+			Run("CalculateFigures");
+			Run("ShowFiguresView");
+			// Excel is then started on the file; this host has neither Excel nor a desktop
+			// opener, so that part fails and is told (after the file is written).
+			List<string> shown = Run("ExcelExport");
+			Assert.True(File.Exists(file), string.Join(" | ", shown));
+			XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+			List<string[]> rows = XDocument.Load(file).Descendants(ss + "Row").Select(r => r.Elements(ss + "Cell").Select(c => c.Value).ToArray()).ToList();
+			Assert.Equal(2, rows.Count);
+			Assert.Equal("F1", rows[1][Array.IndexOf(rows[0], "Kennzahl")]);
+			Assert.Equal("12", rows[1][Array.IndexOf(rows[0], "Wert")]);
+		}
+}
 }
