@@ -139,10 +139,10 @@ namespace Melleren.Tests
 		}
 
 		/// <summary>
-		/// Runs the action while message boxes are agreed to (Yes/OK) and error windows closed;
-		/// returns the messages and errors shown.
+		/// Runs the action while message boxes are agreed to (Yes/OK), error windows and other
+		/// modal windows closed; returns the messages and errors shown.
 		/// </summary>
-		private static List<string> Drive(Action run, Action<Form> onOther = null)
+		private static List<string> Drive(Action run)
 		{
 			List<string> messages = new List<string>();
 			using (Timer timer = new Timer { Interval = 50 })
@@ -164,10 +164,6 @@ namespace Melleren.Tests
 						{
 							messages.Add("Fehler: " + error.ExceptionInfo);
 							error.Close();
-						}
-						else if (onOther != null)
-						{
-							onOther(f);
 						}
 						else
 						{
@@ -213,7 +209,7 @@ namespace Melleren.Tests
 		}
 
 		/// <summary>Types the text into the cell of the day (row) and the column as a user does.</summary>
-		private static List<string> Type(UserInputGrid grid, int row, string column, string text)
+		private static List<string> TypeInto(UserInputGrid grid, int row, string column, string text)
 		{
 			DataGridView view = View(grid);
 			return Drive(() =>
@@ -253,9 +249,140 @@ namespace Melleren.Tests
 			Assert.Equal(2d, g.GetRow(1).Cells["P1"].Value);
 			Assert.True(g.RowCount > 31);
 
-			Quiet(Type(grid, 3, "P1", 7.5.ToString()));
+			Quiet(TypeInto(grid, 3, "P1", 7.5.ToString()));
 			Assert.Equal(7.5, g.GetRow(3).Cells["P1"].Value);
 			Assert.Equal(7.5, Recorded(LoadSaved(), "P1", new DateTime(2020, 1, 4)));
+		}
+
+		/// <summary>Clicks the window's toolbar button or menu entry of the command.</summary>
+		private static List<string> Click(UserInputPanel panel, string key)
+		{
+			object manager = Field<object>(panel, "uiCmdManager");
+			ToolStripItem item = ((IEnumerable<KeyValuePair<Janus.Windows.UI.CommandBars.UICommand, ToolStripItem>>)manager.GetType()
+				.GetField("items", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager)).First(p => p.Key.Key == key).Value;
+			return Drive(() => item.PerformClick());
+		}
+
+		/// <summary>The days the grid shows (the summary rows below them left out).</summary>
+		private static List<DateTime> Days(UserInputGrid grid)
+		{
+			UserInputTable table = Field<UserInputTable>(grid, "m_Tbl");
+			return table.Rows.Cast<DataRow>().Select(r => (DateTime)r[table.RecDateColumn]).Where(d => d < RecordedValueTable.CalcRowStartDate).ToList();
+		}
+
+		[Fact]
+		public void TheMonthCommandsKeepTheDayWithinTheMonthAndYearShowsTheWholeYear()
+		{
+			UserInputPanel panel = Open();
+			Janus.Windows.CalendarCombo.CalendarCombo calendar = Field<Janus.Windows.CalendarCombo.CalendarCombo>(panel, "cboCalendar");
+			Quiet(Drive(() => calendar.Value = new DateTime(2020, 1, 31)));
+			// The 31st becomes the last day of February (a leap year).
+			Quiet(Click(panel, "Month02"));
+			Assert.Equal(new DateTime(2020, 2, 29), calendar.Value);
+			List<DateTime> days = Days(CurrentGrid(panel));
+			Assert.Equal(29, days.Count);
+			Assert.Equal(new DateTime(2020, 2, 1), days[0]);
+			Assert.Equal(new DateTime(2020, 2, 29), CurrentGrid(panel).GetSelectedDate());
+
+			Quiet(Click(panel, "Year"));
+			days = Days(CurrentGrid(panel));
+			Assert.Equal(366, days.Count);
+			Assert.Equal(new DateTime(2020, 12, 31), days.Last());
+			Assert.Equal(Janus.Windows.UI.InheritableBoolean.True, Field<Janus.Windows.UI.CommandBars.UICommand>(panel, "Year").Checked);
+			Assert.Equal(Janus.Windows.UI.InheritableBoolean.False, Field<Janus.Windows.UI.CommandBars.UICommand>(panel, "Month02").Checked);
+		}
+
+		[Fact]
+		public void MarkedCellsAreClearedOnlyAfterTheQuestionAndCopiedValuesArePasted()
+		{
+			UserInputPanel panel = Open();
+			UserInputGrid grid = CurrentGrid(panel);
+			Grid g = Field<Grid>(grid, "grid");
+			// Nothing marked: only the hint (Ctrl + left mouse button) is shown.
+			Assert.StartsWith("Es wurden keine Zellen markiert!", Assert.Single(Click(panel, "DeleteSelectedCells")));
+
+			// Ctrl-click marks the cell of 2 January; the question is agreed to.
+			g.SelectedCells.AddOrRemove(1, "P1");
+			Assert.StartsWith("Soll der Wert in der markierten Zelle gelöscht werden?", Assert.Single(Click(panel, "DeleteSelectedCells")));
+			Assert.Equal(DBNull.Value, g.GetRow(1).Cells["P1"].Value);
+			Assert.Null(Recorded(LoadSaved(), "P1", new DateTime(2020, 1, 2)));
+
+			// The value of 3 January copied and pasted (Ctrl+V) into 6 January.
+			DataGridView view = View(grid);
+			Quiet(Drive(() => view.CurrentCell = view.Rows[2].Cells["P1"]));
+			Quiet(Click(panel, "ClipCopy"));
+			Quiet(Drive(() => view.CurrentCell = view.Rows[5].Cells["P1"]));
+			Quiet(Drive(() => Call(grid, "grid_KeyDown", g, new KeyEventArgs(Keys.Control | Keys.V))));
+			Assert.Equal(3d, Recorded(LoadSaved(), "P1", new DateTime(2020, 1, 6)));
+		}
+
+		[Fact]
+		public void FindGoesToTheMatchingParamColumnsInTurnAndStartsAgainAtTheFirst()
+		{
+			UserInputPanel panel = Open();
+			Quiet(Click(panel, "Find"));
+			FindParamForm find = Application.OpenForms.OfType<FindParamForm>().Single();
+			Assert.True(find.Visible);
+			Field<Control>(find, "cboSearch").Text = "Zufluss*";
+			Grid g = Field<Grid>(CurrentGrid(panel), "grid");
+			List<string> found = new List<string>();
+			for (int i = 0; i < 3; i++)
+			{
+				Quiet(Drive(() => Call(find, "btnFindNext_Click", null, EventArgs.Empty)));
+				found.Add(g.CurrentColumn.Key);
+			}
+			Assert.Equal(new[] { "P1", "P2", "P1" }, found);
+			Assert.False(Field<Label>(find, "lblNotFound").Visible);
+
+			Field<Control>(find, "cboSearch").Text = "Ablauf";
+			Quiet(Drive(() => Call(find, "btnFindNext_Click", null, EventArgs.Empty)));
+			Assert.True(Field<Label>(find, "lblNotFound").Visible);
+			// The command hides the window again.
+			Quiet(Click(panel, "Find"));
+			Assert.False(find.Visible);
+		}
+
+		[Fact]
+		public void TheExcelExportWritesTheShownValues()
+		{
+			UserInputPanel panel = Open();
+			string file = Path.Combine(Path.GetTempPath(), "melleRenExport.xml");
+			File.Delete(file);
+			// No spreadsheet program here opens the file afterwards (told in a message).
+			Click(panel, "ExcelExport");
+			string xml = File.ReadAllText(file);
+			Assert.Contains("Zufluss P1", xml);
+			Assert.Contains(">3<", xml);
+		}
+
+		[Fact]
+		public void TheImportFromTheControlSystemTakesTheSelectedDaysOnly()
+		{
+			string file = Path.Combine(dir, "leitsystem.csv");
+			File.WriteAllText(file, "Datum;Zufluss\n04.01.2020;40\n05.01.2020;50\n06.01.2020;60\n");
+			PlantDocumentData.ImportDefinitionRow def = doc.ImportDefinition.NewImportDefinitionRow();
+			def.ImportDefType = "Melleren.DataExchange.Default.dll:Melleren.DataExchange.Default.TextImport";
+			def.Name = "Leitsystem";
+			def.Config = System.Text.Encoding.UTF8.GetBytes("<XLImportConfigData><WorkSheets><Name>leitsystem.csv</Name><FirstColumn>A</FirstColumn><LastColumn>B</LastColumn><FirstRow>2</FirstRow>"
+				+ "<MaxRows>-1</MaxRows><ParamKeyRow>0</ParamKeyRow><DateColumnOrKey>A</DateColumnOrKey><DateOffset>0</DateOffset></WorkSheets>"
+				+ "<Settings><ConfigString>DELIMITER=\";\";CULTURE=de-DE;ENCODING=utf-8</ConfigString></Settings></XLImportConfigData>");
+			doc.ImportDefinition.AddImportDefinitionRow(def);
+			doc.ImportRef.AddImportRefRow(Set(doc.ImportRef.NewImportRefRow(), r => { r.ImportDefId = def.ImportDefId; r.ParamKey = "P2"; r.Path = "leitsystem.csv$B"; }));
+			UserInputPanel panel = Open();
+			UserInputGrid grid = CurrentGrid(panel);
+			// Without an import definition in the options nothing is imported.
+			Assert.StartsWith("Es wurde keine Impordefinition festgelegt!", Assert.Single(Click(panel, "SpsImport")));
+
+			doc.DocumentSettings.SpsImportDefId = def.ImportDefId;
+			doc.DocumentSettings.SpsImportPath = file;
+			grid.SetSelectedPeriod(new Period(new DateTime(2020, 1, 4), new DateTime(2020, 1, 5)));
+			List<string> shown = Click(panel, "SpsImport");
+			Assert.True(shown.Count == 1 && shown[0].StartsWith("Die Daten wurden erfolgreich eingelesen."), string.Join("\n", shown));
+			PlantDocument saved = LoadSaved();
+			Assert.Equal(40d, Recorded(saved, "P2", new DateTime(2020, 1, 4)));
+			Assert.Equal(50d, Recorded(saved, "P2", new DateTime(2020, 1, 5)));
+			Assert.Null(Recorded(saved, "P2", new DateTime(2020, 1, 6)));
+			Assert.Equal(50d, Field<Grid>(grid, "grid").GetRow(4).Cells["P2"].Value);
 		}
 	}
 }
