@@ -248,6 +248,29 @@ namespace Melleren.Tests
 			Assert.Equal(31d, doc.GetFigureValue("F1", doc.SelectedPeriodRow.PeriodId));
 		}
 	
+		/// <summary>
+		/// With the recorded values locked up to 4 January, the import of all values starts on the
+		/// 5th: a locked day in the file is left as it was, and the protocol says so.
+		/// </summary>
+		[Fact]
+		public void TheImportSkipsLockedDays()
+		{
+			new PlantSystem(Permissions.Current).SetRecValuesLockedDate(doc.SourcePath, plant, new DateTime(2020, 1, 4));
+			File.WriteAllText(Path.Combine(dir, "werte.csv"), "Datum;P1\n03.01.2020;30\n05.01.2020;5\n");
+			string protocol = null;
+			Run("ImportRecValues", On<ImportRecValuesForm>(f =>
+			{
+				Assert.True(f.ApplyChanges());
+				protocol = Field<Control>(f, "m_txtImportProtocol").Text;
+			}));
+			Assert.Contains("Gesperrte Betriebsdatensätze vor dem " + new DateTime(2020, 1, 5).ToShortDateString() + " werden übersprungen!", protocol);
+			PlantDocument saved = new PlantDocument();
+			saved.Load(doc.SourcePath.Clone());
+			saved.LoadRecordedValues(saved.Period[0]);
+			Assert.Equal(3d, saved.RecValue.FindByParamKeyRecDate("P1", new DateTime(2020, 1, 3)).NumValue);
+			Assert.Equal(5d, saved.RecValue.FindByParamKeyRecDate("P1", new DateTime(2020, 1, 5)).NumValue);
+		}
+
 		private static void Click(object form, string handler)
 		{
 			Call(form, handler, null, EventArgs.Empty);
@@ -283,6 +306,28 @@ namespace Melleren.Tests
 			Assert.Equal(text, File.ReadAllText(copy));
 		}
 	
+		/// <summary>
+		/// An export that fails (its folder is missing) tells its error and runs no post-export
+		/// command.
+		/// </summary>
+		[Fact]
+		public void AFailedAutoExportIsToldAndRunsNoCommand()
+		{
+			string copy = Path.Combine(dir, "kopie.csv");
+			doc.DocumentSettings.AutoExportDefId = doc.ExportDefinition[0].ExportDefId;
+			doc.DocumentSettings.AutoExportPath = Path.Combine(dir, "fehlt", "auto.csv");
+			doc.DocumentSettings.AutoExportPostCommand = "touch \"" + copy + "\"";
+			List<string> shown = Run("AutoExport", On<AutoExportForm>(f =>
+			{
+				Field<DateTimePicker>(f, "m_dtpExpFirst").Value = new DateTime(2020, 1, 2);
+				Click(f, "btnStart_Click");
+				Assert.Equal("Der Export wurde mit einem Fehler beendet!", Field<Label>(f, "lblMessage").Text);
+			}));
+			Assert.Contains(shown, m => m.StartsWith("Beim Export ist folgender Fehler aufgetreten!"));
+			System.Threading.Thread.Sleep(500);
+			Assert.False(File.Exists(copy));
+		}
+
 		/// <summary>
 		/// The figure page (the figures of the selected layer with their calculated values) is
 		/// written as an Excel sheet into the temp folder.
