@@ -10,7 +10,8 @@ runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.conso
 : > bin/test-output.txt
 status=0
 run() {
-	mono "$runner" "$@" -noappdomain -parallel none | tee -a bin/test-output.txt || status=1
+	# and with its own user settings folder (the settings a test saves stay out of the next one)
+	XDG_DATA_HOME=$(mktemp -d) mono "$runner" "$@" -noappdomain -parallel none | tee -a bin/test-output.txt || status=1
 }
 for tests in bin/*.Tests.dll; do
 	classes=$(monodis --typedef "$tests" | awk '$2 ~ /Tests$/ && $2 !~ /[\/<]/ { print $2 }')

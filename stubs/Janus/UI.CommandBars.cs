@@ -78,11 +78,12 @@ namespace Janus.Windows.UI.CommandBars
 		public ContentAlignment TextAlignment { get; set; }
 		public UICommandCollection Commands { get { return this.commands; } }
 
+		// A state set again to its value changes nothing (the main window sets them all on every idle).
 		public string Text { get { return this.text; } set { this.text = value; this.Changed(); } }
 		public string ToolTipText { get { return this.toolTipText; } set { this.toolTipText = value; this.Changed(); } }
-		public InheritableBoolean Checked { get { return this.isChecked; } set { this.isChecked = value; this.Changed(); } }
-		public InheritableBoolean Enabled { get { return this.enabled; } set { this.enabled = value; this.Changed(); } }
-		public InheritableBoolean Visible { get { return this.visible; } set { this.visible = value; this.Changed(); } }
+		public InheritableBoolean Checked { get { return this.isChecked; } set { if (this.isChecked != value) { this.isChecked = value; this.Changed(); } } }
+		public InheritableBoolean Enabled { get { return this.enabled; } set { if (this.enabled != value) { this.enabled = value; this.Changed(); } } }
+		public InheritableBoolean Visible { get { return this.visible; } set { if (this.visible != value) { this.visible = value; this.Changed(); } } }
 		public Image Image { get { return this.image; } set { this.image = value; this.Changed(); } }
 		public int ImageIndex { get { return this.imageIndex; } set { this.imageIndex = value; this.Changed(); } }
 
