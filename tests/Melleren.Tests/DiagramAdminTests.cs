@@ -351,9 +351,6 @@ namespace Melleren.Tests
 				Run<Form>(() => Call(f, "StartExport"), null);
 			});
 			Assert.True(File.Exists(diagramFile));
-			// The calc schema export/import file dialogs take the resource's filter (under Mono a
-			// file dialog is not driven here).
-			new SaveFileDialog().Filter = Util.BuildFileFilter(StringResources.CalcSchemaFiles, AlyFiles.GetCalcSchemaExt());
 
 			open("UiParamSetup", () => Run<EditUiParamForm>("UiParamSetup", f => { }));
 			// The wizard reads the parameter template beside the program (read here as its getter

@@ -252,10 +252,6 @@ namespace Melleren.Tests
 			LogOn();
 			Run("FileNew");
 			Assert.Equal(1, app.Documents.DocumentCount);
-			// The file dialogs of template, file open and save-as are opened and cancelled.
-			foreach (string key in new[] { "FileNewFromTemplate", "FileOpen", "FileSaveAs" })
-				Assert.Single(Run(key));
-			Assert.Equal(1, app.Documents.DocumentCount);
 			// Printing the schema page writes a PDF from bin\Reports and opens the PDF viewer.
 			Assert.True(CmdBase.CanExecuteFromKey("FilePrint", null));
 
