@@ -241,6 +241,25 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void ACalcSchemaFigureOfAMissingLayerIsRefusedWithAWarning()
+		{
+			PlantDocument other = new PlantDocument();
+			other.EnforceConstraints = false;
+			other.EnableValidation = false;
+			other.Figure.AddFigureRow(Set(other.Figure.NewFigureRow(), r => { r.FigureKey = "F9"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F9"; r.SourceCode = "return 9;"; r.LayerKey = "L9"; }));
+			string file = Path.Combine(dir, "other.csf");
+			new CalcSchemaImportExport(other).Export(file);
+
+			// The plant's figures are deleted (told as info), the refused one is told as warning.
+			string result = Run("AdminCalcSchemaImport", On<Form>(d => SaveAs(d, file)))[1];
+			Assert.StartsWith("Es wurden keine Systemvariablen importiert!", result);
+			Assert.Contains("Warnungen (1):", result);
+			Assert.Contains("Bilanzgröße mit dem Kennzeichen 'L9'", result);
+			Assert.Contains("Infos (1):", result);
+			Assert.Null(doc.Figure.FindByFigureKey("F9"));
+		}
+
+		[Fact]
 		public void AnExportedDiagramIsImportedAgain()
 		{
 			// The file as the export dialog writes it.
