@@ -271,6 +271,76 @@ namespace Melleren.Tests
 			Assert.Equal(5d, saved.RecValue.FindByParamKeyRecDate("P1", new DateTime(2020, 1, 5)).NumValue);
 		}
 
+		/// <summary>
+		/// Types the file's folder, then the file name into the (Mono) file dialog, pressing its
+		/// open button after each (as in FileExchangeTests).
+		/// </summary>
+		private static void ChooseFile(Form dialog, string file)
+		{
+			List<Control> all = new List<Control>();
+			Action<Control> collect = null;
+			collect = c => { all.Add(c); foreach (Control child in c.Controls) collect(child); };
+			collect(dialog);
+			foreach (string name in new[] { Path.GetDirectoryName(file), file })
+			{
+				all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = name;
+				all.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+			}
+		}
+
+		private static void SelectExportTab(ImportRecValuesForm f)
+		{
+			Field<Janus.Windows.UI.Tab.UITab>(f, "m_TabStrip").SelectedTab = Field<Janus.Windows.UI.Tab.UITabPage>(f, "m_ExportTab");
+		}
+
+		/// <summary>
+		/// The export tab runs the chosen CSV export over the chosen days into the file picked in
+		/// the file dialog (an existing one after the overwrite question); the protocol shows and
+		/// is stored as an export protocol.
+		/// </summary>
+		[Fact]
+		public void TheExportTabWritesThePeriodToAFileAndTheProtocolShows()
+		{
+			string file = Path.Combine(dir, "export.csv");
+			File.WriteAllText(file, "alt");
+			string protocol = null;
+			List<string> shown = Run("ImportRecValues", On<ImportRecValuesForm>(f =>
+			{
+				SelectExportTab(f);
+				Drive(() => Click(f, "m_txtExportSource_ButtonClick"), new Step { Type = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic), Act = d => ChooseFile(d, file) });
+				Field<DateTimePicker>(f, "m_dtpExpFirst").Value = new DateTime(2020, 1, 2);
+				Field<DateTimePicker>(f, "m_dtpExpLast").Value = new DateTime(2020, 1, 3);
+				Assert.True(f.ApplyChanges());
+				protocol = Field<Control>(f, "m_txtExportProtocol").Text;
+			}));
+			Assert.StartsWith("Exportdatei überschreiben?", shown[0]);
+			Assert.StartsWith("Die Daten wurden erfolgreich exportiert.", shown[1]);
+			Assert.Contains("Datensätze: 2", protocol);
+			Assert.Equal(new[] { "Kennzeichen;P1", "02.01.2020;2", "03.01.2020;3" }, File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Contains("P1") || l.Contains("2020")));
+			PlantDocument saved = new PlantDocument();
+			saved.Load(doc.SourcePath.Clone());
+			saved.LoadProtocols();
+			Assert.Equal(protocol, saved.Protocol.Cast<PlantDocumentData.ProtocolRow>().Single(p => p.ProtocolType == "Export").ProtocolText);
+		}
+
+		/// <summary>
+		/// Without a destination or without a chosen export definition nothing is exported and
+		/// the user is told why.
+		/// </summary>
+		[Fact]
+		public void TheExportNeedsADestinationAndADefinition()
+		{
+			List<string> shown = Run("ImportRecValues", On<ImportRecValuesForm>(f =>
+			{
+				SelectExportTab(f);
+				Field<Control>(f, "m_txtExportSource").Text = string.Empty;
+				Assert.False(f.ApplyChanges());
+				Field<Janus.Windows.EditControls.UIComboBox>(f, "m_cboExportDef").SelectedIndex = -1;
+				Assert.False(f.ApplyChanges());
+			}));
+			Assert.Equal(new[] { "Es muss ein Exportziel ausgewählt werden!", "Keine Exportdefinition ausgewählt!" }, shown);
+		}
+
 		private static void Click(object form, string handler)
 		{
 			Call(form, handler, null, EventArgs.Empty);
