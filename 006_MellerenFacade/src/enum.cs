@@ -20,8 +20,8 @@ namespace Melleren.Facade
   /// The values rise with the severity, since callers raise a result only upwards
   /// (<c>if (code &lt; ResultCode.Warning) code = ResultCode.Warning</c>): Success (OK, Ok,
   /// Succeeded, SucceededDataClean) &lt; PartialSuccess (Info: done with a notice, e.g. the demo
-  /// licence in place of the licence) &lt; Warning (Warnings, OK_with_warnings) &lt; Error (some items
-  /// failed: ErrorOccured, ErrorsOccured, OkWithErrors) &lt; Failure (the whole operation failed:
+  /// licence in place of the licence) &lt; Warning (Warnings, OK_with_warnings, OkWithErrors: the Excel export done with notices) &lt; Error (some items
+  /// failed: ErrorOccured, ErrorsOccured) &lt; Failure (the whole operation failed:
   /// Failed) &lt; Critical. Unknown marks a result not yet set. Inside one value the order of the
   /// names matters: Enum.ToString picks a name by a binary search over the names sorted by value,
   /// and this order makes it give Success, PartialSuccess, Warning, Error and Failure.
@@ -39,9 +39,9 @@ namespace Melleren.Facade
     Warnings = Warning,
     Warning = 2,
     OK_with_warnings = Warning,
+    OkWithErrors = Warning,
     ErrorOccured = Error,
     ErrorsOccured = Error,
-    OkWithErrors = Error,
     Error = 3,
     Failure = 4,
     Failed = Failure,
