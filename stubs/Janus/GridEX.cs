@@ -71,7 +71,8 @@ namespace Janus.Windows.GridEX
 		public InheritableBoolean AllowAddNew { get { return this.allowAddNew; } set { this.allowAddNew = value; this.ApplySettings(); } }
 		public InheritableBoolean AllowDelete { get { return this.allowDelete; } set { this.allowDelete = value; this.ApplySettings(); } }
 		public InheritableBoolean RowHeaders { get { return this.rowHeaders; } set { this.rowHeaders = value; this.ApplySettings(); } }
-		public EditMode EditMode { get { return this.editMode; } set { this.editMode = value; this.ApplySettings(); } }
+		/// <summary>EditOff leaves the current cell's edit; the grid stays editable.</summary>
+		public EditMode EditMode { get { return this.editMode; } set { if (value == EditMode.EditOff) { this.EndCustomEditing(); this.view.EndEdit(); return; } this.editMode = value; this.ApplySettings(); } }
 		public SelectionMode SelectionMode { get { return this.selectionMode; } set { this.selectionMode = value; this.ApplySettings(); } }
 
 		public BorderStyle BorderStyle

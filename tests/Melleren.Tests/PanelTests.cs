@@ -1,0 +1,256 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Janus.Windows.GridEX;
+using Melleren.Common;
+using Melleren.Common.Data;
+using Melleren.DataAccess;
+using Melleren.Documents;
+using Melleren.Facade;
+using Melleren.Facade.Diagram;
+using Melleren.Framework;
+using Melleren.Panels;
+using Melleren.Properties;
+using ZenlaRen.Diagram;
+using Xunit;
+
+namespace Melleren.Tests
+{
+	/// <summary>
+	/// The panels beside the plant schema: the property panel's page of the selected symbol (its
+	/// properties and figures edited in the grids and their editors) and the symbol panel with the
+	/// standard library the program ships (bin/Symbols/Standard.xml), behind a logon on permission
+	/// data the test builds, on a plant in a database file the test creates.
+	/// </summary>
+	public class PanelTests : IDisposable
+	{
+		private readonly string dir;
+		private readonly MellerenApplication app;
+		private readonly MainForm mainForm;
+		private UiPlantDocument doc;
+		private readonly PlantSchemaControl schema;
+
+		/// <summary>A pump with a property of each kind the property grid has an editor for.</summary>
+		private static readonly SymbolLibrary.Symbol Pump = new SymbolLibrary.Symbol
+		{
+			BaseType = typeof(EnergySymbol).FullName, KeyPrefix = "P", Name = "Pumpe", DefaultSize = new SizeF(20, 20),
+			Properties = new[]
+			{
+				new SymbolLibrary.Property { PropertyKey = "Name", Name = "Bezeichnung", PropValue = "Pumpe", PropType = "System.String" },
+				new SymbolLibrary.Property { PropertyKey = "Power", Name = "Leistung", PropValue = "1.5", PropType = "System.Double", PropUnit = "kW" },
+				new SymbolLibrary.Property { PropertyKey = "Count", Name = "Anzahl", PropValue = "1", PropType = "System.Int32", PropMinValue = "0", PropMaxValue = "10" },
+				new SymbolLibrary.Property { PropertyKey = "Kind", Name = "Bauart", PropValue = "0", PropType = "System.Int32", IsSelection = true, SelectionList = "Kreisel|Kolben|Schnecke" },
+				new SymbolLibrary.Property { PropertyKey = "Color", Name = "Farbe", PropType = "System.Drawing.Color" },
+			},
+		};
+
+		public PanelTests()
+		{
+			dir = Path.Combine(Path.GetTempPath(), "melleren-panel-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			DataSourcePath path = new DataSourcePath(DataSourceType.SqlServerCe, "Data Source=" + Path.Combine(dir, "plants.sdf"));
+			DataAccessBase.GetDataAccessLayer(path, false).CreateSchema();
+			Settings.Default.DefDataSourceType = DataSourceType.SqlServerCe;
+			Settings.Default.ConnectionString = path.Connection;
+			Settings.Default.IsAutoImportEnabled = false;
+			Settings.Default.Diagram_Interactivity = DiagramInteractivity.Standard;
+			string bin = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
+			Settings.Default.SimpleFormConfig = File.ReadAllText(Path.Combine(bin, "SimpleView.cfg"));
+
+			Permissions perms = new Permissions();
+			PermissionData d = perms.Data;
+			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
+			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
+			PermissionData.GroupRow group = d.Group.NewGroupRow();
+			group.GroupId = Permissions.AdminGroupId;
+			group.Name = "Administratoren";
+			d.Group.AddGroupRow(group);
+			d.GroupMember.AddGroupMemberRow(user, group);
+			foreach (string task in new[] { "editSchema", "editFigures" })
+			{
+				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
+				perm.GroupId = group.GroupId;
+				perm.Task = task;
+				perm.Granted = true;
+				d.Permission.AddPermissionRow(perm);
+			}
+			Assert.True(perms.Logon("meier", "geheim"));
+			Permissions.Current = perms;
+
+			Guid plant = Guid.NewGuid();
+			PlantDocument p = new PlantDocument();
+			p.SourcePath = path.Clone();
+			p.SourcePath.PlantGuid = plant;
+			p.Period.AddPeriodRow(new DateTime(2020, 1, 1), new DateTime(2020, 12, 31), null);
+			PlantDocumentData.LayerRow layer = p.Layer.NewLayerRow();
+			layer.LayerKey = "L1"; layer.Name = "Wasser"; layer.LayerColor = 255;
+			p.Layer.AddLayerRow(layer);
+			PlantDocumentData.PlantRow row = p.Plant.NewPlantRow();
+			row.PlantGuid = plant; row.SelectedPeriod = p.Period[0].PeriodId; row.SelectedLayer = "L1";
+			p.Plant.AddPlantRow(row);
+			PlantDocumentData.ComponentRow component = p.Component.NewComponentRow();
+			component.ComponentId = 0;
+			p.Component.AddComponentRow(component);
+			p.Save(false);
+
+			// The application object as Main builds it; the symbol libraries as LoadSymbolLibs
+			// loads them (%LIBPATH% = the program folder).
+			app = (MellerenApplication)Activator.CreateInstance(typeof(MellerenApplication),
+				BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new string[0] }, null);
+			SetField(null, "current", app);
+			SetField(app, "panels", new PanelManager());
+			SetField(app, "documents", new DocumentManager());
+			SetField(app, "symbols", new SymbolLibManager());
+			mainForm = new MainForm(false);
+			typeof(ApplicationContext).GetProperty("MainForm").SetValue(app, mainForm);
+			app.Symbols.LoadInstalledLibraries(bin, Settings.Default.InstalledSymbolLibs.Split(';'));
+			mainForm.Show();
+			// The resource check's warning (no demo template with the standard reports) is closed.
+			Drive(() => doc = (UiPlantDocument)app.Documents.OpenDbDocument(DocumentType.UiPlant, plant));
+			doc.ShowPlantSchemaView(true);
+			Application.DoEvents();
+			schema = ((PlantShemaPage)app.Panels.ContentPanel.SelectedDocumentPage).PlantSchema;
+		}
+
+		public void Dispose()
+		{
+			Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), mainForm, "Application_Idle");
+			Settings.Default.PropertyChanged -= (System.ComponentModel.PropertyChangedEventHandler)Delegate.CreateDelegate(typeof(System.ComponentModel.PropertyChangedEventHandler), mainForm, "SettingPropertyChanged");
+			mainForm.Dispose();
+			SetField(null, "current", null);
+			Permissions.Current = null;
+			try { Directory.Delete(dir, true); } catch (IOException) { }
+		}
+
+		private static void SetField(object target, string name, object value)
+		{
+			typeof(MellerenApplication).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		private static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		private static object Call(object target, string name, params object[] args)
+		{
+			return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+				.First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
+		}
+
+		/// <summary>
+		/// Runs the action while a modal window is acted on by the given handler (else closed);
+		/// returns the names of the windows shown.
+		/// </summary>
+		private static List<string> Drive(Action run, Action<Form> act = null)
+		{
+			List<string> shown = new List<string>();
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+					{
+						shown.Add(f is MellerenMessageBox ? ((MellerenMessageBox)f).Message : f.GetType().Name);
+						if (act != null && !(f is MellerenMessageBox)) act(f);
+						else f.Close();
+					}
+				};
+				timer.Start();
+				run();
+				for (int i = 0; i < 5; i++)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(20);
+				}
+			}
+			return shown;
+		}
+
+		/// <summary>Adds the symbol to the schema and selects it; the property panel's page shows it.</summary>
+		private PlantSymbolPage Select(SymbolLibrary.Symbol symbol)
+		{
+			NShapeNode node = schema.Diagram.Symbols.AddPlantSymbol(symbol, new PointF(40, 40));
+			schema.Document.Selection.Select(node, false);
+			Application.DoEvents();
+			PlantSymbolPage page = app.Panels.PropertyPanel.Controls.OfType<PlantSymbolPage>().Single();
+			Assert.True(page.Visible);
+			return page;
+		}
+
+		private static DataGridView View(GridEX grid)
+		{
+			return Field<DataGridView>(grid, "view");
+		}
+
+		/// <summary>Opens the cell's editor as a click on the value does.</summary>
+		private static Control BeginEdit(GridEX grid, string name, string column)
+		{
+			DataGridView view = View(grid);
+			int index = Enumerable.Range(0, view.RowCount).First(i => (string)grid.GetRow(i).Cells["Name"].Value == name);
+			view.Focus();
+			view.CurrentCell = view.Rows[index].Cells[column];
+			view.BeginEdit(true);
+			return Field<Control>(grid, "customEditor");
+		}
+
+		private PlantDocumentData.PropertyRow Property(int componentId, string key)
+		{
+			return doc.Property.GetByComponentKey(componentId, key);
+		}
+
+		[Fact]
+		public void PropertyValuesEditedInTheirEditorsAreStoredInThePlant()
+		{
+			PlantSymbolPage page = Select(Pump);
+			int id = ((PlantSymbolBase)schema.GetSelected()).ComponentId;
+			PropertyEditControl control = Field<PropertyEditControl>(page, "propertyControl");
+			GridEX grid = Field<GridEX>(control, "propGrid");
+
+			// Put into the text, number and up-down editors and taken as the panel's data.
+			foreach (string[] edit in new[] { new[] { "Bezeichnung", "Pumpe 1" }, new[] { "Leistung", "2.5" }, new[] { "Anzahl", "4" } })
+			{
+				Control editor = BeginEdit(grid, edit[0], "PropValue");
+				Assert.NotNull(editor);
+				if (editor is EditPropIntUpDown) ((EditPropIntUpDown)editor).Value = int.Parse(edit[1]);
+				else if (editor is EditPropDouble) ((EditPropDouble)editor).Value = decimal.Parse(edit[1], System.Globalization.CultureInfo.InvariantCulture);
+				else editor.Text = edit[1];
+				Assert.True(((IPanel)app.Panels.PropertyPanel).UpdateData());
+			}
+			Assert.Equal("Pumpe 1", Property(id, "Name").PropValue);
+			Assert.Equal("2.5", Property(id, "Power").PropValue);
+			Assert.Equal("4", Property(id, "Count").PropValue);
+
+			// An option chosen, a colour chosen: taken at once.
+			EditPropOptions options = (EditPropOptions)BeginEdit(grid, "Bauart", "PropValue");
+			options.SelectedIndex = 2;
+			Assert.Equal("2", Property(id, "Kind").PropValue);
+			EditPropColor color = (EditPropColor)BeginEdit(grid, "Farbe", "PropValue");
+			color.SelectedColor = Color.Red;
+			Assert.Equal(Color.Red.ToArgb().ToString(), Property(id, "Color").PropValue);
+			// A click on the colour editor opens the colour dialog ("Weitere Farben...").
+			color = (EditPropColor)BeginEdit(grid, "Farbe", "PropValue");
+			Assert.Equal(new[] { "DialogForm" }, Drive(() => color.PerformClick(), f =>
+			{
+				ColorDialog dialog = Field<ColorDialog>(f, "owner");
+				dialog.Color = Color.Blue;
+				Field<Button>(dialog, "okButton").PerformClick();
+			}));
+			Assert.Equal(Color.Blue.ToArgb().ToString(), Property(id, "Color").PropValue);
+
+			// The text editor's button opens the multi-line editor.
+			EditPropString text = (EditPropString)BeginEdit(grid, "Bezeichnung", "PropValue");
+			Assert.Equal(new[] { "EditMultiLineForm" }, Drive(() => Call(text, "OnButtonClick", EventArgs.Empty), f =>
+			{
+				((EditMultiLineForm)f).textBox.Text = "Pumpe\r\nNord";
+				f.DialogResult = DialogResult.OK;
+			}));
+			Assert.Equal("Pumpe\r\nNord", Property(id, "Name").PropValue);
+		}
+	}
+}
