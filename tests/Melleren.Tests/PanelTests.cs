@@ -199,9 +199,51 @@ namespace Melleren.Tests
 			return Field<Control>(grid, "customEditor");
 		}
 
+		/// <summary>A click of the left mouse button into the cell, at its right edge (where a column's button sits).</summary>
+		private static void ClickCell(GridEX grid, int row, string column)
+		{
+			DataGridView view = View(grid);
+			DataGridViewCell cell = view.Rows[row].Cells[column];
+			view.CurrentCell = cell;
+			int x = view.GetCellDisplayRectangle(cell.ColumnIndex, row, false).Width - 5;
+			Call(view, "OnCellMouseClick", new DataGridViewCellMouseEventArgs(cell.ColumnIndex, row, x, 5, new MouseEventArgs(MouseButtons.Left, 1, x, 5, 0)));
+		}
+
 		private PlantDocumentData.PropertyRow Property(int componentId, string key)
 		{
 			return doc.Property.GetByComponentKey(componentId, key);
+		}
+
+		[Fact]
+		public void AFigureOfTheSymbolEditedInTheGridAndItsFormulaInTheSourceEditorIsStored()
+		{
+			PlantSymbolPage page = Select(Pump);
+			int id = ((PlantSymbolBase)schema.GetSelected()).ComponentId;
+			PlantDocumentData.FigureRow figure = doc.Figure.NewFigureRow();
+			figure.FigureKey = "F1"; figure.ComponentId = id; figure.LayerKey = "L1"; figure.IsCurrent = false; figure.Name = "Kennzahl"; figure.SourceCode = "return 1;";
+			doc.Figure.AddFigureRow(figure);
+			GridEX grid = Field<GridEX>(Field<FigureEditControl>(page, "figureControl"), "figureGrid");
+			DataGridView view = View(grid);
+			Assert.Equal(1, grid.RowCount);
+
+			// The name typed into its cell.
+			view.Focus();
+			view.CurrentCell = view.Rows[0].Cells["Name"];
+			Assert.True(view.BeginEdit(true));
+			view.EditingControl.Text = "Förderleistung";
+			view.EndEdit();
+			Assert.True(((IPanel)app.Panels.PropertyPanel).UpdateData());
+			Assert.Equal("Förderleistung", figure.Name);
+
+			// The formula column's button opens the source editor; its text is taken with OK.
+			Assert.Equal(new[] { "EditSourceCodeForm" }, Drive(() => ClickCell(grid, 0, "SourceCode"), f =>
+			{
+				Assert.Equal("return 1;", ((EditSourceCodeForm)f).SourceCode);
+				((EditSourceCodeForm)f).SourceCode = "return 2;";
+				f.DialogResult = DialogResult.OK;
+			}));
+			Assert.True(((IPanel)app.Panels.PropertyPanel).UpdateData());
+			Assert.Equal("return 2;", figure.SourceCode);
 		}
 
 		[Fact]
