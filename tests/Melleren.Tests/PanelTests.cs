@@ -215,6 +215,37 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void ASymbolOfTheStandardLibraryDraggedFromTheSymbolPanelIntoTheSchemaIsAdded()
+		{
+			// The panel shows the shipped library's tank while the schema page is open.
+			SymbolPanel panel = Field<Control>(mainForm, "symbolPanelContainer").Controls.OfType<SymbolPanel>().Single();
+			PictureBox pict = panel.Controls.OfType<PictureBox>().Single();
+			SymbolLibrary.Symbol tank = app.Symbols.Values.Single().Symbols.Single();
+			Assert.True(panel.Visible);
+			Assert.Equal("Becken", pict.Name);
+			Assert.Equal(tank, pict.Tag);
+
+			// Pressed on the tank; the drag's data as DoDragDrop wraps the box's symbol (Mono's
+			// drag loop waits for the X pointer, which a test cannot move), entered, moved over and
+			// dropped at a point of the schema.
+			Call(pict, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			DataObject data = new DataObject(Field<PictureBox>(panel, "dragSymbol").Tag);
+			Point at = schema.DiagramPanel.PointToScreen(new Point(120, 90));
+			foreach (string e in new[] { "OnDragEnter", "OnDragOver", "OnDragDrop" })
+				Call(schema.DiagramPanel, e, new DragEventArgs(data, 1, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.None));
+			Application.DoEvents();
+
+			// The tank is added where it was dropped (its middle under the pointer) and selected.
+			PlantSymbolBase added = schema.Diagram.Symbols.Values.OfType<Tank>().Single();
+			Assert.Same(added, schema.GetSelected());
+			RectangleF bounds = added.ShapeNode.Bounds;
+			PointF model = schema.Document.Mapper.View2Model(new PointF(120, 90));
+			Assert.True(bounds.Contains(model), bounds + " / " + model);
+			// The preview node of the drag is gone.
+			Assert.Null(Field<object>(schema, "m_TempDragNode"));
+		}
+
+		[Fact]
 		public void AFigureOfTheSymbolEditedInTheGridAndItsFormulaInTheSourceEditorIsStored()
 		{
 			PlantSymbolPage page = Select(Pump);
