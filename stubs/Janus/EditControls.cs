@@ -89,6 +89,9 @@ namespace Janus.Windows.EditControls
 
 	public class UITrackBar : TrackBar
 	{
+		// Janus draws the track bar itself, so it takes a transparent background (Mono's TrackBar refuses one).
+		public UITrackBar() { this.SetStyle(ControlStyles.SupportsTransparentBackColor, true); }
+
 		public Color ThumbColor { get; set; }
 	}
 
