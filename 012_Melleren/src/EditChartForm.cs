@@ -833,8 +833,9 @@ namespace Melleren {
             List<string> items = new List<string>();
             string err;
             // Only the page's direct child controls are read, not controls inside group boxes or
-            // the split container.
-            foreach(Control ctl in page.Controls) {
+            // the split container. A copy of the list is walked: Mono's GetError adds an icon
+            // control beside each control it is asked about, and would never reach the end.
+            foreach(Control ctl in new System.Collections.ArrayList(page.Controls)) {
                 err = error.GetError(ctl);
                 if(!String.IsNullOrEmpty(err)) {
                     items.Add(err);
