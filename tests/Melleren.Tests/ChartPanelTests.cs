@@ -315,6 +315,7 @@ namespace Melleren.Tests
 		[Fact]
 		public void ADeletedChartIsGoneAndItsNeighbourSelected()
 		{
+			Assert.True(Field<Control>(page, "btnDeleteChart").Enabled);
 			Assert.Empty(Drive(() => Click(page, "btnDeleteChart_Click")));
 			Assert.Null(doc.Chart.FindByChartKey("USR-C1"));
 			Assert.Null(Node("USR-C1"));
