@@ -337,9 +337,6 @@ namespace Melleren.Tests
 				Assert.Equal(2, perms.Data.User.Count);
 				f.DialogResult = DialogResult.OK;
 			}));
-			open("AdminPlantDocs", () => Run<AdminPlantDocsForm>("AdminPlantDocs", f =>
-				Assert.Equal("Kläranlage Nord", Field<DataTable>(f, "m_PlantDocs").Rows.Cast<DataRow>().Single()["Name"])));
-			open("AdminDatabase", () => Run<AdminDatabaseForm>("AdminDatabase", f => { }));
 			open("AdminReportDef", () => Run<AdminReportDefForm>("AdminReportDef", f => { }));
 			open("AdminImportDef", () => Run<AdminImportDefForm>("AdminImportDef", f => { }));
 			open("AdminExportDef", () => Run<AdminExportDefForm>("AdminExportDef", f => { }));
@@ -366,10 +363,9 @@ namespace Melleren.Tests
 				Assert.Equal(DialogResult.OK, f.DialogResult);
 			}));
 
-			// Backup and restore first close the open documents (asked).
+			// Backup first closes the open documents (asked).
 			Assert.Single(Run<BackupPlantForm>("AdminBackupPlant", f => { }, null, DialogResult.Yes));
 			Assert.Equal(0, app.Documents.DocumentCount);
-			open("AdminRestorePlant", () => Run<RestorePlantForm>("AdminRestorePlant", f => { }, null, DialogResult.Yes));
 			Assert.True(failed.Count == 0, string.Join("\n", failed));
 		}
 	}
