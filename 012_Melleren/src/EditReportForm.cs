@@ -182,8 +182,11 @@ namespace Melleren
             string strError;
 
             // Only direct children of the form are scanned. Every input control is added straight
-            // to the form.
-            foreach (Control ctl in Controls)
+            // to the form. A copy is scanned: under Mono the provider adds its icon control to the
+            // form on a first query.
+            Control[] controls = new Control[Controls.Count];
+            Controls.CopyTo(controls, 0);
+            foreach (Control ctl in controls)
             {
                 strError = error.GetError(ctl);
                 if (!string.IsNullOrEmpty(strError)) allErrors.Add(strError);
@@ -195,7 +198,9 @@ namespace Melleren
             List<string> allWarnings = new List<string>();
             string strError;
 
-            foreach (Control ctl in Controls)
+            Control[] controls = new Control[Controls.Count];
+            Controls.CopyTo(controls, 0);
+            foreach (Control ctl in controls)
             {
                 strError = warning.GetError(ctl);
                 if (!string.IsNullOrEmpty(strError)) allWarnings.Add(strError);
