@@ -310,6 +310,8 @@ namespace Janus.Windows.GridEX
 				if (this.view.IsCurrentCellInEditMode && !this.view.EndEdit()) return false;
 				CurrencyManager cm = this.CurrencyManager;
 				if (cm != null) cm.EndCurrentEdit();
+				// Mono's view shows a data row added through the new row a second time once it is stored.
+				if (cm != null && this.view.Rows.Count > this.rows.Count + (this.view.AllowUserToAddRows ? 1 : 0)) cm.Refresh();
 				this.RaiseRecordUpdated();
 				return true;
 			}
@@ -569,6 +571,7 @@ namespace Janus.Windows.GridEX
 				{
 					DataGridViewColumn vc = (DataGridViewColumn)Activator.CreateInstance(this.ViewColumnType(col));
 					if (vc is DataGridViewTextBoxColumn) vc.CellTemplate = new TextCell();
+					if (vc is DataGridViewComboBoxColumn) vc.CellTemplate = new ComboCell();
 					col.ViewColumn = vc;
 					vc.Tag = col;
 					this.SetUpViewColumn(col, vc);
@@ -1376,6 +1379,17 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		/// <summary>A value-list cell that stores the value of the chosen text; Mono's cell would store the text.</summary>
+		private sealed class ComboCell : DataGridViewComboBoxCell
+		{
+			public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+			{
+				GridEXColumn col = this.OwningColumn == null ? null : this.OwningColumn.Tag as GridEXColumn;
+				GridEXValueListItem item = col == null ? null : col.ValueList.Cast<GridEXValueListItem>().FirstOrDefault(i => Equals(i.Text, formattedValue));
+				return item != null ? item.Value : base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+			}
+		}
+
 		/// <summary>The DataGridView inside the grid; hands mouse and keys to the grid first.</summary>
 		private sealed class GridView : DataGridView
 		{
@@ -1385,6 +1399,38 @@ namespace Janus.Windows.GridEX
 			{
 				this.owner = owner;
 				this.DoubleBuffered = true;
+			}
+
+			private static readonly System.Reflection.FieldInfo CurrentCellField = typeof(DataGridView).GetField("currentCell", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			private static readonly System.Reflection.FieldInfo CurrentCellAddressField = typeof(DataGridView).GetField("currentCellAddress", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+
+			/// <summary>
+			/// Mono's view adds a data row when the new row is entered, and again when the edit of a
+			/// cell in that data row ends (the view moves on to the next new row): that one is left
+			/// to the data row still being added. While adding, Mono kept the new row's cell as
+			/// current, whose index the data row takes, so the move to the data row cancelled it and
+			/// added another: the cell is let go meanwhile and set on the data row after.
+			/// </summary>
+			protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+			{
+				DataView list = this.DataSource as DataView;
+				if (list != null && list.Cast<DataRowView>().Any(r => r.IsNew)) return;
+				int col = this.CurrentCell == null ? 0 : this.CurrentCell.ColumnIndex;
+				CurrentCellField.SetValue(this, null);
+				base.OnUserAddedRow(e);
+				CurrentCellField.SetValue(this, this.Rows[this.NewRowIndex].Cells[col]);
+				CurrentCellAddressField.SetValue(this, new Point(col, this.NewRowIndex));
+			}
+
+			/// <summary>Mono's Delete key removes the selected rows without asking (UserDeletingRow) or telling (UserDeletedRow).</summary>
+			protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+			{
+				if (e.KeyData != Keys.Delete || !this.AllowUserToDeleteRows || this.CurrentRow == null || this.CurrentRow.IsNewRow) return base.ProcessDataGridViewKey(e);
+				DataGridViewRowCancelEventArgs args = new DataGridViewRowCancelEventArgs(this.CurrentRow);
+				this.OnUserDeletingRow(args);
+				if (args.Cancel || !base.ProcessDataGridViewKey(e)) return true;
+				this.OnUserDeletedRow(new DataGridViewRowEventArgs(args.Row));
+				return true;
 			}
 
 			protected override void OnMouseDown(MouseEventArgs e)
