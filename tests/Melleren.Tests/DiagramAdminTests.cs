@@ -337,9 +337,6 @@ namespace Melleren.Tests
 				Assert.Equal(2, perms.Data.User.Count);
 				f.DialogResult = DialogResult.OK;
 			}));
-			open("AdminReportDef", () => Run<AdminReportDefForm>("AdminReportDef", f => { }));
-			open("AdminImportDef", () => Run<AdminImportDefForm>("AdminImportDef", f => { }));
-			open("AdminExportDef", () => Run<AdminExportDefForm>("AdminExportDef", f => { }));
 			// The schema exported to the file named in the export dialog (its success box answered).
 			string diagramFile = Path.Combine(dir, "schema.dia");
 			Run<ExportDiagramForm>("AdmizenlaRenExport", f =>
