@@ -17,6 +17,7 @@ using Melleren.Facade.Diagram;
 using Melleren.Panels;
 using Melleren.Properties;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -73,19 +74,19 @@ namespace Melleren.Tests
 			p.SourcePath = path.Clone();
 			p.SourcePath.PlantGuid = plant;
 			p.Period.AddPeriodRow(new DateTime(2020, 1, 1), new DateTime(2020, 12, 31), null);
-			p.Layer.AddLayerRow(Row(p.Layer.NewLayerRow(), r => { r.LayerKey = "L1"; r.Name = "Wasser"; r.LayerColor = 255; }));
-			p.Plant.AddPlantRow(Row(p.Plant.NewPlantRow(), r => { r.PlantGuid = plant; r.SelectedPeriod = p.Period[0].PeriodId; r.SelectedLayer = "L1"; }));
-			p.Component.AddComponentRow(Row(p.Component.NewComponentRow(), r => r.ComponentId = 0));
-			p.Property.AddPropertyRow(Row(p.Property.NewPropertyRow(), r => { r.PropertyId = 1; r.PropertyKey = "Name"; r.PropPlantGuid = plant; r.Pos = 0; r.Name = "Name"; r.PropValue = "Kläranlage Nord"; r.PropType = "System.String"; }));
+			p.Layer.AddLayerRow(Set(p.Layer.NewLayerRow(), r => { r.LayerKey = "L1"; r.Name = "Wasser"; r.LayerColor = 255; }));
+			p.Plant.AddPlantRow(Set(p.Plant.NewPlantRow(), r => { r.PlantGuid = plant; r.SelectedPeriod = p.Period[0].PeriodId; r.SelectedLayer = "L1"; }));
+			p.Component.AddComponentRow(Set(p.Component.NewComponentRow(), r => r.ComponentId = 0));
+			p.Property.AddPropertyRow(Set(p.Property.NewPropertyRow(), r => { r.PropertyId = 1; r.PropertyKey = "Name"; r.PropPlantGuid = plant; r.Pos = 0; r.Name = "Name"; r.PropValue = "Kläranlage Nord"; r.PropType = "System.String"; }));
 			// The system report, which only a schema editor may delete.
-			p.Report.AddReportRow(Row(p.Report.NewReportRow(), r => { r.ReportKey = "SYSTEM"; r.Name = "Systembericht"; r.IsSystem = true; r.Category = "ReportCategory.Common"; r.ReportClass = "Melleren.Reports.DefaultReport, Melleren.Reports"; r.TemplateSource = "F"; }));
+			p.Report.AddReportRow(Set(p.Report.NewReportRow(), r => { r.ReportKey = "SYSTEM"; r.Name = "Systembericht"; r.IsSystem = true; r.Category = "ReportCategory.Common"; r.ReportClass = "Melleren.Reports.DefaultReport, Melleren.Reports"; r.TemplateSource = "F"; }));
 			// A parameter and its import definition with one mapping, and an export definition.
-			p.ParamGroup.AddParamGroupRow(Row(p.ParamGroup.NewParamGroupRow(), r => { r.ParamGroupKey = "G1"; r.Name = "Zulauf"; r.IsActive = true; }));
-			p.Param.AddParamRow(Row(p.Param.NewParamRow(), r => { r.ParamKey = "P1"; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss"; r.ParamType = "System.Double"; }));
-			PlantDocumentData.ImportDefinitionRow import = Row(p.ImportDefinition.NewImportDefinitionRow(), r => { r.Name = "Alt"; r.ImportDefType = TextImport; });
+			p.ParamGroup.AddParamGroupRow(Set(p.ParamGroup.NewParamGroupRow(), r => { r.ParamGroupKey = "G1"; r.Name = "Zulauf"; r.IsActive = true; }));
+			p.Param.AddParamRow(Set(p.Param.NewParamRow(), r => { r.ParamKey = "P1"; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss"; r.ParamType = "System.Double"; }));
+			PlantDocumentData.ImportDefinitionRow import = Set(p.ImportDefinition.NewImportDefinitionRow(), r => { r.Name = "Alt"; r.ImportDefType = TextImport; });
 			p.ImportDefinition.AddImportDefinitionRow(import);
-			p.ImportRef.AddImportRefRow(Row(p.ImportRef.NewImportRefRow(), r => { r.ImportDefId = import.ImportDefId; r.ParamKey = "P1"; r.Path = "Blatt$A"; }));
-			p.ExportDefinition.AddExportDefinitionRow(Row(p.ExportDefinition.NewExportDefinitionRow(), r => { r.Name = "Alt"; r.ExportDefType = CsvExport; }));
+			p.ImportRef.AddImportRefRow(Set(p.ImportRef.NewImportRefRow(), r => { r.ImportDefId = import.ImportDefId; r.ParamKey = "P1"; r.Path = "Blatt$A"; }));
+			p.ExportDefinition.AddExportDefinitionRow(Set(p.ExportDefinition.NewExportDefinitionRow(), r => { r.Name = "Alt"; r.ExportDefType = CsvExport; }));
 			p.Save(false);
 
 			// The application object as Main builds it, and the plant opened in the main window.
@@ -116,21 +117,8 @@ namespace Melleren.Tests
 			try { Directory.Delete(dir, true); } catch (IOException) { }
 		}
 
-		private static TRow Row<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
-		{
-			set(row);
-			return row;
-		}
 
-		private static void SetField(Type type, object target, string name, object value)
-		{
-			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
 		private static void Click(object form, string handler)
 		{
@@ -201,10 +189,6 @@ namespace Melleren.Tests
 			return messages;
 		}
 
-		private static void None(List<string> messages)
-		{
-			Assert.True(messages.Count == 0, string.Join(" | ", messages));
-		}
 
 		/// <summary>The plant as saved in the database.</summary>
 		private PlantDocument LoadSaved()
@@ -271,10 +255,6 @@ namespace Melleren.Tests
 			}));
 		}
 
-		private static DataGridView View(GridEX grid)
-		{
-			return Field<DataGridView>(grid, "view");
-		}
 
 		/// <summary>
 		/// In the definition grid of the dialog: picks the plug-in type in the new row's drop-down,

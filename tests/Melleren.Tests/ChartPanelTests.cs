@@ -17,6 +17,7 @@ using Melleren.Panels;
 using Melleren.Properties;
 using Nevron.NChart;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -76,27 +77,6 @@ namespace Melleren.Tests
 			try { Directory.Delete(dir, true); } catch (IOException) { }
 		}
 
-		private static Permissions BuildPermissions(params string[] tasks)
-		{
-			Permissions p = new Permissions();
-			PermissionData d = p.Data;
-			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
-			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
-			PermissionData.GroupRow group = d.Group.NewGroupRow();
-			group.GroupId = Permissions.AdminGroupId;
-			group.Name = "Administratoren";
-			d.Group.AddGroupRow(group);
-			d.GroupMember.AddGroupMemberRow(user, group);
-			foreach (string task in tasks)
-			{
-				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
-				perm.GroupId = group.GroupId;
-				perm.Task = task;
-				perm.Granted = true;
-				d.Permission.AddPermissionRow(perm);
-			}
-			return p;
-		}
 
 		/// <summary>
 		/// Params P1 "Zufluss" and P2 "Ablauf"; the user charts USR-C1 "Zufluss" (a line series
@@ -130,16 +110,7 @@ namespace Melleren.Tests
 			d.Save(false);
 		}
 
-		private static TRow Set<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
-		{
-			set(row);
-			return row;
-		}
 
-		private static void SetField(Type type, object target, string name, object value)
-		{
-			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
 		private static T Field<T>(object target, string name)
 		{
@@ -179,17 +150,7 @@ namespace Melleren.Tests
 			get { return Field<ChartControl>(page, "chartControl"); }
 		}
 
-		private class Step
-		{
-			public Type Type;
-			public Action<Form> Act;
-			public bool Done;
-		}
 
-		private static Step On<T>(Action<T> act) where T : Form
-		{
-			return new Step { Type = typeof(T), Act = f => act((T)f) };
-		}
 
 		/// <summary>
 		/// Runs the action while the windows it opens are driven by the steps; message boxes are

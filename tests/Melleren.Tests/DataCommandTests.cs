@@ -14,6 +14,7 @@ using Melleren.Panels;
 using Melleren.Properties;
 using Melleren.Framework;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -68,27 +69,6 @@ namespace Melleren.Tests
 			try { Directory.Delete(dir, true); } catch (IOException) { }
 		}
 
-		private static Permissions BuildPermissions(params string[] tasks)
-		{
-			Permissions p = new Permissions();
-			PermissionData d = p.Data;
-			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
-			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
-			PermissionData.GroupRow group = d.Group.NewGroupRow();
-			group.GroupId = Permissions.AdminGroupId;
-			group.Name = "Administratoren";
-			d.Group.AddGroupRow(group);
-			d.GroupMember.AddGroupMemberRow(user, group);
-			foreach (string task in tasks)
-			{
-				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
-				perm.GroupId = group.GroupId;
-				perm.Task = task;
-				perm.Granted = true;
-				d.Permission.AddPermissionRow(perm);
-			}
-			return p;
-		}
 
 		/// <summary>
 		/// "Kläranlage Nord": the year 2020 selected, layer L1, parameter P1 (on the input page
@@ -117,43 +97,11 @@ namespace Melleren.Tests
 			d.SaveRecordedValues();
 		}
 
-		private static TRow Set<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
-		{
-			set(row);
-			return row;
-		}
 
-		private static void SetField(Type type, object target, string name, object value)
-		{
-			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
-		private static object Call(object target, string name, params object[] args)
-		{
-			return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-				.First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
-		}
 
-		private class Step
-		{
-			public Type Type;
-			public Action<Form> Act;
-			public bool Done;
-		}
 
-		/// <summary>
-		/// The window of type T the command opens is handed to act (later windows of the type
-		/// are left alone); a modal one still open afterwards is closed.
-		/// </summary>
-		private static Step On<T>(Action<T> act) where T : Form
-		{
-			return new Step { Type = typeof(T), Act = f => act((T)f) };
-		}
 
 		private List<string> Run(string key, params Step[] steps)
 		{
@@ -219,10 +167,6 @@ namespace Melleren.Tests
 			return messages;
 		}
 
-		private static void Click(object form, string handler)
-		{
-			Call(form, handler, null, EventArgs.Empty);
-		}
 
 		[Fact]
 		public void DocumentPagesOpenAndTheFigurePageShowsTheCalculatedFigures()
@@ -319,18 +263,6 @@ namespace Melleren.Tests
 			reports.LoadReports(doc.SourcePath, doc.Key);
 			Assert.True(reports.Reports.Values.Any(r => r.Date == day));
 		}
-		/// <summary>
-		/// Types the file name into the (Mono) file dialog and presses its save/open button.
-		/// </summary>
-		private static void SaveAs(Form dialog, string file)
-		{
-			List<Control> all = new List<Control>();
-			Action<Control> collect = null;
-			collect = c => { all.Add(c); foreach (Control child in c.Controls) collect(child); };
-			collect(dialog);
-			all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-			all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
-		}
 
 		[Fact]
 		public void RecordedValuesAreExportedAndALightDatabaseIsMade()
@@ -339,7 +271,7 @@ namespace Melleren.Tests
 			List<string> exported = null;
 			Run("DefaultExport", On<DefaultExportForm>(f =>
 			{
-				exported = Drive(() => Click(f, "btnExportRecValues_Click"), On<Form>(d => SaveAs(d, csv)));
+				exported = Drive(() => Click(f, "btnExportRecValues_Click"), On<Form>(d => ChooseFile(d, csv)));
 				for (int i = 0; i < 100 && Field<System.ComponentModel.BackgroundWorker>(f, "bgWorker").IsBusy; i++)
 				{
 					Application.DoEvents();
@@ -372,11 +304,11 @@ namespace Melleren.Tests
 			tree.SelectedNode = find(tree.Nodes);
 
 			string file = Path.Combine(dir, "zufluss.chart");
-			Assert.Empty(Run("ChartExport", On<Form>(d => SaveAs(d, file))));
+			Assert.Empty(Run("ChartExport", On<Form>(d => ChooseFile(d, file))));
 			Assert.True(File.Exists(file));
 
 			chart.Delete();
-			Run("ChartImport", On<Form>(d => SaveAs(d, file)));
+			Run("ChartImport", On<Form>(d => ChooseFile(d, file)));
 			Assert.Equal("Zufluss", doc.Chart.FindByChartKey("USR-C1").Name);
 		}
 	}

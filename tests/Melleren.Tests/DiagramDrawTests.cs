@@ -15,6 +15,7 @@ using Melleren.Panels;
 using Melleren.Properties;
 using ZenlaRen.Diagram;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -120,10 +121,6 @@ namespace Melleren.Tests
 			try { Directory.Delete(dir, true); } catch (IOException) { }
 		}
 
-		private static void SetField(object target, string name, object value)
-		{
-			typeof(MellerenApplication).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
 		/// <summary>
 		/// The left mouse button pressed at one model point of the diagram, moved and let go at

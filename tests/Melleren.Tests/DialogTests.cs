@@ -7,6 +7,7 @@ using Melleren.Common;
 using Melleren.Documents;
 using Melleren.Facade;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 // Permissions.Current and MellerenApplication.Current are process-wide.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -40,37 +41,8 @@ namespace Melleren.Tests
 			Permissions.Current = null;
 		}
 
-		private static Permissions BuildPermissions(params string[] tasks)
-		{
-			Permissions p = new Permissions();
-			PermissionData d = p.Data;
-			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
-			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
-			PermissionData.GroupRow group = d.Group.NewGroupRow();
-			group.GroupId = Permissions.AdminGroupId;
-			group.Name = "Administratoren";
-			d.Group.AddGroupRow(group);
-			d.GroupMember.AddGroupMemberRow(user, group);
-			foreach (string task in tasks)
-			{
-				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
-				perm.GroupId = group.GroupId;
-				perm.Task = task;
-				perm.Granted = true;
-				d.Permission.AddPermissionRow(perm);
-			}
-			return p;
-		}
 
-		private static void SetField(Type type, object target, string name, object value)
-		{
-			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
 		private static void Call(object target, string name)
 		{

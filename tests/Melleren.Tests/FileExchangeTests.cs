@@ -14,6 +14,7 @@ using Melleren.Framework;
 using Melleren.Panels;
 using Melleren.Properties;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -102,43 +103,11 @@ namespace Melleren.Tests
 			d.Save(false);
 		}
 
-		private static TRow Set<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
-		{
-			set(row);
-			return row;
-		}
 
-		private static void SetField(Type type, object target, string name, object value)
-		{
-			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
-		private static object Call(object target, string name, params object[] args)
-		{
-			return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-				.First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
-		}
 
-		private class Step
-		{
-			public Type Type;
-			public Action<Form> Act;
-			public bool Done;
-		}
 
-		/// <summary>
-		/// The window of type T the command opens is handed to act (a step for Form stands for a
-		/// file dialog); a modal one still open afterwards is closed.
-		/// </summary>
-		private static Step On<T>(Action<T> act) where T : Form
-		{
-			return new Step { Type = typeof(T), Act = f => act((T)f) };
-		}
 
 		private List<string> Run(string key, params Step[] steps)
 		{
@@ -206,35 +175,17 @@ namespace Melleren.Tests
 			return messages;
 		}
 
-		/// <summary>
-		/// Types the file's folder, then the file name into the (Mono) file dialog, pressing its
-		/// save/open button after each: without a start folder the dialog shows the one it
-		/// remembers (a deleted test folder, else the desktop, missing here) and refuses any file
-		/// while that is missing.
-		/// </summary>
-		private static void SaveAs(Form dialog, string file)
-		{
-			List<Control> all = new List<Control>();
-			Action<Control> collect = null;
-			collect = c => { all.Add(c); foreach (Control child in c.Controls) collect(child); };
-			collect(dialog);
-			foreach (string name in new[] { Path.GetDirectoryName(file), file })
-			{
-				all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = name;
-				all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
-			}
-		}
 
 		[Fact]
 		public void TheCalcSchemaIsExportedToAFileAndImportedAgain()
 		{
 			string file = Path.Combine(dir, "schema.csf");
-			Assert.Equal(new[] { StringResources.MsgCalcSchemaExportOK }, Run("AdminCalcSchemaExport", On<Form>(d => SaveAs(d, file))));
+			Assert.Equal(new[] { StringResources.MsgCalcSchemaExportOK }, Run("AdminCalcSchemaExport", On<Form>(d => ChooseFile(d, file))));
 			Assert.True(File.Exists(file));
 
 			doc.Figure.FindByFigureKey("F1").SourceCode = "return 0;";
 			// The replacement is confirmed; the figures are replaced by those of the file.
-			List<string> shown = Run("AdminCalcSchemaImport", On<Form>(d => SaveAs(d, file)));
+			List<string> shown = Run("AdminCalcSchemaImport", On<Form>(d => ChooseFile(d, file)));
 			Assert.Equal(StringResources.MsgConfirmCalcSchemaImport, shown[0]);
 			Assert.StartsWith("Es wurde eine Systemvariable importiert!", shown[1]);
 			Assert.Equal("return Sum(\"P1\") * 2;", doc.Figure.FindByFigureKey("F1").SourceCode);
@@ -251,7 +202,7 @@ namespace Melleren.Tests
 			new CalcSchemaImportExport(other).Export(file);
 
 			// The plant's figures are deleted (told as info), the refused one is told as warning.
-			string result = Run("AdminCalcSchemaImport", On<Form>(d => SaveAs(d, file)))[1];
+			string result = Run("AdminCalcSchemaImport", On<Form>(d => ChooseFile(d, file)))[1];
 			Assert.StartsWith("Es wurden keine Systemvariablen importiert!", result);
 			Assert.Contains("Warnungen (1):", result);
 			Assert.Contains("Bilanzgröße mit dem Kennzeichen 'L9'", result);
@@ -269,38 +220,32 @@ namespace Melleren.Tests
 			PlantDocumentData.DiagramRow schema = doc.Diagram.Cast<PlantDocumentData.DiagramRow>().Single(r => r.DiagramType == DiagramType.Schema.ToString());
 			string name = schema.Name;
 			schema.Name = "Geändert";
-			List<string> shown = Run("AdmizenlaRenImport", On<Form>(d => SaveAs(d, file)), On<ImportDiagramForm>(f => Click(f, "btnRestore_Click")));
+			List<string> shown = Run("AdmizenlaRenImport", On<Form>(d => ChooseFile(d, file)), On<ImportDiagramForm>(f => Click(f, "btnRestore_Click")));
 			Assert.Contains(shown, m => m.EndsWith("wurde importiert!"));
 			Assert.Equal(name, schema.Name);
 		}
 
-		private static void Click(object form, string handler)
-		{
-			Call(form, handler, null, EventArgs.Empty);
-		}
 
 		[Fact]
 		public void ThePlantIsSavedAsTemplateOpenedAgainAndANewPlantMadeFromTheStandardTemplate()
 		{
 			string file = Path.Combine(dir, "nord.mpt");
-			Assert.Empty(Run("FileSaveAs", On<Form>(d => SaveAs(d, file))));
+			Assert.Empty(Run("FileSaveAs", On<Form>(d => ChooseFile(d, file))));
 			Assert.Contains("Kläranlage Nord", File.ReadAllText(file));
 
 			// A template picked in the open dialog makes a new plant from it.
-			Assert.Empty(Run("FileOpen", On<Form>(d => SaveAs(d, file))));
+			Assert.Empty(Run("FileOpen", On<Form>(d => ChooseFile(d, file))));
 			Assert.Equal(2, app.Documents.DocumentCount);
 			UiPlantDocument copy = (UiPlantDocument)app.Documents.ActiveDocument;
 			Assert.NotEqual(plant, copy.Key);
 			Assert.Equal("return Sum(\"P1\") * 2;", copy.Figure.FindByFigureKey("F1").SourceCode);
 
 			string standard = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Templates", "Standard.mpt");
-			Assert.Empty(Run("FileNewFromTemplate", On<Form>(d => SaveAs(d, standard))));
+			Assert.Empty(Run("FileNewFromTemplate", On<Form>(d => ChooseFile(d, standard))));
 			Assert.Equal(3, app.Documents.DocumentCount);
 			Assert.Equal(1, ((UiPlantDocument)app.Documents.ActiveDocument).Layer.Count);
 		}
 
-		[System.Runtime.InteropServices.DllImport("__Internal")]
-		private static extern int mono_runtime_set_main_args(int argc, string[] argv);
 
 		[Fact]
 		public void PrintingTheSchemaWritesItsPdfAndTellsThatNoViewerOpensIt()
@@ -308,13 +253,9 @@ namespace Melleren.Tests
 			doc.ShowPlantSchemaView(true);
 			string pattern = "Kläranlage Nord (" + StringResources.PlantSchema + ")*.pdf";
 			string[] before = Directory.GetFiles(Path.GetTempPath(), pattern);
-			// The program reads its print templates beside itself (Application.StartupPath, from
-			// the command line): as started from there.
-			string[] args = Environment.GetCommandLineArgs();
-			mono_runtime_set_main_args(1, new[] { typeof(MainForm).Assembly.Location });
-			List<string> shown;
-			try { shown = Run("FilePrint"); }
-			finally { mono_runtime_set_main_args(args.Length, args); }
+			// The program reads its print templates beside itself.
+			List<string> shown = null;
+			StartedFromBin(() => shown = Run("FilePrint"));
 			string pdf = Directory.GetFiles(Path.GetTempPath(), pattern).Except(before).Single();
 			Assert.Contains("<Info Title=\"Schaubild - Kläranlage Nord\"", File.ReadAllText(pdf));
 			File.Delete(pdf);

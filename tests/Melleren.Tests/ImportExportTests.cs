@@ -17,6 +17,7 @@ using Melleren.Panels;
 using Melleren.Properties;
 using Melleren.Framework;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -70,27 +71,6 @@ namespace Melleren.Tests
 			try { Directory.Delete(dir, true); } catch (IOException) { }
 		}
 
-		private static Permissions BuildPermissions(params string[] tasks)
-		{
-			Permissions p = new Permissions();
-			PermissionData d = p.Data;
-			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
-			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
-			PermissionData.GroupRow group = d.Group.NewGroupRow();
-			group.GroupId = Permissions.AdminGroupId;
-			group.Name = "Administratoren";
-			d.Group.AddGroupRow(group);
-			d.GroupMember.AddGroupMemberRow(user, group);
-			foreach (string task in tasks)
-			{
-				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
-				perm.GroupId = group.GroupId;
-				perm.Task = task;
-				perm.Granted = true;
-				d.Permission.AddPermissionRow(perm);
-			}
-			return p;
-		}
 
 		/// <summary>
 		/// "Kläranlage Nord": the year 2020, parameter P1 recorded on 1-3 January (1, 2, 3), figure
@@ -123,39 +103,11 @@ namespace Melleren.Tests
 			d.SaveRecordedValues();
 		}
 
-		private static TRow Set<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
-		{
-			set(row);
-			return row;
-		}
 
-		private static void SetField(Type type, object target, string name, object value)
-		{
-			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
-		private static object Call(object target, string name, params object[] args)
-		{
-			return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-				.First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
-		}
 
-		private class Step
-		{
-			public Type Type;
-			public Action<Form> Act;
-			public bool Done;
-		}
 
-		private static Step On<T>(Action<T> act) where T : Form
-		{
-			return new Step { Type = typeof(T), Act = f => act((T)f) };
-		}
 
 		private List<string> Run(string key, params Step[] steps)
 		{
@@ -271,22 +223,6 @@ namespace Melleren.Tests
 			Assert.Equal(5d, saved.RecValue.FindByParamKeyRecDate("P1", new DateTime(2020, 1, 5)).NumValue);
 		}
 
-		/// <summary>
-		/// Types the file's folder, then the file name into the (Mono) file dialog, pressing its
-		/// open button after each (as in FileExchangeTests).
-		/// </summary>
-		private static void ChooseFile(Form dialog, string file)
-		{
-			List<Control> all = new List<Control>();
-			Action<Control> collect = null;
-			collect = c => { all.Add(c); foreach (Control child in c.Controls) collect(child); };
-			collect(dialog);
-			foreach (string name in new[] { Path.GetDirectoryName(file), file })
-			{
-				all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = name;
-				all.OfType<Button>().First(b => b.Text == "Open").PerformClick();
-			}
-		}
 
 		private static void SelectExportTab(ImportRecValuesForm f)
 		{
@@ -341,10 +277,6 @@ namespace Melleren.Tests
 			Assert.Equal(new[] { "Es muss ein Exportziel ausgewählt werden!", "Keine Exportdefinition ausgewählt!" }, shown);
 		}
 
-		private static void Click(object form, string handler)
-		{
-			Call(form, handler, null, EventArgs.Empty);
-		}
 
 		/// <summary>
 		/// The auto export (its menu entry shown by the setting) runs the plant's auto export

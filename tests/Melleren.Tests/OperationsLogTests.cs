@@ -17,6 +17,7 @@ using Melleren.Properties;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -103,33 +104,10 @@ namespace Melleren.Tests
 			d.SaveRecordedValues();
 		}
 
-		private static TRow Set<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
-		{
-			set(row);
-			return row;
-		}
 
-		private static void SetField(Type type, object target, string name, object value)
-		{
-			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
-		private class Step
-		{
-			public Type Type;
-			public Action<Form> Act;
-			public bool Done;
-		}
 
-		private static Step On<T>(Action<T> act) where T : Form
-		{
-			return new Step { Type = typeof(T), Act = f => act((T)f) };
-		}
 
 		/// <summary>
 		/// Runs the action while the windows it opens are driven by the steps; message boxes are
@@ -190,21 +168,7 @@ namespace Melleren.Tests
 			return messages;
 		}
 
-		/// <summary>
-		/// Types the file name into the (Mono) file dialog and presses its save button.
-		/// </summary>
-		private static void SaveAs(Form dialog, string file)
-		{
-			List<Control> all = new List<Control>();
-			Action<Control> collect = null;
-			collect = c => { all.Add(c); foreach (Control child in c.Controls) collect(child); };
-			collect(dialog);
-			all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-			all.OfType<Button>().First(b => b.Text == "Save").PerformClick();
-		}
 
-		[System.Runtime.InteropServices.DllImport("__Internal")]
-		private static extern int mono_runtime_set_main_args(int argc, string[] argv);
 
 		/// <summary>
 		/// Opens the form, chooses the year, presses the operations log button with the file
@@ -215,11 +179,8 @@ namespace Melleren.Tests
 		{
 			List<string> shown = new List<string>();
 			bool done = false;
-			// The plug-in reads its template beside the program (Application.StartupPath, from
-			// the command line): as started from there.
-			string[] args = Environment.GetCommandLineArgs();
-			mono_runtime_set_main_args(1, new[] { typeof(MainForm).Assembly.Location });
-			try
+			// The plug-in reads its template beside the program.
+			StartedFromBin(() =>
 			{
 				// What the export shows after the file dialog is closed comes to the form's driver.
 				shown.AddRange(Drive(() => CmdBase.ExecuteFromKey("DefaultExport", null), On<DefaultExportForm>(f =>
@@ -228,7 +189,7 @@ namespace Melleren.Tests
 					// Opening the file in Excel needs a host program (README).
 					Field<Janus.Windows.EditControls.UICheckBox>(f, "chkOpenFile").Checked = false;
 					shown.AddRange(Drive(() => typeof(DefaultExportForm).GetMethod("btnProtocol_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null, EventArgs.Empty }),
-						On<Form>(d => SaveAs(d, file))));
+						On<Form>(d => ChooseFile(d, file))));
 					for (int i = 0; i < 100 && Field<BackgroundWorker>(f, "bgWorker").IsBusy; i++)
 					{
 						Application.DoEvents();
@@ -237,8 +198,7 @@ namespace Melleren.Tests
 					done = f.IsDisposed || !f.Visible;
 					status = Field<Control>(f, "lblMessage").Text;
 				})));
-			}
-			finally { mono_runtime_set_main_args(args.Length, args); }
+			});
 			closed = done;
 			return shown;
 		}

@@ -18,6 +18,7 @@ using Melleren.Panels;
 using Melleren.Properties;
 using ZenlaRen.Diagram;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -127,21 +128,8 @@ namespace Melleren.Tests
 			try { Directory.Delete(dir, true); } catch (IOException) { }
 		}
 
-		private static void SetField(object target, string name, object value)
-		{
-			typeof(MellerenApplication).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
-		private static object Call(object target, string name, params object[] args)
-		{
-			return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-				.First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
-		}
 
 		/// <summary>
 		/// Runs the action while a modal window is acted on by the given handler (else closed);
@@ -183,10 +171,6 @@ namespace Melleren.Tests
 			return page;
 		}
 
-		private static DataGridView View(GridEX grid)
-		{
-			return Field<DataGridView>(grid, "view");
-		}
 
 		/// <summary>Opens the cell's editor as a click on the value does.</summary>
 		private static Control BeginEdit(GridEX grid, string name, string column)

@@ -15,6 +15,7 @@ using Melleren.Facade;
 using Melleren.Panels;
 using Melleren.Properties;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -56,7 +57,7 @@ namespace Melleren.Tests
 			d.Group.AddGroupRow(group);
 			d.GroupMember.AddGroupMemberRow(user, group);
 			foreach (string task in new[] { "adminPlantDocs", "adminDatabase", "editSchema", "editFigures" })
-				d.Permission.AddPermissionRow(Row(d.Permission.NewPermissionRow(), p => { p.GroupId = group.GroupId; p.Task = task; p.Granted = true; }));
+				d.Permission.AddPermissionRow(Set(d.Permission.NewPermissionRow(), p => { p.GroupId = group.GroupId; p.Task = task; p.Granted = true; }));
 			Assert.True(perms.Logon("meier", "geheim"));
 			Permissions.Current = perms;
 			SavePlant();
@@ -98,15 +99,15 @@ namespace Melleren.Tests
 			d.SourcePath = path.Clone();
 			d.SourcePath.PlantGuid = plant;
 			d.Period.AddPeriodRow(new DateTime(2020, 1, 1), new DateTime(2020, 12, 31), null);
-			d.Layer.AddLayerRow(Row(d.Layer.NewLayerRow(), r => { r.LayerKey = "L1"; r.Name = "Wasser"; r.LayerColor = 255; }));
-			d.Plant.AddPlantRow(Row(d.Plant.NewPlantRow(), r => { r.PlantGuid = plant; r.SelectedPeriod = d.Period[0].PeriodId; r.SelectedLayer = "L1"; }));
-			d.Component.AddComponentRow(Row(d.Component.NewComponentRow(), r => r.ComponentId = 0));
-			d.Property.AddPropertyRow(Row(d.Property.NewPropertyRow(), r => { r.PropertyId = 1; r.PropertyKey = "Name"; r.PropPlantGuid = plant; r.Pos = 0; r.Name = "Name"; r.PropValue = "Kläranlage Nord"; r.PropType = "System.String"; }));
-			d.ParamGroup.AddParamGroupRow(Row(d.ParamGroup.NewParamGroupRow(), r => { r.ParamGroupKey = "G1"; r.Name = "Zulauf"; r.IsActive = true; }));
-			d.Param.AddParamRow(Row(d.Param.NewParamRow(), r => { r.ParamKey = "P1"; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss"; r.ParamType = "System.Double"; }));
+			d.Layer.AddLayerRow(Set(d.Layer.NewLayerRow(), r => { r.LayerKey = "L1"; r.Name = "Wasser"; r.LayerColor = 255; }));
+			d.Plant.AddPlantRow(Set(d.Plant.NewPlantRow(), r => { r.PlantGuid = plant; r.SelectedPeriod = d.Period[0].PeriodId; r.SelectedLayer = "L1"; }));
+			d.Component.AddComponentRow(Set(d.Component.NewComponentRow(), r => r.ComponentId = 0));
+			d.Property.AddPropertyRow(Set(d.Property.NewPropertyRow(), r => { r.PropertyId = 1; r.PropertyKey = "Name"; r.PropPlantGuid = plant; r.Pos = 0; r.Name = "Name"; r.PropValue = "Kläranlage Nord"; r.PropType = "System.String"; }));
+			d.ParamGroup.AddParamGroupRow(Set(d.ParamGroup.NewParamGroupRow(), r => { r.ParamGroupKey = "G1"; r.Name = "Zulauf"; r.IsActive = true; }));
+			d.Param.AddParamRow(Set(d.Param.NewParamRow(), r => { r.ParamKey = "P1"; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss"; r.ParamType = "System.Double"; }));
 			d.Save(false);
 			for (int day = 1; day <= 3; day++)
-				d.RecValue.AddRecValueRow(Row(d.RecValue.NewRecValueRow(), r => { r.ParamKey = "P1"; r.RecDate = new DateTime(2020, 1, day); r.NumValue = day; }));
+				d.RecValue.AddRecValueRow(Set(d.RecValue.NewRecValueRow(), r => { r.ParamKey = "P1"; r.RecDate = new DateTime(2020, 1, day); r.NumValue = day; }));
 			d.SaveRecordedValues();
 		}
 
@@ -128,21 +129,8 @@ namespace Melleren.Tests
 			return d.RecValue.Count;
 		}
 
-		private static TRow Row<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
-		{
-			set(row);
-			return row;
-		}
 
-		private static void SetField(Type type, object target, string name, object value)
-		{
-			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
 		private static void Click(object form, string handler)
 		{

@@ -16,6 +16,7 @@ using Melleren.Panels;
 using Melleren.Properties;
 using Melleren.Framework;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -113,33 +114,10 @@ namespace Melleren.Tests
 			d.SaveRecordedValues();
 		}
 
-		private static TRow Set<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
-		{
-			set(row);
-			return row;
-		}
 
-		private static void SetField(Type type, object target, string name, object value)
-		{
-			type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
-		private class Step
-		{
-			public Type Type;
-			public Action<Form> Act;
-			public bool Done;
-		}
 
-		private static Step On<T>(Action<T> act) where T : Form
-		{
-			return new Step { Type = typeof(T), Act = f => act((T)f) };
-		}
 
 		private List<string> Run(string key, params Step[] steps)
 		{

@@ -17,6 +17,7 @@ using Melleren.Properties;
 using Melleren.Simple;
 using Nevron.NChart;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -165,31 +166,9 @@ namespace Melleren.Tests
 			d.SaveRecordedValues();
 		}
 
-		private static TRow Set<TRow>(TRow row, Action<TRow> set) where TRow : DataRow
-		{
-			set(row);
-			return row;
-		}
 
-		private static void SetField(object target, string name, object value)
-		{
-			typeof(MellerenApplication).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
-		private static IEnumerable<Control> Descendants(Control parent)
-		{
-			foreach (Control c in parent.Controls)
-			{
-				yield return c;
-				foreach (Control d in Descendants(c))
-					yield return d;
-			}
-		}
 
 		/// <summary>Selects the tab through its big button and returns the tab's panel.</summary>
 		private T Panel<T>(string button, string tab) where T : Control

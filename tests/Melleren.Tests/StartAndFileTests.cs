@@ -14,6 +14,7 @@ using Melleren.Panels;
 using Melleren.Properties;
 using Melleren.Simple;
 using Xunit;
+using static Melleren.Tests.TestUtil;
 
 namespace Melleren.Tests
 {
@@ -116,25 +117,8 @@ namespace Melleren.Tests
 			try { Directory.Delete(dir, true); } catch (IOException) { }
 		}
 
-		private static void SetField(object target, string name, object value)
-		{
-			typeof(MellerenApplication).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(target, value);
-		}
 
-		private static T Field<T>(object target, string name)
-		{
-			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
 
-		private static IEnumerable<Control> Descendants(Control parent)
-		{
-			foreach (Control c in parent.Controls)
-			{
-				yield return c;
-				foreach (Control d in Descendants(c))
-					yield return d;
-			}
-		}
 
 		private static void Click(Form form, string handler)
 		{
