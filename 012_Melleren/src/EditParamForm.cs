@@ -524,9 +524,7 @@ namespace Melleren
             // Only the form's direct children are scanned. Every validated input is added straight
             // to the form, and a control moved into a container would no longer be counted. A copy
             // is scanned: under Mono the provider adds its icon control to the form on a first query.
-            Control[] controls = new Control[Controls.Count];
-            Controls.CopyTo(controls, 0);
-            foreach (Control ctl in controls)
+            foreach (Control ctl in new System.Collections.ArrayList(Controls))
             {
                 error = this.error.GetError(ctl);
                 if (!string.IsNullOrEmpty(error))
@@ -542,9 +540,7 @@ namespace Melleren
         {
             List<string> warnings = new List<string>();
             string warning;
-            Control[] controls = new Control[Controls.Count];
-            Controls.CopyTo(controls, 0);
-            foreach (Control ctl in controls)
+            foreach (Control ctl in new System.Collections.ArrayList(Controls))
             {
                 warning = this.warning.GetError(ctl);
                 if (!string.IsNullOrEmpty(warning))

@@ -184,9 +184,7 @@ namespace Melleren
             // Only direct children of the form are scanned. Every input control is added straight
             // to the form. A copy is scanned: under Mono the provider adds its icon control to the
             // form on a first query.
-            Control[] controls = new Control[Controls.Count];
-            Controls.CopyTo(controls, 0);
-            foreach (Control ctl in controls)
+            foreach (Control ctl in new System.Collections.ArrayList(Controls))
             {
                 strError = error.GetError(ctl);
                 if (!string.IsNullOrEmpty(strError)) allErrors.Add(strError);
@@ -198,9 +196,7 @@ namespace Melleren
             List<string> allWarnings = new List<string>();
             string strError;
 
-            Control[] controls = new Control[Controls.Count];
-            Controls.CopyTo(controls, 0);
-            foreach (Control ctl in controls)
+            foreach (Control ctl in new System.Collections.ArrayList(Controls))
             {
                 strError = warning.GetError(ctl);
                 if (!string.IsNullOrEmpty(strError)) allWarnings.Add(strError);

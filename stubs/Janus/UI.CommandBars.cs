@@ -78,9 +78,9 @@ namespace Janus.Windows.UI.CommandBars
 		public ContentAlignment TextAlignment { get; set; }
 		public UICommandCollection Commands { get { return this.commands; } }
 
-		// A state set again to its value changes nothing (the main window sets them all on every idle).
 		public string Text { get { return this.text; } set { this.text = value; this.Changed(); } }
 		public string ToolTipText { get { return this.toolTipText; } set { this.toolTipText = value; this.Changed(); } }
+		// A state set again to its value changes nothing (the main window sets them all on every idle).
 		public InheritableBoolean Checked { get { return this.isChecked; } set { if (this.isChecked != value) { this.isChecked = value; this.Changed(); } } }
 		public InheritableBoolean Enabled { get { return this.enabled; } set { if (this.enabled != value) { this.enabled = value; this.Changed(); } } }
 		public InheritableBoolean Visible { get { return this.visible; } set { if (this.visible != value) { this.visible = value; this.Changed(); } } }
