@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.Configuration;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -15,6 +16,16 @@ namespace Melleren.Properties
 	internal sealed partial class Settings
 	{
 		private const int MaxMruConnections = 10;
+
+		public Settings()
+		{
+			// Mono saves a value that still holds its default as empty; set to itself, the default is saved.
+			SettingsSaving += delegate
+			{
+				foreach (SettingsPropertyValue value in PropertyValues)
+					value.PropertyValue = value.PropertyValue;
+			};
+		}
 
 		#region Derived values
 
