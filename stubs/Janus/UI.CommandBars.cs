@@ -152,6 +152,14 @@ namespace Janus.Windows.UI.CommandBars
 		public InheritableBoolean ShowToolTips { get; set; }
 		public Point FloatingLocation { get; set; }
 		public Size FloatingSize { get; set; }
+		/// <summary>The visibility the program gave the bar, also while the form is not shown yet.</summary>
+		internal bool Shown = true;
+
+		protected override void SetVisibleCore(bool value)
+		{
+			this.Shown = value;
+			base.SetVisibleCore(value);
+		}
 
 		public BarsDockStyle DockStyle
 		{
@@ -550,7 +558,7 @@ namespace Janus.Windows.UI.CommandBars
 					w.WriteAttributeString("Key", bar.Key ?? "");
 					w.WriteAttributeString("RowIndex", bar.RowIndex.ToString());
 					w.WriteAttributeString("Left", bar.Left.ToString());
-					w.WriteAttributeString("Visible", bar.Visible.ToString());
+					w.WriteAttributeString("Visible", bar.Shown.ToString());
 					w.WriteEndElement();
 				}
 				w.WriteEndElement();

@@ -46,17 +46,24 @@ namespace Janus.Windows.UI.Dock
 		public Guid Id { get; set; }
 		public Point FloatingLocation { get; set; }
 		public int ImageIndex { get; set; } = -1;
+		private bool closed;
 
-		/// <summary>A closed panel is hidden; opening it shows it again where it was docked.</summary>
+		/// <summary>A closed panel is hidden; opening it shows it again where it was docked. Kept as the program set it, also while the form is not shown yet.</summary>
 		public bool Closed
 		{
-			get { return !this.Visible; }
+			get { return this.closed; }
 			set
 			{
 				this.Visible = !value;
 				UIPanelGroup group = this.Parent as UIPanelGroup;
 				if (group != null) group.Tile();
 			}
+		}
+
+		protected override void SetVisibleCore(bool value)
+		{
+			this.closed = !value;
+			base.SetVisibleCore(value);
 		}
 
 		public void BeginInit() { }

@@ -324,6 +324,35 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void ResetUIShowsTheDefaultBarsAndPanelsAgainAlsoAtTheNextStart()
+		{
+			Run("ViewTracePanel");
+			Assert.True(mainForm.tracePanel.Closed);
+			Run("ViewResetUI");
+			AssertDefaultBarsAndPanelsShown(mainForm);
+
+			// Closing saves the layout that the next start (with its own panel manager) loads; the window
+			// leaves the application context first, whose end would reach the later tests' windows.
+			typeof(ApplicationContext).GetProperty("MainForm").SetValue(app, null);
+			mainForm.Close();
+			SetField(app, "panels", new PanelManager());
+			using (MainForm next = new MainForm(false))
+			{
+				next.Show();
+				Application.DoEvents();
+				AssertDefaultBarsAndPanelsShown(next);
+			}
+		}
+
+		/// <summary>The designer's layout: every bar but the debug bar and every panel shown.</summary>
+		private static void AssertDefaultBarsAndPanelsShown(MainForm form)
+		{
+			foreach (Janus.Windows.UI.CommandBars.UICommandBar bar in Descendants(form).OfType<Janus.Windows.UI.CommandBars.UICommandBar>())
+				Assert.True(bar.Visible == (bar.Key != "cmdBarDebug"), bar.Key);
+			Assert.Equal(5, Descendants(form).OfType<Janus.Windows.UI.Dock.UIPanelBase>().Count(p => p.Visible));
+		}
+
+		[Fact]
 		public void TheDemoDatabaseIsCopiedFromItsTemplateAndItsPlantPreselected()
 		{
 			MellerenApplication demo = (MellerenApplication)Activator.CreateInstance(typeof(MellerenApplication),
