@@ -174,6 +174,30 @@ namespace Melleren.Facade.Tests
 		}
 
 		[Fact]
+		public void EachPeriodCalculatedInOneRunTakesItsOwnRecordedValues()
+		{
+			PlantDocument doc = NewPlant();
+			PlantDocumentData.PeriodRow first = doc.Period[0];
+			PlantDocumentData.PeriodRow later = doc.Period.AddPeriodRow(new DateTime(2021, 1, 1), new DateTime(2021, 12, 31), null);
+			doc.Save(false);
+			// 2021 selected with its one value in the document, as the program has it before a run.
+			doc.ThePlant.SelectedPeriod = later.PeriodId;
+			doc.LoadRecordedValues(later);
+			doc.RecValue.AddRecValueRow(doc.RecValue.NewRecValueRow().Set(r => { r.ParamKey = "P1"; r.RecDate = new DateTime(2021, 3, 1); r.NumValue = 10; }));
+			doc.SaveRecordedValues();
+
+			Assert.Equal(ResultCode.Success, new FigureCalculator(doc).CalcPeriods(new[] { first, later }).ResultCode);
+			Assert.Equal(12d, doc.GetFigureValue("F1", first.PeriodId));
+			Assert.Equal(20d, doc.GetFigureValue("F1", later.PeriodId));
+
+			// The selected period calculated first takes the document's values, not yet saved ones too.
+			doc.RecValue.AddRecValueRow(doc.RecValue.NewRecValueRow().Set(r => { r.ParamKey = "P1"; r.RecDate = new DateTime(2021, 3, 2); r.NumValue = 5; }));
+			Assert.Equal(ResultCode.Success, new FigureCalculator(doc).CalcPeriods(new[] { later, first }).ResultCode);
+			Assert.Equal(30d, doc.GetFigureValue("F1", later.PeriodId));
+			Assert.Equal(12d, doc.GetFigureValue("F1", first.PeriodId));
+		}
+
+		[Fact]
 		public void ParamAndFigureValidatorsAcceptGoodAndRejectBadValues()
 		{
 			PlantDocument doc = NewPlant();

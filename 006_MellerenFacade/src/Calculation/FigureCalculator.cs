@@ -81,9 +81,9 @@ namespace Melleren.Facade.Calculation
     /// Calculates the figures (all, or those in figureKeys and what they depend on) for each
     /// period in turn. The first period compiles the method anew, the others reuse it. The
     /// recorded values of a period are loaded from the document's data source, except for the
-    /// period that is selected at the start, whose values in the document (possibly not yet
-    /// saved) are used. The run stops at the first period that does not succeed and returns its
-    /// result.
+    /// period that is selected at the start when it comes first, whose values in the document
+    /// (possibly not yet saved) are used. The run stops at the first period that does not
+    /// succeed and returns its result.
     /// </summary>
     public CalculationResult CalcPeriods(PlantDocumentData.PeriodRow[] periodRows, List<string> figureKeys = null)
     {
@@ -102,7 +102,7 @@ namespace Melleren.Facade.Calculation
           {
             _doc.ThePlant.SelectedPeriod = periodRow.PeriodId;
           }
-          if (periodRow.PeriodId != selectedPeriodId)
+          if (periodRow.PeriodId != selectedPeriodId || _periodIndex > 0)
           {
             _doc.LoadRecordedValues(periodRow);
           }
