@@ -90,7 +90,8 @@ namespace Melleren.Tests
 		}
 
 		/// <summary>
-		/// Parameters P1 and P2 (input page "Zulauf"), P1 recorded on 1-3 January 2020 (1, 2, 3).
+		/// Parameters P1 and P2 (input page "Zulauf"), P1 recorded on 1-3 January 2020 (1, 2, 3),
+		/// figure F1 = the sum of P1.
 		/// </summary>
 		private void SavePlant(DataSourcePath path)
 		{
@@ -109,6 +110,7 @@ namespace Melleren.Tests
 				d.Param.AddParamRow(Set(d.Param.NewParamRow(), r => { r.ParamKey = key; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss " + key; r.ParamType = "System.Double"; }));
 				d.UiParam.AddUiParamRow(d.Param.FindByParamKey(key), ui, key == "P1" ? 1 : 2, true, null, null);
 			}
+			d.Figure.AddFigureRow(Set(d.Figure.NewFigureRow(), r => { r.FigureKey = "F1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F1"; r.SourceCode = "return Sum(\"P1\");"; }));
 			d.Save(false);
 			for (int day = 1; day <= 3; day++)
 			{
@@ -123,7 +125,8 @@ namespace Melleren.Tests
 
 		/// <summary>
 		/// Runs the action while message boxes are agreed to (Yes/OK), error windows and other
-		/// modal windows closed; returns the messages and errors shown.
+		/// modal windows but the calculation's progress window closed; returns the messages and
+		/// errors shown.
 		/// </summary>
 		private static List<string> Drive(Action run)
 		{
@@ -136,7 +139,7 @@ namespace Melleren.Tests
 					{
 						MellerenMessageBox box = f as MellerenMessageBox;
 						ExceptionInfoForm error = f as ExceptionInfoForm;
-						if (!f.Visible || f.IsDisposed || !f.Modal)
+						if (!f.Visible || f.IsDisposed || !f.Modal || f is BackgroundWorkerForm)
 							continue;
 						if (box != null)
 						{
@@ -235,6 +238,19 @@ namespace Melleren.Tests
 			Quiet(TypeInto(grid, 3, "P1", 7.5.ToString()));
 			Assert.Equal(7.5, g.GetRow(3).Cells["P1"].Value);
 			Assert.Equal(7.5, Recorded(LoadSaved(), "P1", new DateTime(2020, 1, 4)));
+		}
+
+		[Fact]
+		public void AValueChangedInTheWindowIsInTheNextCalculation()
+		{
+			UserInputPanel panel = Open();
+			Assert.Single(Drive(() => CmdBase.ExecuteFromKey("CalculateFigures", null)));
+			Assert.Equal(6d, doc.GetFigureValue("F1", doc.SelcetedPeriodId));
+
+			// 2 January from 2 to 5.
+			Quiet(TypeInto(CurrentGrid(panel), 1, "P1", "5"));
+			Assert.Single(Drive(() => CmdBase.ExecuteFromKey("CalculateFigures", null)));
+			Assert.Equal(9d, doc.GetFigureValue("F1", doc.SelcetedPeriodId));
 		}
 
 		/// <summary>Clicks the window's toolbar button or menu entry of the command.</summary>

@@ -512,6 +512,9 @@ namespace Melleren.UserInput
 			// The other grids drop their cached period, so they reload on their next display
 			// instead of showing values loaded before this change.
 			ResetLoadedPeriod((UserInputGrid)sender);
+			// The values are written to the database only; the document lets go of its recorded
+			// values, so the next calculation loads them anew.
+			m_Doc.UnLoadRecordedValues();
 		}
 		
 		private void grid_CurrentCellChanged(object sender, System.EventArgs e)
