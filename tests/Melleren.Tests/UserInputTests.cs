@@ -375,6 +375,7 @@ namespace Melleren.Tests
 			doc.DocumentSettings.SpsImportDefId = def.ImportDefId;
 			doc.DocumentSettings.SpsImportPath = file;
 			grid.SetSelectedPeriod(new Period(new DateTime(2020, 1, 4), new DateTime(2020, 1, 5)));
+			Assert.Single(Drive(() => CmdBase.ExecuteFromKey("CalculateFigures", null)));
 			List<string> shown = Click(panel, "SpsImport");
 			Assert.True(shown.Count == 1 && shown[0].StartsWith("Die Daten wurden erfolgreich eingelesen."), string.Join("\n", shown));
 			PlantDocument saved = LoadSaved();
@@ -382,6 +383,8 @@ namespace Melleren.Tests
 			Assert.Equal(50d, Recorded(saved, "P2", new DateTime(2020, 1, 5)));
 			Assert.Null(Recorded(saved, "P2", new DateTime(2020, 1, 6)));
 			Assert.Equal(50d, Field<Grid>(grid, "grid").GetRow(4).Cells["P2"].Value);
+			// the values the calculation loaded are let go, so the next one loads the imported values
+			Assert.Empty(doc.RecValue);
 		}
 	}
 }

@@ -849,8 +849,10 @@ namespace Melleren.UserInput
 			
 			if(ImportFromSps(period))
 			{
-				// The other grids drop their cached period, so they also reload after the import.
+				// The other grids drop their cached period, so they also reload after the import;
+				// the document lets go of its recorded values, as after a value typed in.
 				ResetLoadedPeriod(grid);
+				m_Doc.UnLoadRecordedValues();
 				grid.ReloadData();
 				grid.SetSelectedPeriod(period);
 			}
