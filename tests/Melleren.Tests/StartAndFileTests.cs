@@ -267,6 +267,48 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void APlantOpenedIsUpdatedFromTheDemoDatabaseOnceAndItsWordReportsBuild()
+		{
+			LogOn();
+			answer = DialogResult.OK;
+			Action<OpenDbDocumentForm> pick = f =>
+			{
+				Field<ListControl>(f, "lbPlant").SelectedValue = plant;
+				Click(f, "btnOK_Click");
+			};
+			List<string> shown = null;
+			StartedFromBin(() => shown = Run("FileOpenDbDoc", pick));
+			Assert.Equal(3, shown.Count);
+			Assert.StartsWith("Message: Anlagendokument aktualisieren?", shown[1]);
+			Assert.Equal("Message: Das Anlagendokument wurde aktualisiert!" + Environment.NewLine + "Es wurden alle 1 Diagramme angelegt!"
+				+ Environment.NewLine + "Es wurden alle 2 Berichte angelegt!" + Environment.NewLine, shown[2]);
+			Run("FileSave");
+			Run("FileClose");
+
+			// Saved with the chart and the reports, the plant is not asked again.
+			StartedFromBin(() => shown = Run("FileOpenDbDoc", pick));
+			Assert.Equal(new[] { "OpenDbDocumentForm" }, shown);
+			UiPlantDocument doc = (UiPlantDocument)app.Documents.ActiveDocument;
+			Assert.Equal("Rohschlamm und Faulgas", doc.Chart.FindByChartKey("SYSCHART0012a").Name);
+
+			// Each Word report is built from the template saved in its definition.
+			Settings.Default.OpenReport = false;
+			Settings.Default.LastReportOutputDirectory = dir;
+			foreach (string[] report in new[] { new[] { "SYS-WORD-SHORT", "Kurzbericht" }, new[] { "SYS-WORD-PLAUSIBILITY", "Plausibilitätsbericht" } })
+			{
+				Settings.Default.LastSelectedReportKey = report[0];
+				string file = null;
+				Assert.Equal(new[] { "ReportForm" }, Run<ReportForm>("BuildReports", f =>
+				{
+					file = Field<Control>(f, "txtPath").Text;
+					typeof(PlantDocumentFormBase).GetMethod("btnOK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null, EventArgs.Empty });
+				}));
+				using (FileStream stream = File.OpenRead(file))
+					Assert.Equal(report[1] + " Kläranlage Süd", Novacode.DocX.Load(stream).Paragraphs[0].Text);
+			}
+		}
+
+		[Fact]
 		public void EditViewTraceHelpAndOptionCommandsReachTheirResults()
 		{
 			LogOn();
