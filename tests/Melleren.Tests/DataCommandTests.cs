@@ -202,6 +202,8 @@ namespace Melleren.Tests
 		{
 			// The program reads its RB13 template from its own folder; the runner's folder is another.
 			MellerenApplication.Current.GetType().GetField("rb13Template", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(app, LoadRB13Template());
+			// A parameter of the list in another unit than the list's: the RB13 update gives it the list's.
+			doc.Param.AddParamRow(Set(doc.Param.NewParamRow(), r => { r.ParamKey = "Q_Zu"; r.ParamGroupKey = "G1"; r.Position = 2; r.Name = "Zulauf"; r.ParamUnit = "l/s"; r.ParamType = "System.Double"; }));
 			int paramCount = doc.Param.Count;
 			List<string> shown = Run("EditParamDefinition", On<EditParamsForm>(f =>
 			{
@@ -229,6 +231,7 @@ namespace Melleren.Tests
 			PlantDocument saved = new PlantDocument();
 			saved.Load(doc.SourcePath.Clone());
 			Assert.Equal(paramCount + 1, saved.Param.Count);
+			Assert.Equal("m³", saved.Param.FindByParamKey("Q_Zu").ParamUnit);
 			Assert.Equal(periods + 1, saved.Period.Count);
 			Assert.Equal("Schlamm", saved.Layer.FindByLayerKey("L2").Name);
 		}

@@ -289,6 +289,31 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void TheWizardOffersTheShippedModulesAndSetsUpTheirParams()
+		{
+			// The modules by their names in the parameter list shipped beside the program, the
+			// default ones ticked for good; two inflows counted, the inflow in m³ sums its copies.
+			StartedFromBin(() => None(Run<PlantConfigWizard>("PlantConfigWizard", f =>
+			{
+				CheckBox inflow = Field<CheckBox>(f, "chkModule1"), highLoad = Field<CheckBox>(f, "chkModule7");
+				Assert.Equal("01 - Zulauf", inflow.Text);
+				Assert.True(inflow.Checked && !inflow.Enabled);
+				Assert.Equal("07 - Hochlaststufe", highLoad.Text);
+				Assert.True(!highLoad.Checked && highLoad.Enabled);
+				highLoad.Checked = true;
+				Click(f, "btnNext_Click");
+				Field<Janus.Windows.GridEX.GridEX>(f, "gridCount").GetDataRows().First(r => (string)r.Cells["Key"].Value == "01-ZL").Cells["Count"].Value = 2;
+				Click(f, "btnOK_Click");
+				Assert.Equal(DialogResult.OK, f.DialogResult);
+			})));
+			Assert.Equal("Hochlaststufe", doc.ParamGroup.FindByParamGroupKey("RB130007").Name);
+			Assert.Equal("RB130007", doc.Param.FindByParamKey("O2_HL").ParamGroupKey);
+			Assert.Equal("RB130023", doc.Param.FindByParamKey("KSG_TS").ParamGroupKey);
+			Assert.Equal("Q Zu2", doc.Param.FindByParamKey("Q_Zu_2").ColCaption);
+			Assert.Equal("SumDay(Q_Zu_1,Q_Zu_2)", doc.Param.FindByParamKey("Q_Zu").Expression);
+		}
+
+		[Fact]
 		public void AdminDialogsOpenOnThePlant()
 		{
 			List<string> failed = new List<string>();
@@ -322,21 +347,9 @@ namespace Melleren.Tests
 			Assert.True(File.Exists(diagramFile));
 
 			open("UiParamSetup", () => Run<EditUiParamForm>("UiParamSetup", f => { }));
-			// The wizard reads the parameter template beside the program (read here as its getter
-			// does: the test runner starts elsewhere); finished, it sets the parameters up and saves.
-			FieldInfo rb13 = typeof(MellerenApplication).GetField("rb13Template", BindingFlags.Instance | BindingFlags.NonPublic);
-			object template = Activator.CreateInstance(rb13.FieldType);
-			Type import = Type.GetType("Melleren.DataExchange.Default.RB13Import, Melleren.DataExchange.Default");
-			import.GetMethod("ImportFromRB13List").Invoke(Activator.CreateInstance(import, template), new object[] { Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "RB13Params.xls"), "Betriebsdaten" });
-			rb13.SetValue(app, template);
-			open("PlantConfigWizard", () => Run<PlantConfigWizard>("PlantConfigWizard", f =>
-			{
-				Click(f, "btnOK_Click");
-				Assert.Equal(DialogResult.OK, f.DialogResult);
-			}));
 
-			// Backup first closes the open documents (asked).
-			Assert.Single(Run<BackupPlantForm>("AdminBackupPlant", f => { }, null, DialogResult.Yes));
+			// Backup first closes the open documents (asked), saving the plant changed above (asked).
+			Assert.Equal(2, Run<BackupPlantForm>("AdminBackupPlant", f => { }, null, DialogResult.Yes).Count);
 			Assert.Equal(0, app.Documents.DocumentCount);
 			Assert.True(failed.Count == 0, string.Join("\n", failed));
 		}
