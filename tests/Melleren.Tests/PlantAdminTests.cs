@@ -238,10 +238,14 @@ namespace Melleren.Tests
 
 			new PlantSystem(perms).DeleteRecValues(path, plant);
 			Assert.Equal(0, RecValues(plant));
-			// The backup's plant is chosen when the file is picked; restored over it with its values.
+			// The backup's plant is chosen when the file is picked and its information shown (Mono's
+			// RTF reader takes a character past ASCII as '?'); restored over it with its values.
 			List<string> shown = Run<RestorePlantForm>("AdminRestorePlant", f =>
 			{
 				Click(f, "txtBackupFile_ButtonClick");
+				string info = Field<RichTextBox>(f, "rtfBackupInfo").Text;
+				Assert.Matches("Backup of plant Kl.ranlage Nord", info);
+				Assert.Contains("Recorded values: " + 3.ToString("0,0"), info);
 				Assert.Equal(plant, Field<Janus.Windows.EditControls.UIComboBox>(f, "cboPlant").SelectedValue);
 				Assert.True(Field<CheckBox>(f, "chkRecValues").Checked);
 				Click(f, "btnRestore_Click");

@@ -2024,7 +2024,7 @@ namespace Melleren.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Backup of the database from computer {0} in file {1}..
+        ///   Looks up a localized string similar to {\rtf1\ansi\deff0{\fonttbl{\f0\fswiss Microsoft Sans Serif;}}\f0\fs17 \b Backup of plant @PlantName@\b0\par Plant GUID: @PlantGuid@\par From computer @ComputerName@ on @B [rest of string was truncated]&quot;;.
         /// </summary>
         internal static string RtfBackupInfoTemplate {
             get {
@@ -2033,7 +2033,7 @@ namespace Melleren.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Diagram excported from computer {0} in file {1}..
+        ///   Looks up a localized string similar to {\rtf1\ansi\deff0{\fonttbl{\f0\fswiss Microsoft Sans Serif;}}\f0\fs17 \b @DiagramType@ of plant @PlantName@\b0\par Plant GUID: @PlantGuid@\par Exported from computer @Com [rest of string was truncated]&quot;;.
         /// </summary>
         internal static string RtfDiagramFileInfoTemplate {
             get {
