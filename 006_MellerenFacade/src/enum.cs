@@ -69,14 +69,18 @@ namespace Melleren.Facade
   }
 
   /// <summary>
-  /// Kind of a figure (FigureRow.FigureType, stored as a number): a standard figure, a basic figure
-  /// (an intermediate value whose link the diagram hides) and a calculated figure (marked in the
-  /// diagram). The stored default 0 is a standard figure.
+  /// Kind of a figure (FigureRow.FigureType, stored as a number): a measured figure (Standard, the
+  /// stored default 0), a figure not applicable to the diagram (Basic: an intermediate value whose
+  /// link the diagram hides) and a calculated figure (marked in the diagram). The names are those
+  /// of the figure grid's texts "FigureType_" + name; the order of the names inside one value makes
+  /// ToString give Measured and NotApplicable (see ResultCode).
   /// </summary>
   public enum FigureType : byte
   {
-    Standard = 0,
-    Basic = 1,
+    Measured = 0,
+    Standard = Measured,
+    NotApplicable = 1,
+    Basic = NotApplicable,
     Calculated = 2
   }
 

@@ -172,7 +172,10 @@ namespace Melleren.Tests
 		public void DocumentPagesOpenAndTheFigurePageShowsTheCalculatedFigures()
 		{
 			Assert.Empty(Run("ShowFiguresView"));
-			Assert.IsType<PlantFigurePage>(app.Panels.ContentPanel.SelectedDocumentPage);
+			PlantFigurePage figures = Assert.IsType<PlantFigurePage>(app.Panels.ContentPanel.SelectedDocumentPage);
+			// The figure types of the type column's drop-down, each with its text.
+			Janus.Windows.GridEX.GridEX grid = Field<Janus.Windows.GridEX.GridEX>(Field<Control>(figures, "_plantFigure"), "grid");
+			Assert.Equal(new[] { "Measured", "Not applicable", "Calculated" }, grid.RootTable.Columns["FigureType"].ValueList.Cast<Janus.Windows.GridEX.GridEXValueListItem>().Select(i => i.Text));
 			Assert.Empty(Run("ShowBalanceView"));
 			Assert.Equal(PlantShemaPage.MakeKey(doc, DiagramType.Balance), app.Panels.ContentPanel.SelectedDocumentPage.Key);
 			Assert.Empty(Run("ShowEnergyView"));

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Melleren.Common;
@@ -77,7 +78,8 @@ namespace Melleren.Documents
         private void PopulateFigureTypeCombo()
         {
             Janus.Windows.GridEX.GridEXValueListItemCollection figureTypes = grid.RootTable.Columns["FigureType"].ValueList;
-            foreach (FigureType type in Enum.GetValues(typeof(FigureType)))
+            // Each value once: GetValues lists a value again for each of its aliases.
+            foreach (FigureType type in Enum.GetValues(typeof(FigureType)).Cast<FigureType>().Distinct())
             {
                 // The stored value is the enum's int, and the display text is looked up by
                 // "FigureType_" plus the enum name.
