@@ -221,6 +221,7 @@ namespace Melleren.Tests
 			string name = schema.Name;
 			schema.Name = "Geändert";
 			List<string> shown = Run("AdmizenlaRenImport", On<Form>(d => ChooseFile(d, file)), On<ImportDiagramForm>(f => Click(f, "btnRestore_Click")));
+			Assert.Contains(shown, m => m.Contains("Plant schema importieren!"));
 			Assert.Contains(shown, m => m.EndsWith("wurde importiert!"));
 			Assert.Equal(name, schema.Name);
 		}
