@@ -185,12 +185,12 @@ namespace Melleren {
 
         public void EditChart(ChartControl ctl) {
             m_ChartRow = Document.Chart.FindByChartKey(ctl.ChartKey);
-            // A missing row or a row without bindings leaves m_ChartBinding null, and
-            // UpdateControls then resets all controls.
+            // A missing row leaves m_ChartBinding null, and UpdateControls then resets all
+            // controls. A row without bindings starts with an empty binding.
             if (m_ChartRow != null && !m_ChartRow.IsBindingsNull()) {
                 m_ChartBinding = ChartBindingData.Create(m_ChartRow.Bindings);
             } else {
-                m_ChartBinding = null;
+                m_ChartBinding = m_ChartRow != null ? new ChartBindingData() : null;
             }
             m_ChartControl = ctl;
 

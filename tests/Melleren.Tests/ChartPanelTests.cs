@@ -46,7 +46,7 @@ namespace Melleren.Tests
 			Settings.Default.DefDataSourceType = DataSourceType.SqlServerCe;
 			Settings.Default.ConnectionString = path.Connection;
 			Settings.Default.IsAutoImportEnabled = false;
-			Permissions perms = BuildPermissions("adminChartTemplate", "adminUserChart");
+			Permissions perms = BuildPermissions("adminChartTemplate", "adminUserChart", "adminPlantDocs");
 			Assert.True(perms.Logon("meier", "geheim"));
 			Permissions.Current = perms;
 			SavePlant(path);
@@ -170,7 +170,8 @@ namespace Melleren.Tests
 							continue;
 						MellerenMessageBox box = f as MellerenMessageBox;
 						ExceptionInfoForm error = f as ExceptionInfoForm;
-						Step step = steps.FirstOrDefault(s => !s.Done && s.Type.IsInstanceOfType(f));
+						// A step for Form stands for a window of Windows Forms itself (a file dialog).
+						Step step = steps.FirstOrDefault(s => !s.Done && s.Type.IsInstanceOfType(f) && (s.Type != typeof(Form) || f.GetType().Assembly == typeof(Form).Assembly));
 						if (box != null)
 						{
 							messages.Add(box.Message);
@@ -308,6 +309,61 @@ namespace Melleren.Tests
 			ContextMenuStrip strip = (ContextMenuStrip)typeof(Janus.Windows.UI.CommandBars.UIContextMenu).GetProperty("Strip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mainForm.CtxChartNode);
 			Assert.True(strip.Visible);
 			strip.Close();
+		}
+
+		[Fact]
+		public void AChartAddedWithoutTemplateOpensInTheEditDialogAndTakesAFirstSeries()
+		{
+			Assert.Empty(Drive(() => Click(page, "btnNewChart_Click"), On<AddChartForm>(f =>
+			{
+				Field<Janus.Windows.EditControls.UIComboBox>(f, "cbTemplate").SelectedValue = string.Empty;
+				Click(f, "btnOK_Click");
+			})));
+			PlantDocumentData.ChartRow row = doc.Chart.FindByChartKey("USER0001");
+			Assert.True(row.IsBindingsNull());
+			string name = null;
+			Assert.Empty(Drive(() => Click(page, "btnEditChart_Click"), On<EditChartForm>(f =>
+			{
+				name = Field<Control>(f, "txtName").Text;
+				// The chart editor gives the chart a line series, the expert tab binds it to P1.
+				Field<Janus.Windows.UI.Tab.UITab>(f, "TabStrip").SelectedTab = Field<Janus.Windows.UI.Tab.UITabPage>(f, "tabExpert");
+				Drive(() => Click(f, "btnChartEditor_Click"), new Step { Type = typeof(NChartControl).Assembly.GetType("Nevron.NChart.NChartEditorForm"),
+					Act = e => Descendants(e).OfType<Button>().First(b => b.Text == "+ Linie").PerformClick() });
+				Control bindings = Field<Control>(f, "txtBindings");
+				bindings.Text = bindings.Text.Replace("<Series />", "<Series><SeriesItem><SeriesIndex>0</SeriesIndex><ExpYValue>P1</ExpYValue><Name>Zufluss</Name></SeriesItem></Series>");
+				Click(f, "btnOK_Click");
+			})));
+			Assert.Equal(row.Name, name);
+			Assert.Equal("P1", ChartBindingData.Create(row.Bindings).Series.Single().ExpYValue);
+			using (NChartControl control = new NChartControl())
+			{
+				control.State.LoadFromStream(new MemoryStream(row.Settings));
+				Assert.IsType<NLineSeries>(control.Charts[0].Series.Cast<object>().Single());
+			}
+		}
+
+		[Fact]
+		public void AChartImportedIntoAPlantWithoutChartsIsThereAndSelected()
+		{
+			string file = Path.Combine(dir, "zufluss.chart");
+			Assert.Empty(Drive(() => CmdBase.ExecuteFromKey("ChartExport", null), On<Form>(d => ChooseFile(d, file))));
+			Settings.Default.DefaultPlantTemplate = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Templates", "Standard.mpt");
+			Assert.Empty(Drive(() => CmdBase.ExecuteFromKey("FileNew", null)));
+			UiPlantDocument plain = (UiPlantDocument)app.Documents.ActiveDocument;
+			Assert.Equal(0, plain.Chart.Count);
+			Assert.Empty(Drive(() => CmdBase.ExecuteFromKey("ShowChartView", null)));
+			Assert.Null(ChartControl.ChartKey);
+			// An endless rewrite of the chart is stopped here, so that it fails the test instead of
+			// ending the test process with a stack overflow.
+			int writes = 0;
+			plain.Chart.ColumnChanging += (s, e) => { if (++writes > 100) throw new InvalidOperationException("Diagramm endlos geschrieben"); };
+
+			Assert.Empty(Drive(() => CmdBase.ExecuteFromKey("ChartImport", null), On<Form>(d => ChooseFile(d, file))));
+			Assert.Equal("Zufluss", plain.Chart.FindByChartKey("USR-C1").Name);
+			Assert.Equal("USR-C1", tree.SelectedNode.Tag);
+			Assert.Equal("USR-C1", ChartControl.ChartKey);
+			Assert.Equal(doc.Chart.FindByChartKey("USR-C1").Settings, plain.Chart.FindByChartKey("USR-C1").Settings);
+			Assert.True(mainForm.Visible);
 		}
 	}
 }

@@ -497,7 +497,7 @@ namespace Melleren.Panels
             PlantDocumentData.ChartRow currentRow = GetSelectedChartRow();
             if (currentRow == null || currentRow.ChartKey == chartControl.ChartKey) { return; }
 
-            chartControl.SaveSettings(currentRow);
+            chartControl.SaveSettings();
         }
 
         private void chartTree_AfterSelect(object sender, TreeViewEventArgs e)
