@@ -103,6 +103,10 @@ namespace Melleren
 		{
 			PlantDocumentData.LayerRow row = txtKey.ReadOnly ? SelectedLayer : null;
 			string description = txtDescription.Text.Trim();
+			// The document refuses only an invalid row; a name the validator warns about is stored when the user agrees.
+			ValidationResult nameResult = new LayerValidator(m_Doc).IsValidName(txtName.Text.Trim());
+			if (nameResult.Level == ErrorLevel.Warning && MellerenApplication.ShowYesNoQuestion(nameResult.Text + "\r\nSoll die Ebene trotzdem übernommen werden?", MessageType.Warning, HelpId.NoHelpAvailiable, this) != DialogResult.Yes)
+				return;
 			try
 			{
 				if (row == null)

@@ -239,6 +239,30 @@ namespace Melleren.Tests
 			Assert.Equal("Schlamm", saved.Layer.FindByLayerKey("L2").Name);
 		}
 
+		[Fact]
+		public void ThePeriodsDialogAddsTheProposedNextMonthWhenAddIsClickedRightAfterOpening()
+		{
+			DateTime next = doc.Period.Cast<PlantDocumentData.PeriodRow>().Max(p => p.LastDay).AddDays(1);
+			Run("EditPeriods", On<EditPeriodsForm>(f => { Call(f, "AddPeriod"); Click(f, "btnOK_Click"); }));
+			PlantDocumentData.PeriodRow added = doc.Period.Cast<PlantDocumentData.PeriodRow>().OrderBy(p => p.FirstDay).Last();
+			Assert.Equal(next, added.FirstDay);
+			Assert.Equal(next.AddMonths(1).AddDays(-1), added.LastDay);
+		}
+
+		[Fact]
+		public void ALayerWithAnEmptyNameIsStoredAfterTheValidatorsWarningIsAgreedTo()
+		{
+			List<string> shown = Run("EditLayers", On<EditLayersForm>(f =>
+			{
+				Call(f, "NewLayer");
+				Field<Control>(f, "txtKey").Text = "L2";
+				Call(f, "ApplyLayer");
+				Click(f, "btnOK_Click");
+			}));
+			Assert.StartsWith("Der Name der Ebene darf nicht kürzer als 3 Zeichen sein.", Assert.Single(shown));
+			Assert.Equal("", doc.Layer.FindByLayerKey("L2").Name);
+		}
+
 		private static RB13Data LoadRB13Template()
 		{
 			RB13Data data = new RB13Data();
