@@ -51,6 +51,8 @@ namespace Melleren
 			btnOK.Enabled = canEdit;
 
 			ProposeNextPeriod();
+			// Shown, the grid makes its first row current; the proposal stays until the user picks a row.
+			Shown += delegate { ProposeNextPeriod(); };
 		}
 
 		private PlantDocumentData.PeriodRow SelectedPeriod
