@@ -211,6 +211,16 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void AFileThatIsNoCalcSchemaEndsInTheImportErrorMessage()
+		{
+			string file = Path.Combine(dir, "kein.csf");
+			File.WriteAllText(file, "kein Rechenschema");
+			List<string> shown = Run("AdminCalcSchemaImport", On<Form>(d => ChooseFile(d, file)));
+			Assert.Equal(2, shown.Count);
+			Assert.StartsWith("Error while importing the calculation schema. Error message '", shown[1]);
+		}
+
+		[Fact]
 		public void AnExportedDiagramIsImportedAgain()
 		{
 			// The file as the export dialog writes it.

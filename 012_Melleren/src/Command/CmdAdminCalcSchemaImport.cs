@@ -65,7 +65,7 @@ namespace Melleren.Command
                 catch (Exception ex)
                 {
                     app.ShowStatus(prog);
-                    MellerenApplication.ShowError(string.Format(StringResources.MsgErrorCalcSchemaImport, ex.Message), HelpId.NoHelpAvailiable);    
+                    MellerenApplication.ShowError(string.Format(StringResources.MsgErrorCalcSchemaImport, ex.Message, ex.InnerException?.Message), HelpId.NoHelpAvailiable);    
                 }
             }
         }
