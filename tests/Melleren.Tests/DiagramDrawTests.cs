@@ -32,6 +32,7 @@ namespace Melleren.Tests
 		private readonly PlantSchemaControl schema;
 		private readonly PlantDiagram diagram;
 		private readonly SymbolLibrary.Symbol tank;
+		private readonly UiPlantDocument doc;
 
 		public DiagramDrawTests()
 		{
@@ -93,7 +94,6 @@ namespace Melleren.Tests
 			app.Symbols.LoadInstalledLibraries(bin, Settings.Default.InstalledSymbolLibs.Split(';'));
 			tank = app.Symbols.Values.Single().Symbols[0];
 			mainForm.Show();
-			UiPlantDocument doc = null;
 			// The resource check's warning (no demo template with the standard reports) is closed.
 			using (Timer timer = new Timer { Interval = 50 })
 			{
@@ -173,6 +173,16 @@ namespace Melleren.Tests
 			Assert.Equal("Melleren.Facade.Diagram.FlowLink", diagram.Links[drawn.UID].GetType().FullName);
 			Assert.Same(diagram.Symbols.FindByGuid(b.UID), diagram.Symbols.FindByGuid(drawn.GetFromNode().UID));
 			Assert.Same(diagram.Symbols.FindByGuid(b2.UID), diagram.Symbols.FindByGuid(drawn.GetToNode().UID));
+		}
+
+		[Fact]
+		public void TheBalancePageDrawsItsTextsInTheirOwnSizeAt100Percent()
+		{
+			doc.ShowBalanceView(true);
+			PlantSchemaControl balance = ((PlantShemaPage)app.Panels.ContentPanel.SelectedDocumentPage).PlantSchema;
+			NShapeNode b = balance.Diagram.Symbols.AddPlantSymbol(tank, new PointF(10, 10));
+			Assert.Equal(100f, balance.Document.View.Zoom);
+			Assert.Equal(1f, b.Device.Scale2DObjects);
 		}
 	}
 }

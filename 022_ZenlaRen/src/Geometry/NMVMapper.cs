@@ -92,10 +92,10 @@ namespace ZenlaRen.Geometry
             float zoomX = conv.GetScaleX(curMU, MeasurementUnit.Inch);
             float zoomY = conv.GetScaleY(curMU, MeasurementUnit.Inch);
 
-            // Scale expressed per inch and normalized against 96 DPI, so a mapper with scale 2 on
-            // a 96 DPI screen in inch units returns 2.
-            float x = (m_fScaleX / zoomX)*(conv.DpiX / 96.0f);
-            float y = (m_fScaleY / zoomY) * (conv.DpiY / 96.0f);
+            // Scale expressed in pixels per inch and normalized against 96 DPI, so 100 % zoom on a
+            // 96 DPI surface returns 1 in any unit, 200 % returns 2 and a 300 DPI export 3.125.
+            float x = (m_fScaleX / zoomX) / 96.0f;
+            float y = (m_fScaleY / zoomY) / 96.0f;
 
             return Math.Max(x, y);
         }
