@@ -173,6 +173,8 @@ namespace Melleren.Tests
 			Assert.Equal("Melleren.Facade.Diagram.FlowLink", diagram.Links[drawn.UID].GetType().FullName);
 			Assert.Same(diagram.Symbols.FindByGuid(b.UID), diagram.Symbols.FindByGuid(drawn.GetFromNode().UID));
 			Assert.Same(diagram.Symbols.FindByGuid(b2.UID), diagram.Symbols.FindByGuid(drawn.GetToNode().UID));
+			// Its arrow is the 2 x 2 mm the flow has after reopening (not ZenlaRen's 2 x 2 inches).
+			Assert.Equal(new SizeF(2, 2), drawn.GetToConnector().Size);
 		}
 
 		[Fact]

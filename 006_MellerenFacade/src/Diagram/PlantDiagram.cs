@@ -104,6 +104,7 @@ namespace Melleren.Facade.Diagram {
 
 			m_DiagramDoc.Links.DefaultLineProps.ToConnector.FillEffect.SetSolidColor(Color.Black);
 			m_DiagramDoc.Links.DefaultLineProps.ToConnector.Border.Width = 0;
+			m_DiagramDoc.Links.DefaultLineProps.ToConnector.Size = new SizeF(2, 2);
 			m_DiagramDoc.Links.DefaultLineProps.FromConnector.Size = new SizeF(0, 0);
 			m_DiagramDoc.Links.DefaultLineProps.FromConnector.Border.Width = 0;
 
