@@ -178,6 +178,19 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void ASymbolDraggedDownMovesAsFarAsDragged()
+		{
+			NShapeNode b = diagram.Symbols.AddPlantSymbol(tank, new PointF(10, 10));
+			diagram.Symbols.AddPlantSymbol(tank, new PointF(100, 10));
+			diagram.DiagramDocument.Selection.DeselectAll(VisualObjectMask.All);
+
+			// Along the row of symbols, then below it (on the grid of 10 mm).
+			Drag(new PointF(20, 14), new PointF(60, 14));
+			Drag(new PointF(60, 14), new PointF(60, 54));
+			Assert.Equal(new Point(50, 50), Point.Round(b.Bounds.Location));
+		}
+
+		[Fact]
 		public void TheBalancePageDrawsItsTextsInTheirOwnSizeAt100Percent()
 		{
 			doc.ShowBalanceView(true);

@@ -118,7 +118,7 @@ namespace ZenlaRen.Tests {
 			System.Windows.Forms.ComboBox combo = new System.Windows.Forms.ComboBox();
 			NSystem.FillComboFromEnum(combo, DocumentBoundsMode.Automatic, typeof(DocumentBoundsMode), false);
 			Assert.Equal(3, combo.Items.Count);
-			Assert.Equal((int)DocumentBoundsMode.Exact, combo.SelectedIndex);
+			Assert.Equal((int)DocumentBoundsMode.Inflate, combo.SelectedIndex);
 		}
 
 		[Fact]

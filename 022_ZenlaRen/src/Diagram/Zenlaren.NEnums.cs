@@ -95,8 +95,8 @@ namespace ZenlaRen.Diagram
 		Inflate,
 		/// <summary>Document bounds are exactly shape union rect, default</summary>
 		Exact,
-		/// <summary>Same as Exact</summary>
-		Automatic = Exact,
+		/// <summary>Same as Inflate</summary>
+		Automatic = Inflate,
 		/// <summary>Same as Custom</summary>
 		FixedSize = Custom,
 		/// <summary>Same as Inflate</summary>
