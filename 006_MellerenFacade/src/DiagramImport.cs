@@ -191,6 +191,9 @@ namespace Melleren.Facade
       PlantDocumentData.PropertyRow[] psRows = _data.Property.Select("NOT PropPlantGuid IS NULL") as PlantDocumentData.PropertyRow[];
       foreach (PlantDocumentData.PropertyRow psRow in psRows)
       {
+        // A property the plant already has (its "Name", say) keeps its value and is not added a
+        // second time, as CreatePlantPropertyRows does.
+        if (_doc.Property.GetByPlantKey(_doc.Key, psRow.PropertyKey) != null) continue;
         PlantDocumentData.PropertyRow ptRow = _doc.Property.NewPropertyRow();
         // As in AddPropertyRows, the generated PropertyId is kept so the id from the file does
         // not collide with ids in the document.

@@ -120,6 +120,34 @@ namespace Melleren.Facade.Tests
 		}
 
 		[Fact]
+		public void SchemaImportedIntoAPlantWithANameLeavesItOneName()
+		{
+			PlantDocument doc;
+			NewSchema(out doc).UpdateDiagramRow();
+			doc.Save(false);
+			string file = Path.Combine(dir, "schema.dia");
+			new DiagramExport(doc, "Test", "1.0", "PC").Export(file, DiagramType.Schema, null);
+
+			// A second plant of the database, with its own name.
+			Guid south = Guid.NewGuid();
+			PlantDocument target = new PlantDocument();
+			target.SourcePath = path.Clone();
+			target.SourcePath.PlantGuid = south;
+			target.Period.AddPeriodRow(new DateTime(2020, 1, 1), new DateTime(2020, 12, 31), null);
+			target.Plant.AddPlantRow(target.Plant.NewPlantRow().Set(r => { r.PlantGuid = south; r.SelectedPeriod = target.Period[0].PeriodId; }));
+			target.Property.AddPropertyRow(target.Property.NewPropertyRow().Set(r => { r.PropertyKey = "Name"; r.PropPlantGuid = south; r.Pos = 0; r.Name = "Name"; r.PropValue = "Kläranlage Süd"; r.PropType = "System.String"; }));
+			DiagramImport import = new DiagramImport(target);
+			import.LoadDiagram(file);
+			import.StartImport(new PlantSchemaDiagram(target));
+			target.Save(false);
+
+			Assert.Single(target.Property.Select(string.Format("PropPlantGuid = '{0}' AND PropertyKey = 'Name'", south)));
+			PlantListDictionary list = new PlantSystem(Permissions.Current).GetPlantList(path);
+			Assert.Equal("Kläranlage Süd", list[south].Name);
+			Assert.Equal("Kläranlage Nord", list[plant].Name);
+		}
+
+		[Fact]
 		public void CleanupRemovesDiagramElementsAndComponentsWithoutCounterpart()
 		{
 			PlantDocument doc;
