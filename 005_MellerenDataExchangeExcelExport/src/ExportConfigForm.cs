@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Janus.Windows.GridEX;
 
 namespace Melleren.DataExchange.Gallero
 {
@@ -19,7 +20,7 @@ namespace Melleren.DataExchange.Gallero
 		private NumericUpDown m_udPeriod;
 		private TextBox m_txtDateColumn;
 		private NumericUpDown m_udFirstRow;
-		private DataGridView m_Grid;
+		private GridEX m_Grid;
 		private Button m_btnOK;
 		private Button m_btnCancel;
 
@@ -41,8 +42,8 @@ namespace Melleren.DataExchange.Gallero
 			m_txtDateColumn.Text = conf.DateColumn;
 			m_udFirstRow.Value = Math.Max(m_udFirstRow.Minimum, Math.Min(m_udFirstRow.Maximum, conf.FirstDataRow));
 			m_Grid.DataSource = conf.ExportRef;
-			m_Grid.Columns["ColumnRef"].HeaderText = "Zielspalte (Arbeitsblatt$Spalte)";
-			m_Grid.Columns["Expression"].HeaderText = "Ausdruck";
+			m_Grid.RootTable.Columns["ColumnRef"].Caption = "Zielspalte (Arbeitsblatt$Spalte)";
+			m_Grid.RootTable.Columns["Expression"].Caption = "Ausdruck";
 		}
 
 		private bool ApplyChanges()
@@ -53,7 +54,7 @@ namespace Melleren.DataExchange.Gallero
 				MessageBox.Show(this, string.Format("'{0}' ist keine gültige Spaltenbezeichnung!", m_txtDateColumn.Text), "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return false;
 			}
-			m_Grid.EndEdit();
+			m_Grid.UpdateData();
 			ExportExcelConfigData conf = m_Export.m_Config;
 			conf.TemplatePath = m_txtTemplate.Text.Trim();
 			conf.DefDataDest = m_txtDest.Text.Trim();
@@ -188,13 +189,13 @@ namespace Melleren.DataExchange.Gallero
 			Controls.Add(m_udFirstRow);
 
 			AddLabel("Spaltenzuordnung:", 180);
-			m_Grid = new DataGridView();
+			m_Grid = new GridEX();
 			m_Grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			m_Grid.Location = new Point(12, 200);
 			m_Grid.Size = new Size(484, 190);
-			m_Grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-			m_Grid.AllowUserToAddRows = true;
-			m_Grid.AllowUserToDeleteRows = true;
+			m_Grid.ColumnAutoResize = true;
+			m_Grid.AllowAddNew = InheritableBoolean.True;
+			m_Grid.AllowDelete = InheritableBoolean.True;
 			Controls.Add(m_Grid);
 
 			m_btnOK = new Button();

@@ -1403,23 +1403,76 @@ namespace Janus.Windows.GridEX
 
 			private static readonly System.Reflection.FieldInfo CurrentCellField = typeof(DataGridView).GetField("currentCell", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 			private static readonly System.Reflection.FieldInfo CurrentCellAddressField = typeof(DataGridView).GetField("currentCellAddress", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			private static readonly System.Reflection.FieldInfo NewRowEditingField = typeof(DataGridView).GetField("new_row_editing", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			private static readonly System.Reflection.MethodInfo PrepareEditingRowMethod = typeof(DataGridView).GetMethod("PrepareEditingRow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 
 			/// <summary>
-			/// Mono's view adds a data row when the new row is entered, and again when the edit of a
-			/// cell in that data row ends (the view moves on to the next new row): that one is left
-			/// to the data row still being added. While adding, Mono kept the new row's cell as
-			/// current, whose index the data row takes, so the move to the data row cancelled it and
-			/// added another: the cell is let go meanwhile and set on the data row after.
+			/// Mono's view adds a data row when the new row is entered. While adding, Mono kept the
+			/// new row's cell as current, whose index the data row takes, so the move to the data row
+			/// cancelled it and added another: the cell is let go meanwhile and set on the data row
+			/// after. Mono then took the data row for the new row: a move to another of its cells
+			/// cancelled it and added another (ArgumentOutOfRangeException), the end of a cell's edit
+			/// moved on to a new row without a data row, and its cells showed no values. So it becomes
+			/// an ordinary row with the new row below it, as in the Janus grid, and takes the grid's
+			/// defaults (Mono never raises DefaultValuesNeeded); it is not changed yet.
 			/// </summary>
 			protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
 			{
-				DataView list = this.DataSource as DataView;
-				if (list != null && list.Cast<DataRowView>().Any(r => r.IsNew)) return;
 				int col = this.CurrentCell == null ? 0 : this.CurrentCell.ColumnIndex;
 				CurrentCellField.SetValue(this, null);
 				base.OnUserAddedRow(e);
-				CurrentCellField.SetValue(this, this.Rows[this.NewRowIndex].Cells[col]);
-				CurrentCellAddressField.SetValue(this, new Point(col, this.NewRowIndex));
+				int row = this.NewRowIndex;
+				CurrentCellField.SetValue(this, this.Rows[row].Cells[col]);
+				CurrentCellAddressField.SetValue(this, new Point(col, row));
+				NewRowEditingField.SetValue(this, false);
+				PrepareEditingRowMethod.Invoke(this, new object[] { true, false });
+				this.OnDefaultValuesNeeded(new DataGridViewRowEventArgs(this.Rows[row]));
+				this.owner.rowDirty = false;
+			}
+
+			/// <summary>
+			/// Leaving the data row being added stores it when it was changed (a row the data refuses
+			/// stays current) and drops it when not, as the Janus grid does.
+			/// </summary>
+			protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+			{
+				int row = this.CurrentCell == null ? -1 : this.CurrentCell.RowIndex;
+				if (rowIndex >= 0 && rowIndex != row && this.IsAdding(row))
+				{
+					if (this.owner.rowDirty)
+					{
+						if (!this.owner.UpdateData()) return false;
+					}
+					else
+					{
+						this.DropAdded();
+						if (rowIndex > row) rowIndex--;
+					}
+				}
+				return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+			}
+
+			/// <summary>The grid losing the focus ends the data row being added the same way (the form's OK button takes the focus).</summary>
+			protected override void OnLeave(EventArgs e)
+			{
+				base.OnLeave(e);
+				if (!this.IsAdding(this.CurrentCell == null ? -1 : this.CurrentCell.RowIndex)) return;
+				if (this.owner.rowDirty) this.owner.UpdateData();
+				else this.DropAdded();
+			}
+
+			private bool IsAdding(int row)
+			{
+				DataView list = this.DataSource as DataView;
+				return list != null && row >= 0 && row < list.Count && list[row].IsNew;
+			}
+
+			/// <summary>Drops the data row being added; the current cell is let go first, else Mono moves it into the new row, adding another.</summary>
+			private void DropAdded()
+			{
+				CurrentCellField.SetValue(this, null);
+				CurrentCellAddressField.SetValue(this, new Point(-1, -1));
+				this.owner.CancelCurrentEdit();
 			}
 
 			/// <summary>Mono's Delete key removes the selected rows without asking (UserDeletingRow) or telling (UserDeletedRow).</summary>

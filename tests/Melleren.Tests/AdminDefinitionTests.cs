@@ -38,6 +38,8 @@ namespace Melleren.Tests
 
 		private const string TextImport = "Melleren.DataExchange.Default.dll:Melleren.DataExchange.Default.TextImport";
 		private const string CsvExport = "Melleren.DataExchange.CsvExport.dll:Melleren.DataExchange.CsvExport.RecValueExport";
+		private const string ExcelImport = "Melleren.DataExchange.Default.dll:Melleren.DataExchange.Default.ExcelImport";
+		private const string ExcelExport = "Melleren.DataExchange.Gallero.dll:Melleren.DataExchange.Gallero.ExportPool";
 
 		public AdminDefinitionTests()
 		{
@@ -80,9 +82,10 @@ namespace Melleren.Tests
 			p.Property.AddPropertyRow(Set(p.Property.NewPropertyRow(), r => { r.PropertyId = 1; r.PropertyKey = "Name"; r.PropPlantGuid = plant; r.Pos = 0; r.Name = "Name"; r.PropValue = "Kläranlage Nord"; r.PropType = "System.String"; }));
 			// The system report, which only a schema editor may delete.
 			p.Report.AddReportRow(Set(p.Report.NewReportRow(), r => { r.ReportKey = "SYSTEM"; r.Name = "Systembericht"; r.IsSystem = true; r.Category = "ReportCategory.Common"; r.ReportClass = "Melleren.Reports.DefaultReport, Melleren.Reports"; r.TemplateSource = "F"; }));
-			// A parameter and its import definition with one mapping, and an export definition.
+			// Two parameters, an import definition with one mapping, and an export definition.
 			p.ParamGroup.AddParamGroupRow(Set(p.ParamGroup.NewParamGroupRow(), r => { r.ParamGroupKey = "G1"; r.Name = "Zulauf"; r.IsActive = true; }));
 			p.Param.AddParamRow(Set(p.Param.NewParamRow(), r => { r.ParamKey = "P1"; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 1; r.Name = "Zufluss"; r.ParamType = "System.Double"; }));
+			p.Param.AddParamRow(Set(p.Param.NewParamRow(), r => { r.ParamKey = "P2"; r.ParamGroupKey = "G1"; r.IsActive = true; r.Position = 2; r.Name = "Abfluss"; r.ParamType = "System.Double"; }));
 			PlantDocumentData.ImportDefinitionRow import = Set(p.ImportDefinition.NewImportDefinitionRow(), r => { r.Name = "Alt"; r.ImportDefType = TextImport; });
 			p.ImportDefinition.AddImportDefinitionRow(import);
 			p.ImportRef.AddImportRefRow(Set(p.ImportRef.NewImportRefRow(), r => { r.ImportDefId = import.ImportDefId; r.ParamKey = "P1"; r.Path = "Blatt$A"; }));
@@ -257,6 +260,29 @@ namespace Melleren.Tests
 
 
 		/// <summary>
+		/// A click into the grid's cell; then, unless value is null, its editor opened and the text
+		/// typed or the item of that value picked from its drop-down.
+		/// </summary>
+		private static void Type(DataGridView view, int row, string column, object value)
+		{
+			Rectangle r = view.GetCellDisplayRectangle(view.Columns[column].Index, row, false);
+			view.Focus();
+			Invoke(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, r.X + 5, r.Y + 5, 0));
+			if (value == null)
+				return;
+			Assert.True(view.IsCurrentCellInEditMode || view.BeginEdit(true));
+			ComboBox combo = view.EditingControl as ComboBox;
+			if (combo == null)
+			{
+				view.EditingControl.Text = (string)value;
+				return;
+			}
+			combo.SelectedIndex = combo.Items.Cast<GridEXValueListItem>().ToList().FindIndex(i => Equals(i.Value, value));
+			Invoke(combo, "OnSelectionChangeCommitted", EventArgs.Empty);
+			Invoke(combo, "OnDropDownClosed", EventArgs.Empty);
+		}
+
+		/// <summary>
 		/// In the definition grid of the dialog: picks the plug-in type in the new row's drop-down,
 		/// takes the row (Übernehmen) and opens the plug-in's configuration through the Config
 		/// column's button, driven by configure; then deletes the first row with the Delete key.
@@ -265,13 +291,7 @@ namespace Melleren.Tests
 		{
 			GridEX grid = Grid(f);
 			DataGridView view = View(grid);
-			view.Focus();
-			view.CurrentCell = view.Rows[view.NewRowIndex].Cells[typeColumn];
-			Assert.True(view.BeginEdit(true));
-			ComboBox combo = (ComboBox)view.EditingControl;
-			combo.SelectedIndex = combo.Items.Cast<GridEXValueListItem>().ToList().FindIndex(i => (string)i.Value == type);
-			Invoke(combo, "OnSelectionChangeCommitted", EventArgs.Empty);
-			Invoke(combo, "OnDropDownClosed", EventArgs.Empty);
+			Type(view, view.NewRowIndex, typeColumn, type);
 			None(Run<Form>(() => Click(f, "btnApply_Click"), null));
 			Assert.Equal(2, grid.RowCount);
 
@@ -320,6 +340,55 @@ namespace Melleren.Tests
 			Assert.Equal("Export als CSV-Datei (*.csv)", made.Name);
 			Assert.Equal(CsvExport, made.ExportDefType);
 			Assert.Contains("|", System.Text.Encoding.UTF8.GetString(made.Config));
+		}
+
+		[Fact]
+		public void SheetsAndMappingsTypedIntoTheExcelImportsNewRowsAreStored()
+		{
+			None(Run<AdminImportDefForm>(() => CmdBase.ExecuteFromKey("AdminImportDef", null), f =>
+				AddConfigureAndDelete(f, "ImportDefType", ExcelImport, c =>
+				{
+					// Two sheets, each typed into the new row.
+					DataGridView sheets = View(Field<GridEX>(c, "m_WorkSheetGrid"));
+					foreach (string sheet in new[] { "Zulauf", "Ablauf" })
+						Type(sheets, sheets.NewRowIndex, "Name", sheet);
+					// Two column mappings: the first clicked into the new row's path first, each key
+					// picked and its path typed, the next new row clicked after each.
+					Field<Janus.Windows.UI.Tab.UITab>(c, "m_TabStrip").SelectedTab = Field<Janus.Windows.UI.Tab.UITabPage>(c, "m_tabImportRef");
+					DataGridView refs = View(Field<GridEX>(c, "m_RefGrid"));
+					Type(refs, refs.NewRowIndex, "Path", null);
+					foreach (string[] map in new[] { new[] { "P1", "Zulauf$B" }, new[] { "P2", "Ablauf$B" } })
+					{
+						Type(refs, refs.CurrentCell.RowIndex, "ParamKey", map[0]);
+						Type(refs, refs.CurrentCell.RowIndex, "Path", map[1]);
+						Type(refs, refs.NewRowIndex, "ParamKey", null);
+					}
+					Field<Button>(c, "btnOK").Focus();
+					Field<Button>(c, "btnOK").PerformClick();
+				})));
+			PlantDocumentData.ImportDefinitionRow made = doc.ImportDefinition.Cast<PlantDocumentData.ImportDefinitionRow>().Single(r => r.RowState != DataRowState.Deleted);
+			Assert.Equal(new[] { "Zulauf", "Ablauf" }, System.Xml.Linq.XDocument.Parse(System.Text.Encoding.UTF8.GetString(made.Config)).Descendants("WorkSheets").Select(e => e.Element("Name").Value));
+			Assert.Equal(new[] { "P1=Zulauf$B", "P2=Ablauf$B" }, made.GetImportRefRows().Select(r => r.ParamKey + "=" + r.Path));
+		}
+
+		[Fact]
+		public void MappingsTypedIntoTheExcelExportsNewRowAreStored()
+		{
+			None(Run<AdminExportDefForm>(() => CmdBase.ExecuteFromKey("AdminExportDef", null), f =>
+				AddConfigureAndDelete(f, "ExportDefType", ExcelExport, c =>
+				{
+					// The second row is still being added when OK is clicked.
+					DataGridView refs = View(Field<GridEX>(c, "m_Grid"));
+					foreach (string[] map in new[] { new[] { "teDAB_Export$I", "P1" }, new[] { "teDAB_Export$J", "P2 * 2" } })
+					{
+						Type(refs, refs.NewRowIndex, "ColumnRef", map[0]);
+						Type(refs, refs.CurrentCell.RowIndex, "Expression", map[1]);
+					}
+					Field<Button>(c, "m_btnOK").Focus();
+					Field<Button>(c, "m_btnOK").PerformClick();
+				})));
+			PlantDocumentData.ExportDefinitionRow made = doc.ExportDefinition.Cast<PlantDocumentData.ExportDefinitionRow>().Single(r => r.RowState != DataRowState.Deleted);
+			Assert.Equal(new[] { "teDAB_Export$I=P1", "teDAB_Export$J=P2 * 2" }, System.Xml.Linq.XDocument.Parse(System.Text.Encoding.UTF8.GetString(made.Config)).Descendants("ExportRef").Select(e => e.Element("ColumnRef").Value + "=" + e.Element("Expression").Value));
 		}
 	}
 }

@@ -185,6 +185,32 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void AFigureTypedIntoTheFigurePagesNewRowIsStoredOnTheSelectedLayer()
+		{
+			Assert.Empty(Run("ShowFiguresView"));
+			Janus.Windows.GridEX.GridEX grid = Field<Janus.Windows.GridEX.GridEX>(Field<Control>(app.Panels.ContentPanel.SelectedDocumentPage, "_plantFigure"), "grid");
+			DataGridView view = View(grid);
+			// The new row shows the key's default; the key typed, the default formula changed in
+			// the editor of the formula column's button, Enter moves on.
+			view.Focus();
+			view.CurrentCell = view.Rows[view.NewRowIndex].Cells["FigureKey"];
+			Assert.True(view.BeginEdit(true));
+			Assert.Equal("Figure_L1_", view.EditingControl.Text);
+			view.EditingControl.Text = "Figure_L1_Ablauf";
+			DataGridViewCell cell = view.Rows[view.CurrentCell.RowIndex].Cells["SourceCode"];
+			view.CurrentCell = cell;
+			int x = view.GetCellDisplayRectangle(cell.ColumnIndex, cell.RowIndex, false).Width - 5;
+			Drive(() => Call(view, "OnCellMouseClick", new DataGridViewCellMouseEventArgs(cell.ColumnIndex, cell.RowIndex, x, 5, new MouseEventArgs(MouseButtons.Left, 1, x, 5, 0))),
+				On<EditSourceCodeForm>(f => { Assert.Equal("return 0;", f.SourceCode); f.SourceCode = "return 1;"; f.DialogResult = DialogResult.OK; }));
+			Call(view, "ProcessDialogKey", Keys.Enter);
+			// Stored on the selected layer L1, so still shown under the page's layer filter.
+			PlantDocumentData.FigureRow figure = doc.Figure.FindByFigureKey("Figure_L1_Ablauf");
+			Assert.Equal("L1", figure.LayerKey);
+			Assert.Equal("return 1;", figure.SourceCode);
+			Assert.Same(figure, ((DataRowView)grid.GetRow(0).DataRow).Row);
+		}
+
+		[Fact]
 		public void FiguresAreCalculatedForThePeriodAndAllPeriodsAndTheirSourceIsShown()
 		{
 			// Success is told in a message (the resource text the program ships).
