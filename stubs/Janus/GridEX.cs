@@ -308,6 +308,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.EndCustomEditing();
 				if (this.view.IsCurrentCellInEditMode && !this.view.EndEdit()) return false;
+				if (!this.RecordValid(this.Row)) return false;
 				CurrencyManager cm = this.CurrencyManager;
 				if (cm != null) cm.EndCurrentEdit();
 				// Mono's view shows a data row added through the new row a second time once it is stored.
@@ -1051,6 +1052,9 @@ namespace Janus.Windows.GridEX
 			EditingCellEventArgs args = new EditingCellEventArgs(col, row == null ? null : row.Cells[col].Value);
 			if (this.EditingCell != null) this.EditingCell(this, args);
 			if (args.Cancel) { e.Cancel = true; return; }
+			// Mono's view stores a cell in the data at once: the row keeps its changes until it is left (UpdatingRecord).
+			DataRowView data = row == null ? null : row.DataRow as DataRowView;
+			if (data != null && !data.IsNew) data.BeginEdit();
 			if (this.EditModeChanged != null) this.EditModeChanged(this, EventArgs.Empty);
 		}
 
@@ -1132,8 +1136,17 @@ namespace Janus.Windows.GridEX
 
 		private void View_RowValidating(object sender, DataGridViewCellCancelEventArgs e)
 		{
-			if (!this.rowDirty || this.rebuilding) return;
-			GridEXRow row = this.GetRow(e.RowIndex);
+			if (!this.RecordValid(e.RowIndex)) e.Cancel = true;
+		}
+
+		/// <summary>
+		/// AddingRecord or UpdatingRecord of a changed row; false when the handler refuses it.
+		/// Mono never raises RowValidating, so UpdateData (and with it leaving the row) asks too.
+		/// </summary>
+		private bool RecordValid(int rowIndex)
+		{
+			if (!this.rowDirty || this.rebuilding) return true;
+			GridEXRow row = this.GetRow(rowIndex);
 			CancelEventArgs args = new CancelEventArgs();
 			if (row == null || row.RowType == RowType.NewRecord)
 			{
@@ -1143,7 +1156,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.UpdatingRecord(this, args);
 			}
-			if (args.Cancel) e.Cancel = true;
+			return !args.Cancel;
 		}
 
 		private void RaiseRecordUpdated()
@@ -1293,6 +1306,12 @@ namespace Janus.Windows.GridEX
 				e.Value = cell.TextOverride;
 				e.FormattingApplied = true;
 			}
+			else if (this.view.Columns[e.ColumnIndex] is DataGridViewComboBoxColumn && col.ValueList.TextOf(e.Value) != null)
+			{
+				// Mono's value-list cell shows the value itself, not its text.
+				e.Value = col.ValueList.TextOf(e.Value);
+				e.FormattingApplied = true;
+			}
 			ApplyStyle(e.CellStyle, col.CellStyle);
 			ApplyStyle(e.CellStyle, row.RowStyle);
 			ApplyStyle(e.CellStyle, cell == null ? null : cell.Style);
@@ -1431,19 +1450,21 @@ namespace Janus.Windows.GridEX
 			}
 
 			/// <summary>
-			/// Leaving the data row being added stores it when it was changed (a row the data refuses
-			/// stays current) and drops it when not, as the Janus grid does.
+			/// Leaving a changed row stores it (a row the data or the grid's AddingRecord/UpdatingRecord
+			/// refuses stays current), a data row being added unchanged is dropped, as the Janus grid does.
 			/// </summary>
 			protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
 			{
 				int row = this.CurrentCell == null ? -1 : this.CurrentCell.RowIndex;
-				if (rowIndex >= 0 && rowIndex != row && this.IsAdding(row))
+				if (rowIndex >= 0 && row >= 0 && rowIndex != row)
 				{
+					// Mono tells no typed change (CurrentCellDirtyStateChanged) before the edit ends.
+					if (this.IsCurrentCellInEditMode && !this.EndEdit()) return false;
 					if (this.owner.rowDirty)
 					{
 						if (!this.owner.UpdateData()) return false;
 					}
-					else
+					else if (this.IsAdding(row))
 					{
 						this.DropAdded();
 						if (rowIndex > row) rowIndex--;
@@ -1452,13 +1473,13 @@ namespace Janus.Windows.GridEX
 				return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
 			}
 
-			/// <summary>The grid losing the focus ends the data row being added the same way (the form's OK button takes the focus).</summary>
+			/// <summary>The grid losing the focus ends the changed row or the data row being added the same way (the form's OK button takes the focus).</summary>
 			protected override void OnLeave(EventArgs e)
 			{
 				base.OnLeave(e);
-				if (!this.IsAdding(this.CurrentCell == null ? -1 : this.CurrentCell.RowIndex)) return;
+				if (this.CurrentCell == null || this.IsCurrentCellInEditMode && !this.EndEdit()) return;
 				if (this.owner.rowDirty) this.owner.UpdateData();
-				else this.DropAdded();
+				else if (this.IsAdding(this.CurrentCell.RowIndex)) this.DropAdded();
 			}
 
 			private bool IsAdding(int row)

@@ -211,6 +211,35 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void AFigureKeyChangedToAnotherFiguresKeyIsRefusedWithTheValidatorsMessage()
+		{
+			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";
+			doc.Figure.AddFigureRow(Set(doc.Figure.NewFigureRow(), r => { r.FigureKey = "F2"; r.LayerKey = "L1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F2"; r.SourceCode = "return 0;"; }));
+			Assert.Empty(Run("ShowFiguresView"));
+			Janus.Windows.GridEX.GridEX grid = Field<Janus.Windows.GridEX.GridEX>(Field<Control>(app.Panels.ContentPanel.SelectedDocumentPage, "_plantFigure"), "grid");
+			DataGridView view = View(grid);
+			// F2's key typed over with F1's; Enter leaves the row.
+			view.Focus();
+			view.CurrentCell = view.Rows[1].Cells["FigureKey"];
+			Assert.True(view.BeginEdit(true));
+			view.EditingControl.Text = "F1";
+			List<string> shown = Drive(() => Call(view, "ProcessDialogKey", Keys.Enter));
+			Assert.Equal(string.Format(StringResources.MsgUpdateFigureError, new FigureValidator(doc).IsUniqueKey(null, "F1").Text), Assert.Single(shown));
+			// The row stays current and F2 keeps its key.
+			Assert.Equal(1, view.CurrentCell.RowIndex);
+			Assert.Equal("F2", doc.Figure.Rows[1]["FigureKey", DataRowVersion.Current]);
+		}
+
+		[Fact]
+		public void TheFigurePagesTypeColumnShowsTheTypesText()
+		{
+			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";
+			Assert.Empty(Run("ShowFiguresView"));
+			Janus.Windows.GridEX.GridEX grid = Field<Janus.Windows.GridEX.GridEX>(Field<Control>(app.Panels.ContentPanel.SelectedDocumentPage, "_plantFigure"), "grid");
+			Assert.Equal("Measured", View(grid).Rows[0].Cells["FigureType"].FormattedValue);
+		}
+
+		[Fact]
 		public void FiguresAreCalculatedForThePeriodAndAllPeriodsAndTheirSourceIsShown()
 		{
 			// Success is told in a message (the resource text the program ships).
