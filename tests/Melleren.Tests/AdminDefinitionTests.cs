@@ -52,23 +52,7 @@ namespace Melleren.Tests
 			Settings.Default.IsAutoImportEnabled = false;
 			Settings.Default.SimpleFormConfig = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "SimpleView.cfg"));
 
-			Permissions perms = new Permissions();
-			PermissionData d = perms.Data;
-			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
-			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
-			PermissionData.GroupRow group = d.Group.NewGroupRow();
-			group.GroupId = Permissions.AdminGroupId;
-			group.Name = "Administratoren";
-			d.Group.AddGroupRow(group);
-			d.GroupMember.AddGroupMemberRow(user, group);
-			foreach (string task in new[] { "adminPlantDocs", "adminUiParam" })
-			{
-				PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
-				perm.GroupId = group.GroupId;
-				perm.Task = task;
-				perm.Granted = true;
-				d.Permission.AddPermissionRow(perm);
-			}
+			Permissions perms = BuildPermissions("adminPlantDocs", "adminUiParam");
 			Assert.True(perms.Logon("meier", "geheim"));
 			Permissions.Current = perms;
 

@@ -48,20 +48,7 @@ namespace Melleren.Tests
 			string bin = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
 			Settings.Default.SimpleFormConfig = File.ReadAllText(Path.Combine(bin, "SimpleView.cfg"));
 
-			Permissions perms = new Permissions();
-			PermissionData d = perms.Data;
-			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
-			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
-			PermissionData.GroupRow group = d.Group.NewGroupRow();
-			group.GroupId = Permissions.AdminGroupId;
-			group.Name = "Administratoren";
-			d.Group.AddGroupRow(group);
-			d.GroupMember.AddGroupMemberRow(user, group);
-			PermissionData.PermissionRow perm = d.Permission.NewPermissionRow();
-			perm.GroupId = group.GroupId;
-			perm.Task = "editSchema";
-			perm.Granted = true;
-			d.Permission.AddPermissionRow(perm);
+			Permissions perms = BuildPermissions("editSchema");
 			Assert.True(perms.Logon("meier", "geheim"));
 			Permissions.Current = perms;
 

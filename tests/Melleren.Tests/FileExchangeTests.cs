@@ -44,17 +44,7 @@ namespace Melleren.Tests
 			// The simple view's defaults beside the program (the test runner starts elsewhere).
 			Settings.Default.SimpleFormConfig = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "SimpleView.cfg"));
 
-			Permissions perms = new Permissions();
-			PermissionData d = perms.Data;
-			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
-			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
-			PermissionData.GroupRow group = d.Group.NewGroupRow();
-			group.GroupId = Permissions.AdminGroupId;
-			group.Name = "Administratoren";
-			d.Group.AddGroupRow(group);
-			d.GroupMember.AddGroupMemberRow(user, group);
-			foreach (string task in new[] { "adminPlantDocs", "editSchema", "editFigures" })
-				d.Permission.AddPermissionRow(Set(d.Permission.NewPermissionRow(), p => { p.GroupId = group.GroupId; p.Task = task; p.Granted = true; }));
+			Permissions perms = BuildPermissions("adminPlantDocs", "editSchema", "editFigures");
 			Assert.True(perms.Logon("meier", "geheim"));
 			Permissions.Current = perms;
 			SavePlant(path);

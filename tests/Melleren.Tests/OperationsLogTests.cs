@@ -46,15 +46,7 @@ namespace Melleren.Tests
 			Settings.Default.ConnectionString = path.Connection;
 			Settings.Default.IsAutoImportEnabled = false;
 
-			Permissions perms = new Permissions();
-			PermissionData d = perms.Data;
-			d.Plant.AddPlantRow(Guid.NewGuid(), "Test", "Expertenversion", DateTime.Today, DateTime.MaxValue);
-			PermissionData.UserRow user = d.User.AddUserRow(Guid.NewGuid(), "meier", "Meier", "geheim");
-			PermissionData.GroupRow group = d.Group.NewGroupRow();
-			group.GroupId = Permissions.AdminGroupId;
-			group.Name = "Administratoren";
-			d.Group.AddGroupRow(group);
-			d.GroupMember.AddGroupMemberRow(user, group);
+			Permissions perms = BuildPermissions();
 			Assert.True(perms.Logon("meier", "geheim"));
 			Permissions.Current = perms;
 			SavePlant(path);
