@@ -309,6 +309,34 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void CtrlOOnADatabaseFileOpensThePlantItHolds()
+		{
+			LogOn();
+			string file = Path.Combine(dir, "demo.edf");
+			File.Copy(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Templates", "demo.edf"), file);
+			// A new user's database is SQL Server (the setting's default).
+			Settings.Default.DefDataSourceType = DataSourceType.SqlServer;
+			Run<Form>("FileOpen", f => { if (f.GetType().Name == "DialogForm") ChooseFile(f, file); });
+			Assert.Equal("Musteranlage", ((UiPlantDocument)app.Documents.ActiveDocument).PlantName);
+		}
+
+		[Fact]
+		public void TheGridSnapToggleShowsTheSchemaSnappingAndOneClickTurnsItOff()
+		{
+			LogOn();
+			Run("FileNew");
+			Func<PlantSchemaControl> schema = () => ((PlantShemaPage)app.Panels.ContentPanel.SelectedDocumentPage).PlantSchema;
+			CmdBase snap = CmdBase.GetFromKey("DiagramGridSnap");
+			Assert.True(schema().GridSnap && snap.IsChecked());
+			Run("DiagramGridSnap");
+			Assert.False(schema().GridSnap || snap.IsChecked());
+			// The next plant's schema follows the setting.
+			Run("FileNew");
+			Assert.False(schema().GridSnap);
+			Run("DiagramGridSnap");
+		}
+
+		[Fact]
 		public void EditViewTraceHelpAndOptionCommandsReachTheirResults()
 		{
 			LogOn();

@@ -321,9 +321,9 @@ namespace Melleren.Documents
 				if (AlyFiles.IsDatabaseExtension(info.Extension))
 				{
 					path.SourceType = DataSourceType.Database;
-					// Database files are opened through the configured connection string, with its
-					// @DbFileName placeholder replaced by the file path.
-					path.Connection = Settings.Default.AppConnectionString.Replace("@DbFileName", fileName);
+					// Database files are opened through the SQL CE connection string template, with
+					// the file path inserted.
+					path.Connection = String.Format(Settings.Default.SqlCeConnectionStringTemplate, fileName);
 				}
 				else
 				{
@@ -352,7 +352,7 @@ namespace Melleren.Documents
 			}
 			catch (Exception ex)
 			{
-				MellerenApplication.ShowException(String.Format(StringResources.MsgErrorOpenFile, fileName), ex);
+				MellerenApplication.ShowException(String.Format(StringResources.MsgErrorOpenFile, fileName, ex.Message), ex);
 				return null;
 			}
 			finally

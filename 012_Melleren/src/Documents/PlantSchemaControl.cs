@@ -94,6 +94,7 @@ namespace Melleren.Documents {
 			Document.Grid.CellSize = Melleren.Properties.Settings.Default.Diagram_CellSize;
 			Document.Grid.Style = Melleren.Properties.Settings.Default.Diagram_GridStyle;
 			Document.Grid.Visible = Melleren.Properties.Settings.Default.Diagram_ShowGrid;
+			Document.Grid.Snap = Melleren.Properties.Settings.Default.Diagram_GridSnap;
 			Document.View.ShowRulers = Melleren.Properties.Settings.Default.Diagram_ShowRulers;
 			// Tooltip Property in Dokument setzen
 			m_ToolTip.Active = Melleren.Properties.Settings.Default.Diagram_ShowTooltip;

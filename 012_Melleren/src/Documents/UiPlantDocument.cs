@@ -177,14 +177,14 @@ namespace Melleren.Documents
         }
 
 		/// <summary>
-		/// For SQL Server without a plant key the user may be asked to choose a plant; returns
-		/// false without loading if none is obtained.
+		/// For SQL Server or a database file without a plant key the user may be asked to choose a
+		/// plant; returns false without loading if none is obtained.
 		/// </summary>
 		public bool TryLoad(DataSourcePath sourcePath)
 		{
-            if (sourcePath.SourceType == DataSourceType.SqlServer && sourcePath.PlantGuid == Guid.Empty)
+            if ((sourcePath.SourceType == DataSourceType.SqlServer || sourcePath.SourceType == DataSourceType.Database) && sourcePath.PlantGuid == Guid.Empty)
             {
-                sourcePath.PlantGuid = QueryPlantGuid(sourcePath.Connection);
+                sourcePath.PlantGuid = QueryPlantGuid(sourcePath);
                 if (sourcePath.PlantGuid == Guid.Empty)
                 {
                     return false;
@@ -238,13 +238,10 @@ namespace Melleren.Documents
         /// More than one plant prompts a selection dialog; exactly one is taken directly; none
         /// shows an error. Cancel and the empty case both return Guid.Empty.
         /// </summary>
-        private Guid QueryPlantGuid(string cnn)
+        private Guid QueryPlantGuid(DataSourcePath path)
         {
             Guid ret = Guid.Empty;
             PlantListDictionary list;
-            DataSourcePath path = new DataSourcePath();
-            path.SourceType = Settings.Default.DefDataSourceType;
-            path.Connection = cnn;
             PlantSystem sys = new PlantSystem(m_app.Perms);
 
             list = sys.GetPlantList(path);

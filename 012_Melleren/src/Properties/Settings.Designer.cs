@@ -231,7 +231,7 @@ namespace Melleren.Properties {
         /// </summary>
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool Diagram_GridSnap {
             get {
                 return ((bool)(this["Diagram_GridSnap"]));
