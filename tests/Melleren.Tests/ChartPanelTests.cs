@@ -314,6 +314,9 @@ namespace Melleren.Tests
 		[Fact]
 		public void AChartAddedWithoutTemplateOpensInTheEditDialogAndTakesAFirstSeries()
 		{
+			// As on a new machine: the chart editor's gallery keys are not there yet.
+			foreach (string gallery in new[] { "AdvancedGradientGallery", "ImageGallery" })
+				Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Nevron\ChartNet\" + gallery, false);
 			Assert.Empty(Drive(() => Click(page, "btnNewChart_Click"), On<AddChartForm>(f =>
 			{
 				Field<Janus.Windows.EditControls.UIComboBox>(f, "cbTemplate").SelectedValue = string.Empty;

@@ -391,7 +391,15 @@ namespace Melleren.Documents
 		private void SetWritePermissions(RegistryKey hklm)
 		{
 			SecurityIdentifier sid = new SecurityIdentifier("S-1-1-0");      //Jeder
-			RegistrySecurity rs = hklm.GetAccessControl(AccessControlSections.All);
+			RegistrySecurity rs;
+			try
+			{
+				rs = hklm.GetAccessControl(AccessControlSections.All);
+			}
+			catch (PlatformNotSupportedException)
+			{
+				return;      // Mono: Registry ohne Zugriffsregeln, der angelegte Schlüssel ist beschreibbar
+			}
 			RegistryAccessRule rar = new RegistryAccessRule(sid,
 				RegistryRights.ReadKey | RegistryRights.WriteKey | RegistryRights.Delete,
 				InheritanceFlags.ContainerInherit, PropagationFlags.None, AccessControlType.Allow);
