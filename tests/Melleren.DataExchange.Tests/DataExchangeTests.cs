@@ -329,6 +329,46 @@ namespace Melleren.DataExchange.Tests
 		}
 
 		/// <summary>
+		/// A template whose sheet sums the exported column: ten exports in a row each write the
+		/// values and the formula's result (the formula evaluation failed now and then under Mono).
+		/// </summary>
+		[Fact]
+		public void ExcelExport_EvaluatesTheTemplatesFormulas()
+		{
+			PlantDocument doc = NewPlant();
+			string template = Path.Combine(dir, "Summe.xls");
+			HSSFWorkbook wb = new HSSFWorkbook();
+			wb.CreateSheet("Werte").CreateRow(0).CreateCell(2).SetCellFormula("SUM(C2:C400)");
+			using (FileStream fs = File.Create(template)) wb.Write(fs);
+			PlantDocumentData.ExportDefinitionRow def = doc.ExportDefinition.NewExportDefinitionRow();
+			def.Name = "Summe";
+			def.ExportDefType = "Melleren.DataExchange.Gallero.dll:Melleren.DataExchange.Gallero.ExportPool";
+			doc.ExportDefinition.AddExportDefinitionRow(def);
+			IExport export = modules.CreateExportProcessor(def.ExportDefType);
+			Assert.True(export.Init(doc, def));
+			Gallero.ExportPool pool = (Gallero.ExportPool)export;
+			pool.m_Config.TemplatePath = template;
+			pool.m_Config.DateColumn = "B";
+			pool.m_Config.FirstDataRow = 2;
+			pool.m_Config.UseCurrentPeriod = true;
+			pool.m_Config.DefDataDest = Path.Combine(dir, "Summe_2020.xls");
+			pool.m_Config.ExportRef.AddExportRefRow("Werte$C", "Q_Zu");
+			Assert.True(pool.SaveConfig());
+
+			for (int i = 0; i < 10; i++)
+			{
+				export = modules.CreateExportProcessor(def.ExportDefType);
+				export.Init(doc, def);
+				ExportResult result = export.ExportRecValues();
+				Assert.True(result.ResultCode == ResultCode.Ok, string.Join("\n", result.Messages.Select(m => m.Text)));
+				ISheet sheet;
+				using (FileStream fs = File.OpenRead(pool.m_Config.DefDataDest)) sheet = new HSSFWorkbook(fs).GetSheet("Werte");
+				Assert.Equal(1700, sheet.GetRow(3).GetCell(2).NumericCellValue);
+				Assert.Equal(3200, sheet.GetRow(0).GetCell(2).NumericCellValue);
+			}
+		}
+
+		/// <summary>
 		/// Each plug-in's config dialog opens on its definition (grids bound, resources found) and
 		/// closes again.
 		/// </summary>
