@@ -308,6 +308,9 @@ namespace Janus.Windows.GridEX
 			{
 				this.EndCustomEditing();
 				if (this.view.IsCurrentCellInEditMode && !this.view.EndEdit()) return false;
+				// A data row added for the new row and left untouched is not stored (leaving it drops it).
+				GridEXRow current = this.GetRow();
+				if (!this.rowDirty && current != null && current.View != null && current.View.IsNew) return true;
 				if (!this.RecordValid(this.Row)) return false;
 				CurrencyManager cm = this.CurrencyManager;
 				if (cm != null) cm.EndCurrentEdit();
@@ -1013,7 +1016,6 @@ namespace Janus.Windows.GridEX
 			v.CellValueChanged += this.View_CellValueChanged;
 			v.CellValueNeeded += this.View_CellValueNeeded;
 			v.CellValuePushed += this.View_CellValuePushed;
-			v.CellParsing += this.View_CellParsing;
 			v.RowValidating += this.View_RowValidating;
 			v.RowValidated += delegate { this.RaiseRecordUpdated(); };
 			v.UserDeletingRow += this.View_UserDeletingRow;
@@ -1120,18 +1122,6 @@ namespace Janus.Windows.GridEX
 			GridEXColumn col = this.ColumnAt(e.ColumnIndex);
 			GridEXRow row = this.GetRow(e.RowIndex);
 			if (col != null && row != null) row.CellOf(col).UnboundValue = e.Value;
-		}
-
-		private void View_CellParsing(object sender, DataGridViewCellParsingEventArgs e)
-		{
-			GridEXColumn col = this.ColumnAt(e.ColumnIndex);
-			int n;
-			if (col != null && col.EditType == EditType.IntegerUpDown && e.Value != null && int.TryParse(e.Value.ToString(), out n))
-			{
-				n = Math.Max(col.UpDownMinimum, Math.Min(col.UpDownMaximum, n));
-				e.Value = Convert.ChangeType(n, e.DesiredType == typeof(object) ? typeof(int) : Nullable.GetUnderlyingType(e.DesiredType) ?? e.DesiredType);
-				e.ParsingApplied = true;
-			}
 		}
 
 		private void View_RowValidating(object sender, DataGridViewCellCancelEventArgs e)
@@ -1388,12 +1378,22 @@ namespace Janus.Windows.GridEX
 			this.view.ContextMenuStrip = this.ContextMenuStrip;
 		}
 
-		/// <summary>A text cell whose empty text stores no value (DBNull); Mono's cell would parse "" as a number.</summary>
+		/// <summary>
+		/// A text cell whose empty text stores no value (DBNull); Mono's cell would parse "" as a number.
+		/// An up-down column's text stores an int within its bounds (Mono never raises CellParsing).
+		/// </summary>
 		private sealed class TextCell : DataGridViewTextBoxCell
 		{
 			public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
 			{
 				if ("".Equals(formattedValue) && this.ValueType != typeof(string)) return cellStyle.DataSourceNullValue;
+				GridEXColumn col = this.OwningColumn == null ? null : this.OwningColumn.Tag as GridEXColumn;
+				int n;
+				if (col != null && col.EditType == Janus.Windows.GridEX.EditType.IntegerUpDown && formattedValue != null && int.TryParse(formattedValue.ToString(), out n))
+				{
+					n = Math.Max(col.UpDownMinimum, Math.Min(col.UpDownMaximum, n));
+					return Convert.ChangeType(n, this.ValueType == null || this.ValueType == typeof(object) ? typeof(int) : Nullable.GetUnderlyingType(this.ValueType) ?? this.ValueType);
+				}
 				return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
 			}
 		}
@@ -1463,6 +1463,9 @@ namespace Janus.Windows.GridEX
 					if (this.owner.rowDirty)
 					{
 						if (!this.owner.UpdateData()) return false;
+						// A refused cell of a data row being added stored it (Mono's failed EndEdit ends the current edit), so it
+						// showed twice until UpdateData fetched the rows again: the row clicked below it is one up now.
+						rowIndex = Math.Min(rowIndex, this.Rows.Count - 1);
 					}
 					else if (this.IsAdding(row))
 					{
@@ -1496,9 +1499,17 @@ namespace Janus.Windows.GridEX
 				this.owner.CancelCurrentEdit();
 			}
 
-			/// <summary>Mono's Delete key removes the selected rows without asking (UserDeletingRow) or telling (UserDeletedRow).</summary>
+			/// <summary>
+			/// Mono's Delete key removes the selected rows without asking (UserDeletingRow) or telling (UserDeletedRow).
+			/// Escape outside a cell's edit gives back the stored values of a changed row (a refused one keeps its changes).
+			/// </summary>
 			protected override bool ProcessDataGridViewKey(KeyEventArgs e)
 			{
+				if (e.KeyData == Keys.Escape && !this.IsCurrentCellInEditMode && this.owner.rowDirty && this.CurrentCell != null && !this.IsAdding(this.CurrentCell.RowIndex))
+				{
+					this.owner.CancelCurrentEdit();
+					return true;
+				}
 				if (e.KeyData != Keys.Delete || !this.AllowUserToDeleteRows || this.CurrentRow == null || this.CurrentRow.IsNewRow) return base.ProcessDataGridViewKey(e);
 				DataGridViewRowCancelEventArgs args = new DataGridViewRowCancelEventArgs(this.CurrentRow);
 				this.OnUserDeletingRow(args);

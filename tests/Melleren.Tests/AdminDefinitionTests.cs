@@ -374,5 +374,27 @@ namespace Melleren.Tests
 			PlantDocumentData.ExportDefinitionRow made = doc.ExportDefinition.Cast<PlantDocumentData.ExportDefinitionRow>().Single(r => r.RowState != DataRowState.Deleted);
 			Assert.Equal(new[] { "teDAB_Export$I=P1", "teDAB_Export$J=P2 * 2" }, System.Xml.Linq.XDocument.Parse(System.Text.Encoding.UTF8.GetString(made.Config)).Descendants("ExportRef").Select(e => e.Element("ColumnRef").Value + "=" + e.Element("Expression").Value));
 		}
+
+		[Fact]
+		public void ARefusedCellThenAClickIntoTheNewRowKeepsTheDialogAndItsRows()
+		{
+			None(Run<AdminImportDefForm>(() => CmdBase.ExecuteFromKey("AdminImportDef", null), f =>
+				AddConfigureAndDelete(f, "ImportDefType", ExcelImport, c =>
+				{
+					// A sheet typed into the new row; 'zwei' typed into its first row is refused,
+					// corrected to 2, then the new row clicked.
+					DataGridView sheets = View(Field<GridEX>(c, "m_WorkSheetGrid"));
+					Type(sheets, sheets.NewRowIndex, "Name", "Zulauf");
+					Type(sheets, 0, "FirstRow", "zwei");
+					Assert.StartsWith("zwei is not a valid value for Int32", Assert.Single(Run<Form>(() => Invoke(sheets, "ProcessDialogKey", Keys.Enter), null)));
+					sheets.EditingControl.Text = "2";
+					Type(sheets, sheets.NewRowIndex, "Name", null);
+					Assert.Equal(new[] { "Zulauf", "" }, sheets.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells["Name"].Value as string));
+					Field<Button>(c, "btnOK").Focus();
+					Field<Button>(c, "btnOK").PerformClick();
+				})));
+			PlantDocumentData.ImportDefinitionRow made = doc.ImportDefinition.Cast<PlantDocumentData.ImportDefinitionRow>().Single(r => r.RowState != DataRowState.Deleted);
+			Assert.Equal(new[] { "Zulauf=2" }, System.Xml.Linq.XDocument.Parse(System.Text.Encoding.UTF8.GetString(made.Config)).Descendants("WorkSheets").Select(e => e.Element("Name").Value + "=" + e.Element("FirstRow").Value));
+		}
 	}
 }

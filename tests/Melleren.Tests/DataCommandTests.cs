@@ -231,6 +231,47 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void ARefusedFigureKeyIsGivenBackByEscapeAndTheDocumentSaves()
+		{
+			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";
+			doc.Figure.AddFigureRow(Set(doc.Figure.NewFigureRow(), r => { r.FigureKey = "F2"; r.LayerKey = "L1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F2"; r.SourceCode = "return 0;"; }));
+			Assert.Empty(Run("ShowFiguresView"));
+			DataGridView view = View(Field<Janus.Windows.GridEX.GridEX>(Field<Control>(app.Panels.ContentPanel.SelectedDocumentPage, "_plantFigure"), "grid"));
+			// F2's key typed over with F1's is refused; Escape gives F2 back.
+			view.Focus();
+			view.CurrentCell = view.Rows[1].Cells["FigureKey"];
+			Assert.True(view.BeginEdit(true));
+			view.EditingControl.Text = "F1";
+			Assert.Single(Drive(() => Call(view, "ProcessDialogKey", Keys.Enter)));
+			Call(view, "ProcessDialogKey", Keys.Escape);
+			Assert.Equal("F2", view.Rows[1].Cells["FigureKey"].FormattedValue);
+			Assert.Empty(Run("FileSave"));
+			// A later save stores a name typed over.
+			view.CurrentCell = view.Rows[1].Cells["Name"];
+			Assert.True(view.BeginEdit(true));
+			view.EditingControl.Text = "Kennzahl Zwei";
+			Call(view, "ProcessDialogKey", Keys.Enter);
+			Assert.Empty(Run("FileSave"));
+			PlantDocument saved = new PlantDocument();
+			saved.Load(doc.SourcePath.Clone());
+			Assert.Equal("Kennzahl Zwei", saved.Figure.FindByFigureKey("F2").Name);
+		}
+
+		[Fact]
+		public void AnUntouchedNewRowOfTheFigurePageIsNotSaved()
+		{
+			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";
+			Assert.Empty(Run("ShowFiguresView"));
+			DataGridView view = View(Field<Janus.Windows.GridEX.GridEX>(Field<Control>(app.Panels.ContentPanel.SelectedDocumentPage, "_plantFigure"), "grid"));
+			view.Focus();
+			view.CurrentCell = view.Rows[view.NewRowIndex].Cells["FigureKey"];
+			Assert.Empty(Run("FileSave"));
+			PlantDocument saved = new PlantDocument();
+			saved.Load(doc.SourcePath.Clone());
+			Assert.Equal(new[] { "F1" }, saved.Figure.Cast<PlantDocumentData.FigureRow>().Select(f => f.FigureKey));
+		}
+
+		[Fact]
 		public void TheFigurePagesTypeColumnShowsTheTypesText()
 		{
 			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";

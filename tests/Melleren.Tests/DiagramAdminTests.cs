@@ -298,6 +298,30 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void CountsTypedIntoTheWizardSetUpTheParamCopies()
+		{
+			// 2 typed for the inflows, 0 for the high-load basins (held to their minimum 1).
+			StartedFromBin(() => None(Run<PlantConfigWizard>("PlantConfigWizard", f =>
+			{
+				Field<CheckBox>(f, "chkModule7").Checked = true;
+				Click(f, "btnNext_Click");
+				Janus.Windows.GridEX.GridEX grid = Field<Janus.Windows.GridEX.GridEX>(f, "gridCount");
+				DataGridView view = View(grid);
+				view.Focus();
+				foreach (string[] typed in new[] { new[] { "01-ZL", "2" }, new[] { "07-HL", "0" } })
+				{
+					view.CurrentCell = view.Rows[grid.GetDataRows().First(r => (string)r.Cells["Key"].Value == typed[0]).Position].Cells["Count"];
+					Assert.True(view.BeginEdit(true));
+					view.EditingControl.Text = typed[1];
+					Call(view, "ProcessDialogKey", Keys.Enter);
+				}
+				Assert.Equal(1, grid.GetDataRows().First(r => (string)r.Cells["Key"].Value == "07-HL").Cells["Count"].Value);
+				Click(f, "btnOK_Click");
+			})));
+			Assert.Equal("SumDay(Q_Zu_1,Q_Zu_2)", doc.Param.FindByParamKey("Q_Zu").Expression);
+		}
+
+		[Fact]
 		public void AdminDialogsOpenOnThePlant()
 		{
 			List<string> failed = new List<string>();
