@@ -44,6 +44,8 @@ namespace Janus.Windows.GridEX
 		private Form fieldChooser;
 		private bool dropDownValueSelected;
 		private ComboBox hookedCombo;
+		private DataRow refusedRow;
+		private object[] refusedValues;
 
 		public GridEX()
 		{
@@ -236,6 +238,7 @@ namespace Janus.Windows.GridEX
 			this.rowCache.Clear();
 			this.newRow = null;
 			this.rowDirty = false;
+			this.refusedRow = null;
 			if (this.rows != null && this.boundMode == BoundMode.Bound && !this.layoutColumns)
 			{
 				this.AddDataColumns(this.rows.Table);
@@ -307,11 +310,12 @@ namespace Janus.Windows.GridEX
 			try
 			{
 				this.EndCustomEditing();
+				this.PutBackRefused();
 				if (this.view.IsCurrentCellInEditMode && !this.view.EndEdit()) return false;
 				// A data row added for the new row and left untouched is not stored (leaving it drops it).
 				GridEXRow current = this.GetRow();
 				if (!this.rowDirty && current != null && current.View != null && current.View.IsNew) return true;
-				if (!this.RecordValid(this.Row)) return false;
+				if (!this.RecordValid(this.Row)) { this.KeepOutRefused(current); return false; }
 				CurrencyManager cm = this.CurrencyManager;
 				if (cm != null) cm.EndCurrentEdit();
 				// Mono's view shows a data row added through the new row a second time once it is stored.
@@ -332,6 +336,29 @@ namespace Janus.Windows.GridEX
 			CurrencyManager cm = this.CurrencyManager;
 			if (cm != null) cm.CancelCurrentEdit();
 			this.rowDirty = false;
+			if (this.refusedRow != null) this.view.Invalidate();
+			this.refusedRow = null;
+		}
+
+		/// <summary>
+		/// A refused row's typed values stay out of its data row (a save stores it as it was, AcceptChanges would end its
+		/// edit), shown in the grid until corrected (they are put back for the edit) or given back by Escape, as the Janus grid does.
+		/// </summary>
+		private void KeepOutRefused(GridEXRow row)
+		{
+			if (row == null || row.View == null || row.View.IsNew || !row.View.Row.HasVersion(DataRowVersion.Proposed)) return;
+			this.refusedValues = row.View.Row.ItemArray;
+			this.refusedRow = row.View.Row;
+			row.View.CancelEdit();
+		}
+
+		private void PutBackRefused()
+		{
+			DataRow r = this.refusedRow;
+			if (r == null) return;
+			this.refusedRow = null;
+			r.BeginEdit();
+			foreach (DataColumn c in r.Table.Columns) if (!c.ReadOnly && !Equals(r[c], this.refusedValues[c.Ordinal])) r[c] = this.refusedValues[c.Ordinal];
 		}
 
 		private CurrencyManager CurrencyManager
@@ -1057,6 +1084,7 @@ namespace Janus.Windows.GridEX
 			// Mono's view stores a cell in the data at once: the row keeps its changes until it is left (UpdatingRecord).
 			DataRowView data = row == null ? null : row.DataRow as DataRowView;
 			if (data != null && !data.IsNew) data.BeginEdit();
+			this.PutBackRefused();
 			if (this.EditModeChanged != null) this.EditModeChanged(this, EventArgs.Empty);
 		}
 
@@ -1286,6 +1314,7 @@ namespace Janus.Windows.GridEX
 			GridEXColumn col = this.ColumnAt(e.ColumnIndex);
 			GridEXRow row = e.RowIndex < 0 ? null : this.GetRow(e.RowIndex);
 			if (col == null || row == null) return;
+			if (this.refusedRow != null && row.View != null && row.View.Row == this.refusedRow && this.refusedRow.Table.Columns.Contains(col.DataMember)) e.Value = this.refusedValues[this.refusedRow.Table.Columns[col.DataMember].Ordinal];
 			bool was = this.formatting;
 			this.formatting = true;
 			try { this.LoadRow(row); }

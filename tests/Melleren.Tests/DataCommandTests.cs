@@ -258,6 +258,31 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void ARefusedFigureKeyLeftInTheGridIsNotSavedAndLaterSavesWork()
+		{
+			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";
+			doc.Figure.AddFigureRow(Set(doc.Figure.NewFigureRow(), r => { r.FigureKey = "F2"; r.LayerKey = "L1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F2"; r.SourceCode = "return 0;"; }));
+			Assert.Empty(Run("ShowFiguresView"));
+			DataGridView view = View(Field<Janus.Windows.GridEX.GridEX>(Field<Control>(app.Panels.ContentPanel.SelectedDocumentPage, "_plantFigure"), "grid"));
+			// F2's key typed over with F1's is refused, and refused again by FileSave, which saves the stored F2.
+			view.Focus();
+			view.CurrentCell = view.Rows[1].Cells["FigureKey"];
+			Assert.True(view.BeginEdit(true));
+			view.EditingControl.Text = "F1";
+			Assert.Single(Drive(() => Call(view, "ProcessDialogKey", Keys.Enter)));
+			Func<IEnumerable<string>> savedKeys = () => { PlantDocument saved = new PlantDocument(); saved.Load(doc.SourcePath.Clone()); return saved.Figure.Cast<PlantDocumentData.FigureRow>().Select(f => f.FigureKey).OrderBy(k => k); };
+			Assert.Single(Run("FileSave"));
+			Assert.Equal(new[] { "F1", "F2" }, savedKeys());
+			Assert.Equal("F1", view.Rows[1].Cells["FigureKey"].FormattedValue);
+			// The key corrected in the grid, a later save stores it.
+			Assert.True(view.BeginEdit(true));
+			view.EditingControl.Text = "F3";
+			Call(view, "ProcessDialogKey", Keys.Enter);
+			Assert.Empty(Run("FileSave"));
+			Assert.Equal(new[] { "F1", "F3" }, savedKeys());
+		}
+
+		[Fact]
 		public void AnUntouchedNewRowOfTheFigurePageIsNotSaved()
 		{
 			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";
