@@ -91,6 +91,8 @@ namespace Janus.Windows.UI.StatusBar
 			this.strip.Dock = DockStyle.Fill;
 			this.strip.SizingGrip = false;
 			this.Controls.Add(this.strip);
+			// Docked at the bottom as the Janus status bar is: below the docked panels added before it.
+			this.Dock = DockStyle.Bottom;
 			this.Height = 23;
 		}
 

@@ -190,8 +190,18 @@ namespace Janus.Windows.UI.Tab
 			set { this.SelectedTab = value >= 0 && value < this.tabPages.Count ? this.tabPages[value] : null; }
 		}
 
-		public void BeginInit() { }
-		public void EndInit() { }
+		/// <summary>
+		/// The page area lays out no page until EndInit: while InitializeComponent anchors a
+		/// page's controls, the page keeps the size the designer gave it. Then each page fills
+		/// the area again (the designer may have anchored a page).
+		/// </summary>
+		public void BeginInit() { this.area.SuspendLayout(); }
+
+		public void EndInit()
+		{
+			foreach (UITabPage page in this.tabPages) page.Dock = DockStyle.Fill;
+			this.area.ResumeLayout(false);
+		}
 
 		internal void PageAdded(UITabPage page)
 		{

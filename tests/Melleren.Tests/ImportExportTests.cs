@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -223,6 +224,30 @@ namespace Melleren.Tests
 			Assert.Equal(5d, saved.RecValue.FindByParamKeyRecDate("P1", new DateTime(2020, 1, 5)).NumValue);
 		}
 
+
+		/// <summary>
+		/// The import tab's "Einstellungen..." button lies inside the dialog, and the Datumsspalte of
+		/// the sheet grid in the CSV import's configuration form it opens lies inside that form.
+		/// </summary>
+		[Fact]
+		public void TheSettingsButtonAndTheConfigurationsDateColumnLieInsideTheirWindows()
+		{
+			Run("ImportRecValues", On<ImportRecValuesForm>(f =>
+			{
+				Control button = Field<Control>(f, "m_btnConfig");
+				Assert.True(f.ClientRectangle.Contains(f.RectangleToClient(button.RectangleToScreen(button.ClientRectangle))));
+				Drive(() => Click(f, "m_btnConfig_Click"), new Step
+				{
+					Type = Type.GetType("Melleren.DataExchange.Default.ImportConfigForm, Melleren.DataExchange.Default", true),
+					Act = c =>
+					{
+						DataGridView view = View(Field<Janus.Windows.GridEX.GridEX>(c, "m_WorkSheetGrid"));
+						Rectangle column = view.GetColumnDisplayRectangle(view.Columns["DateColumnOrKey"].Index, false);
+						Assert.True(c.ClientRectangle.Contains(c.RectangleToClient(view.RectangleToScreen(column))), column.ToString());
+					}
+				});
+			}));
+		}
 
 		private static void SelectExportTab(ImportRecValuesForm f)
 		{

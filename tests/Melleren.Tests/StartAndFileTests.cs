@@ -422,6 +422,17 @@ namespace Melleren.Tests
 			Assert.Equal(5, Descendants(form).OfType<Janus.Windows.UI.Dock.UIPanelBase>().Count(p => p.Visible));
 		}
 
+		/// <summary>The status bar is the window's bottom strip, below the docked panels, and shows the status text.</summary>
+		[Fact]
+		public void TheStatusBarShowsItsTextBelowTheDockedPanels()
+		{
+			app.ShowStatus("Berechne...");
+			Assert.Equal(mainForm.ClientSize.Height, mainForm.uiStatusBar.Bottom);
+			foreach (Janus.Windows.UI.Dock.UIPanelBase p in mainForm.Controls.OfType<Janus.Windows.UI.Dock.UIPanelBase>().Where(p => p.Visible))
+				Assert.False(p.Bounds.IntersectsWith(mainForm.uiStatusBar.Bounds), p.Name);
+			Assert.Contains(Descendants(mainForm.uiStatusBar).OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>(), i => i.Text == "Berechne..." && i.Visible);
+		}
+
 		[Fact]
 		public void TheDemoDatabaseIsCopiedFromItsTemplateAndItsPlantPreselected()
 		{
