@@ -108,6 +108,32 @@ namespace Melleren.Tests
 			return Drive(() => CmdBase.ExecuteFromKey(key, null), steps);
 		}
 
+		/// <summary>The plant as the database holds it.</summary>
+		private PlantDocument Saved()
+		{
+			PlantDocument saved = new PlantDocument();
+			saved.Load(doc.SourcePath.Clone());
+			return saved;
+		}
+
+		/// <summary>
+		/// On the figure page (F1 and a second figure F2 on layer L1), F2's key typed over with F1's
+		/// and Enter to leave the row; shown gets the messages that gives.
+		/// </summary>
+		private DataGridView TypeF1OverF2sKey(out List<string> shown)
+		{
+			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";
+			doc.Figure.AddFigureRow(Set(doc.Figure.NewFigureRow(), r => { r.FigureKey = "F2"; r.LayerKey = "L1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F2"; r.SourceCode = "return 0;"; }));
+			Assert.Empty(Run("ShowFiguresView"));
+			DataGridView view = View(Field<Janus.Windows.GridEX.GridEX>(Field<Control>(app.Panels.ContentPanel.SelectedDocumentPage, "_plantFigure"), "grid"));
+			view.Focus();
+			view.CurrentCell = view.Rows[1].Cells["FigureKey"];
+			Assert.True(view.BeginEdit(true));
+			view.EditingControl.Text = "F1";
+			shown = Drive(() => Call(view, "ProcessDialogKey", Keys.Enter));
+			return view;
+		}
+
 		/// <summary>
 		/// Runs the action while the windows it opens are driven by the steps; message boxes are
 		/// agreed to (Yes/OK), error windows closed. Returns the messages and errors shown.
@@ -213,17 +239,8 @@ namespace Melleren.Tests
 		[Fact]
 		public void AFigureKeyChangedToAnotherFiguresKeyIsRefusedWithTheValidatorsMessage()
 		{
-			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";
-			doc.Figure.AddFigureRow(Set(doc.Figure.NewFigureRow(), r => { r.FigureKey = "F2"; r.LayerKey = "L1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F2"; r.SourceCode = "return 0;"; }));
-			Assert.Empty(Run("ShowFiguresView"));
-			Janus.Windows.GridEX.GridEX grid = Field<Janus.Windows.GridEX.GridEX>(Field<Control>(app.Panels.ContentPanel.SelectedDocumentPage, "_plantFigure"), "grid");
-			DataGridView view = View(grid);
-			// F2's key typed over with F1's; Enter leaves the row.
-			view.Focus();
-			view.CurrentCell = view.Rows[1].Cells["FigureKey"];
-			Assert.True(view.BeginEdit(true));
-			view.EditingControl.Text = "F1";
-			List<string> shown = Drive(() => Call(view, "ProcessDialogKey", Keys.Enter));
+			List<string> shown;
+			DataGridView view = TypeF1OverF2sKey(out shown);
 			Assert.Equal(string.Format(StringResources.MsgUpdateFigureError, new FigureValidator(doc).IsUniqueKey(null, "F1").Text), Assert.Single(shown));
 			// The row stays current and F2 keeps its key.
 			Assert.Equal(1, view.CurrentCell.RowIndex);
@@ -233,16 +250,10 @@ namespace Melleren.Tests
 		[Fact]
 		public void ARefusedFigureKeyIsGivenBackByEscapeAndTheDocumentSaves()
 		{
-			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";
-			doc.Figure.AddFigureRow(Set(doc.Figure.NewFigureRow(), r => { r.FigureKey = "F2"; r.LayerKey = "L1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F2"; r.SourceCode = "return 0;"; }));
-			Assert.Empty(Run("ShowFiguresView"));
-			DataGridView view = View(Field<Janus.Windows.GridEX.GridEX>(Field<Control>(app.Panels.ContentPanel.SelectedDocumentPage, "_plantFigure"), "grid"));
-			// F2's key typed over with F1's is refused; Escape gives F2 back.
-			view.Focus();
-			view.CurrentCell = view.Rows[1].Cells["FigureKey"];
-			Assert.True(view.BeginEdit(true));
-			view.EditingControl.Text = "F1";
-			Assert.Single(Drive(() => Call(view, "ProcessDialogKey", Keys.Enter)));
+			List<string> shown;
+			DataGridView view = TypeF1OverF2sKey(out shown);
+			// Refused; Escape gives F2 back.
+			Assert.Single(shown);
 			Call(view, "ProcessDialogKey", Keys.Escape);
 			Assert.Equal("F2", view.Rows[1].Cells["FigureKey"].FormattedValue);
 			Assert.Empty(Run("FileSave"));
@@ -252,25 +263,18 @@ namespace Melleren.Tests
 			view.EditingControl.Text = "Kennzahl Zwei";
 			Call(view, "ProcessDialogKey", Keys.Enter);
 			Assert.Empty(Run("FileSave"));
-			PlantDocument saved = new PlantDocument();
-			saved.Load(doc.SourcePath.Clone());
+			PlantDocument saved = Saved();
 			Assert.Equal("Kennzahl Zwei", saved.Figure.FindByFigureKey("F2").Name);
 		}
 
 		[Fact]
 		public void ARefusedFigureKeyLeftInTheGridIsNotSavedAndLaterSavesWork()
 		{
-			doc.Figure.FindByFigureKey("F1").LayerKey = "L1";
-			doc.Figure.AddFigureRow(Set(doc.Figure.NewFigureRow(), r => { r.FigureKey = "F2"; r.LayerKey = "L1"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F2"; r.SourceCode = "return 0;"; }));
-			Assert.Empty(Run("ShowFiguresView"));
-			DataGridView view = View(Field<Janus.Windows.GridEX.GridEX>(Field<Control>(app.Panels.ContentPanel.SelectedDocumentPage, "_plantFigure"), "grid"));
-			// F2's key typed over with F1's is refused, and refused again by FileSave, which saves the stored F2.
-			view.Focus();
-			view.CurrentCell = view.Rows[1].Cells["FigureKey"];
-			Assert.True(view.BeginEdit(true));
-			view.EditingControl.Text = "F1";
-			Assert.Single(Drive(() => Call(view, "ProcessDialogKey", Keys.Enter)));
-			Func<IEnumerable<string>> savedKeys = () => { PlantDocument saved = new PlantDocument(); saved.Load(doc.SourcePath.Clone()); return saved.Figure.Cast<PlantDocumentData.FigureRow>().Select(f => f.FigureKey).OrderBy(k => k); };
+			List<string> shown;
+			DataGridView view = TypeF1OverF2sKey(out shown);
+			// Refused, and refused again by FileSave, which saves the stored F2.
+			Assert.Single(shown);
+			Func<IEnumerable<string>> savedKeys = () => Saved().Figure.Cast<PlantDocumentData.FigureRow>().Select(f => f.FigureKey).OrderBy(k => k);
 			Assert.Single(Run("FileSave"));
 			Assert.Equal(new[] { "F1", "F2" }, savedKeys());
 			Assert.Equal("F1", view.Rows[1].Cells["FigureKey"].FormattedValue);
@@ -291,8 +295,7 @@ namespace Melleren.Tests
 			view.Focus();
 			view.CurrentCell = view.Rows[view.NewRowIndex].Cells["FigureKey"];
 			Assert.Empty(Run("FileSave"));
-			PlantDocument saved = new PlantDocument();
-			saved.Load(doc.SourcePath.Clone());
+			PlantDocument saved = Saved();
 			Assert.Equal(new[] { "F1" }, saved.Figure.Cast<PlantDocumentData.FigureRow>().Select(f => f.FigureKey));
 		}
 
@@ -352,8 +355,7 @@ namespace Melleren.Tests
 			}));
 			Assert.NotNull(doc.Layer.FindByLayerKey("L2"));
 
-			PlantDocument saved = new PlantDocument();
-			saved.Load(doc.SourcePath.Clone());
+			PlantDocument saved = Saved();
 			Assert.Equal(paramCount + 1, saved.Param.Count);
 			Assert.Equal("m³", saved.Param.FindByParamKey("Q_Zu").ParamUnit);
 			Assert.Equal(periods + 1, saved.Period.Count);
