@@ -56,6 +56,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (bar != null)
 			{
 				bar.Value = this.progressBarValue;
+				bar.Control.Visible = this.visible; // Mono's Available leaves the hosted bar shown
 				bar.Size = new Size(this.width, bar.Height);
 				return;
 			}

@@ -422,7 +422,8 @@ namespace Melleren.Tests
 			Assert.Equal(5, Descendants(form).OfType<Janus.Windows.UI.Dock.UIPanelBase>().Count(p => p.Visible));
 		}
 
-		/// <summary>The status bar is the window's bottom strip, below the docked panels, and shows the status text.</summary>
+		/// <summary>The status bar is the window's bottom strip, below the docked panels, and shows the status text,
+		/// covered by no control of the progress panel: hidden without progress, beside the text with it.</summary>
 		[Fact]
 		public void TheStatusBarShowsItsTextBelowTheDockedPanels()
 		{
@@ -430,7 +431,15 @@ namespace Melleren.Tests
 			Assert.Equal(mainForm.ClientSize.Height, mainForm.uiStatusBar.Bottom);
 			foreach (Janus.Windows.UI.Dock.UIPanelBase p in mainForm.Controls.OfType<Janus.Windows.UI.Dock.UIPanelBase>().Where(p => p.Visible))
 				Assert.False(p.Bounds.IntersectsWith(mainForm.uiStatusBar.Bounds), p.Name);
-			Assert.Contains(Descendants(mainForm.uiStatusBar).OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>(), i => i.Text == "Berechne..." && i.Visible);
+			StatusStrip strip = Descendants(mainForm.uiStatusBar).OfType<StatusStrip>().Single();
+			ToolStripItem status = strip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Berechne..." && i.Visible);
+			Assert.DoesNotContain(Descendants(strip), c => c.Visible && c.Bounds.IntersectsWith(status.Bounds));
+
+			app.ShowStatus("Berechne...", 0.5);
+			ToolStripProgressBar bar = strip.Items.OfType<ToolStripProgressBar>().Single();
+			Assert.True(bar.ProgressBar.Visible);
+			Assert.Equal(50, bar.Value);
+			Assert.False(bar.ProgressBar.Bounds.IntersectsWith(status.Bounds));
 		}
 
 		[Fact]
