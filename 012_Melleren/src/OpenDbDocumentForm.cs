@@ -11,6 +11,7 @@ namespace Melleren
 	{
 		PlantListDictionary _list = null;
 		MellerenApplication _app = MellerenApplication.Current;
+		DataSourceType _sourceType;
 		string _connection = null;
 		Guid _plantGuid = Guid.Empty;
 		bool _openAsDefault = false;
@@ -22,10 +23,11 @@ namespace Melleren
 		private Janus.Windows.EditControls.UICheckBox chkLoadAsDefault;
 		private System.Windows.Forms.ToolTip toolTip1;
 
-		public OpenDbDocumentForm(string connection)
+		public OpenDbDocumentForm(DataSourceType sourceType, string connection)
 		{
 			InitializeComponent();
 
+			_sourceType = sourceType;
 			_connection = connection;
 
 			// Runs after InitializeComponent because it binds lbPlant and sets btnOK.
@@ -35,7 +37,7 @@ namespace Melleren
 		private void QueryData()
 		{
 			DataSourcePath dsp = new DataSourcePath();
-			dsp.SourceType = Melleren.Properties.Settings.Default.DefDataSourceType;
+			dsp.SourceType = _sourceType;
 			dsp.Connection = _connection;
 
 			PlantSystem ps = new PlantSystem(_app.Perms);

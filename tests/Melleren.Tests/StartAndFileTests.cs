@@ -321,6 +321,35 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void CtrlOOnADatabaseFileWithTwoPlantsOffersBothAndOpensTheChosenOne()
+		{
+			LogOn();
+			string file = Path.Combine(dir, "demo.edf");
+			File.Copy(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Templates", "demo.edf"), file);
+			// A second plant is saved into the file by File/New with the file as the database.
+			Settings.Default.ConnectionString = String.Format(Settings.Default.SqlCeConnectionStringTemplate, file);
+			Run("FileNew");
+			Guid second = app.Documents.ActiveDocument.Key;
+			Run("FileClose");
+			Settings.Default.DefDataSourceType = DataSourceType.SqlServer;
+			int offered = 0;
+			Run<Form>("FileOpen", f =>
+			{
+				if (f.GetType().Name == "DialogForm")
+					ChooseFile(f, file);
+				else if (f is OpenDbDocumentForm)
+				{
+					ListControl list = Field<ListControl>(f, "lbPlant");
+					offered = ((ListBox)list).Items.Count;
+					list.SelectedValue = second;
+					Click(f, "btnOK_Click");
+				}
+			});
+			Assert.Equal(2, offered);
+			Assert.Equal(second, ((UiPlantDocument)app.Documents.ActiveDocument).SourcePath.PlantGuid);
+		}
+
+		[Fact]
 		public void TheGridSnapToggleShowsTheSchemaSnappingAndOneClickTurnsItOff()
 		{
 			LogOn();

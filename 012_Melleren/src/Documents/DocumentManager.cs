@@ -390,7 +390,7 @@ namespace Melleren.Documents
 
 		public void OpenDbDocument()
 		{
-			using (OpenDbDocumentForm dlg = new OpenDbDocumentForm(Settings.Default.ConnectionString))
+			using (OpenDbDocumentForm dlg = new OpenDbDocumentForm(Settings.Default.DefDataSourceType, Settings.Default.ConnectionString))
 			{
 				if (dlg.ShowDialog(app.DialogParent) == DialogResult.OK)
 				{

@@ -247,7 +247,7 @@ namespace Melleren.Documents
             list = sys.GetPlantList(path);
             if (list.Count > 1)
             {
-                using (OpenDbDocumentForm dlg = new OpenDbDocumentForm(path.Connection))
+                using (OpenDbDocumentForm dlg = new OpenDbDocumentForm(path.SourceType, path.Connection))
                 {
                     if (dlg.ShowDialog(m_app.MainForm) == DialogResult.OK) ret = dlg.PlantGuid;
                 }
