@@ -44,6 +44,7 @@ namespace Melleren.Calculation.Standard
         /// </summary>
         public CalculationResult Calculate(List<string> figureKeys = null)
         {
+            _result = new CalculationResult();
             _result.ResultCode = ResultCode.OK;
 
             // The figure list, cycle stack, average cache and progress counter are reset first. A
