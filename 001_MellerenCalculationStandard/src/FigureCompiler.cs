@@ -209,7 +209,7 @@ namespace Melleren.Calculation.Standard
                 sb.AppendFormat("public double CalcFigure_{0}()", figureRow.FigureKey).AppendLine();
                 sb.Append(indent).AppendLine("{");
 
-                if (!figureRow.IsSourceCodeNull())
+                if (!figureRow.IsSourceCodeNull() && figureRow.SourceCode.Trim().Length > 0)
                 {
                     string fcode = figureRow.SourceCode.Replace(Environment.NewLine, "\n");
 
@@ -218,6 +218,10 @@ namespace Melleren.Calculation.Standard
                     {                        
                         sb.Append(fcodeIndent).AppendLine(codeLine);
                     }
+                }
+                else
+                {
+                    sb.Append(new string(' ', (indentLevel + 1) * 4)).AppendLine("return double.NaN;");
                 }
 
                 sb.Append(indent).AppendLine("}");
