@@ -23,7 +23,9 @@ namespace Melleren.DataAccess.SqlServer
         internal static DbVersionInfo QueryDbVersionInfo(SqlConnection connection,
         SqlTransaction transaction)
         {            
-            SqlDataReader reader = GetVersionInfoCommand(connection, transaction).ExecuteReader();
+            using (SqlCommand cmd = GetVersionInfoCommand(connection, transaction))
+            using (SqlDataReader reader = cmd.ExecuteReader())
+            {
 
             string key; 
             string value;
@@ -64,6 +66,7 @@ namespace Melleren.DataAccess.SqlServer
             // Builds a text like "3.2.14"; an empty stored value gives an empty part such as
             // "3..14", which the DbVersionInfo parser must handle.
             return new DbVersionInfo(majorversion + "." + minorversion + "." + release);
+            }
         }
 
         private static SqlCommand GetVersionInfoCommand(SqlConnection connection, SqlTransaction transaction)
@@ -97,7 +100,9 @@ namespace Melleren.DataAccess.SqlServer
         internal static DbMetaInfo QueryDbMetaInfo(SqlConnection connection,
         SqlTransaction transaction)
         {
-            SqlDataReader reader = GetMetaInfoNameCommand(connection, transaction).ExecuteReader();
+            using (SqlCommand cmd = GetMetaInfoNameCommand(connection, transaction))
+            using (SqlDataReader reader = cmd.ExecuteReader())
+            {
 
             string version = "?";
             string edition = "?";
@@ -121,6 +126,7 @@ namespace Melleren.DataAccess.SqlServer
             maxsize_mb = edition.StartsWith("Express Edition") ? 10240 : 0;
 
             return new DbMetaInfo("SQL Server " + version + " - " + edition, size_mb, maxsize_mb);
+            }
         }
 
 
