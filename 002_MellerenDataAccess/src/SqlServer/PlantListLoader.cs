@@ -15,9 +15,9 @@ namespace Melleren.DataAccess.SqlServer
 		/// </summary>
 		internal static void Load (PlantListDictionary list, SqlConnection connection, SqlTransaction transaction)
 		{
-			SqlCommand command = GetCommand (connection, transaction);
-			SqlDataReader reader = command.ExecuteReader();
-			
+			using (SqlCommand command = GetCommand (connection, transaction))
+			using (SqlDataReader reader = command.ExecuteReader())
+			{
 			while (reader.Read())
 			{
 				PlantListItem item = new PlantListItem();
@@ -31,6 +31,7 @@ namespace Melleren.DataAccess.SqlServer
 
 				// Add throws if the same GUID appears twice in the result.
 				list.Add (item.PlantGuid, item);
+			}
 			}
 		}
 
