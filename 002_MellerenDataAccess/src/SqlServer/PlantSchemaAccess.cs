@@ -115,7 +115,7 @@ namespace Melleren.DataAccess.SqlServer
 			ApplyAdapterSettings(adapters, trans, plantGuid);
 
 			// With overwrite, everything stored for this PlantGuid is removed first, and then
-			// every row in the document is written regardless of its row state. Foreign keys stay
+			// every row in the document that is not deleted is written, whatever its other state. Foreign keys stay
 			// enabled in this path, so the insert order from CreateDataAdapters must hold.
 			if (overwrite)
 			{
@@ -297,6 +297,8 @@ namespace Melleren.DataAccess.SqlServer
 				// Für jeden Datensatz das Command ausführen
 				foreach (DataRow row in data.Tables[table].Rows)
 				{
+					if (row.RowState == DataRowState.Deleted)
+						continue;
 					// Parameter aktualisieren
 					foreach (SqlParameter param in cmd.Parameters)
 					{
