@@ -39,8 +39,8 @@ namespace Melleren.DataAccess.SqlServerCe.Adapters {
             adapter.TableMappings.Add(tableMapping1);
 			adapter.SelectCommand = new SqlCeCommand();
 			adapter.SelectCommand.Connection = this.Connection;
-			// TemplateData is not selected, so filled rows leave it empty even though insert and
-			// update write it.
+			// TemplateData is not selected, so filled rows leave it empty until it is loaded on its
+			// own; update keeps the stored value while a row's TemplateData stays empty.
 			adapter.SelectCommand.CommandText = 
                 "SELECT ReportKey, Name, IsSystem, Category, ReportClass, TemplateSource, TemplateFile, Settings, Description, LastExecution, Stamp FROM Report WHERE PlantGuid = @PlantGuid";
 			adapter.SelectCommand.CommandType = CommandType.Text;
@@ -100,10 +100,10 @@ namespace Melleren.DataAccess.SqlServerCe.Adapters {
 				new SqlCeParameter("@LastExecution", SqlDbType.DateTime, 0, ParameterDirection.Input, true, ((byte)(0)), ((byte)(0)), "LastExecution", DataRowVersion.Current, null));
 			adapter.UpdateCommand = new SqlCeCommand();
 			adapter.UpdateCommand.Connection = this.Connection;
-			// Rewrites every column from the current row, including TemplateData, and may change
-			// ReportKey while matching on the original key.
+			// Rewrites every column from the current row, TemplateData unless it was never loaded,
+			// and may change ReportKey while matching on the original key.
 			adapter.UpdateCommand.CommandText = 
-                "UPDATE [Report] SET [PlantGuid] = @PlantGuid, [ReportKey] = @ReportKey, [Name] = @Name, [IsSystem] = @IsSystem, [Category] = @Category, [ReportClass] = @ReportClass, [TemplateSource] = @TemplateSource, [TemplateData] = @TemplateData, [TemplateFile] = @TemplateFile, [Settings] = @Settings, [Description] = @Description, [LastExecution] = @LastExecution WHERE (([PlantGuid] = @PlantGuid) AND ([ReportKey] = @Original_ReportKey))";
+                "UPDATE [Report] SET [PlantGuid] = @PlantGuid, [ReportKey] = @ReportKey, [Name] = @Name, [IsSystem] = @IsSystem, [Category] = @Category, [ReportClass] = @ReportClass, [TemplateSource] = @TemplateSource, [TemplateData] = CASE WHEN @TemplateData IS NULL AND @Original_TemplateData IS NULL THEN [TemplateData] ELSE @TemplateData END, [TemplateFile] = @TemplateFile, [Settings] = @Settings, [Description] = @Description, [LastExecution] = @LastExecution WHERE (([PlantGuid] = @PlantGuid) AND ([ReportKey] = @Original_ReportKey))";
 			adapter.UpdateCommand.CommandType = CommandType.Text;
 			adapter.UpdateCommand.Parameters.Add(
 				new SqlCeParameter("@PlantGuid", SqlDbType.UniqueIdentifier, 0, ParameterDirection.Input, false, ((byte)(0)), ((byte)(0)), "PlantGuid", DataRowVersion.Current, null));
@@ -135,6 +135,12 @@ namespace Melleren.DataAccess.SqlServerCe.Adapters {
 				new SqlCeParameter(
 					"@Original_ReportKey", SqlDbType.NVarChar, 0, ParameterDirection.Input, false, ((byte)(0)), ((byte)(0)), 
 					"ReportKey", DataRowVersion.Original, null));
+			// Empty before and now means the template was never loaded into the row, so the
+			// stored one is kept; a template removed from a loaded row is still cleared.
+			adapter.UpdateCommand.Parameters.Add(
+				new SqlCeParameter(
+					"@Original_TemplateData", SqlDbType.Image, 0, ParameterDirection.Input, true, ((byte)(0)), ((byte)(0)), 
+					"TemplateData", DataRowVersion.Original, null));
 		}
 	}
 }
