@@ -17,8 +17,8 @@ namespace Melleren.DataAccess.SqlServerCe {
         /// <param name="connection">Der Datenbankanschluss (geöffnet)</param>
         /// <param name="transaction">Eine gegebenenfalls mitzuverwendende Transaktion (Voreinstellung: null)</param>
         internal static void Load(PlantListDictionary list, SqlCeConnection connection, SqlCeTransaction transaction) {
-            SqlCeCommand command = GetCommand(connection, transaction);
-            SqlCeDataReader reader = command.ExecuteReader();
+            using (SqlCeCommand command = GetCommand(connection, transaction))
+            using (SqlCeDataReader reader = command.ExecuteReader())
             while (reader.Read()) {
                 object oValue;
                 PlantListItem item = new PlantListItem();
