@@ -70,10 +70,11 @@ namespace Melleren.DataExchange.Default
                 cn.Open();
 
                 //Excel Tabellenübersicht
-                //65536 = 2^16
+                //65536 = 2^16 (xls), 1048576 = 2^20 (xlsx)
+                int maxSheetRows = Convert.ToString(m_Config.DefDataSource).EndsWith(".xls", StringComparison.OrdinalIgnoreCase) ? 65536 : 1048576;
                 string sqlSelect = 
                     String.Format("SELECT * FROM [{0}${1}{2}:{3}{4}]", workSheetRow.Name, workSheetRow.FirstColumn, workSheetRow.FirstRow, workSheetRow.LastColumn, 
-                    Math.Min(iEnd, 65536));
+                    Math.Min(iEnd, maxSheetRows));
 
                 DataTable destinationTable = new DataTable();
                 OleDbDataAdapter da = new OleDbDataAdapter(sqlSelect, cn);
