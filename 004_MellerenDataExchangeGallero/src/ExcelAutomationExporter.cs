@@ -86,7 +86,9 @@ namespace Melleren.DataExchange.Gallero
                 // StartRow and Column are zero-based here, so the first value lands one row below
                 // StartRow. Example: StartRow 2, Column 0, 3 rows gives A3:A5.
                 string startCell = ExcelUtil.RCToName(sheet.StartRow + 1, col.Column + 1);
-                // With an empty table the end row is StartRow, which lies above the start cell.
+                // An empty table is skipped, as its end row would lie above the start cell.
+                if (tbl.Rows.Count == 0)
+                    continue;
                 string endCell = ExcelUtil.RCToName(sheet.StartRow + tbl.Rows.Count, col.Column + 1);
                 xlWS.get_Range(startCell, endCell).Value2 = XlApp.WorksheetFunction.Transpose( arrData );
                 // Counts values per column, so three columns of ten rows add thirty.
