@@ -46,7 +46,7 @@ namespace Melleren.Facade.Diagram
 
 			// A fixed 150x100 canvas; nodes and links must stay inside it and it can't be resized.
 			m_DiagramDoc.Bounds = new RectangleF(0.0f, 0.0f, 150.0f, 100.0f);
-			m_DiagramDoc.BoundsMode = DocumentBoundsMode.Resizable;
+			m_DiagramDoc.BoundsMode = DocumentBoundsMode.FixedSize;
 
 			//not allow any link outside the borders
 			m_DiagramDoc.AllowOutsideLinks = false;
