@@ -219,8 +219,8 @@ namespace Melleren.Facade
         #region internal Methods
         
         /// <summary>
-        /// Figure, layer, period and plant changes invalidate text results, while diagram changes
-        /// only drop the loaded balance documents, which are rebuilt on next use.
+        /// Figure, layer, period, plant and diagram changes invalidate cached text results; diagram
+        /// changes also drop the loaded balance documents, which are rebuilt on next use.
         /// </summary>
         internal void SubscribeEvents()
         {
@@ -272,6 +272,7 @@ namespace Melleren.Facade
 #if ZENLAREN_DIAGRAM
             m_BalanceTotalDocument = null;
             m_BalanceDetailDocument = null;
+            ClearCache();
 #endif
         }
 
