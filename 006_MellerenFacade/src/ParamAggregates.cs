@@ -31,6 +31,8 @@ namespace Melleren.Facade
                 else if (String.Equals(aggregate, "AVG*nTage", StringComparison.OrdinalIgnoreCase)) m_AvgMulDays = true;
                 else if (String.Equals(aggregate, "MW*nTage", StringComparison.OrdinalIgnoreCase)) m_AvgMulDays = true;
                 else if (String.Equals(aggregate, "PERC15", StringComparison.OrdinalIgnoreCase)) m_Perc15 = true;
+                else if (String.Equals(aggregate, "PERC85", StringComparison.OrdinalIgnoreCase)) m_Perc85 = true;
+                // "PERC80" is the name the list of supported aggregates offers; it stays valid for stored settings.
                 else if (String.Equals(aggregate, "PERC80", StringComparison.OrdinalIgnoreCase)) m_Perc85 = true;
                 else if (String.Equals(aggregate, "MIN", StringComparison.OrdinalIgnoreCase)) m_Min = true;
                 else if (String.Equals(aggregate, "MAX", StringComparison.OrdinalIgnoreCase)) m_Max = true;
