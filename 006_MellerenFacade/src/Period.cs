@@ -57,7 +57,7 @@ namespace Melleren.Facade
 		}
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return First.GetHashCode() ^ (Last.GetHashCode() * 31);
 		}
 		static public bool operator ==(Period a, Period b)
 		{
