@@ -164,7 +164,6 @@ namespace Melleren.Facade
 			{
 				Param.ParamRowChanging += new ParamRowChangeEventHandler(Param_ParamRowChanging);
 				Figure.FigureRowChanging += new FigureRowChangeEventHandler(Figure_FigureRowChanging);
-				Period.PeriodRowChanging += new PeriodRowChangeEventHandler(Period_PeriodRowChanging);
 				Layer.LayerRowChanging += new LayerRowChangeEventHandler(Layer_LayerRowChanging);
 				UiParamGroup.UiParamGroupRowChanging += new UiParamGroupRowChangeEventHandler(UiParamGroup_UiParamGroupRowChanging);
 				Report.ReportRowChanging += new ReportRowChangeEventHandler(Report_ReportRowChanging);
@@ -173,7 +172,6 @@ namespace Melleren.Facade
 			{
 				Param.ParamRowChanging -= new ParamRowChangeEventHandler(Param_ParamRowChanging);
 				Figure.FigureRowChanging -= new FigureRowChangeEventHandler(Figure_FigureRowChanging);
-				Period.PeriodRowChanging -= new PeriodRowChangeEventHandler(Period_PeriodRowChanging);
 				Layer.LayerRowChanging -= new LayerRowChangeEventHandler(Layer_LayerRowChanging);
 				UiParamGroup.UiParamGroupRowChanging -= new UiParamGroupRowChangeEventHandler(UiParamGroup_UiParamGroupRowChanging);
 				Report.ReportRowChanging -= new ReportRowChangeEventHandler(Report_ReportRowChanging);
@@ -185,7 +183,7 @@ namespace Melleren.Facade
 		{
 			// Validation throws from inside the changing event, which makes the DataTable reject
 			// the add or change and leaves the row as it was.
-			if (e.Action == DataRowAction.Change || e.Action == DataRowAction.Add)
+			if (_enableValidation && (e.Action == DataRowAction.Change || e.Action == DataRowAction.Add))
 			{
 				ValidationResult result = _periodValidator.ValidateRow(e.Row);
 				if (result.IsInvalid)
