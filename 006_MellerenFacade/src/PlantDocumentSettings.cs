@@ -439,11 +439,12 @@ namespace Melleren.Facade {
 		/// </summary>
 		/// <param name="ret"></param>
 		private static void InitVersion6Defaults(PlantDocumentSettings ret) {
-			// m_AutoExportDefPeriodInDays is not set here, so version 4 and 5 data keep whatever
-			// deserialization left in it.
+			// Fields added in version 6 are missing from version 4 and 5 data, so they are set to
+			// the same defaults a new object gets.
 			ret.m_AutoExportDefId = -1;
 			ret.m_AutoExportPath = string.Empty;
 			ret.m_AutoExportPostCommand = string.Empty;
+			ret.m_AutoExportDefPeriodInDays = 365;
 
 			// Must be set last so Create recognizes the upgrade as complete.
 			ret.m_iVersion = 6;
