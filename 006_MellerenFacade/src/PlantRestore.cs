@@ -202,7 +202,7 @@ namespace Melleren.Facade {
 				return;
 
 			// if a date range is to be restored make sure the old presens in the backup file data is removed
-			if (firstDay > DateTime.MinValue && lastDay < DateTime.MaxValue) {
+			if (firstDay > DateTime.MinValue || lastDay < DateTime.MaxValue) {
 				firstDay = FWUtil.SqlAdjustDate(firstDay);
 				lastDay = FWUtil.SqlAdjustDate(lastDay);
 				string exp = string.Format("RecDate < {0} OR RecDate > {1}", StringUtil.AdoDateExpression(firstDay), StringUtil.AdoDateExpression(lastDay));
