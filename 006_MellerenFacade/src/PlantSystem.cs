@@ -235,6 +235,9 @@ namespace Melleren.Facade {
 		/// <exception cref="DataAccessException">if some kind of database error occurs</exception>
 		/// <exception cref="NotImplementedException">if the db version cannot be upgraded to <see cref="PlantDocumentData.RequiredDbVersion"/></exception>
         public void ConvertDb(DataSourcePath path) {
+			// Database administrators convert the database too; it is the task "Datenbank verwalten".
+			if (!(_perms.AdminDatabase || _perms.AdminPlantDocs))
+				throw new PermissionException("Keine ausreichenden Berechtigungen für die Konvertierung der Datenbank.");
 			DbVersionInfo dbVer = GetDbVersionInfo(path);
 
 			// Each known version runs every script from its own version up in sequence; scripts
