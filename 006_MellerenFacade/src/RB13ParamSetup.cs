@@ -522,7 +522,7 @@ namespace Melleren.Facade
 					if (rb13Row.ModuleID > 99)
 						rb13Row.ModuleID = 99;
 						
-					PlantDocumentData.ParamRow paramRow = _doc.Param.FindByParamKey(rb13Row.ParamKey);
+					PlantDocumentData.ParamRow paramRow = _doc.Param.FindByParamKey(rb13Row.ParamKey.Trim());
 					// An existing key is only reported, never overwritten. Updates to existing
 					// parameters go through RB13ParamUtility.
 					if (paramRow == null)
