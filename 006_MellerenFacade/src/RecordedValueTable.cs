@@ -154,7 +154,7 @@ namespace Melleren.Facade
             // reaches the enclosing AddColumn call, whose catch logs it.
             if (++m_AddColumnDepth >= 20)
             {
-                ThrowAddNestedParam(paramRow, m_AddColumnDepth);
+                ThrowAddNestedParam(paramRow, m_AddColumnDepth--);
             }
 
             try
@@ -930,8 +930,8 @@ namespace Melleren.Facade
             DataColumn colFalse = Columns[col.ExtendedProperties["falseExpr"].ToString()];
 
             // Konstanten aus Makros
-            double constLeft = left.StartsWith("@") ? Convert.ToDouble(MacroText.Substitute(left)) : double.NaN;
-            double constRight = right.StartsWith("@") ? Convert.ToDouble(MacroText.Substitute(right)) : double.NaN;
+            double constLeft = left.StartsWith("@") ? Convert.ToDouble(MacroText.Substitute(left), CultureInfo.InvariantCulture) : double.NaN;
+            double constRight = right.StartsWith("@") ? Convert.ToDouble(MacroText.Substitute(right), CultureInfo.InvariantCulture) : double.NaN;
 
             double dLeft, dRight;
             foreach (DataRow row in Rows)
