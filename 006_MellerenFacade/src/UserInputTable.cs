@@ -93,7 +93,8 @@ namespace Melleren.Facade
 				new CalcRowItem(MinRowDate, new StatFunc(CalcMin), false, false),
 				new CalcRowItem(MaxRowDate, new StatFunc(CalcMax), false, false),
 				new CalcRowItem(AvgRowDate, new StatFunc(CalcAvg), false, false),
-				new CalcRowItem(CountRowDate, new StatFunc(CalcCount), false, false)
+				new CalcRowItem(CountRowDate, new StatFunc(CalcCount), false, false),
+				new CalcRowItem(SumDivNDate, new StatFunc(CalcSumDivN), true, false)
 			});
 		}
 
