@@ -642,6 +642,7 @@ namespace ZenlaRen.Standard
 
 			object obj=m_Collection[m_nSelObj];
 			m_UserControl.UpdateObject(ref obj);
+			m_Collection[m_nSelObj]=obj;
 		}
 
 		private void NCollectionForm_Load(object sender, System.EventArgs e)
@@ -660,7 +661,6 @@ namespace ZenlaRen.Standard
 			// Written back before m_nSelObj changes, so the edit lands on the item that was
 			// selected.
 			UpdateObjectFromPanel();
-			OnSelChanged();
 
 			// The event also fires on deselection, when no index is selected.
 			if(ObjView.SelectedIndices.Count == 0)
@@ -676,6 +676,8 @@ namespace ZenlaRen.Standard
 				UpdatePanelFromObject(obj);
 				DeleteButton.Enabled=CanDeleteAtIndex(m_nSelObj);
 			}
+
+			OnSelChanged();
 		}
 
 		private void ToolBar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
