@@ -42,15 +42,15 @@ namespace ZenlaRen.Standard
 
 		public int GetIntParamAt(int index)
 		{
-			// Values outside -32768..32767 throw OverflowException. A null value gives 0. A bad
+			// Values outside the int range throw OverflowException. A null value gives 0. A bad
 			// index throws ArgumentOutOfRangeException.
-			return Convert.ToInt16(m_mapName2Value.GetByIndex(index));
+			return Convert.ToInt32(m_mapName2Value.GetByIndex(index));
 		}
 
 		public int GetIntNamedParamAt(String name)
 		{
 			// A missing name gives 0.
-			return Convert.ToInt16(m_mapName2Value[name]);
+			return Convert.ToInt32(m_mapName2Value[name]);
 		}
 
 		public object GetObjectParamAt(int index)
