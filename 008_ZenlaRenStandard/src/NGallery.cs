@@ -25,8 +25,7 @@ namespace ZenlaRen.Standard
 
 			try
 			{
-				// The key is created if absent, so a first read yields an empty key rather than
-				// null.
+				// The key is opened read-only and is null when it does not exist yet.
 				oGalleryKey = GetGalleryRegistryKey(false);
 
 				if (oGalleryKey != null)
@@ -118,7 +117,12 @@ namespace ZenlaRen.Standard
 		
 		protected RegistryKey GetGalleryRegistryKey(bool bWriteable)
 		{
-			return Registry.LocalMachine.CreateSubKey(@"Software\Nevron\ChartNet\" + m_sGalleryName);
+			string sKeyPath = @"Software\Nevron\ChartNet\" + m_sGalleryName;
+
+			if (bWriteable)
+				return Registry.LocalMachine.CreateSubKey(sKeyPath);
+
+			return Registry.LocalMachine.OpenSubKey(sKeyPath, false);
 		}
 		/// <summary>
 		/// Subclasses supply the concrete item type; this base returns null, so ReadFromRegistry
