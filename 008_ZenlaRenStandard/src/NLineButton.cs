@@ -24,7 +24,7 @@ namespace ZenlaRen.Standard
 
 			m_cLineColor	= Color.Black;
 			// Pattern is a 16-bit mask where bit n controls pixel n of each 16-step cycle.
-			m_nLinePattern	= 0xFFF;
+			m_nLinePattern	= 0xFFFF;
 			m_nLineWidth	= 1;
 			m_nLineFactor   = 1;
 			m_bDrawImageBoundRect = false;
