@@ -118,6 +118,8 @@ namespace ZenlaRen.Standard
 			while( nDivisionCount > 1 );
 			nDistance /= 10;
 			nDistance /= 2;
+			if( nDistance < 1 )
+				nDistance = 1;
 
 			if( m_bHorz )
 			{
