@@ -222,6 +222,7 @@ namespace Obrotro.Reporting
         // The image is passed to the engine as JPEG, so any transparency in the host bitmap is
         // lost.
         tmp.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+        ms.Position = 0;
 
         Siberix.Graphics.Image img = new Siberix.Graphics.Image(ms);
 
