@@ -303,9 +303,9 @@ namespace Obrotro.Reporting
             float xs = b.Width / (width / 25.4F);
             // The arithmetic reduces to millimetres times 914400 / 25.4 EMU; for example 50 mm
             // gives 1800000 EMU.
-            pi.Width = (Int32)(b.Width * 914400 / xs);
+            pi.Width = (Int32)(b.Width * 914400L / xs);
             float ys = b.Height / (height / 25.4F);
-            pi.Height = (Int32)(b.Height * 914400 / ys);
+            pi.Height = (Int32)(b.Height * 914400L / ys);
 
           }
 
