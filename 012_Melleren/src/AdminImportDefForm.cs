@@ -205,7 +205,7 @@ namespace Melleren
 
 		private void grid_UpdatingRecord(object sender, CancelEventArgs e)
 		{
-			this.HasChanges = false;
+			this.HasChanges = true;
 		}
 
 		private void EditDescription()
