@@ -152,6 +152,7 @@ namespace Melleren.AutoExport
 			{
 				String msg = String.Format("Fehler beim Erstellen einer Instanz des Exportobjekts '{0}'!", row.ExportDefType);
 				FWTrace.TraceException(e, msg);
+				export = null;
 			}
 
 			return export;
