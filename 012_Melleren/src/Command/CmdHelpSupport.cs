@@ -99,7 +99,7 @@ namespace Melleren.Command
             // The started process is killed if no main window appears within the timeout.
             if (!WaitAndActivate(proc.Id, TeamVieverStartTimeout))
             {
-                proc.Kill();
+                try { proc.Kill(); } catch (InvalidOperationException) { } // the process may already have exited
 
                 MellerenApplication.ShowWarning("Zeitüberschreitung beim Starten der Fernwartung!\r\n" +
                                             string.Format("Das Starten der Fernwartungssoftware wurde abgebrochen, da das Zeitlimit von {0} Sekunden überschritten wurde.", TeamVieverStartTimeout),
