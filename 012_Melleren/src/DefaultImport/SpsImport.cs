@@ -263,6 +263,7 @@ namespace Melleren.DefaultImport
             {
                 MellerenApplication.ShowException("Fehler beim Erstellen des Importprozessors!",
                     ex, m_ParentForm);
+                processor = null;
             }
 
             return processor;
