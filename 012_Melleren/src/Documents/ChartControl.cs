@@ -95,6 +95,7 @@ namespace Melleren.Documents
 				return;
 			ClearChartData();
 		    row.Settings = GetCurrentDiagramSettings();
+			ReloadSeriesData();
 		}
 
         /// <summary>
