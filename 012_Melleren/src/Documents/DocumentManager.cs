@@ -423,7 +423,10 @@ namespace Melleren.Documents
 				path.SourceType = Melleren.Properties.Settings.Default.DefDataSourceType;
 				path.PlantGuid = plantGuid;
 				path.Connection = Melleren.Properties.Settings.Default.ConnectionString;
-				doc.Load(path);
+				if (!doc.Load(path))
+				{
+					return null;
+				}
 
 				if (documents.ContainsKey(doc.Key))
 				{
