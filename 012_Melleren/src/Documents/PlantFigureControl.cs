@@ -59,6 +59,7 @@ namespace Melleren.Documents
                 // Editing follows the add-new setting, so users without the permission can neither
                 // add nor change rows.
                 grid.AllowEdit = grid.AllowAddNew;
+                grid.AllowDelete = grid.AllowAddNew;
                 grid.RootTable.Columns["SourceCode"].ButtonStyle = Janus.Windows.GridEX.ButtonStyle.NoButton;
             }
 
@@ -367,14 +368,15 @@ namespace Melleren.Documents
 
         private void PlantColumnChanged(object sender, System.Data.DataColumnChangeEventArgs e)
         {
-            // A layer change rebuilds the filter and both dropdowns. A period change only
-            // refetches, because values are looked up per period in FormattingRow.
+            // A layer change rebuilds the filter and both dropdowns. A period change updates the
+            // grid binding and refetches, because values are looked up per period in FormattingRow.
             if (e.Column.ColumnName == "SelectedLayer")
             {
                 UpdateControls();
             }
             else if (e.Column.ColumnName == "SelectedPeriod")
             {
+                UpdateGrid();
                 grid.Refetch();
             }
         }
