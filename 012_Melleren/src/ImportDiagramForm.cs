@@ -127,17 +127,17 @@ namespace Melleren
                         StringReplace re = new StringReplace('@');
                         Dictionary<string, string> dic = new Dictionary<string, string>();
                         dic.Add("DiagramType", diagName);
-                        dic.Add("ClientProgram", info.ClientProgram);
-                        dic.Add("ClientVersion", info.ClientVersion);
-                        dic.Add("DbVersion", info.DbVersion);
+                        dic.Add("ClientProgram", RtfEscape(info.ClientProgram));
+                        dic.Add("ClientVersion", RtfEscape(info.ClientVersion));
+                        dic.Add("DbVersion", RtfEscape(info.DbVersion));
                         dic.Add("ExportDate", info.ExportDate.ToString());
-                        dic.Add("ExportUser", info.ExportUser);
-                        dic.Add("ComputerName", info.ComputerName);
+                        dic.Add("ExportUser", RtfEscape(info.ExportUser));
+                        dic.Add("ComputerName", RtfEscape(info.ComputerName));
                         dic.Add("PlantGuid", info.PlantGuid.ToString());
-                        dic.Add("PlantName", info.PlantName);
+                        dic.Add("PlantName", RtfEscape(info.PlantName));
                         // The remarks go into an RTF template, so newlines become the RTF \line
                         // control word to keep line breaks.
-                        dic.Add("Remarks", info.Remarks.Replace("\n", "\\line "));
+                        dic.Add("Remarks", RtfEscape(info.Remarks).Replace("\n", "\\line "));
 
                         // Rtf-Template laden und parse..n:
                         string templ = StringResources.RtfDiagramFileInfoTemplate;
@@ -159,6 +159,13 @@ namespace Melleren
             }
             rtfImportInfo.Text = "Es wurde keine gültige Diagrammdatei ausgewählt!";
             btnRestore.Enabled = false;
+        }
+
+        // Text für RTF-Vorlage maskieren
+        private static string RtfEscape(string text)
+        {
+            if (text == null) return null;
+            return text.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
         }
 
         // --- Import vorbereiten -------------------------------
