@@ -100,7 +100,7 @@ namespace Melleren
 
 			// Restart reuses the original arguments and adds /multiinstance so the new process is
 			// not stopped by the single-instance check.
-			String appArgs = String.Join(" ", current.args);
+			String appArgs = String.Join(" ", Array.ConvertAll(current.args, a => "\"" + a + new String('\\', a.Length - a.TrimEnd('\\').Length) + "\""));
 			appArgs += " /multiinstance";
 
 			// close this(old) instance
