@@ -24,11 +24,11 @@ namespace Melleren
 			this._items = new StringCollection();
 			if (items!=null)
 			{
-				foreach(string file in items)
+				for(int i = items.Count - 1; i >= 0; i--)
 				{
 					// Adding goes through Add, so duplicates in the passed collection collapse and
 					// the limit applies.
-					this.Add(file);
+					this.Add(items[i]);
 				}
 			}
 		}
