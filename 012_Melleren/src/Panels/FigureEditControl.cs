@@ -232,8 +232,10 @@ namespace Melleren.Panels
         {
             if (!app.Perms.EditFigures) return;
 
-            // Any value that is not a string skips the editor.
+            // A missing value opens the editor empty. Any other value that is not a string skips the editor.
             object value = figureGrid.GetValue("SourceCode");
+            if (value == null || value is DBNull)
+                value = string.Empty;
             if (value is string)
             {
                 string sourceCode = value as string;
