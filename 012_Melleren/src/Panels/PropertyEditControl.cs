@@ -45,6 +45,9 @@ namespace Melleren.Panels
             System.Data.DataView view = new System.Data.DataView();
             if (componentId >= 0)
             {
+                if (m_DocSettings != null)
+                    m_DocSettings.SettingChanged -=
+                        new SettingChangedEventHandler(m_DocSettings_SettingChanged);
                 m_DocSettings = plantSchema.PlantDocument.DocumentSettings;
                 m_DocSettings.SettingChanged +=
                     new SettingChangedEventHandler(m_DocSettings_SettingChanged);
