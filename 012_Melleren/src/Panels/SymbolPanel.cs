@@ -89,6 +89,7 @@ namespace Melleren.Panels
 
                 toolTip.SetToolTip(pict, symbol.Description);
             }
+            ArrangeSymbolImages();
         }
 
         private void pict_MouseMove(object sender, MouseEventArgs e)
@@ -96,7 +97,7 @@ namespace Melleren.Panels
             if (dragSymbol != null && e.Button == MouseButtons.Left)
             {
                 Size dragSize = System.Windows.Forms.SystemInformation.DragSize;
-                if (dragSize.Width > Math.Abs(mouseDownLocation.X - e.X) || dragSize.Height > Math.Abs(mouseDownLocation.Y - e.Y))
+                if (dragSize.Width < Math.Abs(mouseDownLocation.X - e.X) || dragSize.Height < Math.Abs(mouseDownLocation.Y - e.Y))
                 {
                     // The symbol is offered as a copy, so the palette entry stays in place.
                     dragSymbol.DoDragDrop(dragSymbol.Tag, DragDropEffects.Copy);
