@@ -161,13 +161,13 @@ namespace Melleren
 					subst.Add("BackupUser", info.BackupUser);
 					subst.Add("ComputerName", info.ComputerName);
 					subst.Add("PlantGuid", info.PlantGuid.ToString());
-					subst.Add("PlantName", info.PlantName);
+					subst.Add("PlantName", EscapeRtf(info.PlantName));
 					subst.Add("RecValueCount", info.RecValueCount.ToString("0,0"));
 					subst.Add("FirstRecValue", info.FirstRecValue.ToShortDateString());
 					subst.Add("LastRecValue", info.LastRecValue.ToShortDateString());
 					// A raw newline does not break a line in RTF. The trailing space ends the
 					// \line control word so it does not merge with the next text.
-					subst.Add("Remarks", info.Remarks.Replace("\n", "\\line "));
+					subst.Add("Remarks", EscapeRtf(info.Remarks).Replace("\n", "\\line "));
 					string rtfInfo = sr.Substitute(Properties.StringResources.RtfBackupInfoTemplate, subst);
 					rtfBackupInfo.Rtf = rtfInfo;
 
@@ -202,6 +202,18 @@ namespace Melleren
 			chkRecValues.Enabled = false;
 			btnRestore.Enabled = false;
 			grpRecValues.Enabled = false;
+		}
+
+		/// <summary>
+		/// Escapes the RTF control characters in plain text; null yields an empty string.
+		/// </summary>
+		private static string EscapeRtf(string text)
+		{
+			if (text == null)
+			{
+				return string.Empty;
+			}
+			return text.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
 		}
 
 		private void StartRestore()
