@@ -52,6 +52,7 @@ namespace Melleren.Simple
                 MemoryStream m = new MemoryStream();
                 byte[] bytes = System.Convert.FromBase64String(_base64Image64x64);
                 m.Write(bytes, 0, bytes.Length);
+                m.Position = 0;
                 _image64x64 = new Bitmap(m);
                 }
             }
