@@ -167,6 +167,7 @@ namespace Melleren.UserInput {
             // With more than one selected item, lines go to the selected rows. Otherwise they go
             // to the current row and the record rows after it.
             bool setSelectedRows = grid.SelectedItems.Count > 1;
+            grid.SelectedItems.Sort();
             if (setSelectedRows)
                 row = GetNextSelectedRow(null);
             else {
@@ -175,7 +176,6 @@ namespace Melleren.UserInput {
                 if (row.RowType != Janus.Windows.GridEX.RowType.Record)
                     row = null;
             }
-            grid.SelectedItems.Sort();
             foreach (string line in lines) {
                 if (row == null)
                     break;
@@ -215,6 +215,7 @@ namespace Melleren.UserInput {
             Janus.Windows.GridEX.GridEXRow row = null;
             Janus.Windows.GridEX.GridEXCell cell = null;
             int rowcount = 0;
+            grid.SelectedItems.Sort();
             while ((row = this.GetNextSelectedRow(row)) != null) {
                 // Rows are joined by line breaks with no trailing one, and cells by tabs. This
                 // matches what Paste splits.
