@@ -359,8 +359,8 @@ namespace Melleren.UserInput
 
         internal void EndCurrentEdit()
         {
-            if (grid.EditMode == EditMode.EditOff)
-                grid.EditMode = EditMode.EditOn;
+            if (grid.EditMode != EditMode.EditOff)
+                grid.UpdateData();
         }
 
 
