@@ -216,7 +216,7 @@ namespace Melleren.UserInput
 				if(tabStrip.TabPages.Count > 0) {
 					UserInputGrid grid = GetCurrentGrid();
 					if(grid != null) 	
-						selectDate = (DateTime)grid.GetSelectedDate();
+						selectDate = (grid.GetSelectedDate() != DateTime.MinValue) ? (DateTime)grid.GetSelectedDate() : selectDate;
 					RemoveAllPages();
 				}
 				
