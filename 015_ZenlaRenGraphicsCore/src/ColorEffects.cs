@@ -620,10 +620,13 @@ namespace ZenlaRen.GraphicsCore
 		{
 			ZenlaRen.Utility.NKeyCreator creator = new ZenlaRen.Utility.NKeyCreator(0);
 			creator.AddInt((int)m_nTextType);
-			// Font and format go in by their ToString text, so only settings that show up in that
-			// text change the key.
+			// Font and format go in by their ToString text plus the font style and the
+			// alignments, which that text does not show.
 			creator.AddString(m_Font.ToString());
+			creator.AddInt((int)m_Font.Style);
 			creator.AddString(m_StringFormat.ToString());
+			creator.AddInt((int)m_StringFormat.Alignment);
+			creator.AddInt((int)m_StringFormat.LineAlignment);
 			creator.AddInt(m_nTabSizeInSpaces);
 			creator.AddBool(m_bReplaceTabsWithSpaces);
 			// following parameters are not important for simple text
