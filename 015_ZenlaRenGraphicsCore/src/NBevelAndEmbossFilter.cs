@@ -1061,7 +1061,7 @@ namespace ZenlaRen.GraphicsCore
 		
 		/// <summary>
 		/// The 4x5 matrix zeroes every input weight and sets R, G and B from the constant column.
-		/// Alpha becomes a' = (A / 255) * a + (1 - A / 255); for example, A 255 leaves the blurred
+		/// Alpha becomes a' = (A / 255) * a; for example, A 255 leaves the blurred
 		/// alpha as it is.
 		/// </summary>
 		protected string GetColorConversionValue(Color color)
@@ -1074,12 +1074,12 @@ namespace ZenlaRen.GraphicsCore
 				matrix[i] = 0.0f;
 			}
 			
-			matrix[4] = color.R;
-			matrix[9] = color.G;
-			matrix[14]  = color.B;
+			matrix[4] = (float)(color.R) / 255f;
+			matrix[9] = (float)(color.G) / 255f;
+			matrix[14]  = (float)(color.B) / 255f;
 			matrix[18]  = (float)(color.A) / 255f;
 			
-			matrix[19] = 1.0f - matrix[18];
+			matrix[19] = 0.0f;
 			
 			
 			return SVGNumList.Format(matrix);
