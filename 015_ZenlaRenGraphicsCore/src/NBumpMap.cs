@@ -70,7 +70,7 @@ namespace ZenlaRen.GraphicsCore
             float fZ = 1 / (float) Math.Sqrt(fSlope * fSlope + 1);
             fSlope = fZ * fSlope;
 
-            fixed(NVector4D* pdstBits = &Data[0, 0])
+            fixed(NVector4D* pdstBits = &Data[rcBounds.Left, rcBounds.Top])
             {
                 for(int i=0; i<nSlopeArea; i++)
                 {
@@ -95,7 +95,7 @@ namespace ZenlaRen.GraphicsCore
                     }
 
                     //Vertical Slope transversal
-                    fElevation = 0.0f;
+                    fElevation = i * fSlope;
                     nXLineNormal = i;
                     nYLineNormal = nWidth - i - 1;
                     for(int j=i; j<nHeight-i-1; j++)
