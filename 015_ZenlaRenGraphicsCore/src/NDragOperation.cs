@@ -300,12 +300,18 @@ namespace ZenlaRen.GraphicsCore
 		[NonSerialized] // do not store it in xml serialization
 		protected MouseEventArgs m_StartMouseEventArgs;
 		/// <summary>
-		/// The drag button is NonSerialized, so after binary deserialization it is the default of
-		/// MouseButtons, not Left.
+		/// The drag button is NonSerialized, so after binary deserialization it is set back to
+		/// Left, as in the constructor.
 		/// </summary>
 		[System.NonSerialized]
 		protected MouseButtons m_nMouseDragButton;
 		protected Cursor m_Cursor;
+
+		[System.Runtime.Serialization.OnDeserialized]
+		private void RestoreMouseDragButton(System.Runtime.Serialization.StreamingContext context)
+		{
+			m_nMouseDragButton = MouseButtons.Left;
+		}
 		#endregion
 	};
 }
