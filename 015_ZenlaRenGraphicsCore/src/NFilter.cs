@@ -148,9 +148,9 @@ namespace ZenlaRen.GraphicsCore
                         double dAngle;
                         for(int i=0; i<nKernelSize; i++)
                         {
-                            // Radial taps run sin from small to 180 degrees and past, so size
-                            // matters: a 6-tap half-kernel with n=3 reaches negative values.
-                            dAngle = (i + 1) * 90.0f / nHKernel;
+                            // Radial taps run sin from small up to 90 degrees, so the last
+                            // tap, at the centre, gets the peak weight.
+                            dAngle = (i + 1) * 90.0f / nKernelSize;
                             arrRes[i] = (float) Math.Sin(dAngle * (float) Math.PI / 180.0f);
                         }
                     }
