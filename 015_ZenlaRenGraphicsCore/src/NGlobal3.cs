@@ -255,8 +255,14 @@ namespace ZenlaRen.GraphicsCore
 			{
 				control.SpinX.Value = (decimal)(r.X); 
 				control.SpinY.Value = (decimal)(r.Y); 
-				control.SpinWidth.Value = (decimal)(r.Width); 
-				control.SpinHeight.Value = (decimal)(r.Height); 
+				decimal w = (decimal)(r.Width);
+				decimal h = (decimal)(r.Height);
+				control.SpinWidth.Minimum = Math.Min(control.SpinWidth.Minimum, w);
+				control.SpinWidth.Maximum = Math.Max(control.SpinWidth.Maximum, w);
+				control.SpinHeight.Minimum = Math.Min(control.SpinHeight.Minimum, h);
+				control.SpinHeight.Maximum = Math.Max(control.SpinHeight.Maximum, h);
+				control.SpinWidth.Value = w; 
+				control.SpinHeight.Value = h; 
 				((IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService))).DropDownControl(control);
 
 				r.X = (float)control.SpinX.Value; 
