@@ -432,37 +432,48 @@ namespace ZenlaRen.GraphicsCore
 			SVGElement.AddShapeRenderingAttribute (ref a_SVG, SVGShapeRendering.crispEdges);
 			SVGPatternElement.AddPatternContentUnitsAttribute (ref a_SVG, SVGPatternContentUnits.objectBoundingBox);
 			SVGElement.CloseOpenTag(ref a_SVG);
+
+			// Matches DrawFromCenter: Variant1 and Variant3 put m_StartColor at the centre, every
+			// other variant puts m_EndColor there.
+			Color 
+				a_CenterColor = m_StartColor,
+				a_EdgeColor = m_EndColor;
+			if (m_GradientVariant != GradientVariant.Variant1 && m_GradientVariant != GradientVariant.Variant3)
+			{
+				a_CenterColor = m_EndColor;
+				a_EdgeColor = m_StartColor;
+			}
 			
 			SVGLinearGradient.OpenTag(ref a_SVG);
 			SVGElement.AddIdAttribute (ref a_SVG, sPatternId + "A");		
 			SVGLinearGradient.AddPercentDimensions(ref a_SVG, 0F, 0F, 100F, 0F);
 			SVGElement.CloseOpenTag(ref a_SVG);
-			SVGStopElement.AddStopElement (ref a_SVG, m_StartColor, 0);
-			SVGStopElement.AddStopElement (ref a_SVG, m_EndColor, 100);
+			SVGStopElement.AddStopElement (ref a_SVG, a_CenterColor, 0);
+			SVGStopElement.AddStopElement (ref a_SVG, a_EdgeColor, 100);
 			SVGLinearGradient.CloseTag(ref a_SVG);
 			
 			SVGLinearGradient.OpenTag(ref a_SVG);
 			SVGElement.AddIdAttribute (ref a_SVG, sPatternId + "B");		
 			SVGLinearGradient.AddPercentDimensions(ref a_SVG, 100F, 0F, 0F, 0F);
 			SVGElement.CloseOpenTag(ref a_SVG);
-			SVGStopElement.AddStopElement (ref a_SVG, m_StartColor, 0);
-			SVGStopElement.AddStopElement (ref a_SVG, m_EndColor, 100);
+			SVGStopElement.AddStopElement (ref a_SVG, a_CenterColor, 0);
+			SVGStopElement.AddStopElement (ref a_SVG, a_EdgeColor, 100);
 			SVGLinearGradient.CloseTag(ref a_SVG);
 
 			SVGLinearGradient.OpenTag(ref a_SVG);
 			SVGElement.AddIdAttribute (ref a_SVG, sPatternId + "C");		
 			SVGLinearGradient.AddPercentDimensions(ref a_SVG, 0F, 0F, 0F, 100F);
 			SVGElement.CloseOpenTag(ref a_SVG);
-			SVGStopElement.AddStopElement (ref a_SVG, m_StartColor, 0);
-			SVGStopElement.AddStopElement (ref a_SVG, m_EndColor, 100);
+			SVGStopElement.AddStopElement (ref a_SVG, a_CenterColor, 0);
+			SVGStopElement.AddStopElement (ref a_SVG, a_EdgeColor, 100);
 			SVGLinearGradient.CloseTag(ref a_SVG);
 
 			SVGLinearGradient.OpenTag(ref a_SVG);
 			SVGElement.AddIdAttribute (ref a_SVG, sPatternId + "D");		
 			SVGLinearGradient.AddPercentDimensions(ref a_SVG, 0F, 100F, 0F, 0F);
 			SVGElement.CloseOpenTag(ref a_SVG);
-			SVGStopElement.AddStopElement (ref a_SVG, m_StartColor, 0);
-			SVGStopElement.AddStopElement (ref a_SVG, m_EndColor, 100);
+			SVGStopElement.AddStopElement (ref a_SVG, a_CenterColor, 0);
+			SVGStopElement.AddStopElement (ref a_SVG, a_EdgeColor, 100);
 			SVGLinearGradient.CloseTag(ref a_SVG);
 			
 			SVGPolygonElement.OpenTag(ref a_SVG);
