@@ -46,10 +46,10 @@ namespace ZenlaRen.GraphicsCore
 			// coordinates past 8 or below 0 fall outside the tile and are clipped when the pattern
 			// repeats.
 			SVGElement.AddDimensionsAttributes( ref sDefinition, 0, 0, 8, 8 );
-			// The viewBox starts at 4,4 and spans 12 units while the tile is 8 units, so pattern
-			// content is offset and scaled relative to the 0..8 drawing coordinates; changing
-			// either value shifts every hatch style at once.
-			SVGPatternElement.AddViewBoxAttribute( ref sDefinition, "4, 4, 12, 12" );
+			// The viewBox starts at 0,0 and spans 8 units like the tile, so pattern content maps
+			// one to one onto the 0..8 drawing coordinates; changing either value shifts every
+			// hatch style at once.
+			SVGPatternElement.AddViewBoxAttribute( ref sDefinition, "0, 0, 8, 8" );
 			// With userSpaceOnUse the 8-unit tile size is measured in the filled element's user
 			// space rather than as a fraction of its bounding box, so the hatch density stays
 			// fixed regardless of shape size.
