@@ -165,9 +165,9 @@ namespace ZenlaRen.GraphicsCore
 			// the ascent, the descent and the line spacing
 			FontFamily fontFamily = m_Font.FontFamily;
 			float fEmHeight = fontFamily.GetEmHeight(m_Font.Style);
-			// The conversion always treats the size as points, whatever unit the font was created
-			// with. Example at 96 dpi: 12 pt gives 12*96/72 = 16 pixels.
-			m_fFontSizeInPixels = ConvertYValueToPixel(m_Font.Size, GraphicsUnit.Point, g);
+			// The conversion uses the unit the font was created with. Example at 96 dpi: 12 pt
+			// gives 12*96/72 = 16 pixels.
+			m_fFontSizeInPixels = ConvertYValueToPixel(m_Font.Size, m_Font.Unit, g);
 
 			float fSize = fontFamily.GetCellAscent(m_Font.Style);
 			// Design units are scaled to pixels by size/emHeight. Example: ascent 1854, em height
