@@ -44,7 +44,7 @@ namespace ZenlaRen.GraphicsCore
 			// device counter with the object counter.
 			if(nFastKey == 0)
 			{
-				sharedFont = CreateSharedFont(font.Name, font.SizeInPoints, font.Style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
+				sharedFont = CreateSharedFont(font.Name, font.Size, font.Style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
 				// Metrics are measured on the device's current Graphics when the font is created,
 				// before other callers can read them.
 				sharedFont.InitTextMetric( m_GraphicsDevice.m_Graphics );
