@@ -29,7 +29,7 @@ namespace ZenlaRen.GraphicsCore
 		{
 			// The encoder lookup compares mime types exactly and case-sensitively, so this value
 			// must match the installed encoder's MimeType as written.
-			return "image/Tiff";
+			return "image/tiff";
 		}
 
 		/// <summary>
