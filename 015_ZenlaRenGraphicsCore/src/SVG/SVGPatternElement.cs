@@ -33,7 +33,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 
 		public SVGNumList ViewBox
 		{
-			set { m_Attributes["viewbox"] = value; }
+			set { m_Attributes["viewBox"] = value; }
 		}
 
 		public string PreserveAspectRatio
@@ -114,7 +114,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// </summary>
 		public static void AddViewBoxAttribute(ref string sSVG, string sViewBox)
 		{
-			sSVG += "viewbox = '" + sViewBox + "' ";
+			sSVG += "viewBox = '" + sViewBox + "' ";
 		}
 
 		/// <summary>
