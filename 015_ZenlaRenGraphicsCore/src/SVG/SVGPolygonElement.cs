@@ -55,8 +55,8 @@ namespace ZenlaRen.GraphicsCore.SVG
 
 			for(int i=0;i<points.Length;i++)
 			{
-				sPoints += points[i].X.ToString() + " ";
-				sPoints += points[i].Y.ToString() + " ";
+				sPoints += points[i].X.ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
+				sPoints += points[i].Y.ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
 			}
 
 			sSVG += "points ='" + sPoints + "' ";
