@@ -24,7 +24,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 
             for(int i=0;i<elements.Length;i++)
             {
-                sFormat += elements[i].ToString();
+                sFormat += elements[i].ToString(System.Globalization.CultureInfo.InvariantCulture);
                 sFormat += " ";  
             }
 
