@@ -162,7 +162,7 @@ namespace ZenlaRen.GraphicsCore
 			// which is added only when the colour is not fully opaque.
 			string colorString = "fill = '#" + NSystem.FormatColorNoAlpha(this.m_Color) + "'";
 			if (this.m_Color.A != 255)
-				colorString += " opacity = '" + ((float)(this.m_Color.A * 100f / 255f)).ToString(CultureInfo.InvariantCulture) + "'";
+				colorString += " opacity = '" + ((float)(this.m_Color.A / 255f)).ToString(CultureInfo.InvariantCulture) + "'";
 			return colorString;
 		}
 		
