@@ -137,10 +137,11 @@ namespace Melleren.Reports
 			}
 
 			// x-Achswerte werden geputzt und komplett (also nicht aus den Serienwerten) befüllt
-			((NAxis)m_Chart.Axes[2]).Labels.Clear();
+			if (m_IsFirstStockSeries)
+				((NAxis)m_Chart.Axes[2]).Labels.Clear();
 			
-			// The labels on axis 2 were just cleared, so the grouping below rebuilds them from
-			// scratch.
+			// For the first series the labels on axis 2 were just cleared, so the grouping below
+			// rebuilds them from scratch.
 			DataColumn xCol = table.RecDateColumn;
 			DataColumn yCol = table.Columns[item.ExpYValue]; 
 			
