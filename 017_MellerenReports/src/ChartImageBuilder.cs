@@ -65,7 +65,14 @@ namespace Melleren.Reports
             int heightPixel = FWUtil.MillimeterToPixel(heightMM, m_Dpi);
             Bitmap bitmap = new Bitmap(widthPixel, heightPixel);
             NChartControl ctrl = CreateChartControl(stream, widthPixel, heightPixel);            
-            ctrl.ImageExport.RenderToBitmap(bitmap);
+            try
+            {
+                ctrl.ImageExport.RenderToBitmap(bitmap);
+            }
+            finally
+            {
+                ctrl.Dispose();
+            }
             return bitmap;
         }
 
@@ -98,6 +105,7 @@ namespace Melleren.Reports
             if (ctrl.Charts.ActiveChart < 0 || ctrl.Charts.ActiveChart >= ctrl.Charts.Count)
             {
                 FWTrace.TraceError(String.Format("ChartImageBuilder: Es existiert kein 'Charts[0]' in dem Diagramm dem Kennzeichen '{0}'!", chartKey));
+                ctrl.Dispose();
                 return null;
             }
             // The binder is optional; when Create returns null the chart is rendered with the
@@ -111,6 +119,7 @@ namespace Melleren.Reports
             // of the call.
             Bitmap bitmap = new Bitmap(widthPixel, heightPixel);
             ctrl.ImageExport.RenderToBitmap(bitmap);
+            ctrl.Dispose();
             return bitmap;
         }
     }
