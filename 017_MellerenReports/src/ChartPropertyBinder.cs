@@ -105,14 +105,14 @@ namespace Melleren.Reports
         {
             get
             {
-                // Created lazily with invariant culture and format "0.#", so substituted numbers
-                // use a dot as decimal separator and one decimal at most, e.g. 12.34 becomes
-                // "12.3", which the DataTable expression parser accepts.
+                // Created lazily with invariant culture and a format without exponent, so substituted
+                // numbers use a dot as decimal separator and keep their decimals, e.g. 12.34 becomes
+                // "12.34", which the DataTable expression parser accepts.
                 if (m_MacroText == null)
                 {
                     m_MacroText = new MacroText(m_PlantDoc);
                     m_MacroText.Culture = System.Globalization.CultureInfo.InvariantCulture;
-                    m_MacroText.NumberFormat = "0.#";
+                    m_MacroText.NumberFormat = "0.###############";
                 }
                 return m_MacroText;
             }
@@ -199,6 +199,8 @@ namespace Melleren.Reports
             // label.Format is a composite format string with the value as argument {0}, e.g.
             // "{0:0.0} t" gives "12.5 t".
             string txt = String.Format(label.Format, value);
+            // The label text shows substituted numbers with one decimal at most.
+            MacroText.NumberFormat = "0.#";
             axisLabel.Text = MacroText.Substitute(txt);
         }
 
@@ -312,6 +314,7 @@ namespace Melleren.Reports
                 // Macros are substituted first so that the expression contains only literals the
                 // DataTable parser understands; setting Expression recomputes the single row
                 // immediately.
+                MacroText.NumberFormat = "0.###############";
                 m_dcExp.Expression = MacroText.Substitute(args);
                 // A DBNull result, for example from a null operand, is reported as NaN.
                 if (m_drExp.IsNull(0))
