@@ -114,15 +114,35 @@ namespace JobServerUtil
                 }
 
                 bool isStarted = svcCtrl.Status == ServiceControllerStatus.Running;
-                // Groups are reloaded only when the running state flips, not on every tick; when
-                // stopped, Scheduler is null and the lists are emptied.
-                if (_isServiceStarted != isStarted)
+                try
                 {
-                    _isServiceStarted = isStarted;
-                    PopulateJobGroups();
-                }
+                    // Groups are reloaded only when the running state flips, not on every tick; when
+                    // stopped, Scheduler is null and the lists are emptied. A load that could not
+                    // reach the scheduler is tried again on the next tick.
+                    if (_isServiceStarted != isStarted)
+                    {
+                        _isServiceStarted = isStarted;
+                        bool loaded = false;
+                        try
+                        {
+                            PopulateJobGroups();
+                            loaded = !isStarted || Scheduler != null;
+                        }
+                        finally
+                        {
+                            if (!loaded)
+                                _isServiceStarted = !isStarted;
+                        }
+                    }
 
-                UpdateJobStatus();
+                    UpdateJobStatus();
+                }
+                catch (Exception ex)
+                {
+                    // Scheduler errors leave the service status shown above intact.
+                    lblNextTriggerText.Text = ex.Message;
+                    SetEnableProperty(btnStartJob, false);
+                }
             }
             catch
             {
@@ -279,8 +299,8 @@ namespace JobServerUtil
         }
 
         /// <summary>
-        /// Returns the latest of the triggers' next fire times, not the earliest: with triggers due
-        /// at 08:00 and 12:00 it gives 12:00. Returns DateTime.MinValue when no trigger has a next
+        /// Returns the earliest of the triggers' next fire times: with triggers due
+        /// at 08:00 and 12:00 it gives 08:00. Returns DateTime.MinValue when no trigger has a next
         /// fire time. The caller ensures Scheduler is not null.
         /// </summary>
         private DateTime GetNextTriggetTime(JobKey currentJobKey)
@@ -297,7 +317,7 @@ namespace JobServerUtil
                     // The UTC offset's DateTime has Kind Unspecified, which ToLocalTime treats as
                     // UTC; for example 06:00+00:00 becomes 07:00 at UTC+1.
                     DateTime nextTriggerTime = nextTrigger.Value.DateTime.ToLocalTime();
-                    if (nextTriggerTime > result)
+                    if (result == DateTime.MinValue || nextTriggerTime < result)
                         result = nextTriggerTime;
                 }
             }
