@@ -47,9 +47,9 @@ namespace ZenlaRen.Diagram.Commands
             if (!base.CanExecute())
                 return false;
 
-            // Every enable rule below depends on this count of selected items that match the Link
+            // Every enable rule below depends on this count of selected items that match the Node
             // mask.
-            int selCount = m_Document.Selection.GetSelected(VisualObjectMask.Link).Count;
+            int selCount = m_Document.Selection.GetSelected(VisualObjectMask.Node).Count;
             switch (m_CommandID)
             {
                 // Snapping to the grid needs at least one item and a visible grid, so it stays
