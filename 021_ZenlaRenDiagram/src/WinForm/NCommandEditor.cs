@@ -157,7 +157,7 @@ namespace ZenlaRen.Diagram.WinForm
 
 		private void resetToolbar_Click(object sender, EventArgs e)
 		{
-			if ( buttons.SelectedItem == null )
+			if ( toolbars.SelectedItem == null )
 				return;
 
 			// Only Yes resets; No and Cancel both leave the toolbar as it is.
@@ -364,13 +364,19 @@ namespace ZenlaRen.Diagram.WinForm
 		
 		private void modifiers_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// Changing the modifier updates the pending shortcut but not the conflict list or the
-			// displayed text. Those are refreshed on key press.
+			// Changing the modifier updates the pending shortcut. Once a key is set, the conflict
+			// list and the displayed text are refreshed as well.
 			if ( modifiers.SelectedItem == null )
 				return;
 
 			// set the modifier
 			m_NewShortcut.Modifiers = (Keys)modifiers.SelectedItem;
+
+			if ( m_NewShortcut.Key != Keys.None )
+			{
+				newShortcut.Text = m_NewShortcut.ToString( );
+				PopulateShortcutsUsedBy( );
+			}
 		}
 		
 		private void keys_KeyDown(object sender, KeyEventArgs e)
