@@ -666,6 +666,9 @@ namespace ZenlaRen.Diagram.WinForm
 		 		}
 		 			
 		 			
+				foreach(Menu mi in MenuItems)
+					mi.MenuItems.Clear();
+				
 				m_Control = value;
 		 		// The manager must be set before the Init calls, since each of them reads command
 		 		// arrays from m_Manager.
