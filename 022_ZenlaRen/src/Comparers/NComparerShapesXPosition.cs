@@ -36,7 +36,7 @@ namespace ZenlaRen.Comparers
                 }
                 else
                 {
-                    return 1;
+                    return rcNodeX.Y > rcNodeY.Y ? 1 : 0;
                 }
             }
 
