@@ -146,13 +146,14 @@ namespace ZenlaRen.Diagram.Bridges
 		}
 
 		/// <summary>
-		/// Only the control points move; m_IntersectionPoint stays where it was, and GetPoints for
-		/// Arc still builds from it.
+		/// The control points and m_IntersectionPoint all move by the same offset, so GetPoints
+		/// builds from the moved positions.
 		/// </summary>
 		public void Translate(float dx, float dy)
 		{
 			m_ControlPoints[0] = new PointF( m_ControlPoints[0].X + dx, m_ControlPoints[0].Y + dy );
 			m_ControlPoints[1] = new PointF( m_ControlPoints[1].X + dx, m_ControlPoints[1].Y + dy );
+			m_IntersectionPoint = new PointF( m_IntersectionPoint.X + dx, m_IntersectionPoint.Y + dy );
 		}
 	}
 
