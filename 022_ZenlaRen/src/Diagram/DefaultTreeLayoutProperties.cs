@@ -195,13 +195,14 @@ namespace ZenlaRen.Diagram
 		{
 			if (m_Document != null)
 			{
-				// m_MeasurementUnit is not updated here, so a second call would scale again from
-				// the same source unit.
+				// m_MeasurementUnit is updated afterwards, so a later call scales from the
+				// current unit.
 				m_Spacing.Width		*= conv.GetScaleX(m_MeasurementUnit, m_Document.m_MeasurementUnit);
 				m_Spacing.Height	*= conv.GetScaleY(m_MeasurementUnit, m_Document.m_MeasurementUnit);
 
 				m_InitialPosition.X *= conv.GetScaleX(m_MeasurementUnit, m_Document.m_MeasurementUnit);
 				m_InitialPosition.Y *= conv.GetScaleY(m_MeasurementUnit, m_Document.m_MeasurementUnit);
+				m_MeasurementUnit = m_Document.m_MeasurementUnit;
 			}
 			else
 			{
