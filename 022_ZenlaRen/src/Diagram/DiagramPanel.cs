@@ -162,10 +162,19 @@ namespace ZenlaRen.Diagram
 			}
 			set
 			{
+				if (m_bAttachedToDocument)
+				{
+					DetachFromDocument();
+				}
+				m_Manager.AfterActiveDocumentChange -= new EventHandler(OnAfterActiveDocumentChange);
+				m_Manager.BeforeActiveDocumentChange -= new EventHandler(OnBeforeActiveDocumentChange);
 				m_Manager = value;
-				// A replacement manager is rebound to this panel, but its document events are not
+				// A replacement manager is rebound to this panel, and its document events are
 				// attached here.
 				m_Manager.UpdateBackpointers(this);
+				m_Manager.AfterActiveDocumentChange += new EventHandler(OnAfterActiveDocumentChange);
+				m_Manager.BeforeActiveDocumentChange += new EventHandler(OnBeforeActiveDocumentChange);
+				AttachToDocument();
 			}
 		}
 		[Browsable(false)]
