@@ -271,6 +271,7 @@ namespace ZenlaRen.Diagram.Format
 				else
 				{
                     positions = GetPositions(region);
+					m_Convertor.SetConvertion(m_MeasurementUnit, MeasurementUnit.Pixel);
 					ConvertPosition(positions, m_Convertor);
 				}
 
