@@ -18,8 +18,8 @@ namespace ZenlaRen.Diagram.Format
 		/// </summary>
 		private static readonly int s_nMaxAttract = 1 << 20;
 		/// <summary>
-		/// Fixed size of the selection map used by GemSelect; a connected part with more nodes than
-		/// this overruns m_arrMap.
+		/// Initial size of the selection map used by GemSelect; it is enlarged for a connected part
+		/// with more nodes than this.
 		/// </summary>
 		private static readonly int s_nVMax = 400;
 		private static readonly float s_fMaxTempI = 1.0f;
@@ -657,9 +657,10 @@ namespace ZenlaRen.Diagram.Format
 			m_nMaxTemp = (int)(s_fMaxTempO * m_fSpringLength);
 			// optimize the result by reducing crosses between edges.
 			int fTemp = (int)(s_fFinalTempO * s_fFinalTempO * m_fElensqr * m_nNodesCount);
-			// m_nIterationCount is not reset here, so iterations already used by Arrange count
+			// m_nIterationCount is reset here, so iterations already used by Arrange do not count
 			// toward this limit.
 			int fIterO = (int)(s_fMaxIterO * m_nNodesCount * m_nNodesCount);
+			m_nIterationCount = 0;
 			while (m_nTemprature > fTemp && m_nIterationCount < fIterO)
 				ORound(connectedRegion);
 		}
@@ -677,6 +678,8 @@ namespace ZenlaRen.Diagram.Format
 			if (m_nNodesCount > 1)
 			{
 				m_arrGEMNodes = new NGEMNode[m_nNodesCount];
+				if (m_arrMap.Length < m_nNodesCount)
+					m_arrMap = new int[m_nNodesCount];
 				for (int i = 0; i < m_nNodesCount; i++)
 				{
 					m_arrGEMNodes[i].Imp = new PointF();
