@@ -135,6 +135,7 @@ namespace ZenlaRen.Diagram.Format
                     b_u[i] = false;
                 }
                 b_u[t] = true;
+                queue.Clear();
 
                 // Seeds the queue with (neighbour, parent) pairs so that each dequeue gives a node
                 // together with the node it was reached from.
