@@ -58,10 +58,10 @@ namespace ZenlaRen.Diagram.Format
                     }
                 default:
                     {
-                        // Only the size is swapped; the location is copied as is, unlike
+                        // Both the size and the location are swapped, matching
                         // GetTransformPoint, which swaps X and Y.
                         NGRectangle pbRect = new NGRectangle();
-                        pbRect.RectF.Location = rect.RectF.Location;
+                        pbRect.RectF.Location = new PointF(rect.RectF.Y, rect.RectF.X);
                         pbRect.RectF.Width = rect.RectF.Height;
                         pbRect.RectF.Height = rect.RectF.Width;
                         return pbRect;
