@@ -185,10 +185,9 @@ namespace ZenlaRen.Diagram.Format
       this.m_arrLocations[index].X += dDeltaX;
       this.m_arrLocations[index].Y += dDeltaY;
 
-      // change starts at 0, so only positive moves count. Relax returns 0 when both moves are
-      // negative.
-      change = (float) System.Math.Max(change, dDeltaX);
-      change = (float) System.Math.Max(change, dDeltaY);
+      // change starts at 0 and takes the size of each move, so moves in either direction count.
+      change = (float) System.Math.Max(change, System.Math.Abs(dDeltaX));
+      change = (float) System.Math.Max(change, System.Math.Abs(dDeltaY));
 
       return change;
     }
