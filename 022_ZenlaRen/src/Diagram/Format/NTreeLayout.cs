@@ -211,9 +211,9 @@ namespace ZenlaRen.Diagram.Format
 				{
 					NGRectangle rcModelSize = m_LayoutContext.GetTransformRect(node.m_Bounds.m_Model);
 					float fHeightMargin = (fMaxHeight - rcModelSize.RectF.Height)/2;
-					float fCurrX = node.m_Bounds.Model.X;
+					float fCurrX = rcModelSize.RectF.X;
 					float fCurrY = fAccumHeight + fHeightMargin;
-					PointF ptLocation = new PointF(fCurrX,fCurrY);
+					PointF ptLocation = m_LayoutContext.GetTransformPoint(new PointF(fCurrX,fCurrY));
 					node.SetLocation(ptLocation);
 				}
 
@@ -777,7 +777,6 @@ namespace ZenlaRen.Diagram.Format
 			{
 				document.m_Manager.LockRefresh = false;
 				System.Windows.Forms.Cursor.Current = cursorPrevious;
-				cursorPrevious.Dispose();
 			}
 
 		}
