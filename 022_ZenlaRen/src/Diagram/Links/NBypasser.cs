@@ -228,10 +228,10 @@ namespace ZenlaRen.Diagram.Links {
 		/// a relative distance to extend from the borders.
 		/// </summary>
 		internal void InitRelativeBypassPoints() {
-			// The percentage is multiplied without dividing by 100, so the default of 50 with
-			// width 10 gives a margin of 500 and not 5.
-			float width = m_Info.m_fPercentX * m_rcInner.Width;
-			float height = m_Info.m_fPercentY * m_rcInner.Height;
+			// The percentage is divided by 100, so the default of 50 with
+			// width 10 gives a margin of 5.
+			float width = m_Info.m_fPercentX / 100.0f * m_rcInner.Width;
+			float height = m_Info.m_fPercentY / 100.0f * m_rcInner.Height;
 			float left = m_rcInner.Left - width;
 			float right = m_rcInner.Right + width;
 			float top = m_rcInner.Top - height;
