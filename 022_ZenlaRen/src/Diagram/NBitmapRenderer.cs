@@ -501,11 +501,12 @@ namespace ZenlaRen.Diagram
                     if(oldLink.LineProps.Width > 0)
                         lineLink.LineProps.Width = Math.Max((int)(oldLink.LineProps.Width * factor), 1);
 
-                    // The text frame border is scaled from the target's own current value. Unlike
-                    // the link width, it compounds each time this method runs.
+                    // The text frame border is likewise scaled from the source link's border, so
+                    // it does not compound when this method runs again.
                     NLineProperties border = lineLink.TextProperties.Backplane.StandardFrame.Border;
-                    if(border.Width > 0)
-                        border.Width = Math.Max((int)(border.Width * factor), 1);
+                    NLineProperties oldBorder = oldLink.TextProperties.Backplane.StandardFrame.Border;
+                    if(oldBorder.Width > 0)
+                        border.Width = Math.Max((int)(oldBorder.Width * factor), 1);
                 }
             }         
 
@@ -520,11 +521,11 @@ namespace ZenlaRen.Diagram
 					{
 						shape.Border.Width = Math.Max((int)(oldShape.Border.Width * factor), 1);
 						// A pattern value of 65535 is left with its factor untouched. For every
-						// other pattern the factor is scaled along with the width, and it can
-						// truncate to 0.
+						// other pattern the factor is scaled from the source along with the width,
+						// and it stays at least 1.
 						if(((int)shape.Border.Pattern) != 65535)
 						{
-							shape.Border.Factor = (int)(shape.Border.Factor * factor);
+							shape.Border.Factor = Math.Max((int)(oldShape.Border.Factor * factor), 1);
 						}
 					}
 				}
