@@ -479,7 +479,7 @@ namespace ZenlaRen.Diagram
 		  get{return(m_bYMoveable);}
 		  set	
 		  {
-			m_HistoryStub.UpdateField(m_bXMoveable, value, "m_bYMoveable", FieldCategoryMask.Permissions);
+			m_HistoryStub.UpdateField(m_bYMoveable, value, "m_bYMoveable", FieldCategoryMask.Permissions);
 		  }
 		}
 		
