@@ -276,7 +276,7 @@ namespace ZenlaRen.Diagram
 				size.Width	= myConv.ConvertX(m_MeasurementUnit, m_Document.m_MeasurementUnit, size.Width);
 				size.Height = myConv.ConvertY(m_MeasurementUnit, m_Document.m_MeasurementUnit, size.Height);
 				
-				pConnector.Size = m_Size;										
+				pConnector.Size = size;										
 			}
 
 			// X and Y moveability
