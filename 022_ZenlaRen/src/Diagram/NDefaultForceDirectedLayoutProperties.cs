@@ -205,6 +205,7 @@ namespace ZenlaRen.Diagram
 				m_InitialPosition.X		*= conv.GetScaleX(this.m_MeasurementUnit, m_Document.m_MeasurementUnit);
 				m_InitialPosition.Y		*= conv.GetScaleY(this.m_MeasurementUnit, m_Document.m_MeasurementUnit);
 				m_fSpringLength			*= conv.GetScaleX(this.m_MeasurementUnit, m_Document.m_MeasurementUnit);
+				m_MeasurementUnit		= m_Document.m_MeasurementUnit;
 			}
 			else
 			{
