@@ -438,15 +438,15 @@ namespace ZenlaRen.Diagram
 			NLineLink pLink = visualObject as NLineLink; 
 						
 			// Style			
-		    if(m_bApplyStyle)
+		    if(m_bApplyStyle || m_bApplyReflexiveStyle)
 			{							
-				// Reflexive links take m_ReflexiveStyle and all other links take m_Style, but both
-				// cases are gated by m_bApplyStyle.
+				// Reflexive links take m_ReflexiveStyle, gated by m_bApplyReflexiveStyle, and all
+				// other links take m_Style, gated by m_bApplyStyle.
 				if(pLink.IsReflexive())
 				{
-					pLink.Style = m_ReflexiveStyle;
+					if(m_bApplyReflexiveStyle) pLink.Style = m_ReflexiveStyle;
 				}
-				else
+				else if(m_bApplyStyle)
 				{
 					pLink.Style = m_Style;
 				}
@@ -471,9 +471,9 @@ namespace ZenlaRen.Diagram
 			// Text
 			if(m_bApplyText)
 			{				
-				// The link receives the result of cloning the stored string, so m_sText must not
-				// be null when text is applied.
-				pLink.Text = (string) m_sText.Clone();
+				// The link receives the result of cloning the stored string, or an empty text when
+				// m_sText is null, since the link reads its text's Length when painting.
+				pLink.Text = m_sText == null ? "" : (string) m_sText.Clone();
 			}
 
 			// TextPostion
