@@ -172,8 +172,12 @@ namespace ZenlaRen.Diagram
 			// An offset exactly half a cell rounds down, toward the lower grid line.
 			if(px > m_CellSize.View.Width/2)
 				ix++;
+			else if(px <= -m_CellSize.View.Width/2)
+				ix--;
 			if(py > m_CellSize.View.Height/2)
 				iy++;
+			else if(py <= -m_CellSize.View.Height/2)
+				iy--;
 			return new PointF(m_Origin.m_View.X + ix * m_CellSize.m_View.Width, m_Origin.m_View.Y+iy*m_CellSize.m_View.Height);
 		}
 
@@ -189,8 +193,12 @@ namespace ZenlaRen.Diagram
 			float py = (pt.Y - m_Origin.m_Model.Y) % m_CellSize.m_Model.Height;
 			if(px > m_CellSize.Model.Width/2)
 				ix++;
+			else if(px <= -m_CellSize.Model.Width/2)
+				ix--;
 			if(py > m_CellSize.Model.Height/2)
 				iy++;
+			else if(py <= -m_CellSize.Model.Height/2)
+				iy--;
 			return new PointF(m_Origin.m_Model.X + ix * m_CellSize.m_Model.Width, m_Origin.m_Model.Y+iy*m_CellSize.m_Model.Height);
 		}
 
