@@ -231,8 +231,7 @@ namespace ZenlaRen.Diagram
         /// </summary>
         public void ApplyPoints( NLink src )
         {
-            // The points are recorded before they are cleared so the copy can be undone; no
-            // EndBatch is called here.
+            // The points are recorded before they are cleared so the copy can be undone.
             m_Document.m_History.StartSingleTargetBatch( this, NDocumentHistory.s_sReverseLink );
             
             m_Document.m_History.RecordFieldChange( this, "m_Points" );
@@ -243,6 +242,8 @@ namespace ZenlaRen.Diagram
             {
                 m_Points.AddModel( (PointF)(src.m_Points.m_ModelPoints)[i] );
             }
+
+            m_Document.m_History.EndBatch();
            
             StartCascadeUpdate();
             m_Document.m_Manager.SmartRefresh();
@@ -986,8 +987,8 @@ namespace ZenlaRen.Diagram
                 return false;
                 
             // The start point stays fixed to the from connector, so nothing can be inserted before
-            // it. An index equal to Count is still allowed here.
-            if( index == 0 ) 
+            // it, and nothing can be inserted after the end point fixed to the to connector.
+            if( index == 0 || index >= Count ) 
                 return false;
 
             return true;
