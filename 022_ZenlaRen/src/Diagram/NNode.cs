@@ -158,8 +158,7 @@ namespace ZenlaRen.Diagram
 			updateInfo.m_LastObject = this;
 
 			// Connector ids can outlive their connectors, so missing ones are skipped here. The
-			// link-query methods below do not skip them and dereference the lookup result
-			// directly.
+			// link-query methods below skip them as well.
 			for( int i = 0; i<m_ConnectorIds.Count; i++ )
 			{
 				NConnector conn = m_Document.GetConnectorFromID( (System.Guid)m_ConnectorIds[i] );
@@ -188,6 +187,8 @@ namespace ZenlaRen.Diagram
 			{
 				NConnector conn = m_Document.GetConnectorFromID( connId );
 
+				if ( conn == null ) { continue; }
+
 				if ( m_Document.GetLinkFromID( conn.m_LinkId ).m_ConnectorToId == connId )
 				{
 					count++;
@@ -205,6 +206,8 @@ namespace ZenlaRen.Diagram
 			{
 				NConnector conn = m_Document.GetConnectorFromID( connId );
 
+				if ( conn == null ) { continue; }
+
 				if ( m_Document.GetLinkFromID( conn.m_LinkId ).m_ConnectorFromId == connId )
 				{
 					count++;
@@ -221,6 +224,7 @@ namespace ZenlaRen.Diagram
 			foreach (Guid connId in m_ConnectorIds)
 			{
 				NConnector conn = m_Document.GetConnectorFromID( connId );
+				if ( conn == null ) { continue; }
 				NLink link = m_Document.GetLinkFromID( conn.m_LinkId );
 
 				if ( link.m_ConnectorToId == connId )
@@ -239,6 +243,7 @@ namespace ZenlaRen.Diagram
 			foreach (Guid connId in m_ConnectorIds)
 			{
 				NConnector conn = m_Document.GetConnectorFromID( connId );
+				if ( conn == null ) { continue; }
 				NLink link = m_Document.GetLinkFromID( conn.m_LinkId );
 
 				if ( link.m_ConnectorFromId == connId )
@@ -257,6 +262,7 @@ namespace ZenlaRen.Diagram
 			foreach (Guid connId in m_ConnectorIds)
 			{
 				NConnector conn = m_Document.GetConnectorFromID( connId );
+				if ( conn == null ) { continue; }
 				NLink link = m_Document.GetLinkFromID( conn.m_LinkId );
 
 				links.Add( link );
