@@ -392,6 +392,10 @@ namespace ZenlaRen.Diagram
 
 			switch(m_FitStrategy)
 			{
+				case FitStrategy.Stretch:
+				result.Width = margR.Width;
+				result.Height = margR.Height;
+				break;
 				case FitStrategy.Fit:
 				// Divides by the document bounds; an empty document gives an infinite or NaN
 				// ratio.
