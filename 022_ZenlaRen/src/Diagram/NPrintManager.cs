@@ -808,7 +808,7 @@ namespace ZenlaRen.Diagram
 			NPage							page = doc.m_Page;
 			
 			page.LeftMargin					= 0;
-			page.RightMargin				= 1;
+			page.RightMargin				= 0;
 			page.TopMargin					= 0;
 			page.BottomMargin				= 0;
 			// The page border is drawn white on print, overriding the black set in
@@ -863,12 +863,12 @@ namespace ZenlaRen.Diagram
 			converter.InitFromGraphics( e.Graphics );
 
 			float			scaleX				= 
-				converter.GetScaleX( MeasurementUnit.Inch, MeasurementUnit.Point );
+				e.Graphics.DpiX;
 			float			scaleY				= 
-				converter.GetScaleY( MeasurementUnit.Inch, MeasurementUnit.Point );
+				e.Graphics.DpiY;
 
-			// MarginBounds is in hundredths of an inch. Each value is scaled by the inch-to-point
-			// factor and divided by 100, so 100 becomes 72 if that factor is 72. The intersection
+			// MarginBounds is in hundredths of an inch. Each value is scaled by the device DPI
+			// and divided by 100, so 100 becomes 600 on a 600 DPI printer. The intersection
 			// with the visible clip keeps the image inside the printable area.
 			RectangleF		bounds				= RectangleF.Intersect( 
 				new RectangleF(	e.MarginBounds.X * scaleX / 100, 
