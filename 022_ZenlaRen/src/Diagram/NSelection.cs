@@ -397,9 +397,8 @@ namespace ZenlaRen.Diagram
 			if ( BatchSelectionStart != null )
 			{
 				// This raises BatchSelectionStart with this as sender. FireBatchStart below may
-				// raise it a second time with the document as sender. FireBatchStart is not paired
-				// with FireBatchEnd here, so m_nBatchNestedCount stays incremented after each
-				// call.
+				// raise it a second time with the document as sender. FireBatchStart is paired
+				// with FireBatchEnd below, so m_nBatchNestedCount is restored after each call.
 				BatchSelectionStart(this, null);
 			}
 			
@@ -418,6 +417,7 @@ namespace ZenlaRen.Diagram
 
 			m_bUpdateSlaveObjects = true;
 			UpdateSlaveObjects();
+			FireBatchEnd();
 
 			// fire the event - end batch selection
 			if ( BatchSelectionEnd != null )
