@@ -337,8 +337,8 @@ namespace ZenlaRen.Diagram.Templates
 		}
 
 		/// <summary>
-		/// The outer loop advances Y and the inner loop advances X. Each group of m_nRows nodes is
-		/// therefore laid out horizontally, and m_nColumns such groups are stacked vertically. No
+		/// The outer loop advances Y and the inner loop advances X. Each group of m_nColumns nodes is
+		/// therefore laid out horizontally, and m_nRows such groups are stacked vertically. No
 		/// force-directed arrangement runs, so the grid positions are final.
 		/// </summary>
 		private void CreateRectangularGrid(NDocument document)
@@ -350,9 +350,9 @@ namespace ZenlaRen.Diagram.Templates
 			System.Collections.ArrayList currentNodes = new System.Collections.ArrayList();
 			NNode prevSiblingNode = null;
 
-			for(int i = 0; i < m_nColumns; i++)
+			for(int i = 0; i < m_nRows; i++)
 			{
-				for(int j = 0; j < m_nRows; j++)
+				for(int j = 0; j < m_nColumns; j++)
 				{
 					NNode node = document.Nodes.AddShape(rect);
 					currentNodes.Add(node);
@@ -372,7 +372,7 @@ namespace ZenlaRen.Diagram.Templates
 						if(i != 0)
 						{
 							// Links the node to the node at the same index in the previous group.
-							// previousNodes holds exactly m_nRows entries from the last pass.
+							// previousNodes holds exactly m_nColumns entries from the last pass.
 							NNode prevParentNode = (NNode)previousNodes[j];
 
 							NLink link = document.Links.AddLine(LineLinkStyle.Polyline, prevParentNode, node);
