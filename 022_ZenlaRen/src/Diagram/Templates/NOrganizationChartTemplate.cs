@@ -431,9 +431,10 @@ namespace ZenlaRen.Diagram.Templates
 
 			PointF p2 = new PointF();
 			PointF p1 = new PointF();
-			// Every link bends at half the spacing below the superior's bottom edge. p1.X stays 0
-			// here.
+			// Every link bends at half the spacing below the superior's bottom edge. p1.X is under
+			// the superior's centre.
 			p2.Y = p1.Y = superior.m_Bounds.m_Model.RightBottom.Y + m_Spacing.Height/2;
+			p1.X = superior.m_Bounds.m_Model.RightBottom.X - m_NodeSize.Width / 2;
 			// The vertical segment runs half a node width left of the employee column, or half a
 			// node width right of the employee's right edge when links are on the right side.
 			p2.X = m_bLeftLinkOrigin == true ? (location.X - m_NodeSize.Width / 2) : (location.X + m_NodeSize.Width * 1.5f);
