@@ -115,7 +115,7 @@ namespace ZenlaRen.Diagram.Templates
         internal virtual void EndUpdate(NDocument document)
         {
             document.m_History.EndBatch();
-            document.m_Manager.LockRefresh = false;
+            document.m_Manager.m_DiagramPanel.LockRefresh = false;
         }
 
         internal virtual void StartUpdate(ZenlaRenPanel control)
@@ -181,7 +181,7 @@ namespace ZenlaRen.Diagram.Templates
             if (m_curCursor != null)
             {
                 Cursor.Current = m_curCursor;
-                m_curCursor.Dispose();
+                m_curCursor = null;
             }
         }
         #endregion
