@@ -97,8 +97,8 @@ namespace ZenlaRen.Diagram.VisualInterface
                 new CategoryAttribute("Behaviour")
                 );
 
-            GeneralPropertyGrid.BrowsableAttributes = collection;
-            GeneralPropertyGrid.SelectedObject = m_ShapePreview;
+            GeneralPropertyGrid.BrowsableAttributes = new AttributeCollection(BrowsableAttribute.Yes);
+            GeneralPropertyGrid.SelectedObject = new CategoryFilterDescriptor(m_ShapePreview, collection);
 
             // These assignments fire the TextChanged and ValueChanged handlers, which write the
             // values back into the preview and refresh it. The int casts drop fractions: a margin
@@ -115,6 +115,38 @@ namespace ZenlaRen.Diagram.VisualInterface
             PreviewPanel.Refresh();
         }
         
+        /// <summary>
+        /// Lists the properties of an object that belong to any of the given categories.
+        /// </summary>
+        private class CategoryFilterDescriptor : CustomTypeDescriptor
+        {
+            private AttributeCollection m_Categories;
+
+            public CategoryFilterDescriptor(object obj, AttributeCollection categories)
+                : base(TypeDescriptor.GetProvider(obj).GetTypeDescriptor(obj))
+            {
+                m_Categories = categories;
+            }
+
+            public override PropertyDescriptorCollection GetProperties()
+            {
+                return GetProperties(null);
+            }
+
+            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+            {
+                PropertyDescriptorCollection result = new PropertyDescriptorCollection(null);
+                foreach (PropertyDescriptor pd in base.GetProperties(attributes))
+                {
+                    // Contains would compare with the first category only, so each is checked.
+                    foreach (CategoryAttribute category in m_Categories)
+                        if (category.Category == pd.Category)
+                            result.Add(pd);
+                }
+                return result;
+            }
+        }
+
         #region Getting visual caption of the control
 
         public override string GetCaption()
