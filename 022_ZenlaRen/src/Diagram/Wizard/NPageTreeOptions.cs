@@ -256,13 +256,21 @@ namespace ZenlaRen.Diagram.Wizard
 			m_TotalShapeCount = NTreeTemplate.CalculateTotalShapesCount(
 				(int) this.numericUpDownLevels.Value,
 				(int) this.numericUpDownBranchItems.Value);
-			// Above 130 nodes the change is refused by stepping the value back one. That
-			// assignment raises ValueChanged again, so m_bReturn is set first to make the nested
-			// call return at once, without recomputing or redrawing.
+			// Above 130 nodes the change is refused by stepping the value back one at a time until
+			// it fits. Each assignment raises ValueChanged again, so m_bReturn is set first to make
+			// the nested call return at once, without recomputing or redrawing.
 			if (m_TotalShapeCount > 130)
 			{
-				m_bReturn = true;
-				this.numericUpDownLevels.Value--;
+				while (m_TotalShapeCount > 130)
+				{
+					m_bReturn = true;
+					this.numericUpDownLevels.Value--;
+					m_TotalShapeCount = NTreeTemplate.CalculateTotalShapesCount(
+						(int) this.numericUpDownLevels.Value,
+						(int) this.numericUpDownBranchItems.Value);
+				}
+				labelTotalShapes.Text = m_TotalShapeCount.ToString();
+				UpdateDiagram();
 			}
 			else
 			{
@@ -281,12 +289,20 @@ namespace ZenlaRen.Diagram.Wizard
 			m_TotalShapeCount = NTreeTemplate.CalculateTotalShapesCount(
 				(int) this.numericUpDownLevels.Value,
 				(int) this.numericUpDownBranchItems.Value);
-			// Same 130-node limit as for levels, enforced by stepping branch items back one. The
-			// flag is set first because the assignment re-enters this handler.
+			// Same 130-node limit as for levels, enforced by stepping branch items back one at a
+			// time until it fits. The flag is set first because each assignment re-enters this handler.
 			if (m_TotalShapeCount > 130)
 			{
-				m_bReturn = true;
-				this.numericUpDownBranchItems.Value--;
+				while (m_TotalShapeCount > 130)
+				{
+					m_bReturn = true;
+					this.numericUpDownBranchItems.Value--;
+					m_TotalShapeCount = NTreeTemplate.CalculateTotalShapesCount(
+						(int) this.numericUpDownLevels.Value,
+						(int) this.numericUpDownBranchItems.Value);
+				}
+				labelTotalShapes.Text = m_TotalShapeCount.ToString();
+				UpdateDiagram();
 			}
 			else
 			{
