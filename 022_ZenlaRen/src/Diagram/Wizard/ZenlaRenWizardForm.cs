@@ -382,6 +382,7 @@ namespace ZenlaRen.Diagram.Wizard
 
 			SetRealControlDefaultSettings();
 
+			DialogResult = DialogResult.OK;
 			Close();
 		}
 
