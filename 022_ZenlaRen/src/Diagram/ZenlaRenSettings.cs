@@ -34,7 +34,7 @@ namespace ZenlaRen.Diagram
 			m_MeasurementUnit			= MeasurementUnit.Millimeter;
 
 			m_BackColor					= SystemColors.Control;
-			m_TrackersStyle				= Diagram.TrackersStyle.HatchedWhite;
+			m_TrackersStyle				= Diagram.TrackersStyle.SlimGreen;
 		}
 		
 		public object Clone()
