@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
+using System.Globalization;
 
 using ZenlaRen.GraphicsCore;
 using ZenlaRen.GraphicsCore.SVG;
@@ -137,6 +138,9 @@ namespace ZenlaRen.Graphics2D {
 
             // The fast key cached on the fill effect is tried first; the string slow key is built
             // only on a cache miss.
+            NFillType sizeType = fe.GetFillType ();
+            m_Size = sizeType.GetBestSize ();
+            sizeType.Dispose ();
             NSharedDefSVG style = (NSharedDefSVG) sharedStyles.GetObjectFromFastKey (fe.m_nFastKey);
             if (style == null) {
                 string sSlowKey = fe.GetKey (false);
@@ -146,7 +150,7 @@ namespace ZenlaRen.Graphics2D {
                 if (nFastKey == 0) {
                     NFillType fillType = fe.GetFillType ();
                     // The best size of the fill is recorded here and used later by Stretch and
-                    // Calibrate; on a shared-definition hit it keeps its old value.
+                    // Calibrate; on a shared-definition hit it is taken from the fill type above.
                     m_Size = fillType.GetBestSize ();
                     style = new NSharedDefSVG ();
                     // The object is added before the id is built, so with a count that starts at 0
@@ -475,7 +479,7 @@ namespace ZenlaRen.Graphics2D {
                 // Opacity is written only for partial alpha, for example alpha 128 gives about
                 // 0.502.
                 if (color.A != 0xFF) {
-                    m_Attributes["fill-opacity"] = ((float) (color.A / 255f)).ToString ();
+                    m_Attributes["fill-opacity"] = ((float) (color.A / 255f)).ToString (CultureInfo.InvariantCulture);
                 }
                 m_bStyleValid = true;
             }
