@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Globalization;
 using System.ComponentModel;
 
 using ZenlaRen.GraphicsCore;
@@ -45,7 +46,7 @@ namespace ZenlaRen.Graphics2D {
                 m_Attributes["font-family"] = font.FontFamily.Name;
                 // The size is written in points, so text scales with the point size and not with
                 // device pixels.
-                m_Attributes["font-size"] = font.SizeInPoints.ToString () + "pt";
+                m_Attributes["font-size"] = font.SizeInPoints.ToString (CultureInfo.InvariantCulture) + "pt";
                 // A zero stroke width keeps any active stroke from outlining the glyphs.
                 m_Attributes["stroke-width"] = "0px";
 
@@ -60,9 +61,9 @@ namespace ZenlaRen.Graphics2D {
                 // Both decorations are written together when both flags are set, so neither is
                 // lost.
                 if (font.Underline && font.Strikeout) {
-                    m_Attributes["text-decoration"] = "underline, strikeout";
+                    m_Attributes["text-decoration"] = "underline line-through";
                 } else if (font.Strikeout) {
-                    m_Attributes["text-decoration"] = "strikeout";
+                    m_Attributes["text-decoration"] = "line-through";
                 } else if (font.Underline) {
                     m_Attributes["text-decoration"] = "underline";
                 }
