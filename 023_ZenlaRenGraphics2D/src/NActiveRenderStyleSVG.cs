@@ -23,6 +23,7 @@ namespace ZenlaRen.Graphics2D {
             // Crisp edges is the starting state, so smoothing is off until SmoothingMode is set to
             // AntiAlias.
             m_nShapeRendering = SVGShapeRendering.CrispEdges;    // default
+            m_Attributes["shape-rendering"] = "crispEdges";
             m_bStyleApplied = false;
         }
 
