@@ -62,7 +62,7 @@ namespace ZenlaRen.Graphics2D
 			if(m_PathBrush!=null)
 				m_PathBrush.Dispose();
 			
-			SizeF		ssSize		=	new SizeF(ri.w,ri.h);
+			SizeF		ssSize		=	pi.InvertScaling ? new SizeF(ri.h,ri.w) : new SizeF(ri.w,ri.h);
 			m_PathBrush				=	m_Shadow.GetLinearPathBrush(path,ssSize);
 
 			if(pi.InvertScaling){
