@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Collections;
+using System.Globalization;
 
 using ZenlaRen.GraphicsCore;
 using ZenlaRen.GraphicsCore.SVG;
@@ -54,7 +55,7 @@ namespace ZenlaRen.Graphics2D {
                 if (lp.m_Color.A != 0xFF) {
                     // Opacity is written only for partial alpha, for example alpha 64 gives about
                     // 0.251.
-                    dic ["stroke-opacity"] = ((float) (lp.m_Color.A / 255f)).ToString ();
+                    dic ["stroke-opacity"] = ((float) (lp.m_Color.A / 255f)).ToString (CultureInfo.InvariantCulture);
                 }
                 // The width is written in pixels, for example a width of 2 gives "2px".
                 dic ["stroke-width"] = lp.m_nWidth.ToString () + "px";
