@@ -44,11 +44,11 @@ namespace ZenlaRen.Graphics2D
 		{
 			string  sMatrix = "matrix(";
 			// Elements come in the order m11 m12 m21 m22 dx dy, which is the order SVG matrix()
-			// expects. ToString uses the current culture, so a culture with comma decimals would
-			// write values SVG cannot read.
+			// expects. ToString uses the invariant culture, so values always carry a point as
+			// the decimal separator that SVG expects.
 			foreach(float  element in m_CurrentMatrix.Elements)
 			{
-				sMatrix += element.ToString();
+				sMatrix += element.ToString(System.Globalization.CultureInfo.InvariantCulture);
 				sMatrix += " ";
 			}
 			sMatrix += ")";
