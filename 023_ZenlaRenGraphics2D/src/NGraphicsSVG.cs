@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
+using System.Globalization;
 using System.Text;
 using ZenlaRen.GraphicsCore;
 
@@ -26,15 +27,15 @@ namespace ZenlaRen.Graphics2D
 			float fRadiusY = rcRect.Height/2;
 			float fX = rcRect.Left + fRadiusX;
 			float fY = rcRect.Top + fRadiusY;
-			m_sSVG.Append("<ellipse cx = '" + fX.ToString() + "' cy = '" + fY.ToString()  + "' rx = '" + fRadiusX.ToString() + "' ry = '" + fRadiusY.ToString() + "' />\r\n");
+			m_sSVG.Append("<ellipse cx = '" + fX.ToString(CultureInfo.InvariantCulture) + "' cy = '" + fY.ToString(CultureInfo.InvariantCulture)  + "' rx = '" + fRadiusX.ToString(CultureInfo.InvariantCulture) + "' ry = '" + fRadiusY.ToString(CultureInfo.InvariantCulture) + "' />\r\n");
 		}
 		public void DrawLine(float fX1, float fY1, float fX2, float fY2)
 		{
-			m_sSVG.Append("<line x1 = '" + fX1.ToString()  + "' y1 = '" + fY1.ToString()  + "' x2 = '" + fX2.ToString() + "' y2 = '" + fY2.ToString() + "' />\r\n");
+			m_sSVG.Append("<line x1 = '" + fX1.ToString(CultureInfo.InvariantCulture)  + "' y1 = '" + fY1.ToString(CultureInfo.InvariantCulture)  + "' x2 = '" + fX2.ToString(CultureInfo.InvariantCulture) + "' y2 = '" + fY2.ToString(CultureInfo.InvariantCulture) + "' />\r\n");
 		}
 		public void DrawLine(PointF ptStart, PointF ptEnd)
 		{
-			m_sSVG.Append("<line x1 = '" + ptStart.X.ToString() + "' y1 = '" + ptStart.Y.ToString()  + "' x2 = '" + ptEnd.X.ToString() + "' y2 = '" + ptEnd.Y.ToString() + "' />\r\n");
+			m_sSVG.Append("<line x1 = '" + ptStart.X.ToString(CultureInfo.InvariantCulture) + "' y1 = '" + ptStart.Y.ToString(CultureInfo.InvariantCulture)  + "' x2 = '" + ptEnd.X.ToString(CultureInfo.InvariantCulture) + "' y2 = '" + ptEnd.Y.ToString(CultureInfo.InvariantCulture) + "' />\r\n");
 		}
 		public void DrawPie(RectangleF rcRect, float fStartAngle, float fSweepAngle)
 		{
@@ -55,7 +56,7 @@ namespace ZenlaRen.Graphics2D
 			m_sSVG.Append("<polygon points = '");
 			for(int i = 0; i < arrPoints.Length; i++)
 			{
-				m_sSVG.Append(arrPoints[i].X.ToString() + " " + arrPoints[i].Y.ToString() + " ");
+				m_sSVG.Append(arrPoints[i].X.ToString(CultureInfo.InvariantCulture) + " " + arrPoints[i].Y.ToString(CultureInfo.InvariantCulture) + " ");
 			}
 			m_sSVG.Append("' />\r\n");
 		}
@@ -74,15 +75,15 @@ namespace ZenlaRen.Graphics2D
 				switch((PathPointType)(arrTypes[i] & typeMask))
 				{
 					case PathPointType.Start:
-						m_sSVG.Append("M " + arrPoints[i].X.ToString() + " " + arrPoints[i].Y.ToString());
+						m_sSVG.Append("M " + arrPoints[i].X.ToString(CultureInfo.InvariantCulture) + " " + arrPoints[i].Y.ToString(CultureInfo.InvariantCulture));
 						break;
 					case PathPointType.Line:
-						m_sSVG.Append("L " + arrPoints[i].X.ToString() + " " + arrPoints[i].Y.ToString());
+						m_sSVG.Append("L " + arrPoints[i].X.ToString(CultureInfo.InvariantCulture) + " " + arrPoints[i].Y.ToString(CultureInfo.InvariantCulture));
 						break;
 					case PathPointType.Bezier:
-						m_sSVG.Append("C " + arrPoints[i].X.ToString() + " " + arrPoints[i].Y.ToString() + " " +
-											arrPoints[i+1].X.ToString() + " " + arrPoints[i+1].Y.ToString()  + " " +
-											arrPoints[i+2].X.ToString() + " " + arrPoints[i+2].Y.ToString());
+						m_sSVG.Append("C " + arrPoints[i].X.ToString(CultureInfo.InvariantCulture) + " " + arrPoints[i].Y.ToString(CultureInfo.InvariantCulture) + " " +
+											arrPoints[i+1].X.ToString(CultureInfo.InvariantCulture) + " " + arrPoints[i+1].Y.ToString(CultureInfo.InvariantCulture)  + " " +
+											arrPoints[i+2].X.ToString(CultureInfo.InvariantCulture) + " " + arrPoints[i+2].Y.ToString(CultureInfo.InvariantCulture));
 						// A Bezier uses this point and the next two, so the loop skips two points.
 						// The close test below then reads the type of the segment's last point,
 						// which is where GDI+ puts the close flag.
@@ -96,11 +97,11 @@ namespace ZenlaRen.Graphics2D
 		}
 		public void  DrawRectangle(float fX, float fY, float fWidth, float fHeight)
 		{
-			m_sSVG.AppendFormat("<rect x = '{0}' y = '{1}' width = '{2}' height = '{3}'/>\r\n", fX, fY, fWidth, fHeight);
+			m_sSVG.AppendFormat(CultureInfo.InvariantCulture, "<rect x = '{0}' y = '{1}' width = '{2}' height = '{3}'/>\r\n", fX, fY, fWidth, fHeight);
 		}
 		public void  DrawRectangle(RectangleF rect)
 		{
-			m_sSVG.AppendFormat("<rect x = '{0}' y = '{1}' width = '{2}' height = '{3}'/>\r\n", rect.Left, rect.Top, rect.Width, rect.Height);
+			m_sSVG.AppendFormat(CultureInfo.InvariantCulture, "<rect x = '{0}' y = '{1}' width = '{2}' height = '{3}'/>\r\n", rect.Left, rect.Top, rect.Width, rect.Height);
 		}
 		public void DrawString(string sText, NSharedFont sharedFont, PointF ptPoint, StringFormat stringFormat)
 		{
