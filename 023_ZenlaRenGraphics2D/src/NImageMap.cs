@@ -23,6 +23,7 @@ namespace ZenlaRen.Graphics2D
 			m_CurrentMatrix = new Matrix();
 			m_MatrixStack = new ArrayList();
 			m_arrNodes = new NImageMapNodeCollection();
+			m_arrNodes.Add( new NImageMapNodeTransform() );
 			m_ActiveCollection = m_arrNodes;
 		}
 
