@@ -259,11 +259,11 @@ namespace ZenlaRen.Graphics2D
 			if ( textProps.m_fOrientation != 0 )
 			{
 				GraphicsState graphicsState = m_Device.BeginTransform();
-				// The rotated branch translates to the corner and then draws at that same corner
-				// again, so the rectangle's position is applied twice.
+				// The rotated branch translates to the corner, so the rectangle is drawn at the
+				// translated origin.
 				m_Device.TranslateTransform( rcNewPosition.X, rcNewPosition.Y );
 				m_Device.RotateTransform( textProps.m_fOrientation );
-				m_Device.Rectangle.m_Rect = new RectangleF( rcNewPosition.X, rcNewPosition.Y, szRenderRect.Width, szRenderRect.Height );
+				m_Device.Rectangle.m_Rect = new RectangleF( 0, 0, szRenderRect.Width, szRenderRect.Height );
 				m_Device.Rectangle.Render();
 				m_Device.EndTransform( graphicsState );
 			}
