@@ -236,7 +236,7 @@ namespace ZenlaRen.Graphics2D.Shapes.ImageBorders {
 			m_RightBottomCorner.m_HorzCorner = m_LeftBottomCorner;
 			m_RightBottomCorner.m_VertCorner = m_RightTopCorner;
 			m_LeftBottomCorner.m_HorzCorner = m_RightBottomCorner;
-			m_LeftBottomCorner.m_VertCorner = m_RightTopCorner;
+			m_LeftBottomCorner.m_VertCorner = m_LeftTopCorner;
 
 			// Outer and inner percents are copied to every corner here. Frame types below set some
 			// of them to zero to flatten those corners.
