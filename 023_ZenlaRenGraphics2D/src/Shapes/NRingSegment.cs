@@ -79,7 +79,7 @@ namespace ZenlaRen.Graphics2D.Shapes
 			path.AddArc( rect.X, rect.Y, rect.Width, rect.Height, m_fStartAngle, m_fSweepAngle );
 			// When the inset leaves no inner ellipse, the segment closes to the rect center
 			// instead, giving a pie slice.
-			if( fInnerWidth == 0 || fInnerHeight == 0 )
+			if( fInnerWidth <= 0 || fInnerHeight <= 0 )
 			{
 				PointF ptCenter = new PointF( rect.X + rect.Width / 2, rect.Y + rect.Height / 2 );
 				path.AddLine( ptCenter, ptCenter );
