@@ -258,6 +258,7 @@ namespace ZenlaRen.Graphics2D.Text
 					if (currentTextLine == null)
 						break;
 					fBulletWidth = 0;
+					i--;
 				}
 				else
 				{
