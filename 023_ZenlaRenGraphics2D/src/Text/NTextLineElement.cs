@@ -90,8 +90,8 @@ namespace ZenlaRen.Graphics2D.Text
 			m_Shadow = shadow;
 			m_LineProperties = lineProperties;
 			m_TextFontType = textFontType;
-			// The accumulated offset starts at zero. Each call to MeasureSingleLine adds another
-			// shift, so measuring again changes it.
+			// The accumulated offset starts at zero. MeasureSingleLine sets the shift, so measuring
+			// again does not change it.
 			m_fAccumBaseLineOffset = 0;
 		}
 
@@ -526,15 +526,15 @@ namespace ZenlaRen.Graphics2D.Text
 				rect = new RectangleF(0, 0, 0, m_Font.m_fLineSpacing);
 			}
 
-			// Each call adds another shift, so measuring a sub or superscript run twice doubles
+			// Each call sets the shift, so measuring a sub or superscript run twice keeps
 			// its offset.
 			if (m_TextFontType == TextFontType.SubScript)
 			{
-				m_fAccumBaseLineOffset -= m_Font.m_fBaseLineOffset;
+				m_fAccumBaseLineOffset = -m_Font.m_fBaseLineOffset;
 			}
 			else if (m_TextFontType == TextFontType.SuperScript)
 			{
-				m_fAccumBaseLineOffset += m_Font.m_fBaseLineOffset;
+				m_fAccumBaseLineOffset = m_Font.m_fBaseLineOffset;
 			}
 
 
