@@ -84,6 +84,8 @@ namespace ZenlaRen.UIControls.CommandBars
 					}
 					break;
 				case ColorSelectMode.ColorPicker:
+					if(colorOrg.A == 255)
+						color					= colorOrg;
 					m_bUpdating					= true;
 
 					m_Picker.nColorListBox1.SelectedIndex = 0;
