@@ -113,10 +113,11 @@ namespace ZenlaRen.UIControls.CommandBars
 				BeginUpdateAfterExecute(comm, new EventArgs());
 
 			System.Collections.ArrayList buttons = GetToolBarButtons();
+			if(buttons != null)
 			foreach(NToolBarButton b in buttons)
 			{
 				b.UpdateFromCommand();
-				if(b.Control != null)
+				if(b.Control != null && b.Command != null)
 					b.Command.UpdateControl(b.Control);
 			}
 
