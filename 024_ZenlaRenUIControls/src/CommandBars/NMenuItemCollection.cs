@@ -45,8 +45,12 @@ namespace ZenlaRen.UIControls.CommandBars
 
 		public void Insert(int index, NPopupItem item)
 		{
-			// Insert and Remove do not set the parent or recalculate bounds.
+			// Remove does not set the parent or recalculate bounds.
 			List.Insert(index, item);
+			item.m_Parent = m_Parent;
+			// Bounds depend on the previous item, so the inserted item and those after it are laid out again.
+			for(int i = index; i < List.Count; i++)
+				this[i].RecalcBounds(i == 0);
 		}
 
 		public bool Contains(NPopupItem item)
