@@ -284,7 +284,7 @@ namespace ZenlaRen.UIControls.CommandBars
 			if(m_Alignment == StringAlignment.Center)
 				lo = 10;	
 
-			Rectangle r = new Rectangle(lo, 
+			Rectangle r = new Rectangle(m_Bounds.Left - 2 + lo, 
 				m_Bounds.Top, 
 				m_Bounds.Width - sz.Width, 
 				m_Bounds.Height);
@@ -294,7 +294,7 @@ namespace ZenlaRen.UIControls.CommandBars
 		internal Rectangle GetGlyphRect()
 		{
 			Size sz = SystemInformation.MenuCheckSize;
-			Rectangle r = new Rectangle(2, 
+			Rectangle r = new Rectangle(m_Bounds.Left, 
 				m_Bounds.Top, 
 				sz.Width + 12, 
 				m_Bounds.Height);
