@@ -220,7 +220,7 @@ namespace ZenlaRen.UIControls.CommandBars
       if (newHovButton == null)
         return;
       //	Tooltip check
-      if (newHovButton.Style == NToolBarButtonStyle.DropDownButton && newHovButton.ContextMenu.Visible)
+      if (newHovButton.Style == NToolBarButtonStyle.DropDownButton && newHovButton.ContextMenu != null && newHovButton.ContextMenu.Visible)
         m_ToolTip.RemoveAll();
       else if (sTooltip != String.Empty && 
         m_ToolTip.GetToolTip(this) != sTooltip)
