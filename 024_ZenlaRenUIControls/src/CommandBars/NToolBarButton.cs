@@ -72,6 +72,8 @@ namespace ZenlaRen.UIControls.CommandBars
 			m_sTooltip = tbb.m_sTooltip;
 			m_ContextMenu = tbb.m_ContextMenu;
             m_Tag = tbb.m_Tag;
+			m_iImageIndex = tbb.m_iImageIndex;
+			m_Command = tbb.m_Command;
 		}
 
 		/// <summary>
