@@ -46,7 +46,13 @@ namespace ZenlaRen.UIControls.CommandBars
 		/// </summary>
 		public void Insert(int index, NToolBar item)
 		{
-			// Unlike Add, Insert does not wrap the toolbar in a row.
+			// Like Add, Insert wraps the toolbar in a row when it has none.
+			if( item.Parent == null || (item.Parent.GetType() != typeof(NCommandBarRow))) 
+			{
+				NCommandBarRow row = new NCommandBarRow();
+				item.Parent = row;
+				m_Bar.Controls.Add( row );
+			}
 			List.Insert(index, item);
 		}
 		
