@@ -89,7 +89,7 @@ namespace ZenlaRen.UIControls.Designers
 			if( Control == m_Band )
 			{
 				ISelectionService selectionService = ((ISelectionService)GetService(typeof(ISelectionService)));
-				if( selectionService.GetComponentSelected(this))
+				if( selectionService.GetComponentSelected(m_Band))
 				{
  
 					// The selection frame covers the band except its caption height. For example,
