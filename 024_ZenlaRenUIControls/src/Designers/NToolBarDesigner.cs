@@ -185,7 +185,7 @@ namespace ZenlaRen.UIControls.Designers
 				}
 			}
 			
-			if(e.Component is NToolBar)
+			if(e.Component == m_ToolBar)
 			{
 				if(m_ToolBar.Buttons != null && m_ToolBar.Buttons.Count > 0)
 				{
