@@ -227,6 +227,14 @@ namespace ZenlaRen.UIControls.ListBoxes
 				// selected and returns false.
 				if(subIndex > -1 && subIndex < item.m_arrItems.Count )
 				{
+					int expandedIndex = GetExpandedIndex();
+					if(expandedIndex != -1 && expandedIndex < categoryIndex)
+					{
+						NCategoryListBoxItem temp = (NCategoryListBoxItem)Items[expandedIndex].m_Param;
+						categoryIndex -= temp.m_arrItems.Count;
+						CollapseItem(temp,expandedIndex);
+						SelectedIndex = categoryIndex;
+					}
 					ExpandItem(item);
 					SelectedIndex = categoryIndex + subIndex + 1;
 					return true;
@@ -309,7 +317,10 @@ namespace ZenlaRen.UIControls.ListBoxes
 				return -1;
 			// The sub-index is counted from the expanded category. For example, with the expansion
 			// at row 2 and the selection at row 5, the sub-index is 2.
-			return SelectedIndex - expandedIndex - 1;
+			int subIndex = SelectedIndex - expandedIndex - 1;
+			if(subIndex < 0 || subIndex >= ((NCategoryListBoxItem)Items[expandedIndex].m_Param).m_arrItems.Count)
+				return -1;
+			return subIndex;
 		}
 		
 		/// <summary>
