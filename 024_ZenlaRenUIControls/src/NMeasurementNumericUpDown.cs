@@ -50,7 +50,7 @@ namespace ZenlaRen.UIControls
 					char c = chars[i];
 					
 					// stop before a two-character unit suffix like "in" or "mm"
-					if (!char.IsNumber(c) && i == chars.Length-2) break;
+					if (i == chars.Length-2 && !char.IsNumber(c) && !char.IsNumber(chars[i+1])) break;
 					sb.Append(c);
 				}
 				decimal dec = decimal.Parse(sb.ToString());
