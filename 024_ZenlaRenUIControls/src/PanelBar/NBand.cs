@@ -150,10 +150,15 @@ namespace ZenlaRen.UIControls.PanelBar
 		//==================================================================
 		internal void Animating()
 		{
+			// Runs on a worker thread; every change to the controls is made on the UI thread through
+			// Invoke, one step at a time, so the bands still repaint between the steps.
 			NBand prevBand = ((NPanelBar)this.Parent).GetExpandedBand();
 			// AutoScroll is off while heights change and is restored once the animation ends.
-			this.ContainerPanel.AutoScroll = false ;
-			prevBand.ContainerPanel.AutoScroll = false ;
+			this.Invoke((MethodInvoker)delegate
+			{
+				this.ContainerPanel.AutoScroll = false ;
+				prevBand.ContainerPanel.AutoScroll = false ;
+			});
 			
 			int iPrevIndex = this.Parent.Controls.IndexOf(prevBand);
 			int iCurrIndex = this.Parent.Controls.IndexOf(this);
@@ -170,36 +175,42 @@ namespace ZenlaRen.UIControls.PanelBar
 				if(prevBand.Height - iPlus <= prevBand.m_iCaptionHeight + 1)
 					iPlus = prevBand.Height - prevBand.m_iCaptionHeight - 1;
 
-				// The bands between the two are shifted by the same step, so the total height of
-				// all bands stays constant.
-				if(iCurrIndex > iPrevIndex)
+				this.Invoke((MethodInvoker)delegate
 				{
-					prevBand.Height -=iPlus ; 
-					this.Height += iPlus ;
-					for(int i = iCurrIndex ; i > iPrevIndex ; i--)
+					// The bands between the two are shifted by the same step, so the total height of
+					// all bands stays constant.
+					if(iCurrIndex > iPrevIndex)
 					{
-						Control c = this.Parent.Controls[i];
-						c.Location = new Point(c.Location.X , c.Location.Y - iPlus);
+						prevBand.Height -=iPlus ; 
+						this.Height += iPlus ;
+						for(int i = iCurrIndex ; i > iPrevIndex ; i--)
+						{
+							Control c = this.Parent.Controls[i];
+							c.Location = new Point(c.Location.X , c.Location.Y - iPlus);
+						}
 					}
-				}
-				else
-				{
-					for(int i = iCurrIndex + 1 ; i <= iPrevIndex ; i++)
+					else
 					{
-						Control c = this.Parent.Controls[i];
-						c.Location = new Point(c.Location.X ,c.Location.Y + iPlus);
+						for(int i = iCurrIndex + 1 ; i <= iPrevIndex ; i++)
+						{
+							Control c = this.Parent.Controls[i];
+							c.Location = new Point(c.Location.X ,c.Location.Y + iPlus);
+						}
+						prevBand.Height -= iPlus ;
+						this.Height += iPlus ;
 					}
-					prevBand.Height -= iPlus ;
-					this.Height += iPlus ;
-				}
+				});
 			} 
 			
-			m_State = BandState.Expanded ;
-			prevBand.m_State = BandState.Collapsed ;
-			m_Caption.Refresh();
-			prevBand.m_Caption.Refresh();
-			ContainerPanel.AutoScroll = true ;
-			prevBand.ContainerPanel.AutoScroll = true ;
+			this.Invoke((MethodInvoker)delegate
+			{
+				m_State = BandState.Expanded ;
+				prevBand.m_State = BandState.Collapsed ;
+				m_Caption.Refresh();
+				prevBand.m_Caption.Refresh();
+				ContainerPanel.AutoScroll = true ;
+				prevBand.ContainerPanel.AutoScroll = true ;
+			});
 			System.Threading.Thread.Sleep(0) ;
 		}
 		//==================================================================
