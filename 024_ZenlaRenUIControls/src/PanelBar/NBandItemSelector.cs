@@ -210,14 +210,13 @@ namespace ZenlaRen.UIControls.PanelBar
 			}
 			set
 			{
-				// The matching item gets Track, not Selected, so the getter returns null until the
-				// item is selected again.
+				// Clears the other selections, then marks the matching item as selected.
 				this.ResetSelectedState(null);
 				for(int i=0; i<m_arrPanels.Count; i++)
 				{
 					NBandItem panel = (NBandItem)m_arrPanels[i];
 					if(panel == value)
-						panel.ItemState = ItemState.Track;
+						panel.ItemState = ItemState.Selected;
 				}
 			}
 		}
