@@ -90,26 +90,26 @@ namespace ZenlaRen.UIControls.PanelBar
 		}
 
 		/// <summary>
-		/// This compares with Color equality, which also compares name and known-colour state, so a
-		/// same-valued named colour does not match. The first match is selected and the loop stops
-		/// there. Swatches after the match keep whatever state they had before, and when no swatch
+		/// This compares ARGB values, so a same-valued named colour also matches. The first match is
+		/// selected and every other swatch is reset to Normal, and when no swatch
 		/// matches, every swatch is reset to Normal.
 		/// </summary>
 		public bool SetSelectedColor(Color c)
 		{
+			bool found = false;
 			foreach(NColorBandItem item in Panels)
 			{
-				if( item.m_Color == c )
+				if( !found && item.m_Color.ToArgb() == c.ToArgb() )
 				{
 					item.ItemState = ItemState.Selected;
-					return true;
+					found = true;
 				}
 				else
 				{
 					item.ItemState = ItemState.Normal;
 				}
 			}
-			return false;
+			return found;
 		}
 
 		internal void InitItems()
