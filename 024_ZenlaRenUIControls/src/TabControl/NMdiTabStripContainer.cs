@@ -153,12 +153,13 @@ namespace ZenlaRen.UIControls.TabControl
 
 		protected override void ButtonClose_Click(object sender, EventArgs e)
 		{
-			// The tab is taken out of the list before its form is closed, so form-closing handlers
-			// that call RemoveTab find nothing to remove.
+			// The form is closed first; its tab is taken out of the list only when the close
+			// went through, since form-closing handlers may cancel it.
 			NMdiTab currentTab = m_Strip.m_SelectedTab as NMdiTab;
-			m_Strip.m_arrTabs.Remove( currentTab );
 
 			currentTab.m_Form.Close();			
+			if( currentTab.m_Form.IsDisposed )
+				m_Strip.m_arrTabs.Remove( currentTab );
 			UpdateButtons();
 		}
 
