@@ -209,15 +209,19 @@ namespace ZenlaRen.UIControls.TabControl
 			TabAlign Layout = ((NTabControl)m_Parent.Parent.Parent).m_Layout;
 			Rectangle rc = m_Bounds;
 			Rectangle rcText = Rectangle.Empty;
-			// Only the Top layout computes a text rectangle. For other layouts it stays
-			// Rectangle.Empty and Paint offsets from that.
-			if ( Layout == TabAlign.Top )
+			// Top and Bottom layouts centre the measured text width; Left and Right layouts use
+			// the whole tab bounds, and Paint offsets from that.
+			if ( ( Layout == TabAlign.Top ) || ( Layout == TabAlign.Bottom ) )
 			{
 				// Centres the measured text width in the tab. A 100 wide tab with 60 wide text
 				// gives x = 20.
 				int x = ( rc.Width - m_TextSize.Width ) / 2;
 				rcText = new Rectangle( rc.Left + x,
 					rc.Top, m_TextSize.Width, rc.Height );
+			}
+			else
+			{
+				rcText = rc;
 			}
 			return rcText;
 		}
