@@ -71,6 +71,8 @@ namespace ZenlaRen.UIControls.TabControl
                             index--;
 
                         SetSelected(m_arrTabs[index]);
+                        m_bFireSelectedTabChange = false;
+                        OnSelectedTabChanged();
                         return true;
                     }
                 case Keys.Right:
@@ -81,6 +83,8 @@ namespace ZenlaRen.UIControls.TabControl
                             index++;
 
                         SetSelected(m_arrTabs[index]);
+                        m_bFireSelectedTabChange = false;
+                        OnSelectedTabChanged();
                         return true;
                     }
                 default:
@@ -144,8 +148,7 @@ namespace ZenlaRen.UIControls.TabControl
                 return;
 
             // SetSelected only raises a flag, so selection changes are reported once on mouse up
-            // rather than on every drag swap. Keyboard selection also sets the flag, and that is
-            // reported on the next left-button release.
+            // rather than on every drag swap. Keyboard selection reports its change at once.
             if (m_bFireSelectedTabChange)
                 OnSelectedTabChanged();
 
@@ -274,11 +277,24 @@ namespace ZenlaRen.UIControls.TabControl
             if (this.Left < 0)
                 x += Math.Abs(this.Left);
 
-            // The visible width is the container width minus the buttons panel. The horizontal
-            // math is used for every layout, and the container is assumed to be an
+            // The visible width is the container width minus the buttons panel. Side layouts use
+            // the same math along the vertical axis, and the container is assumed to be an
             // NTabStripContainer.
             int w = parent.Width - parent.m_ButtonsPanel.Width;
             int h = this.Height;
+
+            switch (((NTabControl)Parent.Parent).m_Layout)
+            {
+                case TabAlign.Left:
+                case TabAlign.Right:
+                    x = 0;
+                    y = 2;
+                    if (this.Top < 0)
+                        y += Math.Abs(this.Top);
+                    w = this.Width;
+                    h = parent.Height - parent.m_ButtonsPanel.Height;
+                    break;
+            }
 
             return new Rectangle(x, y, w, h);
         }
@@ -879,7 +895,7 @@ namespace ZenlaRen.UIControls.TabControl
         #endregion
 
         /// <summary>
-        /// Only horizontal offsets are checked, so for side layouts this scrolls along X. The extra
+        /// Side layouts scroll along Y, the other layouts along X. The extra
         /// 6 pixels leaves a margin before the buttons.
         /// </summary>
         internal void EnsureVisible(NTab tab)
@@ -890,7 +906,16 @@ namespace ZenlaRen.UIControls.TabControl
             if (stripR.Contains(tabR))
                 return;
 
-            if (tabR.Left < stripR.Left)
+            TabAlign style = ((NTabControl)Parent).m_Layout;
+
+            if (style == TabAlign.Left || style == TabAlign.Right)
+            {
+                if (tabR.Top < stripR.Top)
+                    this.ScrollStripTop(stripR.Top - tabR.Top);
+                else if (tabR.Bottom > stripR.Bottom)
+                    this.ScrollStripBottom(tabR.Bottom - stripR.Bottom + 6);
+            }
+            else if (tabR.Left < stripR.Left)
                 this.ScrollStripLeft(stripR.Left - tabR.Left);
             else if (tabR.Right > stripR.Right)
                 this.ScrollStripRight(tabR.Right - stripR.Right + 6);
@@ -910,6 +935,7 @@ namespace ZenlaRen.UIControls.TabControl
             Parent.Controls.Remove(tab.m_TabPage);
             ((NTabControl)Parent).m_arrTabPages.Remove(tab.m_TabPage);
             tab.m_TabPage.Dispose();
+            m_Strip.m_SelectedTab = null;
 
             if (m_Strip.m_arrTabs.Count == 0)
                 m_Strip.Refresh();
