@@ -43,7 +43,7 @@ internal class NFieldChangeHistoryOperation : NHistoryOperation
 
 	public override void ToTreeNode( TreeNode parent, NHistoryOperationContext context )
 	{
-		TreeNode mynode = new TreeNode(NHistory.s_sFieldChangeField + m_FieldName + NHistory.s_sValue + m_FieldValue.ToString());
+		TreeNode mynode = new TreeNode(NHistory.s_sFieldChangeField + m_FieldName + NHistory.s_sValue + Convert.ToString(m_FieldValue));
 		context.UpdateNode(mynode);
 
 		parent.Nodes.Add(mynode);
@@ -102,7 +102,7 @@ internal class NNestedFieldChangeHistoryOperation : NHistoryOperation
 
 	public override void ToTreeNode( TreeNode parent, NHistoryOperationContext context )
 	{
-		TreeNode mynode = new TreeNode(NHistory.s_sNestedField + m_FieldName + NHistory.s_sValue + m_FieldValue.ToString());
+		TreeNode mynode = new TreeNode(NHistory.s_sNestedField + m_FieldName + NHistory.s_sValue + Convert.ToString(m_FieldValue));
 		context.UpdateNode(mynode);
 
 		parent.Nodes.Add(mynode);
