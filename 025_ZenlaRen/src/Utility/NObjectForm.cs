@@ -234,15 +234,15 @@ namespace ZenlaRen.Utility
 
 		/// <summary>
 		/// Clones again on OK. This keeps m_ObjectOut separate from the instance the UI is still
-		/// bound to. The UpdateObject call assumes m_UserControl was set, which holds when m_Object
-		/// is INUserControlSupport.
+		/// bound to. The UpdateObject call runs whenever m_UserControl is set, whether through
+		/// SetUserControl or because m_Object is INUserControlSupport.
 		/// </summary>
 		public void UpdateOutObject()
 		{
 			if ( m_Object == null )
 				return;
 
-			if ( m_Object is INUserControlSupport )
+			if ( m_UserControl != null )
 				m_UserControl.UpdateObject( ref m_Object );
 
 			m_ObjectOut = ( ( ICloneable ) m_Object ).Clone();
