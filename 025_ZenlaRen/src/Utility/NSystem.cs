@@ -154,9 +154,9 @@ namespace ZenlaRen.Utility
 		{
 			string sString = "";
 
-			const int c_MaxLetters = 25;
-			// Every step of 25 adds a leading "A" before the final letter; 27 gives "AB" and 26
-			// gives "AA". A zero input yields '@' and 25 yields "Y", never "Z".
+			const int c_MaxLetters = 26;
+			// Every step of 26 adds a leading "A" before the final letter; 28 gives "AB" and 27
+			// gives "AA". A zero input yields '@' and 26 yields "Z".
 			while (nNumber>c_MaxLetters)
 			{
 				sString+="A";
