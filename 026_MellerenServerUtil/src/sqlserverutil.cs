@@ -37,6 +37,7 @@ namespace Melleren.ServerUtil
                 if (SqlSrv.Status.Equals(ServiceControllerStatus.Stopped) |
                    SqlSrv.Status.Equals(ServiceControllerStatus.StopPending))
                 {
+                    SqlSrv.WaitForStatus(ServiceControllerStatus.Stopped);
                     SqlSrv.Start();
                     // Waits with no timeout, so this call blocks the caller until the service
                     // reports Running.
