@@ -32,10 +32,10 @@ namespace Melleren.DataAccess.SqlServerCe {
         /// <param name="transaction">Eine gegebenenfalls mitzuverwendende Transaktion (Voreinstellung: null)</param>
         /// <returns>Die <see cref="DbVersionInfo"/>-Belegung</returns>
         internal static DbVersionInfo QueryDbVessionInfo(SqlCeConnection connection, SqlCeTransaction transaction) {
-            // The caller owns the connection and must have opened it; the reader is only closed
-            // when the connection is.
-            SqlCeCommand command = GetCommand(connection, transaction);
-            SqlCeDataReader reader = command.ExecuteReader();
+            // The caller owns the connection and must have opened it; reader and command are
+            // closed here.
+            using (SqlCeCommand command = GetCommand(connection, transaction))
+            using (SqlCeDataReader reader = command.ExecuteReader()) {
             string SName, SValue;
             // Each part stays "0" when its row is missing, so an empty SysVars table yields
             // "0.0.0".
@@ -66,6 +66,7 @@ namespace Melleren.DataAccess.SqlServerCe {
             // Example: rows Major=3, Minor=1, Release=12 give "3.1.12".
             string DBVerName = VersionMajor + "." + VersionMinor + "." + VersionRelease;
             return new DbVersionInfo(DBVerName);
+            }
         }
 
         /// <summary>
