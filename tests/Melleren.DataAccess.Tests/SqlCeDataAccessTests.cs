@@ -185,6 +185,26 @@ namespace Melleren.DataAccess.Tests
 		}
 
 		[Fact]
+		public void AReportChangedWithoutLoadingItsTemplateKeepsTheStoredTemplate()
+		{
+			da.SavePlantSchema(NewDocument());
+			PlantDocumentData d = Load();
+			d.Report[0].Name = "Monatsbericht";
+			da.SavePlantSchema(d);
+			d = Load();
+			da.LoadReportTemplateData(d);
+			Assert.Equal("Monatsbericht", d.Report[0].Name);
+			Assert.Equal(new byte[] { 5, 5 }, d.Report[0].TemplateData);
+
+			// A template removed from the loaded row is still removed from the database.
+			d.Report[0].SetTemplateDataNull();
+			da.SavePlantSchema(d);
+			d = Load();
+			da.LoadReportTemplateData(d);
+			Assert.True(d.Report[0].IsTemplateDataNull());
+		}
+
+		[Fact]
 		public void ProtocolsAreNumberedPerPlantAndSaved()
 		{
 			PlantDocumentData d = NewDocument();
