@@ -325,6 +325,13 @@ namespace Melleren.Tests
 			source.Close();
 		}
 		[Fact]
+		public void AFigureWithoutSourceCodeYetDoesNotStopTheOtherFiguresBeingCalculated()
+		{
+			doc.Figure.AddFigureRow(Set(doc.Figure.NewFigureRow(), r => { r.FigureKey = "F2"; r.ComponentId = 0; r.IsCurrent = false; r.Name = "Kennzahl F2"; }));
+			Assert.Equal(new[] { StringResources.MsgCalcSeletedPeriod }, Run("CalculateFigures"));
+			Assert.Equal(12d, doc.GetFigureValue("F1", doc.SelectedPeriodRow.PeriodId));
+		}
+		[Fact]
 		public void ParamsPeriodsAndLayersAreEditedInTheirDialogsAndSaved()
 		{
 			// The program reads its RB13 template from its own folder; the runner's folder is another.
