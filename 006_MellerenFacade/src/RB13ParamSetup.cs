@@ -89,7 +89,7 @@ namespace Melleren.Facade
 		{
 			if (count < 2)				// nix zu summieren
 				return;
-			PlantDocumentData.ParamRow paramRow = _doc.Param.FindByParamKey(rb13Row.ParamKey);
+			PlantDocumentData.ParamRow paramRow = _doc.Param.FindByParamKey(rb13Row.ParamKey.Trim());
 			if (paramRow == null || paramRow.IsCalculatedValue())
 				return;
 			string unit = rb13Row.IsParamUnitNull() ? string.Empty : rb13Row.ParamUnit.Trim();
