@@ -53,14 +53,14 @@ namespace Melleren.Facade
 				    rb13Row.ModuleID >= 1 && rb13Row.ModuleID <= 99)
 				{
 					// Vorsicht: FindByParamKey gibt nur den ersten Parameter zurück. Wir brauchen alle!
-					PlantDocumentData.ParamRow paramRow = doc.Param.FindByParamKey(rb13Row.ParamKey);
+					PlantDocumentData.ParamRow paramRow = doc.Param.FindByParamKey(rb13Row.ParamKey.Trim());
 
 					if (paramRow != null)
 						UpdateParams(paramRow, rb13Row);
 					
 					// The numbered copies "K_n" of a key are reached through their class, so they
 					// get the same template values as the base row.
-					foreach (string key in doc.Param.QueryParamsOfClass(rb13Row.ParamKey))
+					foreach (string key in doc.Param.QueryParamsOfClass(rb13Row.ParamKey.Trim()))
 					{
 						UpdateParams(doc.Param.FindByParamKey(key), rb13Row);
 					}
