@@ -255,6 +255,43 @@ namespace Melleren.Facade.Tests
 		}
 
 		[Fact]
+		public void RecordedValuesRestoredFromADayOnLeaveTheEarlierDaysAsTheyAre()
+		{
+			NewPlant();
+			string zip = Path.Combine(dir, "nord" + AlyFiles.DefaultPlantBackupExtension);
+			new PlantBackup(path, "Test", "1.0", "PC").BackupPlant(plant, zip, "vor dem Umbau");
+			PlantDocument doc = Open();
+			doc.LoadRecordedValues(doc.Period[0]);
+			foreach (PlantDocumentData.RecValueRow r in doc.RecValue)
+				r.NumValue = 10;
+			doc.SaveRecordedValues();
+
+			// Only a first day is given: 2 and 3 January come back from the backup, 1 January keeps its value.
+			PlantRestore restore = new PlantRestore(path);
+			restore.LoadBackup(zip);
+			restore.RestorePlant(plant, false, true, new DateTime(2020, 1, 2), DateTime.MaxValue);
+
+			doc = Open();
+			doc.LoadRecordedValues(doc.Period[0]);
+			Assert.Equal(new[] { 10d, 2d, 3d }, doc.RecValue.Select(null, "RecDate").Cast<PlantDocumentData.RecValueRow>().Select(r => r.NumValue));
+		}
+
+		[Fact]
+		public void TheInputTableSumsADaysValuesDividedByTheDays()
+		{
+			PlantDocument doc = NewPlant();
+			doc.Param.FindByParamKey("P1").Aggregates = "SUM/nTage";
+			doc.UiParamGroup.AddUiParamGroupRow(doc.UiParamGroup.NewUiParamGroupRow().Set(r => { r.UiParamGroupKey = "U1"; r.Position = 1; r.Name = "Eingabe"; r.IsActive = true; }));
+			doc.UiParam.AddUiParamRow(doc.UiParam.NewUiParamRow().Set(r => { r.UiParamId = 1; r.ParamKey = "P1"; r.UiParamGroupKey = "U1"; r.Position = 1; r.IsActive = true; }));
+
+			UserInputManager input = new UserInputManager(doc);
+			UserInputTable table = input.CreateTable(doc.UiParamGroup.FindByUiParamGroupKey("U1"));
+			input.Load(table, new Period(new DateTime(2020, 1, 1), new DateTime(2020, 1, 4)));
+			// 1 + 2 + 3 over four days, the empty 4 January counted.
+			Assert.Equal(1.5d, table.FindByRecDate(UserInputTable.SumDivNDate)["P1"]);
+		}
+
+		[Fact]
 		public void CalcSchemaIsExportedAndImportedIntoAnotherPlant()
 		{
 			PlantDocument source = NewPlant();
