@@ -311,6 +311,20 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void AnImportDefinitionRenamedAndLeftIsRevertedOnCancel()
+		{
+			None(Run<AdminImportDefForm>(() => CmdBase.ExecuteFromKey("AdminImportDef", null), f =>
+			{
+				// The name typed into the first row, the new row clicked, then Abbrechen.
+				DataGridView view = View(Grid(f));
+				Type(view, 0, "Name", "Neu");
+				Type(view, view.NewRowIndex, "Name", null);
+				Click(f, "btnCancel_Click");
+			}));
+			Assert.Equal("Alt", doc.ImportDefinition.Cast<PlantDocumentData.ImportDefinitionRow>().Single().Name);
+		}
+
+		[Fact]
 		public void ExportDefinitionsAreMadeConfiguredAndDeleted()
 		{
 			None(Run<AdminExportDefForm>(() => CmdBase.ExecuteFromKey("AdminExportDef", null), f =>
