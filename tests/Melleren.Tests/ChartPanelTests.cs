@@ -258,6 +258,19 @@ namespace Melleren.Tests
 		}
 
 		[Fact]
+		public void TheShownChartKeepsItsValuesWhenThePlantIsSaved()
+		{
+			for (int day = 1; day <= 3; day++)
+				doc.RecValue.AddRecValueRow(Set(doc.RecValue.NewRecValueRow(), r => { r.ParamKey = "P1"; r.RecDate = new DateTime(2020, 1, day); r.NumValue = day; }));
+			ChartControl.ReloadSeriesData();
+			NLineSeries series = (NLineSeries)ChartControl.m_ChartControl.Charts[0].Series[0];
+			int values = series.Values.Count;
+			Assert.NotEqual(0, values);
+			Assert.Empty(Drive(() => CmdBase.ExecuteFromKey("FileSave", null)));
+			Assert.Equal(values, series.Values.Count);
+		}
+
+		[Fact]
 		public void AnEditedChartWithoutNameIsRefusedWithAWarning()
 		{
 			bool open = false;
