@@ -154,12 +154,12 @@ namespace Melleren
 
 					StringReplace sr = new StringReplace('@');
 					Dictionary<string, string> subst = new Dictionary<string, string>();
-					subst.Add("ClientProgram", info.ClientProgram);
-					subst.Add("ClientVersion", info.ClientVersion);
-					subst.Add("DbVersion", info.DbVersion);
+					subst.Add("ClientProgram", EscapeRtf(info.ClientProgram));
+					subst.Add("ClientVersion", EscapeRtf(info.ClientVersion));
+					subst.Add("DbVersion", EscapeRtf(info.DbVersion));
 					subst.Add("BackupDate", info.BackupDate.ToString());
-					subst.Add("BackupUser", info.BackupUser);
-					subst.Add("ComputerName", info.ComputerName);
+					subst.Add("BackupUser", EscapeRtf(info.BackupUser));
+					subst.Add("ComputerName", EscapeRtf(info.ComputerName));
 					subst.Add("PlantGuid", info.PlantGuid.ToString());
 					subst.Add("PlantName", EscapeRtf(info.PlantName));
 					subst.Add("RecValueCount", info.RecValueCount.ToString("0,0"));
