@@ -75,6 +75,13 @@ namespace JobServerUtil.Tests {
 					Assert.StartsWith("Nachste Ausführung am", ((Label)Field(form, "lblNextTriggerText")).Text);
 					Assert.Equal("0 Jobs werden ausgeführt.", ((Label)Field(form, "lblJobsExecuting")).Text);
 
+					// A second trigger three days ahead: the soonest run (the daily one at 2:00) is announced.
+					var scheduler = (IScheduler)form.GetType().GetProperty("Scheduler", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+					scheduler.ScheduleJob(TriggerBuilder.Create().ForJob(new JobKey("DraleRioImport", "Melleren")).StartAt(DateTime.Today.AddDays(3).AddHours(12)).Build()).GetAwaiter().GetResult();
+					Call(form, "UpdateJobStatus");
+					DateTime daily = DateTime.Today.AddHours(DateTime.Now.Hour < 2 ? 2 : 26);
+					Assert.StartsWith($"Nachste Ausführung am {daily.ToShortDateString()} um {daily.ToLongTimeString()}", ((Label)Field(form, "lblNextTriggerText")).Text);
+
 					Call(form, "btnStartJob_Click", form, EventArgs.Empty);
 					Assert.True(output.TryTake(out string ran, 10000));
 					Assert.EndsWith("Melleren.DraleRioImport ausgeführt", ran);
