@@ -22,11 +22,12 @@ namespace Obrotro.Reporting.Tests
 		{
 			public Dictionary<string, string> Texts = new Dictionary<string, string>();
 			public List<string> Images = new List<string>();
+			public Size ImageSize = new Size(40, 20);
 
 			public Image OnGetImage(string name, float width, float height)
 			{
 				Images.Add(name.Trim() + ":" + width);
-				return new Bitmap(40, 20);
+				return new Bitmap(ImageSize.Width, ImageSize.Height);
 			}
 
 			public string OnGetText(string name)
@@ -101,6 +102,25 @@ namespace Obrotro.Reporting.Tests
 			}
 			Assert.True(processor.IsReportFormatSupported(ReportFormat.DOCX));
 			Assert.False(processor.IsReportFormatSupported(ReportFormat.PDF));
+		}
+
+		[Fact]
+		public void AWideImageKeepsTheGivenWidthInTheWordDocument()
+		{
+			Callback callback = new Callback { ImageSize = new Size(3000, 1500) };
+			WordXMLReportProcessor processor = new WordXMLReportProcessor();
+			processor.Callback = callback;
+			processor.BuildFromTemplate(new MemoryStream(BuildTemplate()));
+			MemoryStream output = new MemoryStream();
+			processor.Publish(output, ReportFormat.DOCX);
+
+			using (WordprocessingDocument doc = WordprocessingDocument.Open(new MemoryStream(output.ToArray()), false))
+			{
+				var extent = doc.MainDocumentPart.Document.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.Extent>().Single();
+				// 50 mm wide, the height keeps the aspect ratio
+				Assert.Equal(1800000L, extent.Cx.Value);
+				Assert.Equal(900000L, extent.Cy.Value);
+			}
 		}
 
 		[Fact]
