@@ -13,9 +13,9 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// <returns>The formatted angle expression.</returns>
 		public static string Format( SVGAngleType angleType, float fNumber )
 		{
-			// The number uses current-culture ToString, so the decimal separator depends on the
-			// thread culture.
-			string str = fNumber.ToString();
+			// The number is written with the invariant culture, so the decimal separator is
+			// always a point.
+			string str = fNumber.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 			switch( angleType )
 			{
