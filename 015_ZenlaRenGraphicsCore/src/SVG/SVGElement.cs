@@ -116,23 +116,23 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// <summary> Adds a width and height.</summary>
 		public static void AddWidthAndHeightAttributes( ref string sSVG, float fWidth, float fHeight )
 		{
-			// The floats use current-culture formatting.
-			sSVG += "width = '" + fWidth.ToString() + "' height = '" + fHeight.ToString() + "' ";
+			// The floats use invariant-culture formatting.
+			sSVG += "width = '" + fWidth.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' height = '" + fHeight.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' ";
 		}
 
 		/// <summary> Adds x,y,width,and height attributes.</summary>
 		public static void AddDimensionsAttributes( ref string sSVG, float fX, float fY, float fWidth, float fHeight )
 		{
-			sSVG += "x = '" + fX.ToString() + "' y = '" + fY.ToString() + "' width = '" + 
-			       fWidth.ToString() + "' height = '" + fHeight.ToString() + "' ";
+			sSVG += "x = '" + fX.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' y = '" + fY.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' width = '" + 
+			       fWidth.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' height = '" + fHeight.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' ";
 		}
      
 		/// <summary> Adds x,y,width,and height attributes that take the form 'x%' instead of 'x.'
 		/// These are meant to deal strictly with the rendersurface dimensions which could be zero.</summary>
 		public static void AddPercentDimensionsAttributes( ref string sSVG, float fX, float fY, float fWidth, float fHeight )
 		{
-			sSVG += "x = '" + fX.ToString() + "%' y = '" + fY.ToString() + "%' width = '" + 
-			       fWidth.ToString() + "%' height = '" + fHeight.ToString() + "%' ";
+			sSVG += "x = '" + fX.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%' y = '" + fY.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%' width = '" + 
+			       fWidth.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%' height = '" + fHeight.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%' ";
 		}
 
 		/// <summary> Returns the tag name of the element.</summary>
