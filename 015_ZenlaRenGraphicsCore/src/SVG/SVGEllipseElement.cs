@@ -34,8 +34,8 @@ namespace ZenlaRen.GraphicsCore.SVG
 		{
 			// sAttributes is spliced in as raw markup and is not modified, even though it is
 			// passed by ref.
-			sSVG += "<ellipse cx = '" + fCx.ToString() + "' cy = '" + fCy.ToString() + "' rx = '" + 
-				fRx.ToString() + "' ry = '" + fRy.ToString() + "' " + sAttributes + " />\r\n";
+			sSVG += "<ellipse cx = '" + fCx.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' cy = '" + fCy.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' rx = '" + 
+				fRx.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' ry = '" + fRy.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' " + sAttributes + " />\r\n";
 		}
 	}
 }
