@@ -28,7 +28,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// <summary> Adds a surfaceScale attribute.</summary>
 		public static void AddSurfaceScaleAttribute( ref string sSVG, float fSurfaceScale )
 		{
-			sSVG += "surfaceScale = '" + fSurfaceScale.ToString() + "' ";
+			sSVG += "surfaceScale = '" + fSurfaceScale.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' ";
 		}
      
 		/// <summary> Formats and adds a lighting-color attribute.</summary>
