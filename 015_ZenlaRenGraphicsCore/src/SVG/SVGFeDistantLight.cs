@@ -19,7 +19,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 			float fLength = (float)Math.Sqrt( vecPosition.x * vecPosition.x + vecPosition.y * vecPosition.y );
 			float fElevation = (float)Math.Atan2( vecPosition.z, fLength );
 			// Unlike most helpers this writes no trailing line break.
-			sSVG += "<feDistantLight azimuth = '" + ((float)(fAzimuth * 180.0 / Math.PI)).ToString() + "' elevation = '" + ((float)(fElevation * 180.0 / Math.PI)).ToString() + "' />";
+			sSVG += "<feDistantLight azimuth = '" + ((float)(fAzimuth * 180.0 / Math.PI)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "' elevation = '" + ((float)(fElevation * 180.0 / Math.PI)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "' />";
 		}
 	}
 }
