@@ -26,7 +26,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 		public static void AddStdDeviationAttribute( ref string sSVG, float fDeviation )
 		{
 			// A single value gives the same blur on both axes.
-			sSVG += "stdDeviation = '" + fDeviation.ToString() + "' ";
+			sSVG += "stdDeviation = '" + fDeviation.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' ";
 		}
 	}
 }
