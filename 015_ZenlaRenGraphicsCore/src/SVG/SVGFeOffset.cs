@@ -19,7 +19,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// <summary> Adds a dx, dy attribute.</summary>
 		public static void AddOffsetAttribute( ref string sSVG, float fDX, float fDY )
 		{
-			sSVG += "dx = '" + fDX.ToString() + "' dy = '" + fDY.ToString() + "' ";
+			sSVG += "dx = '" + fDX.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' dy = '" + fDY.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' ";
 		}
 	}
 }
