@@ -14,7 +14,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 		{
 			// Coordinates are written as given, with no conversion, and there is no trailing line
 			// break.
-			sSVG += "<fePointLight x = '" + vecPosition.x.ToString() + "' y = '" + vecPosition.y.ToString() + "' z = '" + vecPosition.z.ToString() + "' />";
+			sSVG += "<fePointLight x = '" + vecPosition.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' y = '" + vecPosition.y.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' z = '" + vecPosition.z.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' />";
 		}
 	}
 }
