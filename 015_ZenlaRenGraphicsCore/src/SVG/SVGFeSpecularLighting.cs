@@ -29,21 +29,21 @@ namespace ZenlaRen.GraphicsCore.SVG
 		public static void AddSurfaceScaleAttribute( ref string sSVG, float fSurfaceScale )
 		{
 			// Scales the alpha-derived surface height used for lighting.
-			sSVG += "surfaceScale = '" + fSurfaceScale.ToString() + "' ";
+			sSVG += "surfaceScale = '" + fSurfaceScale.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' ";
 		}
      
 		/// <summary> Adds a specular constant attribute.</summary>
 		public static void AddSpecularConstantAttribute( ref string sSVG, float fSpecularConstant )
 		{
-			// Formatted with current-culture ToString, like the other numeric helpers.
-			sSVG += "specularConstant = '" + fSpecularConstant.ToString() + "' ";
+			// Formatted with the invariant culture, like the other numeric helpers.
+			sSVG += "specularConstant = '" + fSpecularConstant.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' ";
 		}
 
 		/// <summary> Adds a specularExponent attribute.</summary>
 		public static void AddSpecularExponentAttribute( ref string sSVG, float fSpecularExponent )
 		{
 			// Higher values make the highlight tighter.
-			sSVG += "specularExponent = '" + fSpecularExponent.ToString() + "' ";
+			sSVG += "specularExponent = '" + fSpecularExponent.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' ";
 		}
      
 		/// <summary> Adds a lighting-color attribute.</summary>
