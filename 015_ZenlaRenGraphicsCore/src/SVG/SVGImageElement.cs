@@ -21,8 +21,8 @@ namespace ZenlaRen.GraphicsCore.SVG
 		{
 			// Uses the xlink prefix, so the root element must declare the xlink namespace. The
 			// path is inserted without escaping.
-			sSVG += "<image x = '" + fX.ToString() + "' y = '" + fY.ToString() + "' width = '" + 
-				fWidth.ToString() + "' height = '" + fHeight.ToString() + "' xlink:href='" +
+			sSVG += "<image x = '" + fX.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' y = '" + fY.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' width = '" + 
+				fWidth.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' height = '" + fHeight.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' xlink:href='" +
 				sImagePath + "' />\r\n";
 		}
 	}
