@@ -42,7 +42,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// </summary>
 		public static string Format(SVGLengthType lengthType, float fNumber)
 		{
-			string sValue = fNumber.ToString();
+			string sValue = fNumber.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 			switch(lengthType)
 			{
