@@ -44,8 +44,8 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// </summary>
 		public static void AddLineElement(ref string sSVG, float x1, float y1, float x2, float y2, ref string sAttributes)
 		{
-			sSVG += "<line x1 = '" + x1.ToString() + "' y1 = '" + y1.ToString() + "' x2 = '"
-				+ x2.ToString() + "' y2 = '" + y2.ToString() + "' " + sAttributes + " />\r\n";
+			sSVG += "<line x1 = '" + x1.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' y1 = '" + y1.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' x2 = '"
+				+ x2.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' y2 = '" + y2.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' " + sAttributes + " />\r\n";
 		}
 
 		/// <summary>
