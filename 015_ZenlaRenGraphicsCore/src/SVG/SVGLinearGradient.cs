@@ -123,8 +123,8 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// </summary>
 		public static void AddPercentDimensions(ref string sSVG, float fX1, float fY1, float fX2, float fY2)
 		{
-			sSVG += "x1 = '" + fX1.ToString() + "%' y1 = '" + fY1.ToString() + "%' x2 = '" + 
-				fX2.ToString() + "%' y2 = '" + fY2.ToString() + "%' ";
+			sSVG += "x1 = '" + fX1.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%' y1 = '" + fY1.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%' x2 = '" + 
+				fX2.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%' y2 = '" + fY2.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%' ";
 		}
 
 		#endregion
