@@ -36,7 +36,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 
 			for(int i=0;i<arrNumbers.Length;i++)
 			{
-				sString += arrNumbers[i].ToString() + " ";
+				sString += arrNumbers[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
 			}
 
 			return sString;
