@@ -28,7 +28,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 
         public void MoveTo(float fX, float fY)
         {
-            m_Attributes["data"] = m_Attributes["data"] + "M " + fX.ToString() + " " + fY.ToString();
+            m_Attributes["data"] = m_Attributes["data"] + "M " + fX.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + fY.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             m_CurrentPoint = new PointF(fX, fY);
         }
@@ -39,7 +39,7 @@ namespace ZenlaRen.GraphicsCore.SVG
             // data one connected run.
             if(m_CurrentPoint.X != fX1 || m_CurrentPoint.Y != fY1)
             {
-                m_Attributes["data"] = m_Attributes["data"] + "M " + fX1.ToString() + " " + fY1.ToString();
+                m_Attributes["data"] = m_Attributes["data"] + "M " + fX1.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + fY1.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
     
             // Set before the early returns, so the V and H branches also leave the current point
@@ -50,19 +50,19 @@ namespace ZenlaRen.GraphicsCore.SVG
             // appends "V 20", and (0,3)-(8,3) appends "H 8".
             if(fX1 == fX2)
             {
-                m_Attributes["data"] = m_Attributes["data"] + "V " + fY2.ToString();
+                m_Attributes["data"] = m_Attributes["data"] + "V " + fY2.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 return;
             }
 
             if(fY1 == fY2)
             {
-                m_Attributes["data"] = m_Attributes["data"] + "H " + fX2.ToString();
+                m_Attributes["data"] = m_Attributes["data"] + "H " + fX2.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 return;
             }
 
-            m_Attributes["data"] = m_Attributes["data"] + "L " + fX2.ToString() + " " + fY2.ToString();
+            m_Attributes["data"] = m_Attributes["data"] + "L " + fX2.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + fY2.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             m_CurrentPoint = new PointF(fX2, fY2);
 
