@@ -49,8 +49,8 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// </summary>
 		public static void AddRectElement(ref string sSVG, float fX, float fY, float fWidth, float fHeight, ref string sAttributes)
 		{
-			sSVG += "<rect x = '" + fX.ToString() + "' y = '" + fY.ToString() + "' width = '" + fWidth.ToString() + "' height = '" +
-				fHeight.ToString() + "' " + sAttributes + " />\r\n";
+			sSVG += "<rect x = '" + fX.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' y = '" + fY.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' width = '" + fWidth.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' height = '" +
+				fHeight.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' " + sAttributes + " />\r\n";
 		}
 
 		#endregion
