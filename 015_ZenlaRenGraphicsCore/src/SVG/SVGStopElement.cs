@@ -38,7 +38,7 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// </summary>
 		public static void AddStopElement(ref string sSVG, Color stopColor, float fOffset)
 		{
-			sSVG += "<stop stop-color = '" + NSystem.SVGFormatColorNoAlpha(stopColor) + "' offset = '" + fOffset.ToString() + "%' />\r\n";
+			sSVG += "<stop stop-color = '" + NSystem.SVGFormatColorNoAlpha(stopColor) + "' offset = '" + fOffset.ToString(System.Globalization.CultureInfo.InvariantCulture) + "%' />\r\n";
 		}
 
 		public SVGLength Offset
