@@ -27,16 +27,16 @@ namespace ZenlaRen.GraphicsCore.SVG
 
         public void AddTranslate(float fX, float fY)
         {
-            m_Transfromations.Add("translate(" + fX.ToString() + ", " + fY.ToString() + ")");
+            m_Transfromations.Add("translate(" + fX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + fY.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")");
         }
 
         public void AddScale(float fScaleX, float fScaleY)
         {
             // Equal factors use the one-argument form, for example "scale(2)".
             if(fScaleX == fScaleY)
-                m_Transfromations.Add("scale(" + fScaleX.ToString() + ")");
+                m_Transfromations.Add("scale(" + fScaleX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")");
             else
-                m_Transfromations.Add("scale(" + fScaleX.ToString() + ", " + fScaleY.ToString() + ")");
+                m_Transfromations.Add("scale(" + fScaleX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + fScaleY.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")");
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace ZenlaRen.GraphicsCore.SVG
         /// </summary>
         public void AddRotate(float fAngle)
         {
-            m_Transfromations.Add("rotate(" + fAngle.ToString() + ")");
+            m_Transfromations.Add("rotate(" + fAngle.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")");
         }
 
         public void Add(Matrix m)
@@ -70,8 +70,8 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// </summary>
 		public static void AddTranslateScaleAttributeTranslate(ref string sSVG, float fX, float fY, float fScaleX, float fScaleY)
 		{
-			sSVG += "transform = 'translate(" + fX.ToString() + ", " + fY.ToString() + "), scale(" + fScaleX.ToString() + ", "
-				+ fScaleY.ToString() + "), translate(" + (-fX).ToString() + ", " + (-fY).ToString() + ")' ";
+			sSVG += "transform = 'translate(" + fX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + fY.ToString(System.Globalization.CultureInfo.InvariantCulture) + "), scale(" + fScaleX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", "
+				+ fScaleY.ToString(System.Globalization.CultureInfo.InvariantCulture) + "), translate(" + (-fX).ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + (-fY).ToString(System.Globalization.CultureInfo.InvariantCulture) + ")' ";
 		}
 
 		/// <summary>
@@ -79,17 +79,17 @@ namespace ZenlaRen.GraphicsCore.SVG
 		/// </summary>
 		public static void AddTranslateAttribute(ref string sSVG, float fX, float fY)
 		{
-			sSVG += "transform = 'translate(" + fX.ToString() + ", " + fY.ToString() + ")' ";
+			sSVG += "transform = 'translate(" + fX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + fY.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")' ";
 		}
 
 		public static void AddScaleAttribute(ref string sSVG, float fScaleX, float fScaleY)
 		{
-			sSVG += "transform = 'scale(" + fScaleX.ToString() + ", " + fScaleY.ToString() + ")' ";
+			sSVG += "transform = 'scale(" + fScaleX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + fScaleY.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")' ";
 		}
 
 		public static void AddRotateAttribute(ref string sSVG, float fAngle)
 		{
-			sSVG += "transform = 'rotate(" + fAngle.ToString() + ")' ";
+			sSVG += "transform = 'rotate(" + fAngle.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")' ";
 		}	
 		#endregion
 
