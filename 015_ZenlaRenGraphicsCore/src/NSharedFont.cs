@@ -238,7 +238,7 @@ namespace ZenlaRen.GraphicsCore
 				fFinalSize = 1;
 			// If the size is unchanged the existing font and metrics are kept, so no GDI object is
 			// recreated.
-			if(fFinalSize == m_Font.SizeInPoints)
+			if(fFinalSize == m_Font.Size)
 				return;
 
 			// The old font is disposed only after its name, style, unit and charset have been read
