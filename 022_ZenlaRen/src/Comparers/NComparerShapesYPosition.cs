@@ -36,7 +36,7 @@ namespace ZenlaRen.Comparers
                 }
                 else
                 {
-                    return 1;
+                    return rcNodeX.X > rcNodeY.X ? 1 : 0;
                 }
             }
 
