@@ -408,7 +408,6 @@ namespace ZenlaRen.Diagram.Format
 			{
 				document.m_Manager.m_DiagramPanel.LockRefresh = false;
 				Cursor.Current = oldCursor;
-				oldCursor.Dispose();
 			}
 		}
 		#endregion
