@@ -436,6 +436,7 @@ namespace ZenlaRen.Diagram
 			for( int i = 0; i<m_ConnectorIds.Count; i++ )
 			{
 				NConnector conn = m_Document.GetConnectorFromID( (Guid)(m_ConnectorIds[ i ]) );
+				if ( conn == null ) { continue; }
 				conns.Add( conn );
 			}
 
