@@ -86,6 +86,17 @@ namespace ZenlaRen.Tests {
 		}
 
 		[Fact]
+		public void AlignLeftsLinesUpTheSelectedShapes() {
+			using (ZenlaRenControl control = new ZenlaRenControl("8E2A3F07-DF23-494f-B19D-BCDF6C723003")) {
+				NShapeNode a = control.Document.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(10, 10, 20, 10));
+				NShapeNode b = control.Document.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(40, 40, 20, 10));
+				control.Document.Selection.SelectAll(VisualObjectMask.Node);
+				Assert.True(control.CommandManager.GetCommandByID(CommandID.ID_ALIGN_LEFTS).Execute(null));
+				Assert.Equal(a.Bounds.Left, b.Bounds.Left);
+			}
+		}
+
+		[Fact]
 		public void EditorOptionsAndWizardDialogsOpen() {
 			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
 			using (ZenlaRenControl control = new ZenlaRenControl("8E2A3F07-DF23-494f-B19D-BCDF6C723003")) {
