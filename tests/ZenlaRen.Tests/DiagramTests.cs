@@ -180,6 +180,18 @@ namespace ZenlaRen.Tests {
 		}
 
 		[Fact]
+		public void LinkAddedWithTheDeclaredDefaultNullTextIsDrawn() {
+			NWinFormDocument doc = NewDocument();
+			NShapeNode a = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(10, 10, 20, 10));
+			NShapeNode b = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(60, 40, 20, 10));
+			doc.Links.DefaultLineProps.Text = null;
+			doc.Links.AddLine(a, b);
+			NImageExport export = new NImageExport(doc);
+			export.ExportedContent = ExportedDocumentContent.AllObjects;
+			Assert.NotNull(export.RenderToBitmap());
+		}
+
+		[Fact]
 		public void OrthogonalLinkRoutesBetweenTwoShapesWithHorizontalAndVerticalSegments() {
 			NWinFormDocument doc = NewDocument();
 			NShapeNode a = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(0, 0, 20, 10));
