@@ -321,8 +321,10 @@ namespace ZenlaRen.Diagram.WinForm
 					m_Document = m_Control.Document;
 					m_Interactivity = m_Document.Interactivity;
 
-					// Attaching one control after another without clearing in between subscribes
-					// again, and each selection then runs the handler twice.
+					// Any subscription from a previously attached control is removed first, so attaching
+					// one control after another does not run each selection handler twice.
+					m_ShapesBand.m_ImageSelector.SelectedItemChanged -= new System.EventHandler(this.ShapeSelector_SelectedItemChanged);
+					m_LinksBand.m_ImageSelector.SelectedItemChanged -= new System.EventHandler(this.LinkSelector_SelectedItemChanged);
 					m_ShapesBand.m_ImageSelector.SelectedItemChanged += new System.EventHandler(this.ShapeSelector_SelectedItemChanged);
 					m_LinksBand.m_ImageSelector.SelectedItemChanged += new System.EventHandler(this.LinkSelector_SelectedItemChanged);
 
