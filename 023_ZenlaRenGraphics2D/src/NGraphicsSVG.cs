@@ -120,7 +120,7 @@ namespace ZenlaRen.Graphics2D
 				case StringAlignment.Far:
 					break;
 			}
-			string  sAttributes = "x = '" + ptPoint.X.ToString() + "' y = '" + ptPoint.Y.ToString() +"' ";
+			string  sAttributes = "x = '" + ptPoint.X.ToString(CultureInfo.InvariantCulture) + "' y = '" + ptPoint.Y.ToString(CultureInfo.InvariantCulture) +"' ";
 			// set horizontal align
 			switch(stringFormat.Alignment)
 			{
