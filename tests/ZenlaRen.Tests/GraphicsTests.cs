@@ -75,6 +75,31 @@ namespace ZenlaRen.Tests {
 			Assert.Contains("<rect x = '10' y = '20' width = '30' height = '40'/>", s);
 		}
 
+		class HalfTransparentDevice : NGraphicsDeviceGDI {
+			public override void OnRender() {
+				ActivateFillEffect(new NFillEffectBase(Color.FromArgb(128, Color.Red)));
+				ActivateLineProperties(new NLinePropertiesBase(1, Color.FromArgb(64, Color.Blue)), 0);
+				Rectangle.m_Rect = new RectangleF(10.5f, 20, 30, 40);
+				Rectangle.Render();
+			}
+		}
+
+		[Fact]
+		public void SvgNumbersKeepTheDecimalPointUnderTheProgramsGermanCulture() {
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try {
+				StringBuilder svg = new StringBuilder();
+				new HalfTransparentDevice().RenderSVGContent(new Size(100, 100), new NSVGRenderSettings(), ref svg);
+				string s = svg.ToString();
+				Assert.Contains("<rect x = '10.5' y = '20' width = '30' height = '40'/>", s);
+				Assert.Contains("fill-opacity='0.5", s);
+				Assert.Contains("stroke-opacity='0.25", s);
+			} finally {
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
 		class FrameDevice : NGraphicsDeviceGDI {
 			public NImageFrameBase Frame = new NImageFrameBase();
 			public override void OnRender() {
