@@ -28,7 +28,7 @@ internal class NPropertyChangeHistoryOperation : NFieldChangeHistoryOperation
 
 	public override void ToTreeNode( TreeNode parent, NHistoryOperationContext context )
 	{
-		TreeNode mynode = new TreeNode(NHistory.s_sPropertyField + m_FieldName + NHistory.s_sValue + m_FieldValue.ToString() + NHistory.s_sCategory + m_FieldCategory);
+		TreeNode mynode = new TreeNode(NHistory.s_sPropertyField + m_FieldName + NHistory.s_sValue + System.Convert.ToString(m_FieldValue) + NHistory.s_sCategory + m_FieldCategory);
 		context.UpdateNode(mynode);
 
 		parent.Nodes.Add(mynode);
@@ -63,7 +63,7 @@ internal class NNestedPropertyChangeHistoryOperation : NNestedFieldChangeHistory
 
 	public override void ToTreeNode(TreeNode parent, NHistoryOperationContext context)
 	{
-		TreeNode mynode = new TreeNode(NHistory.s_sNestedProperty + NHistory.s_sField + m_FieldName + NHistory.s_sValue + m_FieldValue.ToString());
+		TreeNode mynode = new TreeNode(NHistory.s_sNestedProperty + NHistory.s_sField + m_FieldName + NHistory.s_sValue + System.Convert.ToString(m_FieldValue));
 		context.UpdateNode(mynode);
 
 		parent.Nodes.Add(mynode);
