@@ -136,6 +136,13 @@ namespace ZenlaRen.Tests {
 		}
 
 		[Fact]
+		public void NumberToAlphaUsesAllTwentySixLetters() {
+			Assert.Equal("Y", NSystem.NumberToAlpha(25));
+			Assert.Equal("Z", NSystem.NumberToAlpha(26));
+			Assert.Equal("AA", NSystem.NumberToAlpha(27));
+		}
+
+		[Fact]
 		public void Adler32AndBZip2RoundTrip() {
 			Adler32 adler = new Adler32();
 			adler.Update(Encoding.ASCII.GetBytes("Wikipedia"));
