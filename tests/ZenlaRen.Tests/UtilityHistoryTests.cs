@@ -18,6 +18,7 @@ namespace ZenlaRen.Tests {
 		class Target : INHistoryTarget, INHistoryGUIDPool {
 			internal Guid m_ID = Guid.NewGuid();
 			internal int m_nX;
+			internal string m_sName;
 			internal ArrayList m_Changes = new ArrayList();
 			public Guid GetGUID() { return m_ID; }
 			public void OnFieldChange(string fieldName, FieldCategoryMask mask) { m_Changes.Add(mask); }
@@ -76,6 +77,17 @@ namespace ZenlaRen.Tests {
 			Assert.True(stub.UpdateField(t.m_nX, 11, "m_nX", FieldCategoryMask.LocSize));
 			history.Undo();
 			Assert.Equal(7, t.m_nX);
+		}
+
+		[Fact]
+		public void HistoryTreeListsAFieldRecordedWhileNull() {
+			Target t = new Target();
+			NHistory history = NewHistory(t);
+			history.RecordFieldChange(t, "m_sName");
+			history.RecordPropertyChange(t, "m_sName", FieldCategoryMask.Geometry);
+			TreeView undo = new TreeView(), redo = new TreeView();
+			history.DumpToTrees(undo, redo);
+			Assert.Equal(2, undo.Nodes[0].Nodes.Count);
 		}
 
 		[Fact]
