@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Office.Interop.Excel (the COM interop assembly of Excel), not served by any
-// registry: only the types and members 004's ExcelAutomationExporter uses. Excel runs as a COM server
+// registry: only the types and members the Gallero plug-in's ExcelAutomationExporter uses. Excel runs as a COM server
 // of its own, which is not on this machine: creating the application fails as on a machine without
 // Excel (class not registered), so the other members are never reached.
 using System;

@@ -280,7 +280,7 @@ namespace Melleren.DataExchange.Tests
 		}
 
 		/// <summary>
-		/// The standard operations log export as 012 sets it up (ExportPool cast by its Gallero name,
+		/// The standard operations log export as the program sets it up (ExportPool cast by its Gallero name,
 		/// defaults set and saved into the definition): a second instance made from the definition
 		/// writes the selected year into a copy of the shipped template, dates in B and values from
 		/// row 11; a mapping without a column is reported, the others are written.

@@ -59,7 +59,7 @@ namespace MellerenServerUtil.Tests
 			Dictionary<string, string[]> procs = Regex.Matches(script, @"CREATE PROCEDURE \[dbo\]\.\[(\w+)\](.*?)\nAS\n", RegexOptions.Singleline)
 				.Cast<Match>().ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value.Split(',').Select(p => p.Trim()).Where(p => p.Length > 0).ToArray());
 
-			string dir = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "..", "002_MellerenDataAccess", "src", "SqlServer");
+			string dir = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "..", "Melleren.DataAccess", "src", "SqlServer");
 			string code = string.Concat(Directory.GetFiles(dir, "*.cs").Select(File.ReadAllText));
 			string[] called = Regex.Matches(code, "\"(Sp[A-Z]\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToArray();
 			Assert.True(called.Length > 60);

@@ -10,9 +10,9 @@ using ZenlaRen.Utility;
 using Xunit;
 
 namespace ZenlaRen.Tests {
-	/// <summary>The diagram library's jobs as the program reaches them (006 PlantDiagram, 017 image builders).</summary>
+	/// <summary>The diagram library's jobs as the program reaches them (the Facade's PlantDiagram, the reports' image builders).</summary>
 	public class DiagramTests {
-		// as 006 MacroText and 017 DiagramImageBuilder create a document without a control
+		// as the Facade's MacroText and the reports' DiagramImageBuilder create a document without a control
 		static NWinFormDocument NewDocument() {
 			NDocumentManager manager = new NDocumentManager();
 			manager.RenderSurfaceDescriptor = new NRenderSurfaceDescriptor(96f, 96f, new SizeF());
@@ -59,7 +59,7 @@ namespace ZenlaRen.Tests {
 
 		[Fact]
 		public void ControlOffersTheCommandsTheProgramTurnsOff() {
-			// 012 PlantSchemaControl: key constructor, then the commands whose shortcuts it clears
+			// the program's PlantSchemaControl: key constructor, then the commands whose shortcuts it clears
 			using (ZenlaRenControl control = new ZenlaRenControl("8E2A3F07-DF23-494f-B19D-BCDF6C723003")) {
 				foreach (CommandID id in new[] { CommandID.DeleteSelection, CommandID.FillColorDialog, CommandID.LineColorDialog,
 						CommandID.ShowHideGrid, CommandID.ZoomMinus, CommandID.ZoomPlus, CommandID.ZoomActual, CommandID.ZoomToFit, CommandID.ZoomToRect })
@@ -196,7 +196,7 @@ namespace ZenlaRen.Tests {
 			NWinFormDocument doc = NewDocument();
 			NShapeNode a = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(0, 0, 20, 10));
 			NShapeNode b = doc.Nodes.AddShape(ShapeStyle.Rectangle, new RectangleF(60, 40, 20, 10));
-			// as 006 PlantDiagram: the link ends where its connectors sit
+			// as the Facade's PlantDiagram: the link ends where its connectors sit
 			doc.Links.DefaultLineProps.FromConnector.Size = new SizeF(0, 0);
 			doc.Links.DefaultLineProps.ToConnector.Size = new SizeF(0, 0);
 			NLineLink link = doc.Links.AddLine(LineLinkStyle.Orthogonal, a, b);
