@@ -12,8 +12,7 @@ namespace Melleren.Command
         return false;
       Melleren.Documents.IDocumentView docView = this.GetActiveView();
 
-      bool ret = docView != null && docView.CanCopy();
-      return ret;
+      return docView != null && docView.CanCopy();
     }
     public override void Execute(object param)
     {

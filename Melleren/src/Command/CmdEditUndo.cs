@@ -10,8 +10,7 @@ namespace Melleren.Command
       if (!(app.Panels.ContentPanel.SelectedDocumentPage is Documents.PlantShemaPage))
         return false;
       Melleren.Documents.IDocumentView docView = this.GetActiveView();
-      bool ret = docView != null && docView.CanUndo();
-      return ret;
+      return docView != null && docView.CanUndo();
     }
 
     public override void Execute(object param)

@@ -9,8 +9,7 @@ namespace Melleren.Command
     {
       Melleren.Documents.IDocumentView docView = this.GetActiveView();
 
-      bool ret = docView != null && docView.CanPrint();
-      return ret;
+      return docView != null && docView.CanPrint();
     }
 
     public override void Execute(object param)
