@@ -286,8 +286,7 @@ namespace Melleren.Panels
 
         private Control GetEditControl(PlantDocumentData.PropertyRow row, char editChar, bool readOnly)
         {
-            Control c = null;
-            return c;
+            return null;
         }
 
         private void propGrid_EndCustomEdit(object sender, EndCustomEditEventArgs e)
