@@ -264,8 +264,8 @@ namespace Melleren
 			catch (System.Exception ex)
 			{
 				// Sicherheitsnetz
-				string id = string.Format("Fehler beim Erstellen einer Instanz des Importobjekts '{0}'!", row.ImportDefType);
-				FWTrace.TraceException(ex, id);
+				string msg = string.Format("Fehler beim Erstellen einer Instanz des Importobjekts '{0}'!", row.ImportDefType);
+				FWTrace.TraceException(ex, msg);
 			}
 			return proc;
 		}
