@@ -239,20 +239,20 @@ namespace Melleren.Documents {
 			object selectedObj = null;
 
 			// Sicherstellen, dass nur eine Selektion vorhanden ist
-			NVisualObject document = Document.Selection.GetLastSelected(VisualObjectMask.NLink);
-			if(document == null) {
-				document = Document.Selection.GetLastSelected(VisualObjectMask.NNode);
+			NVisualObject lastSelected = Document.Selection.GetLastSelected(VisualObjectMask.NLink);
+			if(lastSelected == null) {
+				lastSelected = Document.Selection.GetLastSelected(VisualObjectMask.NNode);
 			}
-			if(document == null) {
-				document = Document.Selection.GetLastSelected(VisualObjectMask.NLabel);
+			if(lastSelected == null) {
+				lastSelected = Document.Selection.GetLastSelected(VisualObjectMask.NLabel);
 			}
 
-			if(document != null) {
-				selectedObj = m_PlantDiagram.Symbols.FindByGuid(document.UID);
+			if(lastSelected != null) {
+				selectedObj = m_PlantDiagram.Symbols.FindByGuid(lastSelected.UID);
 				if(selectedObj != null)
 					return selectedObj;
 
-				selectedObj = m_PlantDiagram.Links.FindByGuid(document.UID);
+				selectedObj = m_PlantDiagram.Links.FindByGuid(lastSelected.UID);
 				return selectedObj;
 			}
 			return selectedObj;
