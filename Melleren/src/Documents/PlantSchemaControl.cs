@@ -455,11 +455,11 @@ namespace Melleren.Documents {
 			// The key arrives as the sender. Delete and Shift+Delete both run CmdDiagramDelete,
 			// with true and with false.
 			if(sender is Keys) {
-				Keys ev = (Keys)sender;
-				if(ev == Keys.Delete) {
+				Keys key = (Keys)sender;
+				if(key == Keys.Delete) {
 					new CmdDiagramDelete().Execute(true);
 				}
-				else if(ev == (Keys.Delete | Keys.Shift)) {
+				else if(key == (Keys.Delete | Keys.Shift)) {
 					new CmdDiagramDelete().Execute(false);
 				}
 			}
