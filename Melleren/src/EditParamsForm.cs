@@ -834,8 +834,8 @@ namespace Melleren
 			// lese die Parameter aus Schittstelle
 			RB13Data data = new RB13Data();
 
-			RB13Import datenExport = new RB13Import(data);
-			datenExport.ImportFromRB13List(fileName, "Betriebsdaten");
+			RB13Import importer = new RB13Import(data);
+			importer.ImportFromRB13List(fileName, "Betriebsdaten");
 
 			RB13ParamSetup setup = new RB13ParamSetup(m_App.Perms, m_Doc, data);
 			// Declining the warning about standard parameters ends the import before anything is
