@@ -61,7 +61,7 @@ namespace Melleren {
         /// handlers write to this series, not to the list box's current selection. -1 means no
         /// series is selected, and then the series checks accept any text.
         /// </summary>
-        private int m_lblSeriesSelectedIndex = -1;
+        private int m_SelectedSeriesIndex = -1;
 
         private Permissions m_Perms;
 
@@ -813,9 +813,9 @@ namespace Melleren {
         }
 
         private ChartBindingData.SeriesItem GetBindingSeries() {
-            if ((m_ChartBinding != null) && (m_lblSeriesSelectedIndex >= 0) && (m_lblSeriesSelectedIndex < lbSeries.Items.Count) 
-                 && (m_ChartBinding.Series.Count > m_lblSeriesSelectedIndex)) {
-                return m_ChartBinding.Series[m_lblSeriesSelectedIndex];
+            if ((m_ChartBinding != null) && (m_SelectedSeriesIndex >= 0) && (m_SelectedSeriesIndex < lbSeries.Items.Count) 
+                 && (m_ChartBinding.Series.Count > m_SelectedSeriesIndex)) {
+                return m_ChartBinding.Series[m_SelectedSeriesIndex];
             }
 
             return null;
@@ -1076,7 +1076,7 @@ namespace Melleren {
         #region Parameter-Check-Methoden
 
         private bool CheckSeriesName(string s) {
-            if(m_lblSeriesSelectedIndex < 0) {
+            if(m_SelectedSeriesIndex < 0) {
                 return true;
             }
             // Series names need 1 to MaxStringLength characters. The expression check allows empty
@@ -1089,7 +1089,7 @@ namespace Melleren {
         }
 
         private bool CheckExpression(string s) {
-            if(m_lblSeriesSelectedIndex < 0) {
+            if(m_SelectedSeriesIndex < 0) {
                 return true;
             }
 
@@ -1237,7 +1237,7 @@ namespace Melleren {
             // The list entry text is replaced under the guard so the selection handler does not
             // react to it.
             m_ignoreSelectedIndexChanged++;
-            lbSeries.Items[m_lblSeriesSelectedIndex] = nSeries.Name;
+            lbSeries.Items[m_SelectedSeriesIndex] = nSeries.Name;
             m_ignoreSelectedIndexChanged--;
 
 
@@ -1322,7 +1322,7 @@ namespace Melleren {
                 return;
             }
 
-            int idx = m_lblSeriesSelectedIndex;
+            int idx = m_SelectedSeriesIndex;
             
             // Index der nachfolgenden Serien herabsetzen
             DecrementIndexes(bSeries.SeriesIndex);
@@ -1374,13 +1374,13 @@ namespace Melleren {
             if(HasSeriesError()) {
                 // nicht wechseln
                 m_ignoreSelectedIndexChanged++;
-                lbSeries.SelectedIndex = m_lblSeriesSelectedIndex;
+                lbSeries.SelectedIndex = m_SelectedSeriesIndex;
                 m_ignoreSelectedIndexChanged--;
                 return;
             }
             // Updated only after the error check, so the Validated handlers keep writing to the
             // series that was being edited.
-            m_lblSeriesSelectedIndex = lbSeries.SelectedIndex;
+            m_SelectedSeriesIndex = lbSeries.SelectedIndex;
 
             NChart chart = m_ChartControl.GetActiveChart();
             if (chart != null && m_ChartBinding != null && lbSeries.SelectedIndex >= 0) {
