@@ -16,7 +16,7 @@ namespace Melleren
 			InitializeComponent();
 		}
 
-		private const int c_Position = 4;
+		private const int ButtonSpacing = 4;
 
 		private HelpId helpId;
 		private MessageType messageType;
@@ -132,7 +132,7 @@ namespace Melleren
 				this.btnCancel.Visible = true;
 				// Buttons sit 4 pixels apart, starting at OK's designer position: 6, then 6 + 75 +
 				// 4 = 85, then 164.
-				this.btnCancel.Location = new System.Drawing.Point(this.btnOK.Location.X + this.btnOK.Width + c_Position, oldPosY);
+				this.btnCancel.Location = new System.Drawing.Point(this.btnOK.Location.X + this.btnOK.Width + ButtonSpacing, oldPosY);
 			}
 			// 2 Buttons
 			else if (this.buttons == MessageBoxButtons.YesNo)
@@ -141,7 +141,7 @@ namespace Melleren
 				this.btnYes.Location = new System.Drawing.Point(oldPosX, oldPosY);
 
 				this.btnNo.Visible = true;
-				this.btnNo.Location = new System.Drawing.Point(this.btnYes.Location.X + this.btnYes.Width + c_Position, oldPosY);
+				this.btnNo.Location = new System.Drawing.Point(this.btnYes.Location.X + this.btnYes.Width + ButtonSpacing, oldPosY);
 			}
 			// 3 Buttons
 			else if (this.buttons == MessageBoxButtons.YesNoCancel)
@@ -150,10 +150,10 @@ namespace Melleren
 				this.btnYes.Location = new System.Drawing.Point(oldPosX, oldPosY);
 
 				this.btnNo.Visible = true;
-				this.btnNo.Location = new System.Drawing.Point(this.btnYes.Location.X + this.btnYes.Width + c_Position, oldPosY);
+				this.btnNo.Location = new System.Drawing.Point(this.btnYes.Location.X + this.btnYes.Width + ButtonSpacing, oldPosY);
 
 				this.btnCancel.Visible = true;
-				this.btnCancel.Location = new System.Drawing.Point(this.btnNo.Location.X + this.btnNo.Width + c_Position, oldPosY);
+				this.btnCancel.Location = new System.Drawing.Point(this.btnNo.Location.X + this.btnNo.Width + ButtonSpacing, oldPosY);
 			}
 			// 1 Button
 			else
