@@ -299,18 +299,18 @@ namespace Melleren.Simple
         {
             try
             {
-                string fn = GetReportDirectory();
-                if (Directory.Exists(fn))
+                string dir = GetReportDirectory();
+                if (Directory.Exists(dir))
                 {
                     ProcessStartInfo psi = new ProcessStartInfo();
                     psi.FileName = "explorer.exe";
-                    psi.Arguments = fn;
+                    psi.Arguments = dir;
                     Process.Start(psi);
                 }
                 else
                 {
                     MellerenApplication.ShowWarning(
-                        String.Format(StringResources.FolderDoesNotExists, fn),
+                        String.Format(StringResources.FolderDoesNotExists, dir),
                         HelpId.NoHelpAvailiable,
                         this.ParentForm);
                 }
