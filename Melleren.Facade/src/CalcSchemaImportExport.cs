@@ -86,7 +86,7 @@ namespace Melleren.Facade
       ImportResult ret = new ImportResult();
       ret.ResultCode = ResultCode.Success;
 
-      int daCounter = 0;
+      int deletedCount = 0;
 
       // remove all existing figures
       PlantDocumentData.FigureDataTable figureTable = _doc.Figure;
@@ -98,15 +98,15 @@ namespace Melleren.Facade
         {
           if (replace)
           {
-            daCounter++;
+            deletedCount++;
             figureRow.Delete();
           }
         }
       }
 
-      if (daCounter > 0)
+      if (deletedCount > 0)
       {
-        AddMessage(ret, MessageLevel.Info, string.Format("Die vorhandene Systemvariablen ({0}) wurden gelöscht!", daCounter));
+        AddMessage(ret, MessageLevel.Info, string.Format("Die vorhandene Systemvariablen ({0}) wurden gelöscht!", deletedCount));
       }
 
       // add figures which don't yet exist
@@ -162,7 +162,7 @@ namespace Melleren.Facade
 
         // Only the first entry is read, whatever its name.
         ZipEntry entry = zip[0];
-        string daName = entry.Name;
+        string entryName = entry.Name;
 
         byte[] buffer = new byte[4096];
         Stream zipStream = zip.GetInputStream(entry);

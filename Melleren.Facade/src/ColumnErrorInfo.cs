@@ -31,9 +31,9 @@ namespace Melleren.Facade
 
       // The split stops at the first separator, so any separators in the info part reach
       // RecValueInfo unchanged.
-      string[] daVal = sValue.Split(FieldSeperator, 2);
-      if (daVal.Length > 0) ColumnError = daVal[0];
-      if (daVal.Length > 1) Info = new RecValueInfo(daVal[1]);
+      string[] parts = sValue.Split(FieldSeperator, 2);
+      if (parts.Length > 0) ColumnError = parts[0];
+      if (parts.Length > 1) Info = new RecValueInfo(parts[1]);
     }
 
 

@@ -73,7 +73,7 @@ namespace Melleren.Facade
       try
       {
         this.BuildFileInfo(diagramType, remarks);
-        PlantDocumentData daData = this.BuildDiagramData(diagramType);
+        PlantDocumentData diagramData = this.BuildDiagramData(diagramType);
         FireProgress("Daten werden komprimiert", 0f);
 
         // ImportDiagram looks for the entries "info.xml" and "data.xml" by name, so these names
@@ -92,7 +92,7 @@ namespace Melleren.Facade
           ZipEntry dataEntry = new ZipEntry("data.xml");
           dataEntry.DateTime = DateTime.Now;
           zipStream.PutNextEntry(dataEntry);
-          daData.WriteXml(zipStream);
+          diagramData.WriteXml(zipStream);
 
           // Finish writes the central directory; without it the archive cannot be read.
           zipStream.Finish();

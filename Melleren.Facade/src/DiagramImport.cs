@@ -110,12 +110,12 @@ namespace Melleren.Facade
       PlantDocumentData.DiagramRow[] rows = _doc.Diagram.Select(string.Format("DiagramType = '{0}'", diagramType)) as PlantDocumentData.DiagramRow[];
       if (rows.Length < 1) throw new ApplicationException("Das " + diagramName + " wurde nicht gefunden!");
 
-      PlantDocumentData.DiagramRow daSrcRow = _data.Diagram[0];
-      PlantDocumentData.DiagramRow daDstRow = rows[0];
+      PlantDocumentData.DiagramRow srcDiagramRow = _data.Diagram[0];
+      PlantDocumentData.DiagramRow dstDiagramRow = rows[0];
 
       FireProgress("Das Diagramm wird gelöscht...", 0.25f);
       // All nodes are removed before the import adds new rows.
-      RemoveExistingSymbols(daDstRow);
+      RemoveExistingSymbols(dstDiagramRow);
 
       FireProgress("Symboldatensätze werden eingefügt...", 0.4f);
       // Shapes and flows get new component ids; their property and figure rows are moved to the
@@ -131,9 +131,9 @@ namespace Melleren.Facade
         AddPlantProperties();
       }
 
-      daDstRow["Name"] = daSrcRow["Name"];
-      daDstRow["Description"] = daSrcRow["Description"];
-      daDstRow["Document"] = daSrcRow["Document"];
+      dstDiagramRow["Name"] = srcDiagramRow["Name"];
+      dstDiagramRow["Description"] = srcDiagramRow["Description"];
+      dstDiagramRow["Document"] = srcDiagramRow["Document"];
 
       FireProgress("Das Anlagendokument wurde aktuualisiert...", 1.0f);
     }
@@ -146,43 +146,43 @@ namespace Melleren.Facade
 
     private void AddShapeRows()
     {
-      foreach (PlantDocumentData.ShapeRow daSRow in _data.Shape)
+      foreach (PlantDocumentData.ShapeRow srcShapeRow in _data.Shape)
       {
         // add a component record
-        PlantDocumentData.ComponentRow daCRow = _doc.Component.NewComponentRow();
-        _doc.Component.AddComponentRow(daCRow);
+        PlantDocumentData.ComponentRow componentRow = _doc.Component.NewComponentRow();
+        _doc.Component.AddComponentRow(componentRow);
 
         // add the shape record
         PlantDocumentData.ShapeRow shapeRow = _doc.Shape.NewShapeRow();
         // The copy is needed because the shape row from the file belongs to another dataset.
         // ComponentId is overwritten after the copy.
-        shapeRow.ItemArray = daSRow.ItemArray.Clone() as object[];
-        shapeRow.ComponentId = daCRow.ComponentId;
+        shapeRow.ItemArray = srcShapeRow.ItemArray.Clone() as object[];
+        shapeRow.ComponentId = componentRow.ComponentId;
         _doc.Shape.AddShapeRow(shapeRow);
 
         // add the property-records
-        this.AddPropertyRows(daSRow.ComponentId, daCRow.ComponentId);
-        AddFigureRows(daSRow.ComponentId, daCRow.ComponentId);
+        this.AddPropertyRows(srcShapeRow.ComponentId, componentRow.ComponentId);
+        AddFigureRows(srcShapeRow.ComponentId, componentRow.ComponentId);
       }
     }
 
     private void AddFlowRows()
     {
-      foreach (PlantDocumentData.FlowRow daSRow in _data.Flow)
+      foreach (PlantDocumentData.FlowRow srcFlowRow in _data.Flow)
       {
         // add a component record
-        PlantDocumentData.ComponentRow daCRow = _doc.Component.NewComponentRow();
-        _doc.Component.AddComponentRow(daCRow);
+        PlantDocumentData.ComponentRow componentRow = _doc.Component.NewComponentRow();
+        _doc.Component.AddComponentRow(componentRow);
 
         // add the flow record
         PlantDocumentData.FlowRow flowRow = _doc.Flow.NewFlowRow();
-        flowRow.ItemArray = daSRow.ItemArray.Clone() as object[];
-        flowRow.ComponentId = daCRow.ComponentId;
+        flowRow.ItemArray = srcFlowRow.ItemArray.Clone() as object[];
+        flowRow.ComponentId = componentRow.ComponentId;
         _doc.Flow.AddFlowRow(flowRow);
 
         // add the property-records
-        AddPropertyRows(daSRow.ComponentId, daCRow.ComponentId);
-        AddFigureRows(daSRow.ComponentId, daCRow.ComponentId);
+        AddPropertyRows(srcFlowRow.ComponentId, componentRow.ComponentId);
+        AddFigureRows(srcFlowRow.ComponentId, componentRow.ComponentId);
       }
     }
 

@@ -92,7 +92,7 @@ namespace Melleren.Facade
       ImportResult ret = new ImportResult();
       ret.ResultCode = ResultCode.Success;
 
-      int daCounter = 0;
+      int deletedCount = 0;
       // Rows are only marked deleted here, so an import that fails after this point leaves them
       // pending in the document rather than gone from storage.
       if (replace)
@@ -104,15 +104,15 @@ namespace Melleren.Facade
           // A null list selects every existing report for deletion.
           if (includedReports == null || includedReports.Contains(existingRow.ReportKey))
           {
-            daCounter++;
+            deletedCount++;
             existingRow.Delete();
           }
         }
       }
 
-      if (daCounter > 0)
+      if (deletedCount > 0)
       {
-        this.AddMessage(ret, MessageLevel.Info, string.Format("Die vorhandenen Berichte ({0}) wurden gelöscht!", daCounter));
+        this.AddMessage(ret, MessageLevel.Info, string.Format("Die vorhandenen Berichte ({0}) wurden gelöscht!", deletedCount));
       }
 
       // add reports which don't yet exist
@@ -157,7 +157,7 @@ namespace Melleren.Facade
 
         // Only the first entry is read, whatever its name.
         ZipEntry entry = zip[0];
-        string daName = entry.Name;
+        string entryName = entry.Name;
 
         byte[] buffer = new byte[4096];
         Stream zipStream = zip.GetInputStream(entry);
