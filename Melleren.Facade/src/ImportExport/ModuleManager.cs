@@ -114,10 +114,10 @@ namespace Melleren.Facade.ImportExport
 			{
 				ass = Assembly.LoadFrom(Path.Combine(ModuleDirectory, assemblyName));
 			}
-			Type impClass = ass.GetType(className, true);
-			if (impClass != null)
+			Type exportClass = ass.GetType(className, true);
+			if (exportClass != null)
 			{
-				return (IExport)Activator.CreateInstance(impClass);
+				return (IExport)Activator.CreateInstance(exportClass);
 			}
 			return null;
 		}
@@ -139,10 +139,10 @@ namespace Melleren.Facade.ImportExport
                             ProcessorInfo info = new ProcessorInfo();
                             // An instance is created just to read Name and Description, so every
                             // export type needs a parameterless constructor.
-                            IExport imp = (IExport)Activator.CreateInstance(type);
+                            IExport exporter = (IExport)Activator.CreateInstance(type);
 
-                            info.Name = imp.Name;
-                            info.Description = imp.Description;
+                            info.Name = exporter.Name;
+                            info.Description = exporter.Description;
                             info.AssemblyName = fileInfo.Name;
                             info.ClassName = type.FullName;
                             arrayList.Add(info);
