@@ -221,7 +221,7 @@ namespace Melleren.Facade
 				DataColumn col;
 				foreach (DataColumn column in Columns)
 				{
-					col = (DataColumn)column;
+					col = column;
 					if (IsExpressionColumn(col))
 					{
 						continue;
