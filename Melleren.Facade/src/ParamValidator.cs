@@ -386,12 +386,12 @@ namespace Melleren.Facade
 
             string value = paramKey is string ? (string)paramKey : string.Empty;
 
-            // This length limit is the fixed number 200, not a column MaxLength.
-            if (value.Length > 200)
+            // This length limit is the fixed ParamInfoData.MaxParamKeyAliasLenght, not a column MaxLength.
+            if (value.Length > Melleren.Common.Data.ParamInfoData.MaxParamKeyAliasLenght)
             {
                 result.level = ErrorLevel.Error;
                 result.code = ValidatinResultCode.ParamKeyAliasToLong;
-                result.text = String.Format(Strings.Find(result.code), 200);
+                result.text = String.Format(Strings.Find(result.code), Melleren.Common.Data.ParamInfoData.MaxParamKeyAliasLenght);
                 return result;
             }
 
