@@ -310,7 +310,7 @@ namespace Melleren.DataAccess.SqlServerCe {
             // The order is the foreign-key order, parents before children: insert and update
             // follow it, delete runs it backwards. A new table must be added after the tables it
             // refers to.
-            List<SqlCeDataAdapter> adapters =
+            return
                 new List<SqlCeDataAdapter>{
                     new LayerTableAdapter(cnn).Adapter,
                     new PeriodTableAdapter(cnn).Adapter,
@@ -332,7 +332,6 @@ namespace Melleren.DataAccess.SqlServerCe {
                     new UiParamGroupTableAdapter(cnn).Adapter,
                     new UiParamTableAdapter(cnn).Adapter,
                 };
-            return adapters;
         }
         #endregion
     }
