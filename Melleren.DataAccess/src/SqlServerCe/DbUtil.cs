@@ -41,12 +41,12 @@ namespace Melleren.DataAccess.SqlServerCe {
             // "0.0.0".
             string VersionMinor = "0", VersionMajor = "0", VersionRelease = "0";
             while (reader.Read()) {
-                object name = reader["Name"];
+                object fieldValue = reader["Name"];
                 // A DBNull or non-string column value counts as an empty string, so a NULL SValue
                 // gives an empty version part, e.g. "3..1".
-                SName = (name is string) ? (string)name : string.Empty;
-                name = reader["SValue"];
-                SValue = (name is string) ? (string)name : string.Empty;
+                SName = (fieldValue is string) ? (string)fieldValue : string.Empty;
+                fieldValue = reader["SValue"];
+                SValue = (fieldValue is string) ? (string)fieldValue : string.Empty;
 
                 SName = SName.Trim();
                 SValue = SValue.Trim();
