@@ -64,8 +64,7 @@ namespace Melleren.DataAccess.SqlServerCe {
                 }
             }
             // Example: rows Major=3, Minor=1, Release=12 give "3.1.12".
-            string DBVerName = VersionMajor + "." + VersionMinor + "." + VersionRelease;
-            return new DbVersionInfo(DBVerName);
+            return new DbVersionInfo(VersionMajor + "." + VersionMinor + "." + VersionRelease);
             }
         }
 
