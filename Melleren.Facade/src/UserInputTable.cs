@@ -574,7 +574,7 @@ namespace Melleren.Facade
 
 		public bool IsRowLocked(DataRow row)
 		{
-			return (string)row.GetColumnError(RecDateColumn) == RowLockedText;
+			return row.GetColumnError(RecDateColumn) == RowLockedText;
 		}
 
 		internal void UpdateLockedState()
