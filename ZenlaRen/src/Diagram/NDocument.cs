@@ -1852,12 +1852,12 @@ namespace ZenlaRen.Diagram
 			{
 				case RulerChange.ClientRight:
 				{
-					rcBounds = new RectangleF(rcClient.X, rcClient.Y, (float)e.CurrentPosition, rcClient.Height);
+					rcBounds = new RectangleF(rcClient.X, rcClient.Y, e.CurrentPosition, rcClient.Height);
 					break;
 				}
 				case RulerChange.ClientBottom:
 				{
-					rcBounds = new RectangleF(rcClient.X, rcClient.Y, rcClient.Width, (float)e.CurrentPosition);
+					rcBounds = new RectangleF(rcClient.X, rcClient.Y, rcClient.Width, e.CurrentPosition);
 					break;
 				}
 				default:

@@ -635,7 +635,7 @@ namespace ZenlaRen.Diagram
 			m_Document.m_View.m_nStopUpdateTransformations++;
 			//in device coordinates
 			RectangleF rectF = new RectangleF(this.m_mvMarginsRect.m_View.RectF.Location, this.m_mvMarginsRect.m_View.RectF.Size);
-			float newPosition = (float)e.CurrentPosition;
+			float newPosition = e.CurrentPosition;
 			//determine the change in rulers 
 			switch(e.RulerChange)
 			{

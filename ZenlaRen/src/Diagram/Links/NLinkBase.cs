@@ -101,8 +101,8 @@ namespace ZenlaRen.Diagram.Links
 			// left with no points.
 			m_Link.m_Points.Clear();
 
-			NConnector conFrom = (NConnector)m_Link.GetFromConnector();
-			NConnector conTo = (NConnector)m_Link.GetToConnector();
+			NConnector conFrom = m_Link.GetFromConnector();
+			NConnector conTo = m_Link.GetToConnector();
 			if(conFrom == null || conTo == null)
 				return;
 

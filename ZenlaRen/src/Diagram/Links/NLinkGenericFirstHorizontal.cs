@@ -74,7 +74,7 @@ namespace ZenlaRen.Diagram.Links
 				return;
 			PointF ptAligned;
 
-			NConnector conFrom = (NConnector)m_Link.GetFromConnector();
+			NConnector conFrom = m_Link.GetFromConnector();
 			if(conFrom == con)
 			{
 				PointF ptBeginDirection = conFrom.GetDirectionPoint();

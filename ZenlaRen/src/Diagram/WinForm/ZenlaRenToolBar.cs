@@ -179,10 +179,10 @@ namespace ZenlaRen.Diagram.WinForm
 
       // The lookup uses the Text set in InitLayoutToolBar and InitPageToolBar, so renaming either
       // toolbar breaks this line. The layout and page toolbars are built but start hidden.
-      NToolBar layoutTB = (NToolBar) GetToolBar( "Layout ToolBar" );
+      NToolBar layoutTB = GetToolBar( "Layout ToolBar" );
       layoutTB.Visible = false;
 
-      NToolBar pageTB = (NToolBar) GetToolBar( "Page ToolBar" );
+      NToolBar pageTB = GetToolBar( "Page ToolBar" );
       pageTB.Visible = false;
     }
     internal NToolBar InitViewToolBar()
