@@ -532,13 +532,13 @@ namespace ZenlaRen.Geometry
 		public object Clone()
 		{
 			// A deep copy would duplicate the mapper, so it is reassigned afterwards.
-			NMVBase tHis		= (NMVBase) new NReflectorReplicator().Replicate(this);
+			NMVBase clone		= (NMVBase) new NReflectorReplicator().Replicate(this);
 			
             // the mapper is shared among several objects,
             // so the clone keeps the same instance
-			tHis.m_Mapper		= m_Mapper; 
+			clone.m_Mapper		= m_Mapper; 
 			
-			return tHis;
+			return clone;
 		}
 
 		//----------------------------------

@@ -142,10 +142,10 @@ namespace ZenlaRen.Diagram.Format
                 ArrayList array = node.GetAdjacentNodes();
                 for (i = 0; i < array.Count; i++)
                 {
-                    NNode nppp = (NNode)array[i];
+                    NNode adjNode = (NNode)array[i];
                     // Assumes every adjacent node is in connectedRegion; IndexOf returns -1 for
                     // any other node, and that would fail on b_u[j].
-                    j = connectedRegion.IndexOf(nppp);
+                    j = connectedRegion.IndexOf(adjNode);
                     queue.Enqueue(j);
                     queue.Enqueue(t);
 
