@@ -376,19 +376,19 @@ namespace ZenlaRen.Diagram.Wizard
 			// node count.
 			int tmpType = ((NPageDiagramSelect)m_WizardForm.SelectTemplatePage.Controls[0]).m_iSubIndex;
 
-			if (tmpType == 3)		// rectangle graph
+			if (tmpType == (int)GraphSubTemplates.RectangularGrid)		// rectangle graph
 			{
 				// For the rectangle, 5 columns by 4 rows give 20 nodes, and at most 400.
 				total = (int)numericUpDownColumns.Value * 
 					(int)numericUpDownRows.Value;
 			}
-			else if (tmpType == 1)
+			else if (tmpType == (int)GraphSubTemplates.CircleWithCenter)
 			{
 				// The circle layout with this sub-index has one node more than those on the
 				// circumference, so 6 gives 7.
 				total = (int)numericUpDownNodesCount.Value + 1;
 			}
-			else if (tmpType == 4)	// triangle graph
+			else if (tmpType == (int)GraphSubTemplates.TriangularGrid)	// triangle graph
 			{
 				int levels = (int)numericUpDownLevels.Value;
 				// A triangle with n levels holds 1 + 2 + ... + n nodes, so 5 levels give 15 and 20
@@ -432,11 +432,11 @@ namespace ZenlaRen.Diagram.Wizard
 		{
 			int tmpType = index;
 
-			if (tmpType == 3)		// rectangle graph
+			if (tmpType == (int)GraphSubTemplates.RectangularGrid)		// rectangle graph
 			{
 				tabControl1.SelectedIndex = 2;
 			}
-			else if (tmpType == 4)
+			else if (tmpType == (int)GraphSubTemplates.TriangularGrid)
 			{
 				tabControl1.SelectedIndex = 1;
 			}

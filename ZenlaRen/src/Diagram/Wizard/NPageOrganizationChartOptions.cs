@@ -484,7 +484,7 @@ namespace ZenlaRen.Diagram.Wizard
             // Sub-index 0 is the grid mode, where the total is the sum of shape counts over all
             // levels. With the starting rows that is 2+1+2+3 = 8. Any other mode uses one parent
             // plus its children, so the default of 4 children gives 5.
-            if ( ((NPageDiagramSelect)m_WizardForm.SelectTemplatePage.Controls[0]).m_iSubIndex == 0) 
+            if ( ((NPageDiagramSelect)m_WizardForm.SelectTemplatePage.Controls[0]).m_iSubIndex == (int)OrganizationChartSubTemplates.VariablePersonsAtLevel) 
             {		
                 foreach (DataRow row in m_DataTable.Rows)
                     total += (int)row[1];
@@ -521,14 +521,14 @@ namespace ZenlaRen.Diagram.Wizard
         {
             // Index 0 shows the grid page. Index 1 shows the parent page with horizontal links,
             // and any other index shows it with vertical links.
-            if (index == 0) 
+            if (index == (int)OrganizationChartSubTemplates.VariablePersonsAtLevel) 
             {
                 tabControl1.SelectedIndex = 0;	
             } 
             else 
             {			
                 tabControl1.SelectedIndex = 1;
-                if (index == 1) 
+                if (index == (int)OrganizationChartSubTemplates.SingleParentHorizontal) 
                     tabControlLinkOrigin.SelectedIndex = 0;
                 else
                     tabControlLinkOrigin.SelectedIndex = 1;
