@@ -55,19 +55,19 @@ namespace ZenlaRen.Diagram.Format
         {
             NGRectangle Bound = GetNodesBounds(region);
 
-            // Despite its name this is the right edge the group would reach on the current row,
+            // The right edge the group would reach on the current row,
             // including spacing.
-            float nMaxheightTemp = origin.X + Bound.RectF.Width + m_Spacing.Width;
-            PointF fOrigin = new PointF();
+            float fRightEdge = origin.X + Bound.RectF.Width + m_Spacing.Width;
+            PointF ptNextOrigin = new PointF();
             SizeF offset = new SizeF();
             // Requires m_DocumentSize to be set first; at zero width every group wraps to a new
             // row.
-            if (nMaxheightTemp < m_DocumentSize.Width)
+            if (fRightEdge < m_DocumentSize.Width)
             {
                 offset.Width = origin.X - Bound.RectF.X;
                 offset.Height = origin.Y - Bound.RectF.Y;
-                fOrigin.X = origin.X + Bound.RectF.Width + m_Spacing.Width;
-                fOrigin.Y = origin.Y;
+                ptNextOrigin.X = origin.X + Bound.RectF.Width + m_Spacing.Width;
+                ptNextOrigin.Y = origin.Y;
                 maxHeight = Math.Max(maxHeight, origin.Y + Bound.RectF.Height + m_Spacing.Height);
             }
             else
@@ -76,9 +76,9 @@ namespace ZenlaRen.Diagram.Format
                 // group placed so far.
                 offset.Width = m_InitialPosition.X - Bound.RectF.X;
                 offset.Height = maxHeight - Bound.RectF.Y;
-                fOrigin.X = m_InitialPosition.X + Bound.RectF.Width + m_Spacing.Width;
-                fOrigin.Y = maxHeight;
-                maxHeight = fOrigin.Y + Bound.RectF.Height + m_Spacing.Height;
+                ptNextOrigin.X = m_InitialPosition.X + Bound.RectF.Width + m_Spacing.Width;
+                ptNextOrigin.Y = maxHeight;
+                maxHeight = ptNextOrigin.Y + Bound.RectF.Height + m_Spacing.Height;
             }
 
             foreach (NNode node in region)
@@ -86,7 +86,7 @@ namespace ZenlaRen.Diagram.Format
                 node.Translate(offset);
             }
 
-            return fOrigin;
+            return ptNextOrigin;
         }
 
         /// <summary>
