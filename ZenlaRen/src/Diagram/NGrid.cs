@@ -800,31 +800,30 @@ namespace ZenlaRen.Diagram
 				modeldim1		+= m_CellSize.Model.Width; 
 			}
 
-			// The Y passes reuse viewdim1 for model values and modeldim2 for view values, the
-			// reverse of what the names suggest.
-			viewdim1				= m_Origin.m_Model.Y;
-			float modeldim2; 
-			while(viewdim1 >= modelbounds.Top)
+			// The Y passes reuse modeldim1 for the model values; viewdim2 holds the view values.
+			modeldim1				= m_Origin.m_Model.Y;
+			float viewdim2; 
+			while(modeldim1 >= modelbounds.Top)
 			{ 
-				if(!(viewdim1 > modelbounds.Bottom))
+				if(!(modeldim1 > modelbounds.Bottom))
 				{
-					modeldim2		= m_Document.m_Mapper.Model2ViewY(viewdim1); 
-					modeldim2		= (float)NSystem.Round(modeldim2); 
-					m_arrGridYCoords.Add(modeldim2); 
+					viewdim2		= m_Document.m_Mapper.Model2ViewY(modeldim1); 
+					viewdim2		= (float)NSystem.Round(viewdim2); 
+					m_arrGridYCoords.Add(viewdim2); 
 				}
-				viewdim1		-= m_CellSize.Model.Height; 
+				modeldim1		-= m_CellSize.Model.Height; 
 			}
 
-			viewdim1				= m_Origin.m_Model.Y + m_CellSize.Model.Height; 
-			while(viewdim1 <= modelbounds.Bottom)
+			modeldim1				= m_Origin.m_Model.Y + m_CellSize.Model.Height; 
+			while(modeldim1 <= modelbounds.Bottom)
 			{ 
-				if(!(viewdim1 < modelbounds.Top))
+				if(!(modeldim1 < modelbounds.Top))
 				{
-					modeldim2		= m_Document.m_Mapper.Model2ViewY(viewdim1);
-					modeldim2		= (float)NSystem.Round(modeldim2); 
-					m_arrGridYCoords.Add(modeldim2); 
+					viewdim2		= m_Document.m_Mapper.Model2ViewY(modeldim1);
+					viewdim2		= (float)NSystem.Round(viewdim2); 
+					m_arrGridYCoords.Add(viewdim2); 
 				}
-				viewdim1		+= m_CellSize.Model.Height; 
+				modeldim1		+= m_CellSize.Model.Height; 
 			}
 			// The backward walk adds positions in descending order. Painting needs ascending
 			// order, because it indexes from a start cell and stops at the first line past the
