@@ -290,10 +290,10 @@ namespace ZenlaRen.Diagram.Format
       foreach (NNode node in objects)
       {
         float x = node.m_Bounds.Model.X;
-        // Here y holds the node's height, not a Y coordinate. The same halving as in AlignCenters
+        // The same halving as in AlignCenters
         // centres the node vertically on the reference.
-        float y = node.m_Bounds.Model.Height;
-        float dh = (targetMH-y)/2F;
+        float h = node.m_Bounds.Model.Height;
+        float dh = (targetMH-h)/2F;
         PointF modelLocation = new PointF(x,targetMY + dh);
 
         node.SetLocation(modelLocation);
