@@ -63,7 +63,7 @@ namespace ZenlaRen.Diagram.Format
 		private PointF m_ptP;
 		private int m_nIterationCount;
 		private int m_nTemprature;
-		private PointF m_ptCenter;
+		private PointF m_ptPositionSum;
 		private int m_nMaxTemp;
 		private float m_fOscillation;
 		private float m_fRotation;
@@ -83,7 +83,7 @@ namespace ZenlaRen.Diagram.Format
 			m_ptI = new PointF();
 			m_ptD = new PointF();
 			m_ptP = new PointF();
-			m_ptCenter = new PointF();
+			m_ptPositionSum = new PointF();
 			// Cached squared spring length, used in every repulsion and attraction term; it must
 			// be kept in step with m_fSpringLength.
 			m_fElensqr = (float)Math.Pow(m_fSpringLength, 2);
@@ -191,7 +191,7 @@ namespace ZenlaRen.Diagram.Format
 		private void VertexDataInit(float startTemp, ArrayList connectedRegion)
 		{
 			m_nTemprature = 0;
-			m_ptCenter.X = m_ptCenter.Y = 0;
+			m_ptPositionSum.X = m_ptPositionSum.Y = 0;
 			for (int i = 0; i < m_nNodesCount; i++)
 			{
 				// Every node starts with the same heat. The global temperature is the sum of
@@ -205,10 +205,10 @@ namespace ZenlaRen.Diagram.Format
 				// Mass grows by one for every three neighbours, using integer division: 0–2
 				// neighbours give mass 1, and 3–5 give mass 2.
 				m_arrGEMNodes[i].Mass = 1 + node.GetAdjacentNodes().Count / 3;
-				// m_ptCenter holds the sum of positions, not their mean; the impulse functions
+				// m_ptPositionSum holds the sum of positions, not their mean; the impulse functions
 				// divide it by the node count.
-				m_ptCenter.X += m_arrGEMNodes[i].Location.X;
-				m_ptCenter.Y += m_arrGEMNodes[i].Location.Y;
+				m_ptPositionSum.X += m_arrGEMNodes[i].Location.X;
+				m_ptPositionSum.Y += m_arrGEMNodes[i].Location.Y;
 			}
 		}
 		#endregion
@@ -232,8 +232,8 @@ namespace ZenlaRen.Diagram.Format
 			// Uniform jitter in [-k, k]. k is shake × spring length, so 0.2 × 100 gives ±20.
 			impulse.X = (float)(Math.Abs(m_Random.Next()) % (2 * k + 1) - k);
 			impulse.Y = (float)(Math.Abs(m_Random.Next()) % (2 * k + 1) - k);
-			impulse.X += (int)(((m_ptCenter.X / m_nNodesCount) - p.X) * m_arrGEMNodes[v].Mass * s_fGravityI);
-			impulse.Y += (int)(((m_ptCenter.Y / m_nNodesCount) - p.Y) * m_arrGEMNodes[v].Mass * s_fGravityI);
+			impulse.X += (int)(((m_ptPositionSum.X / m_nNodesCount) - p.X) * m_arrGEMNodes[v].Mass * s_fGravityI);
+			impulse.Y += (int)(((m_ptPositionSum.Y / m_nNodesCount) - p.Y) * m_arrGEMNodes[v].Mass * s_fGravityI);
 			for (i = 0; i < m_nNodesCount; i++)
 			{
 				if (m_arrGEMNodes[i].Mark > 0)
@@ -333,8 +333,8 @@ namespace ZenlaRen.Diagram.Format
 			k = (int)(s_fShakeO * m_fSpringLength);
 			impulse.X = (float)(Math.Abs(m_Random.Next()) % (2 * k + 1) - k);
 			impulse.Y = (float)(Math.Abs(m_Random.Next()) % (2 * k + 1) - k);
-			impulse.X += (int)((m_ptCenter.X / m_nNodesCount - p.X) * m_arrGEMNodes[v].Mass * s_fGravityO);
-			impulse.Y += (int)((m_ptCenter.Y / m_nNodesCount - p.Y) * m_arrGEMNodes[v].Mass * s_fGravityO);
+			impulse.X += (int)((m_ptPositionSum.X / m_nNodesCount - p.X) * m_arrGEMNodes[v].Mass * s_fGravityO);
+			impulse.Y += (int)((m_ptPositionSum.Y / m_nNodesCount - p.Y) * m_arrGEMNodes[v].Mass * s_fGravityO);
 			for (i = 0; i < m_nNodesCount; i++)
 			{
 				ArrayList adjNodes = ((NNode)connectedRegion[i]).GetAdjacentNodes();
@@ -402,8 +402,8 @@ namespace ZenlaRen.Diagram.Format
 			m_ptI.X = (float)(Math.Abs(m_Random.Next()) % range);
 			m_ptI.Y = (float)(Math.Abs(m_Random.Next()) % range);
 			float fGravity = m_arrGEMNodes[v].Mass * s_fGravityA;
-			m_ptI.X += (int)((m_ptCenter.X / m_nNodesCount - m_ptP.X) * fGravity);
-			m_ptI.Y += (int)((m_ptCenter.Y / m_nNodesCount - m_ptP.Y) * fGravity);
+			m_ptI.X += (int)((m_ptPositionSum.X / m_nNodesCount - m_ptP.X) * fGravity);
+			m_ptI.Y += (int)((m_ptPositionSum.Y / m_nNodesCount - m_ptP.Y) * fGravity);
 			for (i = 0; i < m_nNodesCount; i++)
 			{
 				m_ptD.X = m_ptP.X - m_arrGEMNodes[i].Location.X;
@@ -463,8 +463,8 @@ namespace ZenlaRen.Diagram.Format
 				i.Y = i.Y * h / d;
 				m_arrGEMNodes[v].Location.X += i.X;
 				m_arrGEMNodes[v].Location.Y += i.Y;
-				m_ptCenter.X += i.X;
-				m_ptCenter.Y += i.Y;
+				m_ptPositionSum.X += i.X;
+				m_ptPositionSum.Y += i.Y;
 				d = (int)(h * Math.Sqrt(m_arrGEMNodes[v].Imp.X * m_arrGEMNodes[v].Imp.X + m_arrGEMNodes[v].Imp.Y * m_arrGEMNodes[v].Imp.Y));
 				if (d != 0)
 				{
