@@ -117,10 +117,7 @@ namespace ZenlaRen.Geometry
 		//------------------------------------------
 		public RectangleF Model2View(RectangleF rcModel)
 		{
-			RectangleF rcF;
-
-            rcF = new RectangleF(Model2View(rcModel.Location), Model2View(rcModel.Size));
-            return rcF;
+            return new RectangleF(Model2View(rcModel.Location), Model2View(rcModel.Size));
 		}
 
 		//-------------------------
@@ -156,10 +153,7 @@ namespace ZenlaRen.Geometry
 		//------------------------------------------
 		public RectangleF View2Model(RectangleF rcView)
 		{
-			RectangleF rcF;
-
-			rcF = new RectangleF(View2Model(rcView.Location), View2Model(rcView.Size));
-			return rcF;
+			return new RectangleF(View2Model(rcView.Location), View2Model(rcView.Size));
 		}
 
 		//-------------------------
