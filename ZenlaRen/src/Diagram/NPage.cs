@@ -539,7 +539,7 @@ namespace ZenlaRen.Diagram
 				SizeF size = m_Document.m_Manager.m_RenderSurfaceDescriptor.Size;
 				// Zoom is the smaller of the two surface-to-page ratios so the whole page stays
 				// visible; a zero width or height here divides by zero.
-				m_Document.m_View.m_fZoomFactor = (float)Math.Min(size.Width / m_fWidth, size.Height / m_fHeight);
+				m_Document.m_View.m_fZoomFactor = Math.Min(size.Width / m_fWidth, size.Height / m_fHeight);
 				break;
 			}
 		}
@@ -559,8 +559,8 @@ namespace ZenlaRen.Diagram
 				SizeF sizeNew = new SizeF(m_fWidth * fZoomFactor * fSXPixels, m_fHeight * fZoomFactor * fSYPixels);
 
 				//update the page point
-				float fX = (float)Math.Max(size.Width / 2f - sizeNew.Width / 2f, 0f);
-				float fY = (float)Math.Max(size.Height / 2f - sizeNew.Height / 2f, 0f);
+				float fX = Math.Max(size.Width / 2f - sizeNew.Width / 2f, 0f);
+				float fY = Math.Max(size.Height / 2f - sizeNew.Height / 2f, 0f);
 
 				//set the rectangles
 				m_mvRect.m_Model = new NGRectangle(0, 0, m_fWidth, m_fHeight);
@@ -576,13 +576,13 @@ namespace ZenlaRen.Diagram
 
 				case PageMode.FitInWindow:
 				//find the resize factor
-				float fZoom = (float)Math.Min(size.Width / m_fWidth, size.Height / m_fHeight);
+				float fZoom = Math.Min(size.Width / m_fWidth, size.Height / m_fHeight);
 				//update the page width/height
 				float fWidth1 = m_fWidth * fZoom;
 				float fHeight1 = m_fHeight * fZoom;
 				//update the page point
-				float fX1 = (float)Math.Max(size.Width / 2 - (fWidth1 + s_PageShadowOffet) / 2, 0);
-				float fY1 = (float)Math.Max(size.Height / 2 - (fHeight1 + s_PageShadowOffet) / 2, 0);
+				float fX1 = Math.Max(size.Width / 2 - (fWidth1 + s_PageShadowOffet) / 2, 0);
+				float fY1 = Math.Max(size.Height / 2 - (fHeight1 + s_PageShadowOffet) / 2, 0);
 				//set the rectangles
 				m_mvRect.m_Model = new NGRectangle(0, 0, m_fWidth, m_fHeight);
 				// The shadow offset is taken off the size and half of it off the centring, so page
