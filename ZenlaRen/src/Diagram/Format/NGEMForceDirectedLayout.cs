@@ -636,10 +636,10 @@ namespace ZenlaRen.Diagram.Format
 
 			// Target temperature: FinalTempA² × spring length² × node count. Iterations are
 			// limited to MaxIterA × n².
-			int fTemp = (int)(s_fFinalTempA * s_fFinalTempA * m_fElensqr * m_nNodesCount);
-			int fIterA = (int)(s_fMaxIterA * m_nNodesCount * m_nNodesCount);
+			int nTargetTemp = (int)(s_fFinalTempA * s_fFinalTempA * m_fElensqr * m_nNodesCount);
+			int nMaxIterations = (int)(s_fMaxIterA * m_nNodesCount * m_nNodesCount);
 			m_nIterationCount = 0;
-			while (m_nTemprature > fTemp && m_nIterationCount < fIterA)
+			while (m_nTemprature > nTargetTemp && m_nIterationCount < nMaxIterations)
 				ARound(connectedRegion);
 		}
 		#endregion
@@ -656,12 +656,12 @@ namespace ZenlaRen.Diagram.Format
 			m_fRotation = s_fRotationO;
 			m_nMaxTemp = (int)(s_fMaxTempO * m_fSpringLength);
 			// optimize the result by reducing crosses between edges.
-			int fTemp = (int)(s_fFinalTempO * s_fFinalTempO * m_fElensqr * m_nNodesCount);
+			int nTargetTemp = (int)(s_fFinalTempO * s_fFinalTempO * m_fElensqr * m_nNodesCount);
 			// m_nIterationCount is reset here, so iterations already used by Arrange do not count
 			// toward this limit.
-			int fIterO = (int)(s_fMaxIterO * m_nNodesCount * m_nNodesCount);
+			int nMaxIterations = (int)(s_fMaxIterO * m_nNodesCount * m_nNodesCount);
 			m_nIterationCount = 0;
-			while (m_nTemprature > fTemp && m_nIterationCount < fIterO)
+			while (m_nTemprature > nTargetTemp && m_nIterationCount < nMaxIterations)
 				ORound(connectedRegion);
 		}
 		#endregion
