@@ -404,7 +404,7 @@ namespace ZenlaRen.Standard
 
 			result.m_bUseDefaultTextureMapper   = m_bUseDefaultTextureMapper;
 			result.m_bUseDefaultMaterial        = m_bUseDefaultMaterial;
-			result.m_Material			= (ZenlaRen.GraphicsCore.NMaterial)m_Material;
+			result.m_Material			= m_Material;
 			result.m_Mapping			= (ZenlaRen.GraphicsCore.NFillEffectMapping)m_Mapping.Clone ( );
 			return result;
 		}
@@ -427,7 +427,7 @@ namespace ZenlaRen.Standard
 		public void ApplyToFillEffect ( NFillEffect fillEffect )
 		{
 			if ( !m_bUseDefaultMaterial )
-				fillEffect.m_Material = (ZenlaRen.GraphicsCore.NMaterial)m_Material;
+				fillEffect.m_Material = m_Material;
 
 			if ( !m_bUseDefaultTextureMapper )
 				fillEffect.Mapping = (ZenlaRen.GraphicsCore.NFillEffectMapping)m_Mapping.Clone ( );
