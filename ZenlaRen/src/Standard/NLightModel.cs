@@ -163,8 +163,7 @@ public class NLightModel
 	public bool ShowEditor(FormStartPosition startPosition, Point location)
 	{
 		NObjectForm form = new NObjectForm(true);
-		NLightModel tempLModel = (NLightModel)MemberwiseClone();
-		form.m_ObjectIn = tempLModel;
+		form.m_ObjectIn = (NLightModel)MemberwiseClone();
 		form.StartPosition = startPosition;
 		form.Location = location;
 		DialogResult result = form.ShowDialog();

@@ -405,8 +405,7 @@ namespace ZenlaRen.UIControls.CommandBars
 
 		internal bool RedirectMessage(IntPtr handle, ref Message m)
 		{
-			bool bResult = ReflectMessage(handle, ref m);
-			return bResult;	
+			return ReflectMessage(handle, ref m);
 		}
 
 		public	NCommand	Command

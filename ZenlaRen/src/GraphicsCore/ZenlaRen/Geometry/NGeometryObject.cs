@@ -84,8 +84,7 @@ namespace ZenlaRen.Geometry
 			}
 			pt = new PointF(minxodd, minyodd);
 			pt1 = new PointF(maxxodd, maxyodd);
-			NGRectangle rcBounding = new NGRectangle(pt, pt1);
-			return rcBounding;
+			return new NGRectangle(pt, pt1);
 		}
 
 		public static float DotProduct(PointF pt1, PointF pt2)
