@@ -49,7 +49,7 @@ namespace ZenlaRen.UIControls
       else
         dpi = g.DpiX ;
       // There are 25.4 mm per inch. For example, 10 mm at 96 dpi gives about 37.8 px.
-      value = value * ((float)dpi / 25.4f ) ;
+      value = value * (dpi / 25.4f ) ;
     }
 
     internal static void PixelsToMM (Graphics g, ref float value, bool dpiY)

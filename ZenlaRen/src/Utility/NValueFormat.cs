@@ -72,7 +72,7 @@ namespace ZenlaRen.Utility
 				{
 					// Date formats read the number as an OLE Automation date, so 0 is 30 Dec 1899
 					// and the fraction is the time of day.
-					DateTime dt = DateTime.FromOADate((double)d);
+					DateTime dt = DateTime.FromOADate(d);
 					sResult = dt.ToString(m_sCustomFormat);
 					break;
 				}
@@ -87,28 +87,28 @@ namespace ZenlaRen.Utility
 
 				case ValueFormat.Date:	
 				{
-					DateTime dt = DateTime.FromOADate((double)d);
+					DateTime dt = DateTime.FromOADate(d);
 					sResult = dt.ToString("d", m_CultureInfo); 
 					break;
 				}
 			
 				case ValueFormat.LongDate:
 				{
-					DateTime dt = DateTime.FromOADate((double)d);
+					DateTime dt = DateTime.FromOADate(d);
 					sResult = dt.ToString("D", m_CultureInfo); 
 					break;
 				}
 
 				case ValueFormat.Time:
 				{
-					DateTime dt = DateTime.FromOADate((double)d);
+					DateTime dt = DateTime.FromOADate(d);
 					sResult = dt.ToString("t", m_CultureInfo); 
 					break;
 				}
 
 				case ValueFormat.DateTime:
 				{
-					DateTime dt = DateTime.FromOADate((double)d);
+					DateTime dt = DateTime.FromOADate(d);
 					sResult = dt.ToString("f", m_CultureInfo); 
 					break;
 				}
