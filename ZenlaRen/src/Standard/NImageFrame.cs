@@ -97,7 +97,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Appearance")]
 		[Description("The type of the image frame.")]
-		[DefaultValue(ImageFrameType.iftRectangular)]
+		[DefaultValue(defaultType)]
 		public ImageFrameType Type
 		{
 			get
@@ -185,7 +185,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Bevel Effect")]
 		[Description("Controls the size of the light bevel.")]
-		[DefaultValue(5)]
+		[DefaultValue(defaultLightEffectSize)]
 		public int LightEffectSize
 		{
 			get
@@ -239,7 +239,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Edge Rounding")]
 		[Description("The amount of rounding when the image frame has round edges.")]
-		[DefaultValue(50f)]
+		[DefaultValue(defaultOuterEdgePercent)]
 		public float OuterEdgePercent
 		{
 			get
@@ -257,7 +257,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Edge Rounding")]
 		[Description("The amount of rounding of the outer edges relative to the corner and tube size.")]
-		[DefaultValue(50f)]
+		[DefaultValue(defaultInnerEdgePercent)]
 		public float InnerEdgePercent
 		{
 			get
@@ -275,7 +275,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Corners")]
 		[Description("The height of the top corners of the image frame.")]
-		[DefaultValue(30f)]
+		[DefaultValue(defaultTopCornersHeight)]
 		public float TopCornersHeight
 		{
 			get
@@ -293,7 +293,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Corners")]
 		[Description("The width of the left corners of the image frame.")]
-		[DefaultValue(30f)]
+		[DefaultValue(defaultLeftCornersWidth)]
 		public float LeftCornersWidth
 		{
 			get
@@ -311,7 +311,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Corners")]
 		[Description("The width of the right corners of the image frame.")]
-		[DefaultValue(30f)]
+		[DefaultValue(defaultRightCornersWidth)]
 		public float RightCornersWidth
 		{
 			get
@@ -329,7 +329,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Corners")]
 		[Description("The height of the bottom corners of the image frame.")]
-		[DefaultValue(30f)]
+		[DefaultValue(defaultBottomCornersHeight)]
 		public float BottomCornersHeight
 		{
 			get
@@ -347,7 +347,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Tube Sizes")]
 		[Description("The width of the left tube of the image frame.")]
-		[DefaultValue(15f)]
+		[DefaultValue(defaultLeftTubeSize)]
 		public float LeftTubeSize
 		{
 			get
@@ -365,7 +365,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Tube Sizes")]
 		[Description("The height of the top tube of the image frame.")]
-		[DefaultValue(20f)]
+		[DefaultValue(defaultTopTubeSize)]
 		public float TopTubeSize
 		{
 			get
@@ -383,7 +383,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Tube Sizes")]
 		[Description("The width of the right tube of the image frame.")]
-		[DefaultValue(15f)]
+		[DefaultValue(defaultRightTubeSize)]
 		public float RightTubeSize
 		{
 			get
@@ -401,7 +401,7 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		[Category("Tube Sizes")]
 		[Description("The height of the bottom tube of the image frame.")]
-		[DefaultValue(20f)]
+		[DefaultValue(defaultBottomTubeSize)]
 		public float BottomTubeSize
 		{
 			get
@@ -445,10 +445,10 @@ namespace ZenlaRen.Standard
 			m_fBottomTubeSize = 10;
 
 			// the default corners sizes
-			m_fTopCornersHeight = 30;
-			m_fLeftCornersWidth = 30;
-			m_fRightCornersWidth = 30;
-			m_fBottomCornersHeight = 30;
+			m_fTopCornersHeight = defaultTopCornersHeight;
+			m_fLeftCornersWidth = defaultLeftCornersWidth;
+			m_fRightCornersWidth = defaultRightCornersWidth;
+			m_fBottomCornersHeight = defaultBottomCornersHeight;
 
 			switch (style)
 			{
