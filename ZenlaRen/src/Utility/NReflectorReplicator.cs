@@ -94,10 +94,10 @@ namespace ZenlaRen.Utility
         public void CopyFields(object source, object target)
         {
             // copy all the fields and deep copy as necessary!!!
-            BindingFlags fi = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+            BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
             Type sourceType = source.GetType();
 
-            FieldInfo[] fields = sourceType.GetFields(fi);
+            FieldInfo[] fields = sourceType.GetFields(flags);
             foreach (FieldInfo fieldi in fields)
             {
                 bool bSkip = false;
@@ -176,9 +176,9 @@ namespace ZenlaRen.Utility
         {
             ArrayList rebindableChildren = GetRebindableChildFields(target);
 
-            foreach (object onkobj in rebindableChildren)
+            foreach (object objectOnList in rebindableChildren)
             {
-                FieldInfo fieldi = (FieldInfo)onkobj;
+                FieldInfo fieldi = (FieldInfo)objectOnList;
                 object oinst = fieldi.GetValue(target);
                 if (oinst == null)
                     continue;
@@ -218,9 +218,9 @@ namespace ZenlaRen.Utility
 		{
 			// use reflection to determine what the current automation wrapper is
 			Type type = target.GetType();
-			BindingFlags fi = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+			BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
-			Object	value = type.GetField( fieldName, fi ).GetValue( target );
+			Object	value = type.GetField( fieldName, flags ).GetValue( target );
 			if ( value == null )
 				return null;
 
@@ -232,9 +232,9 @@ namespace ZenlaRen.Utility
 		{
 			// use reflection to determine what the current automation wrapper is
 			Type type = target.GetType();
-			BindingFlags fi = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+			BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
-			Object	value = type.GetField( fieldName, fi ).GetValue( target );
+			Object	value = type.GetField( fieldName, flags ).GetValue( target );
 			if ( value == null )
 				return null;
 
@@ -263,8 +263,8 @@ namespace ZenlaRen.Utility
 		// get children of target and return them as FieldInfo[]
 		protected ArrayList GetChildFields(object target)
 		{
-			BindingFlags fi = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-			FieldInfo[] fields = target.GetType().GetFields( fi );
+			BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+			FieldInfo[] fields = target.GetType().GetFields( flags );
 			ArrayList childFields = new ArrayList();
 
 			foreach ( FieldInfo fieldi in fields )
@@ -278,8 +278,8 @@ namespace ZenlaRen.Utility
         // get rebindable children objects of target and return them as FieldInfo[]
         protected ArrayList GetRebindableChildFields(object target)
         {
-            BindingFlags fi = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-            FieldInfo[] fields = target.GetType().GetFields(fi);
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+            FieldInfo[] fields = target.GetType().GetFields(flags);
             ArrayList childFields = new ArrayList();
 
             foreach (FieldInfo fieldi in fields)
