@@ -485,8 +485,8 @@ namespace ZenlaRen.UIControls.CommandBars
 						{
 							// A click on the caller area is passed on without hiding here, leaving
 							// the caller to toggle the pop-up itself.
-							Rectangle bCaller = m_Window.m_CallerBounds;
-							if(bCaller.Contains(Control.MousePosition))
+							Rectangle rcCaller = m_Window.m_CallerBounds;
+							if(rcCaller.Contains(Control.MousePosition))
 							{
 								base.WndProc(ref m);
 								return;

@@ -110,8 +110,8 @@ namespace ZenlaRen.UIControls.ListBoxes
 			int color = Color.FromArgb(255,c).ToArgb();
 			for( int i= 0;i<Items.Count;i++)
 			{				
-				int arr = ((Color)Items[i].m_Param).ToArgb();
-				if(color == arr)
+				int itemColor = ((Color)Items[i].m_Param).ToArgb();
+				if(color == itemColor)
 				{
 					SelectedIndex = i;
 					return true;
@@ -151,8 +151,8 @@ namespace ZenlaRen.UIControls.ListBoxes
 			int color = ColorTranslator.ToWin32(c);
 			for(int i=0;i<Items.Count;i++ )
 			{
-				int arr = ColorTranslator.ToWin32((Color)Items[i].m_Param);
-				if(color == arr )
+				int itemColor = ColorTranslator.ToWin32((Color)Items[i].m_Param);
+				if(color == itemColor )
 					return true;
 			}
 			return false;
