@@ -80,8 +80,8 @@ namespace ZenlaRen.Standard
 		public override string GetCaption()
 		{		
 			// Only standard and image frames have captions; any other type gives an empty string.
-			FrameType NFrameType = m_Preview.m_Background.m_FrameType;
-			switch (NFrameType)
+			FrameType frameType = m_Preview.m_Background.m_FrameType;
+			switch (frameType)
 			{
 				case FrameType.ftStandard:
 					return "Standard Frame Editor";
@@ -97,8 +97,8 @@ namespace ZenlaRen.Standard
 		/// </summary>
 		public override void UpdateObject(ref Object obj)
 		{
-			FrameType NFrameType = m_Preview.m_Background.m_FrameType;
-			switch (NFrameType)
+			FrameType frameType = m_Preview.m_Background.m_FrameType;
+			switch (frameType)
 			{
 				case FrameType.ftImage:
 					obj = m_Preview.m_Background.m_ImageFrame.Clone();

@@ -195,23 +195,23 @@ public class NInteractivity : INObjectEventSink, ICloneable, INRebindable
 	{
 		m_Parent = parent;
 		m_pInteractivityCallback = (INInteractivityCallback) parent.ConvertTo(typeof(INInteractivityCallback));
-		NReflectorReplicator reFR = new NReflectorReplicator();
-		reFR.UpdateBackpointers(this, parent);
+		NReflectorReplicator replicator = new NReflectorReplicator();
+		replicator.UpdateBackpointers(this, parent);
 	}
 	
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	public virtual void ClearBackpointers()
 	{
 		m_Parent = null;
-		NReflectorReplicator reFR = new NReflectorReplicator();
-		reFR.ClearBackpointers(this);
+		NReflectorReplicator replicator = new NReflectorReplicator();
+		replicator.ClearBackpointers(this);
 	}
 
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	public virtual void CreateNonSerializedObjects()
 	{
-		NReflectorReplicator reFR = new NReflectorReplicator();
-		reFR.CreateNonSerializedObjects(this);
+		NReflectorReplicator replicator = new NReflectorReplicator();
+		replicator.CreateNonSerializedObjects(this);
 	}
 
 	[EditorBrowsable(EditorBrowsableState.Never)]

@@ -97,23 +97,23 @@ public class NLabel : ICloneable, INInteractivityCallback, INRebindable, INRebin
 	public void UpdateBackpointers(INRebindableParent parent)
 	{
 		m_Parent = parent;
-		NReflectorReplicator reFR = new NReflectorReplicator();
-		reFR.UpdateBackpointers(this, this);
+		NReflectorReplicator replicator = new NReflectorReplicator();
+		replicator.UpdateBackpointers(this, this);
 	}
 
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	public void ClearBackpointers()
 	{
 		m_Parent = null;
-		NReflectorReplicator reFR = new NReflectorReplicator();
-		reFR.ClearBackpointers(this);
+		NReflectorReplicator replicator = new NReflectorReplicator();
+		replicator.ClearBackpointers(this);
 	}
 
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	public void CreateNonSerializedObjects()
 	{
-		NReflectorReplicator reFR = new NReflectorReplicator();
-		reFR.CreateNonSerializedObjects(this);
+		NReflectorReplicator replicator = new NReflectorReplicator();
+		replicator.CreateNonSerializedObjects(this);
 	}
 
 	[EditorBrowsable(EditorBrowsableState.Never)]

@@ -48,8 +48,8 @@ namespace ZenlaRen.UIControls.CommandBars
 			SetStyle(ControlStyles.AllPaintingInWmPaint, true);
 
 			BackColor = SystemColors.Window;
-			Version iVersion = Environment.OSVersion.Version;
-			m_bCanHaveShadow = iVersion.Major >= 5;
+			Version osVersion = Environment.OSVersion.Version;
+			m_bCanHaveShadow = osVersion.Major >= 5;
 			m_bHasShadow = m_bCanHaveShadow;
 			m_iShadowOffset = 4;
 			m_Hooker = new NHooker(this);
