@@ -141,11 +141,11 @@ namespace Melleren.DataExchange.Default
 					{
 						clipText = clipText.Substring(0, clipText.Length - 1);
 					}
-					string[] array = clipText.Split(new char[]
+					string[] lines = clipText.Split(new char[]
 					{
 						'\n'
 					});
-					foreach (string line in array)
+					foreach (string line in lines)
 					{
 						// A false result means the user chose Cancel; rows pasted before it stay.
 						if (!this.PasteExcelRow(line))
@@ -172,46 +172,46 @@ namespace Melleren.DataExchange.Default
 		/// </summary>
 		private bool PasteExcelRow(string line)
 		{
-			string[] array = line.Split(new char[]
+			string[] cells = line.Split(new char[]
 			{
 				'\t'
 			});
-			if (array.Length < 2)
+			if (cells.Length < 2)
 			{
 				return true;
 			}
-			string text = array[0];
-			string text2 = array[1];
-			if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(text2))
+			string paramKey = cells[0];
+			string path = cells[1];
+			if (string.IsNullOrEmpty(paramKey) || string.IsNullOrEmpty(path))
 			{
 				return true;
 			}
-			text = text.Trim();
-			text2 = text2.Trim();
-			if (this.m_Import.m_PlantDoc.Param.FindByParamKey(text) == null)
+			paramKey = paramKey.Trim();
+			path = path.Trim();
+			if (this.m_Import.m_PlantDoc.Param.FindByParamKey(paramKey) == null)
 			{
 				string caption = "Ungültiges Parameterkennzeichen!";
-				string text3 = string.Format("Es existiert kein Parameter mit dem Kennzeichen '{0}'.\r\nDie Spaltenzuordnung kann daher nicht angelegt werden.\r\nWählen Sie 'Abbrechen' um das Kopieren aus der\r\nZwischenablage zu beenden, oder OK um fortzusetzten.", text);
-				DialogResult dialogResult = MessageBox.Show(this, text3, caption, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+				string message = string.Format("Es existiert kein Parameter mit dem Kennzeichen '{0}'.\r\nDie Spaltenzuordnung kann daher nicht angelegt werden.\r\nWählen Sie 'Abbrechen' um das Kopieren aus der\r\nZwischenablage zu beenden, oder OK um fortzusetzten.", paramKey);
+				DialogResult dialogResult = MessageBox.Show(this, message, caption, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 				return dialogResult == DialogResult.OK;
 			}
 			// Single quotes are doubled for the filter expression. A key already mapped for this
 			// definition is updated, not added twice.
-			string filterExpression = string.Format("ImportDefId={0} AND ParamKey='{1}'", this.m_Import.m_ImportDefRow.ImportDefId, text.Replace("'", "''"));
-			DataRow[] array2 = this.m_Import.m_PlantDoc.ImportRef.Select(filterExpression);
+			string filterExpression = string.Format("ImportDefId={0} AND ParamKey='{1}'", this.m_Import.m_ImportDefRow.ImportDefId, paramKey.Replace("'", "''"));
+			DataRow[] existingRows = this.m_Import.m_PlantDoc.ImportRef.Select(filterExpression);
 			Melleren.Common.PlantDocumentData.ImportRefRow importRefRow;
-			if (array2.Length != 0)
+			if (existingRows.Length != 0)
 			{
-				importRefRow = (Melleren.Common.PlantDocumentData.ImportRefRow)array2[0];
+				importRefRow = (Melleren.Common.PlantDocumentData.ImportRefRow)existingRows[0];
 			}
 			else
 			{
 				importRefRow = this.m_Import.m_PlantDoc.ImportRef.NewImportRefRow();
 			}
 			importRefRow.ImportDefId = this.m_Import.m_ImportDefRow.ImportDefId;
-			importRefRow.ParamKey = text;
-			importRefRow.Path = text2;
-			if (array2.Length == 0)
+			importRefRow.ParamKey = paramKey;
+			importRefRow.Path = path;
+			if (existingRows.Length == 0)
 			{
 				this.m_Import.m_PlantDoc.ImportRef.AddImportRefRow(importRefRow);
 			}
