@@ -366,7 +366,7 @@ namespace Melleren.DataExchange.Default
                 else
                 {
                     // Die Spalte mit den Werten entspricht der rechten Seite der Kennzeichenzuordnung:
-                    valueAsDouble = GetValueFlonXlColRef(dtDay, mappings.ColMappings, paramMapping, dataRow, out valueAsString);
+                    valueAsDouble = GetValueFromXlColRef(dtDay, mappings.ColMappings, paramMapping, dataRow, out valueAsString);
                 }
 
                 // es wird in jedem Fall ein Datensatz angelegt, auch wenn einer oder mehrere Werte fehlen!
@@ -448,7 +448,7 @@ namespace Melleren.DataExchange.Default
         /// Returns the numeric value of a direct column mapping and passes the raw text out through
         /// orgValue. Text parameters always get NaN but keep their text.
         /// </summary>
-        private double GetValueFlonXlColRef(DateTime dtDay, Dictionary<string, XLColumnMapping> colMappings, XLParamMapping paramMapping, DataRow row, out string orgValue)
+        private double GetValueFromXlColRef(DateTime dtDay, Dictionary<string, XLColumnMapping> colMappings, XLParamMapping paramMapping, DataRow row, out string orgValue)
         {
             XLColumnMapping colmap = colMappings[paramMapping.Mapping];
             // der Wert kann ein String sein. In diesem Fall wird er im Kennzeichen als orgValue geschrieben.
