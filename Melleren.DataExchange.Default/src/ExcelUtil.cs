@@ -49,8 +49,7 @@ namespace Melleren.DataExchange.Default
                 }
                 else
                 {
-                    String strReturn = ColNumberToName(divbig) + Char.ConvertFromUtf32(restbigmod + 64);
-                    return strReturn;
+                    return ColNumberToName(divbig) + Char.ConvertFromUtf32(restbigmod + 64);
                 }
             }
         }
