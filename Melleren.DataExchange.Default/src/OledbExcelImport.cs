@@ -71,7 +71,7 @@ namespace Melleren.DataExchange.Default
 
                 //Excel Tabellenübersicht
                 //65536 = 2^16 (xls), 1048576 = 2^20 (xlsx)
-                int maxSheetRows = Convert.ToString(m_Config.DefDataSource).EndsWith(".xls", StringComparison.OrdinalIgnoreCase) ? 65536 : 1048576;
+                int maxSheetRows = Convert.ToString(m_Config.DefDataSource).EndsWith(".xls", StringComparison.OrdinalIgnoreCase) ? ExcelUtil.MaxExcelRows : 1048576;
                 string sqlSelect = 
                     String.Format("SELECT * FROM [{0}${1}{2}:{3}{4}]", workSheetRow.Name, workSheetRow.FirstColumn, workSheetRow.FirstRow, workSheetRow.LastColumn, 
                     Math.Min(iEnd, maxSheetRows));
