@@ -143,21 +143,21 @@ namespace Melleren.DataExchange.Default
             string[] values = m_Config.ConfigString.Split(';');
             for (int i = 0; i < values.Length; i++)
             {
-                string iv = values[i].Trim();
-                if (iv.StartsWith(QueryDataSqlKey, StringComparison.OrdinalIgnoreCase))
+                string part = values[i].Trim();
+                if (part.StartsWith(QueryDataSqlKey, StringComparison.OrdinalIgnoreCase))
                 {
                     // The split happens only at the first '=', so the SQL text may itself contain
                     // '='; it may not contain ';', because the config string was already split on
                     // that.
-                    string[] args = iv.Split("=".ToCharArray(), 2);
+                    string[] args = part.Split("=".ToCharArray(), 2);
                     if (args.Length == 2)
                     {
                         m_QueryDataSql = args[1].Trim();
                     }
                 }
-                else if (iv.StartsWith(QuerySchemaSqlKey, StringComparison.OrdinalIgnoreCase))
+                else if (part.StartsWith(QuerySchemaSqlKey, StringComparison.OrdinalIgnoreCase))
                 {
-                    string[] args = iv.Split("=".ToCharArray(), 2);
+                    string[] args = part.Split("=".ToCharArray(), 2);
                     if (args.Length == 2)
                     {
                         m_QuerySchemaSql = args[1].Trim();
@@ -165,7 +165,7 @@ namespace Melleren.DataExchange.Default
                 }
                 else
                 {
-                    m_ConnectionString += iv + ";";
+                    m_ConnectionString += part + ";";
                 }
             }
 
