@@ -58,15 +58,14 @@ namespace Melleren.DataExchange.Default
 
         private void ImportRB13Sheet(IExcelDataReader reader)
         {
-            // Despite its name, colFirst is the first data row: row 1 holds the headers and is
-            // skipped.
-            int colFirst = 2;
+            // Row 1 holds the headers and is skipped.
+            int firstDataRow = 2;
             int count = 0;
 
             do
             {
                 ++count;
-                if (count >= colFirst)
+                if (count >= firstDataRow)
                 {
                     // A row with an empty ID cell keeps id -1 and is skipped; a value that cannot
                     // be turned into a number aborts the whole import and reports the row.
