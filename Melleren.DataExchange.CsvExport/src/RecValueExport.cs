@@ -246,7 +246,7 @@ namespace Melleren.DataExchange.CsvExport
         /// </summary>
         private bool HasWarnings(ExportResult res)
         {
-            return HasMassage(res, MessageLevel.Warning);
+            return HasMessage(res, MessageLevel.Warning);
         }
 
         /// <summary>
@@ -254,14 +254,14 @@ namespace Melleren.DataExchange.CsvExport
         /// </summary>
         private bool HasErrors(ExportResult res)
         {
-            return HasMassage(res, MessageLevel.Error);
+            return HasMessage(res, MessageLevel.Error);
         }
 
         /// <summary>
         /// Gibt zurück, ob die Meldungsliste Meldungen mit angegebenem
         /// Meldungstyp enthält.
         /// </summary>
-        private bool HasMassage(ExportResult res, MessageLevel level)
+        private bool HasMessage(ExportResult res, MessageLevel level)
         {
             foreach (DataExchangeMessage msg in res.Messages)
             {

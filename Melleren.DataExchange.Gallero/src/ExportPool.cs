@@ -247,14 +247,14 @@ namespace Melleren.DataExchange.Gallero {
         }
 
         private bool HasWarnings(ExportResult res) {
-            return HasMassage(res, MessageLevel.Warning);
+            return HasMessage(res, MessageLevel.Warning);
         }
 
         private bool HasErrors(ExportResult res) {
-            return HasMassage(res, MessageLevel.Error);
+            return HasMessage(res, MessageLevel.Error);
         }
 
-        private bool HasMassage(ExportResult res, MessageLevel level) {
+        private bool HasMessage(ExportResult res, MessageLevel level) {
             foreach( DataExchangeMessage msg in res.Messages ) {
                 if( msg.Level == level ) return true;
             }
