@@ -163,7 +163,7 @@ namespace Melleren.DataExchange.Gallero
     {
       // The DataTable name indexer returns null for an unknown name, which leaves every cell in
       // this column blank.
-      DataColumn tblColumn = (colMapping.Expression == "<Date>") ? tbl.RecDateColumn : tbl.Columns[colMapping.Expression];
+      DataColumn tblColumn = (colMapping.Expression == ExportPool.DateTag) ? tbl.RecDateColumn : tbl.Columns[colMapping.Expression];
       int rowCount = 0;
       foreach (DataRow tblRow in tbl.Rows)
       {
