@@ -191,7 +191,7 @@ namespace Melleren.DataExchange.Gallero
             object[,] result = new object[1, tbl.Rows.Count];
             // The literal "<Date>" selects the record date column instead of a named data column;
             // an unknown column name yields null for every row.
-            DataColumn recValCol = colMapping.Expression == "<Date>" ? tbl.RecDateColumn : tbl.Columns[colMapping.Expression];
+            DataColumn recValCol = colMapping.Expression == ExportPool.DateTag ? tbl.RecDateColumn : tbl.Columns[colMapping.Expression];
 
             int i = 0;
             foreach (DataRow row in tbl.Rows)
