@@ -185,7 +185,7 @@ namespace Melleren.DataExchange.Gallero
 			m_udFirstRow.Location = new Point(150, 152);
 			m_udFirstRow.Size = new Size(70, 20);
 			m_udFirstRow.Minimum = 1;
-			m_udFirstRow.Maximum = 1048576;
+			m_udFirstRow.Maximum = ExcelUtil.MaxExcelRows;
 			Controls.Add(m_udFirstRow);
 
 			AddLabel("Spaltenzuordnung:", 180);
