@@ -219,8 +219,8 @@ namespace Melleren.DataExchange.CsvExport
             catch (Exception ex)
             {
                 FireProgress("Beim Export sind Fehler aufgetreten!", progress);
-                ExceptionInfo ex2 = new ExceptionInfo(ex);
-                Messages.AddError(res, "Der Export wurde mit einem schwerwiegenden Fehler abgebrochen!{0}{1}", Environment.NewLine, ex2.ToString());
+                ExceptionInfo exInfo = new ExceptionInfo(ex);
+                Messages.AddError(res, "Der Export wurde mit einem schwerwiegenden Fehler abgebrochen!{0}{1}", Environment.NewLine, exInfo.ToString());
             }
 
             // Ergebniscode ermitteln
