@@ -151,18 +151,18 @@ namespace Melleren.DataExchange.Benchmarking
             // ignored.
             if( words.Length < 3 ) return( true ); // ignore, but continue
             
-            string entityName = words[0];
-            string variableName = words[1];
+            string benchKey = words[0];
+            string paramExpression = words[1];
             // The period text must equal a list text exactly: "März" gives 3, "Jahr" gives 0, and
             // "märz" gives -1.
             int iMonth = GetMonthAsInt( words[2] );
 
-            if( string.IsNullOrEmpty( entityName ) || string.IsNullOrEmpty( variableName ) )
+            if( string.IsNullOrEmpty( benchKey ) || string.IsNullOrEmpty( paramExpression ) )
             {
                 return( true ); // ignore, but continue
             }
-            entityName = entityName.Trim();
-            variableName = variableName.Trim();
+            benchKey = benchKey.Trim();
+            paramExpression = paramExpression.Trim();
 
             // falscher Monat?
             if( iMonth < 0 )
@@ -177,15 +177,15 @@ namespace Melleren.DataExchange.Benchmarking
             }
             // An existing key is overwritten, so if a key appears twice in the clipboard, the
             // later line wins.
-            ExportCsvConfigData.MappingRow row = m_Export.m_Config.Mapping.FindByBenchKey( entityName );
+            ExportCsvConfigData.MappingRow row = m_Export.m_Config.Mapping.FindByBenchKey( benchKey );
             bool fNew = ( row == null );
 
             if( row == null )
             {
                 row = m_Export.m_Config.Mapping.NewMappingRow();
-                row.BenchKey = entityName;
+                row.BenchKey = benchKey;
             }
-            row.ParamExpression = variableName;
+            row.ParamExpression = paramExpression;
             row.Month = iMonth;
             if( fNew )
             {
