@@ -16,7 +16,7 @@ namespace Melleren.Cmd.Util
 
         #region Public Methods (1) 
 
-        public override ExitCodes Exceute()
+        public override ExitCodes Execute()
         {
             ExportDefinitionRow row = GetExportDefRow();
             Period period = GetExportPeriod(row.ExportDefId);

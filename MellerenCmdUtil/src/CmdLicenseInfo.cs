@@ -12,7 +12,7 @@ namespace Melleren.Cmd.Util
     {
         #region Public Methods (1) 
 
-        public override ExitCodes Exceute()
+        public override ExitCodes Execute()
         {
             WriteLine("Lizenz:      " + Perms.RegName);
             WriteLine("Edition:     " + Perms.RegVersion);

@@ -14,7 +14,7 @@ namespace Melleren.Cmd.Util
     {
         #region Public Methods (1) 
 
-        public override ExitCodes Exceute()
+        public override ExitCodes Execute()
         {
             ExportDefinitionRow[] rows = Document.ExportDefinition.Select(String.Empty, "ExportDefID") as ExportDefinitionRow[];
             string cap1 = "ExportDefID";

@@ -14,7 +14,7 @@ namespace Melleren.Cmd.Util
     {
         #region Public Methods (1) 
 
-        public override ExitCodes Exceute()
+        public override ExitCodes Execute()
         {
             ImportDefinitionRow[] rows = Document.ImportDefinition.Select(String.Empty, "ImportDefID") as ImportDefinitionRow[];
             string cap1 = "ImportDefID";

@@ -14,7 +14,7 @@ namespace Melleren.Cmd.Util
     {
         #region Public Methods (1) 
 
-        public override ExitCodes Exceute()
+        public override ExitCodes Execute()
         {
             // Uses the connection without a plant GUID, so it works before any plant has been
             // chosen.

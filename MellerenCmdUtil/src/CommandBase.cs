@@ -15,7 +15,7 @@ namespace Melleren.Cmd.Util
     {
         #region Public Methods (1) 
 
-        public abstract ExitCodes Exceute();
+        public abstract ExitCodes Execute();
 
         #endregion Public Methods 
         #region Protected Properties (5) 

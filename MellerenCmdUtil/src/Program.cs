@@ -265,7 +265,7 @@ namespace Melleren.Cmd.Util
             {
                 using (command)
                 {
-                    return command.Exceute();
+                    return command.Execute();
                 }
             }
             catch (ApplicationException ex)

@@ -187,7 +187,7 @@ namespace MellerenCmdUtil.Tests
 
 		private class TokenCommand : CommandBase
 		{
-			public override ExitCodes Exceute()
+			public override ExitCodes Execute()
 			{
 				return ExitCodes.OK;
 			}
