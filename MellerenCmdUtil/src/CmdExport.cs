@@ -31,16 +31,14 @@ namespace Melleren.Cmd.Util
         #region Private Methods (9) 
 
         /// <summary>
-        /// Builds the period as Period(last, first), so the local "last" is the start date and
-        /// "first" the end date. Returns Period.Empty only when PeriodMode is None; an unhandled
-        /// mode falls through with MinValue..MaxValue. The parameter receives the export definition
-        /// id.
+        /// Returns Period.Empty only when PeriodMode is None; an unhandled mode falls through with
+        /// First = MaxValue and Last = MinValue.
         /// </summary>
-        private Period GetExportPeriod(int importDefId)
+        private Period GetExportPeriod(int exportDefId)
         {
             Config.ExportCommandOptions opts = Program.AppConfig.ExportCommand;
-            DateTime first = DateTime.MinValue;
-            DateTime last = DateTime.MaxValue;
+            DateTime last = DateTime.MinValue;
+            DateTime first = DateTime.MaxValue;
             if (opts.PeriodMode == ExportPeriodMode.None)
             {
                 ShowWarning("Es ist kein Zeitraum für den Export angegeben!");
@@ -49,39 +47,35 @@ namespace Melleren.Cmd.Util
             }
             if (opts.PeriodMode == ExportPeriodMode.DateRange)
             {
-                // The swap is deliberate: DateRangeFirst lands in "last", which becomes the period
-                // start below.
-                last = opts.DateRangeFirst;
-                first = opts.DateRangeLast;
+                first = opts.DateRangeFirst;
+                last = opts.DateRangeLast;
             }
             else if (opts.PeriodMode == ExportPeriodMode.AutoExport)
             {
                 // End date is yesterday at midnight, so the current, incomplete day is never
                 // exported.
-                first = DateTime.Now.AddDays(-1).Date;
+                last = DateTime.Now.AddDays(-1).Date;
                 // Start date spans AutoExportMaxDays days ending yesterday, both ends included;
                 // with 400 the start is 399 days before yesterday. A value of 0 or less moves the
                 // start after the end.
-                last = first.AddDays(1 - opts.AutoExportMaxDays);
+                first = last.AddDays(1 - opts.AutoExportMaxDays);
             }
             else if (opts.PeriodMode == ExportPeriodMode.CurrentYear)
             {
-                first = DateTime.Now.AddDays(-1).Date;
+                last = DateTime.Now.AddDays(-1).Date;
                 // Start is January 1 of yesterday's calendar year, so on January 1 the whole
                 // previous year is exported.
-                last = new DateTime(first.Year, 1, 1).Date;
+                first = new DateTime(last.Year, 1, 1).Date;
             }
             else if (opts.PeriodMode == ExportPeriodMode.CurrentYearCW)
             {
-                first = DateTime.Now.AddDays(-1).Date;
+                last = DateTime.Now.AddDays(-1).Date;
                 // Start follows the ISO week-based year, so it can fall in late December of the
                 // previous calendar year.
-                last = CalendarHelper.GetFirstDayOfIsoYear(first);
+                first = CalendarHelper.GetFirstDayOfIsoYear(last);
             }
 
-            // Temporärer Zeitraum
-            Period tempPeriod = new Period(last, first);
-            return tempPeriod;
+            return new Period(first, last);
         }
 
         /// <summary>
