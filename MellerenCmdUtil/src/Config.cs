@@ -20,20 +20,20 @@ namespace Melleren.Cmd.Util
         /// </summary>
         public string BuildConnectionString()
         {
-            string csb;
+            string connectionString;
             if (DatabaseConnection.SourceType == DataSourceType.SqlServer)
             {
                 bool integratedSecurity = DatabaseConnection.Authmode == SqlServerAuthenticationMode.Windows;
-                csb = string.Format(ConnectionStringTemplate,
+                connectionString = string.Format(ConnectionStringTemplate,
                     DatabaseConnection.Server, DatabaseConnection.Database,
                     integratedSecurity ? "True" : "False", DatabaseConnection.SqlUser, DatabaseConnection.SqlPwd,
                     DatabaseConnection.Timeout);
             }
             else if (DatabaseConnection.SourceType == DataSourceType.SqlCe)
-                csb = String.Format(SqlCeConnectionStringTemplate, DatabaseConnection.DatabaseFile);
+                connectionString = String.Format(SqlCeConnectionStringTemplate, DatabaseConnection.DatabaseFile);
             else
-                csb = null;
-            return csb;
+                connectionString = null;
+            return connectionString;
 
         }
 
