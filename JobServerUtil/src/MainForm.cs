@@ -186,7 +186,7 @@ namespace JobServerUtil
                 // executing.
                 btnStartJob.Enabled = (jobCountRunning < 1);
 
-                DateTime nextFireTime = GetNextTriggetTime(currentJobKey);
+                DateTime nextFireTime = GetNextTriggerTime(currentJobKey);
                 if (nextFireTime > DateTime.MinValue)
                     lblNextTriggerText.Text = String.Format("Nachste Ausführung am {0} um {1} ({2})!", nextFireTime.ToShortDateString(), nextFireTime.ToLongTimeString(), nextFireTime - DateTime.Now);
                 else
@@ -303,7 +303,7 @@ namespace JobServerUtil
         /// at 08:00 and 12:00 it gives 08:00. Returns DateTime.MinValue when no trigger has a next
         /// fire time. The caller ensures Scheduler is not null.
         /// </summary>
-        private DateTime GetNextTriggetTime(JobKey currentJobKey)
+        private DateTime GetNextTriggerTime(JobKey currentJobKey)
         {
             DateTime result = DateTime.MinValue;
             var triggers = Scheduler.GetTriggersOfJob(currentJobKey).GetAwaiter().GetResult();
