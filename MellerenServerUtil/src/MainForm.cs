@@ -371,14 +371,14 @@ namespace Melleren.ServerUtil
 
 		private void ExecuteSql(SqlConnection sqlCon, string script)
 		{
-			string[] List; 
+			string[] batches; 
 			SqlCommand cmd;
 
-			List = SplitBatches(script);
+			batches = SplitBatches(script);
 			cmd = sqlCon.CreateCommand();
 			cmd.Connection = sqlCon;
 			
-			foreach(string scriptItem in List )
+			foreach(string scriptItem in batches )
 			{
 				// Empty pieces, such as the one before a leading GO, are skipped. The first batch
 				// that fails throws and ends the loop; batches already run stay applied.
