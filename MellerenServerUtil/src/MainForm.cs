@@ -395,11 +395,10 @@ namespace Melleren.ServerUtil
 			Regex r;
 
 			r = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-			string x = script;
 			// GO is a client-side batch separator that the server cannot parse, so the script is
 			// cut at every line that starts with GO and each piece is sent as its own batch. The
 			// rest of such a line stays at the head of the next piece.
-			return r.Split(x);
+			return r.Split(script);
 		}
 
 		private void ExecuteDrop(SqlConnection sqlCon)
