@@ -209,11 +209,11 @@ namespace Melleren.Calculation.Standard
                 sb.AppendFormat("public double CalcFigure_{0}()", figureRow.FigureKey).AppendLine();
                 sb.Append(indent).AppendLine("{");
 
+                string fcodeIndent = new string(' ', (indentLevel + 1) * 4);
                 if (!figureRow.IsSourceCodeNull() && figureRow.SourceCode.Trim().Length > 0)
                 {
                     string fcode = figureRow.SourceCode.Replace(Environment.NewLine, "\n");
 
-                    string fcodeIndent = new string(' ', (indentLevel + 1) * 4);
                     foreach (string codeLine in fcode.Split(new char[] { '\n' }))
                     {                        
                         sb.Append(fcodeIndent).AppendLine(codeLine);
@@ -221,7 +221,7 @@ namespace Melleren.Calculation.Standard
                 }
                 else
                 {
-                    sb.Append(new string(' ', (indentLevel + 1) * 4)).AppendLine("return double.NaN;");
+                    sb.Append(fcodeIndent).AppendLine("return double.NaN;");
                 }
 
                 sb.Append(indent).AppendLine("}");

@@ -165,7 +165,7 @@ namespace Melleren
         private static string RtfEscape(string text)
         {
             if (text == null) return null;
-            return text.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
+            return MessageBuilder.Escape(text);
         }
 
         // --- Import vorbereiten -------------------------------

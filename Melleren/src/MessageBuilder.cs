@@ -94,7 +94,7 @@ namespace Melleren
 		/// </summary>
 		/// <param name="s"></param>
 		/// <returns></returns>
-		private string Escape(string s) 
+		internal static string Escape(string s) 
 		{
 			// Backslashes must be doubled first. Otherwise the backslashes added for braces would
 			// be doubled too: "a{b" would become "a\\{b", which RTF reads as a literal backslash

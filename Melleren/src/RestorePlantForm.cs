@@ -213,7 +213,7 @@ namespace Melleren
 			{
 				return string.Empty;
 			}
-			return text.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
+			return MessageBuilder.Escape(text);
 		}
 
 		private void StartRestore()
