@@ -36,6 +36,12 @@ namespace ZenlaRen.Tests {
 			// a point at 0 is written as 0
 			Assert.StartsWith("<path d=\"M0 0L5 0, L5 -10", joined.GetSVGDescription());
 		}
+
+		[Fact]
+		public void TranslatedEllipseMovesByTheOffset() {
+			NGEllipse moved = new NGEllipse(new RectangleF(0, 0, 4, 2)).GetTranslatedEllipse(10, 5);
+			Assert.Equal(new PointF(12, 6), moved.CenterPoint);
+		}
 	}
 
 	public class BitmapAndSvgTests {

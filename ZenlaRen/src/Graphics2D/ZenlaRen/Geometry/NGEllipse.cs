@@ -87,8 +87,8 @@ namespace ZenlaRen.Geometry
 		}
 
 		public NGEllipse GetTranslatedEllipse(float dx,float dy){
-			// The offset is subtracted, so positive dx and dy move the ellipse left and up.
-			PointF	ptLocation	= new PointF(m_Bounds.RectF.X-dx,m_Bounds.RectF.Y-dy);
+			// The offset is added, so positive dx and dy move the ellipse right and down.
+			PointF	ptLocation	= new PointF(m_Bounds.RectF.X+dx,m_Bounds.RectF.Y+dy);
 			
 			return new NGEllipse(new RectangleF(ptLocation,m_Bounds.RectF.Size));
 		}
