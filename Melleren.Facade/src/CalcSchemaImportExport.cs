@@ -87,6 +87,8 @@ namespace Melleren.Facade
       ret.ResultCode = ResultCode.Success;
 
       int deletedCount = 0;
+      // The file is read first, so one that cannot be read leaves the existing figures in place.
+      PlantDocumentData data = this.LoadFromFile(fileName);
 
       // remove all existing figures
       PlantDocumentData.FigureDataTable figureTable = _doc.Figure;
@@ -110,7 +112,6 @@ namespace Melleren.Facade
       }
 
       // add figures which don't yet exist
-      PlantDocumentData data = this.LoadFromFile(fileName);
       PlantDocumentData.FigureDataTable importTable = data.Figure;
 
       // Each imported figure is checked in order: its component must exist, then its layer key if

@@ -314,6 +314,10 @@ namespace Melleren.Facade.Tests
 			result = new CalcSchemaImportExport(target).Import(file);
 			Assert.Equal(1, result.RecordsImported);
 			Assert.Equal(new[] { "F1" }, target.Figure.Select().Cast<PlantDocumentData.FigureRow>().Select(r => r.FigureKey));
+
+			// A replace from a file that cannot be read keeps the existing figures.
+			Assert.Throws<FileNotFoundException>(() => new CalcSchemaImportExport(target).Import(Path.Combine(dir, "fehlt.xml")));
+			Assert.Equal(new[] { "F1" }, target.Figure.Select().Cast<PlantDocumentData.FigureRow>().Select(r => r.FigureKey));
 		}
 
 		[Fact]
