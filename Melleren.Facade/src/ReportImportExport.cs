@@ -93,6 +93,9 @@ namespace Melleren.Facade
       ret.ResultCode = ResultCode.Success;
 
       int deletedCount = 0;
+      // The file is read first, so one that cannot be read leaves the existing reports in place.
+      PlantDocumentData data = this.LoadFromFile(fileName);
+
       // Rows are only marked deleted here, so an import that fails after this point leaves them
       // pending in the document rather than gone from storage.
       if (replace)
@@ -116,8 +119,6 @@ namespace Melleren.Facade
       }
 
       // add reports which don't yet exist
-      PlantDocumentData data = this.LoadFromFile(fileName);
-
       PlantDocumentData.ReportDataTable importTable = data.Report;
       foreach (PlantDocumentData.ReportRow reportRow in importTable.Select())
       {

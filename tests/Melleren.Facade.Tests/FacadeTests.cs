@@ -321,6 +321,15 @@ namespace Melleren.Facade.Tests
 		}
 
 		[Fact]
+		public void AReportReplaceFromAFileThatCannotBeReadKeepsTheReports()
+		{
+			PlantDocument doc = NewPlant();
+			doc.Report.AddReportRow(doc.Report.NewReportRow().Set(r => { r.ReportKey = "R1"; r.Name = "Bericht"; r.Category = "A"; r.ReportClass = "X"; r.TemplateSource = "F"; }));
+			Assert.Throws<FileNotFoundException>(() => new ReportImportExport(doc).Import(Path.Combine(dir, "fehlt.xml")));
+			Assert.Equal(new[] { "R1" }, doc.Report.Select().Cast<PlantDocumentData.ReportRow>().Select(r => r.ReportKey));
+		}
+
+		[Fact]
 		public void LogonChecksThePasswordAndTheLicenceExpiry()
 		{
 			Permissions perms = BuildPermissions(DateTime.Today.AddYears(1), "adminUsers");
