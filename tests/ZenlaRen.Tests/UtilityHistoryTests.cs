@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.ComponentModel.Design;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -9,6 +10,7 @@ using ZenlaRen.History;
 using ZenlaRen.UIControls;
 using ZenlaRen.UIControls.CommandBars;
 using ZenlaRen.UIControls.ListBoxes;
+using ZenlaRen.UIControls.PanelBar;
 using ZenlaRen.UIControls.Rulers;
 using ZenlaRen.Utility;
 using Xunit;
@@ -241,6 +243,24 @@ namespace ZenlaRen.Tests {
 			// the editor dialogs find their resources
 			new NArrayListForm().Dispose();
 			new NObjectForm(true).Dispose();
+		}
+
+		[Fact]
+		public void ItemAddedAtDesignTimeGoesOnlyToTheSelectedControl() {
+			using (DesignSurface surface = new DesignSurface()) {
+				surface.BeginLoad(typeof(Form));
+				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+				ISelectionService selection = (ISelectionService)surface.GetService(typeof(ISelectionService));
+				NPanelBar bar1 = (NPanelBar)host.CreateComponent(typeof(NPanelBar)), bar2 = (NPanelBar)host.CreateComponent(typeof(NPanelBar));
+				((Form)host.RootComponent).Controls.AddRange(new Control[] { bar1, bar2 });
+
+				selection.SetSelectedComponents(new object[] { bar1 });
+				NBand band = (NBand)host.CreateComponent(typeof(NBand));
+
+				Assert.Equal(new object[] { band }, new ArrayList(bar1.Bands).ToArray());
+				Assert.Empty(bar2.Bands);
+				Assert.Same(bar1, band.Parent);
+			}
 		}
 	}
 }

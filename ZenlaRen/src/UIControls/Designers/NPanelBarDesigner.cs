@@ -31,7 +31,8 @@ namespace ZenlaRen.UIControls.Designers
 
 			IComponentChangeService componentChangeSvc = (IComponentChangeService)GetService(typeof(IComponentChangeService));
 			// These are host-wide events, so the handlers see every component added or removed on
-			// the design surface. The type checks in the handlers filter them.
+			// the design surface. The type checks in the handlers filter them, and an added band is
+			// taken only by the bar that is selected, whose Bands are being edited.
 			componentChangeSvc.ComponentAdding += new ComponentEventHandler(this.ComponentAdding);
 			componentChangeSvc.ComponentRemoving += new ComponentEventHandler(this.ComponentRemoving);
 
@@ -73,7 +74,8 @@ namespace ZenlaRen.UIControls.Designers
 		//==================================================================
 		private void ComponentAdding(object sender, ComponentEventArgs e)
 		{
-			if(e.Component is NBand)
+			ISelectionService selectionSvc = (ISelectionService)GetService(typeof(ISelectionService));
+			if(e.Component is NBand && selectionSvc.PrimarySelection == m_Bar)
 			{
 				NBand band = e.Component as NBand ;
 				
