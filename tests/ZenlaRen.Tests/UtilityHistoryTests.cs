@@ -12,6 +12,7 @@ using ZenlaRen.UIControls.CommandBars;
 using ZenlaRen.UIControls.ListBoxes;
 using ZenlaRen.UIControls.PanelBar;
 using ZenlaRen.UIControls.Rulers;
+using ZenlaRen.UIControls.TabControl;
 using ZenlaRen.Utility;
 using Xunit;
 
@@ -252,14 +253,20 @@ namespace ZenlaRen.Tests {
 				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
 				ISelectionService selection = (ISelectionService)surface.GetService(typeof(ISelectionService));
 				NPanelBar bar1 = (NPanelBar)host.CreateComponent(typeof(NPanelBar)), bar2 = (NPanelBar)host.CreateComponent(typeof(NPanelBar));
-				((Form)host.RootComponent).Controls.AddRange(new Control[] { bar1, bar2 });
+				NTabControl tabs1 = (NTabControl)host.CreateComponent(typeof(NTabControl)), tabs2 = (NTabControl)host.CreateComponent(typeof(NTabControl));
+				((Form)host.RootComponent).Controls.AddRange(new Control[] { bar1, bar2, tabs1, tabs2 });
 
 				selection.SetSelectedComponents(new object[] { bar1 });
 				NBand band = (NBand)host.CreateComponent(typeof(NBand));
+				selection.SetSelectedComponents(new object[] { tabs1 });
+				NTabPage page = (NTabPage)host.CreateComponent(typeof(NTabPage));
 
 				Assert.Equal(new object[] { band }, new ArrayList(bar1.Bands).ToArray());
 				Assert.Empty(bar2.Bands);
 				Assert.Same(bar1, band.Parent);
+				Assert.Equal(new object[] { page }, tabs1.TabPages.ToArray());
+				Assert.Empty(tabs2.TabPages);
+				Assert.Same(tabs1, page.Parent);
 			}
 		}
 	}

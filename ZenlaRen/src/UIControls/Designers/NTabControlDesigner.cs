@@ -104,7 +104,10 @@ namespace ZenlaRen.UIControls.Designers
 		//==================================================================
 		private void ComponentAdding(object sender, ComponentEventArgs e)
 		{
-			if(e.Component is NTabPage)
+			// A host-wide event: the page is taken only by the tab control that is selected, whose
+			// TabPages are being edited.
+			ISelectionService selectionSvc = (ISelectionService)GetService(typeof(ISelectionService));
+			if(e.Component is NTabPage && selectionSvc.PrimarySelection == m_TabControl)
 			{
 				NTabPage page = e.Component as NTabPage;
 
