@@ -353,8 +353,7 @@ namespace ZenlaRen.Diagram.Commands
             // flow diagram
             command = new NInteractivityCommand(NCommandType.Check);
             command.Description = "Create Flow Diagram";
-            // This ID is not one of the IDs that IsChecked or Execute handle, so this entry never
-            // shows as checked and changes no mode.
+            // ID_CREATE_FLOW_DIAGRAM is ID_CREATE_SHAPE_LINK, so IsChecked and Execute handle it by its Tag.
             command.ID = (int)CommandID.ID_CREATE_FLOW_DIAGRAM;
             command.Tag = InteractivityOperation.FlowDiagram;
             command.ImageIndex = 4;
