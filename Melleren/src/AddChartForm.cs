@@ -135,12 +135,12 @@ namespace Melleren
 				DataRowView dr = (DataRowView)man.Current;
 				if (dr.IsEdit || dr.IsNew)
 				{
-					// This runs only when the current row is being edited or is new: its pending
-					// values are dropped, then AddNew appends a fresh row that becomes current.
+					// The pending values of a row being edited or new are dropped first.
 					man.CancelCurrentEdit();
-					man.AddNew();
 				}
 			}
+			// AddNew appends a fresh row that becomes current.
+			man.AddNew();
 
 			// Aktuelle Zeile bestimmen
 			PlantDocumentData.ChartRow newRow = GetCurrentRow();

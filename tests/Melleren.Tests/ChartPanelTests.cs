@@ -381,5 +381,18 @@ namespace Melleren.Tests
 			Assert.Equal(doc.Chart.FindByChartKey("USR-C1").Settings, plain.Chart.FindByChartKey("USR-C1").Settings);
 			Assert.True(mainForm.Visible);
 		}
+
+		[Fact]
+		public void ANewChartIsAppendedWhenTheCurrentChartIsNotBeingEdited()
+		{
+			using (AddChartForm f = new AddChartForm())
+			{
+				((CurrencyManager)f.BindingContext[doc.Chart]).EndCurrentEdit();
+				f.AddNewChart(null);
+				Assert.True(f.ApplyChanges());
+			}
+			Assert.Equal(3, doc.Chart.Count);
+			Assert.Equal("Zufluss", doc.Chart.FindByChartKey("USR-C1").Name);
+		}
 	}
 }
