@@ -22,7 +22,8 @@ namespace Melleren.Cmd.Util
             Period period = GetExportPeriod(row.ExportDefId);
             if (period == Period.Empty)
                 return ExitCodes.InvalidExportPeriod;
-            DoExport(row, period);
+            if (!DoExport(row, period))
+                return ExitCodes.Error;
             return ExitCodes.OK;
         }
 
@@ -79,8 +80,8 @@ namespace Melleren.Cmd.Util
         }
 
         /// <summary>
-        /// The return value is always true, also when no records were exported; failures surface
-        /// only as exceptions.
+        /// Returns false when the export ended with an error or exported no records; warnings
+        /// alone are reported and still count as success.
         /// </summary>
         private bool DoExport(ExportDefinitionRow row, Period period)
         {
@@ -105,13 +106,13 @@ namespace Melleren.Cmd.Util
                 int iInfos;
                 string logEntry = BuildQueryLogEntry(res, out iErrors, out iWarnings, out iInfos);
                 WriteLine(logEntry);
-                // An empty result is reported but not treated as an error.
+                // An empty result is reported and treated as an error.
                 if (res.RecordsExported < 1)
                 {
                     WriteLine("Es wurden keine Datensätze in der angegebene Periode gefunden!");
-                    return true;
+                    return false;
                 }
-                return true;
+                return res.ResultCode < ResultCode.Error;
             }
             finally
             {

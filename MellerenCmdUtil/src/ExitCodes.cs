@@ -7,7 +7,7 @@ namespace Melleren.Cmd.Util
     public enum ExitCodes
     {
         OK = 0,
-        /// <summary>A command failed with a message (an ApplicationException of the command).</summary>
+        /// <summary>A command failed with a message (an ApplicationException of the command, or an export that failed or exported no records).</summary>
         Error = 1,
         /// <summary>A command failed with an unexpected exception.</summary>
         Exception = 2,

@@ -160,6 +160,12 @@ namespace MellerenCmdUtil.Tests
 			Assert.Equal(ExitCodes.OK, Run(Command.Export));
 			Assert.Equal(new[] { "ZU_SUM;6.00;4711;2020", "ZU_1;2.00;4711;2020", "LEER;;4711;2020" }, File.ReadAllLines(Path.Combine(dir, "bench_202001.csv")));
 			Assert.Contains("LEER: Es wurde kein Ausdruck", output.ToString());
+
+			// A destination folder that does not exist: the export fails, and so does the command.
+			opts.Name = "CSV-Export";
+			opts.Destination = Path.Combine(dir, "fehlt", "werte.csv");
+			Assert.Equal(ExitCodes.Error, Run(Command.Export));
+			Assert.Contains("schwerwiegender Fehler", output.ToString());
 		}
 
 		[Fact]
