@@ -265,11 +265,11 @@ namespace Melleren.Facade
                 if (m_MacroText == null)
                 {
                     m_MacroText = new MacroText(m_PlantDoc);
-                    // Macros are formatted invariantly with "0.#". For example, 2.5 becomes "2.5"
-                    // and 3.0 becomes "3", so substituted numbers do not depend on the user's
-                    // culture.
+                    // Macros are formatted invariantly without exponent and keep their decimals.
+                    // For example, 2.25 becomes "2.25" and 3.0 becomes "3", so substituted numbers
+                    // do not depend on the user's culture.
                     m_MacroText.Culture = CultureInfo.InvariantCulture;
-                    m_MacroText.NumberFormat = "0.#";
+                    m_MacroText.NumberFormat = "0.###############";
                 }
 
                 return m_MacroText;

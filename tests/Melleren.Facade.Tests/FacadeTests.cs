@@ -292,6 +292,17 @@ namespace Melleren.Facade.Tests
 		}
 
 		[Fact]
+		public void AMacroInAFormulaKeepsItsDecimals()
+		{
+			PlantDocument doc = NewPlant();
+			doc.Property.AddPropertyRow(doc.Property.NewPropertyRow().Set(r => { r.PropertyId = 2; r.PropertyKey = "Faktor"; r.PropPlantGuid = plant; r.Pos = 1; r.Name = "Faktor"; r.PropValue = "0.25"; r.PropType = "System.Double"; }));
+			RecordedValueTable table = new RecordedValueTable(doc);
+			table.AddColumn("P1 * @Property.Value(Faktor)@");
+			table.LoadRecordedValues(new DateTime(2020, 1, 1), new DateTime(2020, 1, 3), ValueBase.UserRelevantOnly);
+			Assert.Equal(0.75d, table.FindByRecDate(new DateTime(2020, 1, 3))["P1 * @Property.Value(Faktor)@"]);
+		}
+
+		[Fact]
 		public void CalcSchemaIsExportedAndImportedIntoAnotherPlant()
 		{
 			PlantDocument source = NewPlant();
