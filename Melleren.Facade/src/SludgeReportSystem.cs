@@ -27,12 +27,8 @@ namespace Melleren.Facade
         public const string KSG_Pges = "KSG_GesP";
         public const string KSG_TS_Name = "Trockensubstanz in % Feuchtsubstanz";
         public const string KSG_oTS_Name = "Organische Trockensubstanz in % Trockensubstanz";
-        /// <summary>
-        /// These two display names appear swapped relative to the Nges and Pges keys; they are kept
-        /// as they stand.
-        /// </summary>
-        public const string KSG_Nges_Name = "Gesamtphosphor in % Trockensubstanz";
-        public const string KSG_Pges_Name = "Gesamtstickstoff in % Trockensubstanz";
+        public const string KSG_Nges_Name = "Gesamtstickstoff in % Trockensubstanz";
+        public const string KSG_Pges_Name = "Gesamtphosphor in % Trockensubstanz";
         #endregion constants
 
         #region static fields

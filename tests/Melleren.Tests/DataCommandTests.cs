@@ -418,6 +418,7 @@ namespace Melleren.Tests
 			Assert.Contains(shown, m => m.StartsWith("Parameter für Klärschlammgutachten"));
 			Assert.Contains(shown, m => m.StartsWith("Ungültige Angaben im Klärschlammgutachten"));
 			Assert.True(doc.CheckSludgeParams());
+			Assert.Equal(SludgeReportSystem.KSG_Nges_Name, doc.Param.FindByParamKey(SludgeReportSystem.KSG_Nges).Name);
 			Assert.False(doc.IsModified);
 			SludgeReportSystem reports = new SludgeReportSystem(Permissions.Current);
 			reports.LoadReports(doc.SourcePath, doc.Key);
