@@ -246,7 +246,7 @@ namespace Melleren.Facade.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Es gibt keine Komponente mit dem Kürzel '{0}' auf der Anlage [{1].
+        ///   Looks up a localized string similar to Es gibt keine Komponente mit dem Kürzel '{0}' auf der Anlage.
         /// </summary>
         internal static string NoComponentWithKey {
             get {
