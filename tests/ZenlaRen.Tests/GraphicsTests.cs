@@ -62,6 +62,14 @@ namespace ZenlaRen.Tests {
 			Assert.Equal(Color.FromArgb(255, 200, 100, 50).ToArgb(), bitmap.Bitmap.GetPixel(2, 1).ToArgb());
 		}
 
+		[Fact]
+		public void ScalingTheRedChannelScalesRedOnly() {
+			NBitmap bitmap = new NBitmap(new Size(1, 1), PixelFormat.Format32bppArgb);
+			bitmap.Bitmap.SetPixel(0, 0, Color.FromArgb(255, 200, 100, 50));
+			bitmap.ScaleImageColorChannel(ColorChannel.Red, 128);
+			Assert.Equal(Color.FromArgb(255, 100, 100, 50).ToArgb(), bitmap.Bitmap.GetPixel(0, 0).ToArgb());
+		}
+
 		class RectangleDevice : NGraphicsDeviceGDI {
 			public override void OnRender() {
 				ActivateFillEffect(new NFillEffectBase(Color.Red));

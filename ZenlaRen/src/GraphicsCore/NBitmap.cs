@@ -1854,11 +1854,11 @@ namespace ZenlaRen.GraphicsCore
 			switch (colorChannel) 
 			{
 				case ColorChannel.Red:
-					return 0;
+					return 2;
 				case ColorChannel.Green:
 					return 1;
 				case ColorChannel.Blue:
-					return 2;
+					return 0;
 				case ColorChannel.Alpha:
 					return 3;
 			}
