@@ -70,6 +70,20 @@ namespace ZenlaRen.Tests {
 			Assert.Equal(Color.FromArgb(255, 100, 100, 50).ToArgb(), bitmap.Bitmap.GetPixel(0, 0).ToArgb());
 		}
 
+		[Fact]
+		public void HorizontalAlphaBlurStoresIntoAReusedBuffer() {
+			NBitmap bitmap = new NBitmap(new Size(3, 1), PixelFormat.Format32bppArgb);
+			bitmap.LockBits(PixelFormat.Format32bppArgb);
+			for (int x = 0; x < 3; x++) bitmap.SetPixel(x, 0, Color.FromArgb(200, 0, 0, 0));
+			NConvMatrix filter = new NConvMatrix(1, 1);
+			filter.Data[0] = 1;
+			byte[] alpha = { 100, 100, 100 };
+			Rectangle rect = new Rectangle(0, 0, 3, 1);
+			bitmap.ApplyHorzConvolutionToAlphaChannel(filter, alpha, ref rect);
+			bitmap.UnlockBits();
+			Assert.Equal(new byte[] { 200, 200, 100 }, alpha);
+		}
+
 		class RectangleDevice : NGraphicsDeviceGDI {
 			public override void OnRender() {
 				ActivateFillEffect(new NFillEffectBase(Color.Red));

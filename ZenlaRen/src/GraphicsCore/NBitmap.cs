@@ -1156,7 +1156,7 @@ namespace ZenlaRen.GraphicsCore
 							if(newPixel<0.0f) { newPixel = 0.0f; }
 							else if(newPixel > 255.0f) { newPixel = 255.0f; }
 
-							(*pPtr) = (byte) ((*pPtr) + (byte)(newPixel));
+							(*pPtr) = (byte) (newPixel);
 
 							// The destination moves one byte per pixel while the source moves
 							// four, which converts from 32bpp ARGB to the packed alpha plane.
