@@ -157,9 +157,8 @@ namespace ZenlaRen.GraphicsCore
             {
                 for (int i = 0; i < nWidth; ++i)
                 {
-                    // fX and fY do not change inside the loop, so every entry of the row gets the
-                    // same vector.
-                    vecLight.x = fX - m_Position.x;
+                    // Entry i is the pixel at fX + i, so only the x part changes along the row.
+                    vecLight.x = fX + i - m_Position.x;
                     vecLight.y = fY - m_Position.y;
                     vecLight.z = m_Position.z;
                     float invHypo = (float)Math.Sqrt(vecLight.x * vecLight.x + vecLight.y * vecLight.y + vecLight.z * vecLight.z);
