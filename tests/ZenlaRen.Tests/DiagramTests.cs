@@ -3,6 +3,8 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using ZenlaRen.Diagram;
 using ZenlaRen.Diagram.Format;
 using ZenlaRen.Diagram.WinForm;
@@ -55,6 +57,22 @@ namespace ZenlaRen.Tests {
 			Assert.True(fromOld.State.LoadFromStream(new MemoryStream(old)));
 			Assert.Equal(2, fromOld.Nodes.Count);
 			Assert.Equal(link.UID, ((NLink)fromOld.Links[0]).UID);
+		}
+
+		// a class of this assembly, counted whenever saved data creates it
+		[Serializable]
+		class Restored {
+			internal static int s_Count;
+			[OnDeserialized] void Count(StreamingContext context) { s_Count++; }
+		}
+
+		[Fact]
+		public void SavedDataHoldingATypeFromElsewhereIsNotCreated() {
+			MemoryStream stream = new MemoryStream();
+			new BinaryFormatter().Serialize(stream, new Restored());
+			byte[] bytes = stream.ToArray();
+			Assert.False(NewDocument().State.LoadFromStream(new MemoryStream(bytes)));
+			Assert.Equal(0, Restored.s_Count);
 		}
 
 		[Fact]

@@ -696,7 +696,28 @@ namespace ZenlaRen.Diagram
 				assemblyName = s_OldAssemblyName.Replace(assemblyName, sThisAssembly);
 				typeName = s_OldAssemblyName.Replace(typeName, sThisAssembly);
 			
-				return Type.GetType(string.Format("{0}, {1}", typeName, assemblyName)); 
+				// Only the library's own types and the framework types its files hold are created;
+				// any other type in the data ends the deserialization.
+				Type type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+				if(type == null || !IsStoredType(type))
+					throw new System.Runtime.Serialization.SerializationException("Type not allowed in saved data: " + typeName);
+				return type;
+			}
+
+			// Of the framework, values such as Color, PointF, Guid or Keys and these classes.
+			static readonly string[] s_FrameworkAssemblies = { "mscorlib", "System", "System.Drawing", "System.Windows.Forms" };
+			static readonly string[] s_FrameworkClasses = { "System.Collections.ArrayList", "System.Collections.SortedList",
+				"System.Collections.Comparer", "System.Globalization.CompareInfo", "System.UnitySerializationHolder",
+				"System.Drawing.Font", "System.Drawing.Bitmap" };
+
+			static bool IsStoredType(Type type)
+			{
+				if(type.HasElementType)
+					return IsStoredType(type.GetElementType());
+				if(type.Assembly == typeof(NSystem).Assembly)
+					return true;
+				return Array.IndexOf(s_FrameworkAssemblies, type.Assembly.GetName().Name) >= 0
+					&& (type.IsValueType || Array.IndexOf(s_FrameworkClasses, type.FullName) >= 0);
 			}
 
 			internal static System.Reflection.Assembly ResolveOldAssembly(object sender, ResolveEventArgs args)
