@@ -72,6 +72,10 @@ namespace ZenlaRen.Tests {
 			new BinaryFormatter().Serialize(stream, new Restored());
 			byte[] bytes = stream.ToArray();
 			Assert.False(NewDocument().State.LoadFromStream(new MemoryStream(bytes)));
+			// the same bytes as a pasted selection, in the form the clipboard carries it
+			SerializationInfo info = new SerializationInfo(typeof(NDocumentEntityCloner), new FormatterConverter());
+			info.AddValue("StringMap", "<State><StateSize>" + bytes.Length + "</StateSize><BinaryState>" + BitConverter.ToString(bytes).Replace("-", "") + "</BinaryState></State>");
+			new NDocumentEntityCloner(info, new StreamingContext());
 			Assert.Equal(0, Restored.s_Count);
 		}
 

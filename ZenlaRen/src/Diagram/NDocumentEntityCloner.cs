@@ -214,6 +214,7 @@ namespace ZenlaRen.Diagram
 				m.Seek(0, SeekOrigin.Begin);
 					
 				IFormatter decoder = new BinaryFormatter();
+				decoder.Binder = new NDocumentState.MySeBinder();
 				m_ItemMap = (NDocumentEntityItemMap)decoder.Deserialize(m);
 				m_SourceDocUID = (Guid) decoder.Deserialize(m);
 			}

@@ -681,7 +681,7 @@ namespace ZenlaRen.Diagram
 		
 		}
 
-		sealed class MySeBinder : System.Runtime.Serialization.SerializationBinder 
+		internal sealed class MySeBinder : System.Runtime.Serialization.SerializationBinder 
 		{
 			// A full assembly name of the library as older builds wrote it: the utility assembly of
 			// the first versions or any ZenlaRen* assembly the library was split into, at any version.
