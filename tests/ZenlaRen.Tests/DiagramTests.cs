@@ -76,6 +76,8 @@ namespace ZenlaRen.Tests {
 			SerializationInfo info = new SerializationInfo(typeof(NDocumentEntityCloner), new FormatterConverter());
 			info.AddValue("StringMap", "<State><StateSize>" + bytes.Length + "</StateSize><BinaryState>" + BitConverter.ToString(bytes).Replace("-", "") + "</BinaryState></State>");
 			new NDocumentEntityCloner(info, new StreamingContext());
+			// and as a toolbar state
+			Assert.ThrowsAny<SerializationException>(() => new ZenlaRen.UIControls.CommandBars.NCommandBar().LoadState(new MemoryStream(bytes)));
 			Assert.Equal(0, Restored.s_Count);
 		}
 

@@ -197,6 +197,7 @@ namespace ZenlaRen.UIControls.CommandBars
 				return false;
 
 			BinaryFormatter bf			= new BinaryFormatter();
+			bf.Binder					= new ZenlaRen.Diagram.NDocumentState.MySeBinder();
 			
 			NCommandBarState state		= (NCommandBarState)bf.Deserialize(stream);
 
@@ -221,6 +222,7 @@ namespace ZenlaRen.UIControls.CommandBars
 				return false;
 
 			BinaryFormatter bf			= new BinaryFormatter();
+			bf.Binder					= new ZenlaRen.Diagram.NDocumentState.MySeBinder();
 			
 			NCommandBarState state		= (NCommandBarState)bf.Deserialize(stream);
 
