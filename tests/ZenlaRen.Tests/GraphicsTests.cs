@@ -63,6 +63,16 @@ namespace ZenlaRen.Tests {
 		}
 
 		[Fact]
+		public void A24BitBitmapWithPaddedRowsReadsItsSecondRow() {
+			NBitmap bitmap = new NBitmap(new Size(5, 2), PixelFormat.Format24bppRgb);
+			bitmap.Bitmap.SetPixel(1, 1, Color.FromArgb(255, 200, 100, 50));
+			bitmap.LockBits(PixelFormat.Format24bppRgb);
+			Color c = bitmap.GetPixel(1, 1);
+			bitmap.UnlockBits();
+			Assert.Equal(new[] { 200, 100, 50 }, new int[] { c.R, c.G, c.B });
+		}
+
+		[Fact]
 		public void ScalingTheRedChannelScalesRedOnly() {
 			NBitmap bitmap = new NBitmap(new Size(1, 1), PixelFormat.Format32bppArgb);
 			bitmap.Bitmap.SetPixel(0, 0, Color.FromArgb(255, 200, 100, 50));

@@ -224,12 +224,12 @@ namespace ZenlaRen.GraphicsCore
 					break;
 			}
 
-			// we need this to calculate the first scan line
-			m_nBytesPerScanline = m_nBytesPerPixel * m_Bitmap.Width;
-
 			// lock the bitmaps bits for fast processing
 			m_BitmapData = m_Bitmap.LockBits(new Rectangle(0, 0, m_Bitmap.Width, m_Bitmap.Height),
 				ImageLockMode.ReadWrite, pixelFormat);
+
+			// rows are padded, so the scan line width is the stride of the locked data
+			m_nBytesPerScanline = m_BitmapData.Stride;
 
 			// calculate the address of the first scan line
 			this.m_pFirstScanLine = (IntPtr) m_BitmapData.Scan0;
