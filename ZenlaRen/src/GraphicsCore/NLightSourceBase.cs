@@ -157,9 +157,10 @@ namespace ZenlaRen.GraphicsCore
             {
                 for (int i = 0; i < nWidth; ++i)
                 {
-                    // Entry i is the pixel at fX + i, so only the x part changes along the row.
-                    vecLight.x = fX + i - m_Position.x;
-                    vecLight.y = fY - m_Position.y;
+                    // Entry i points from the pixel at fX + i towards the light, as in
+                    // GetLightVectorAt, so only the x part changes along the row.
+                    vecLight.x = m_Position.x - (fX + i);
+                    vecLight.y = m_Position.y - fY;
                     vecLight.z = m_Position.z;
                     float invHypo = (float)Math.Sqrt(vecLight.x * vecLight.x + vecLight.y * vecLight.y + vecLight.z * vecLight.z);
                     vecLight.x /= invHypo;
